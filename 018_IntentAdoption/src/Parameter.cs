@@ -1,0 +1,31 @@
+using System;
+using Autodesk.IntentBase;
+using System.Windows.Forms;
+using Autodesk.Intent.InventorAddIn;
+using Intent.Model.IO;
+using Autodesk.Intent.InventorUtils;
+
+using Attribute = Intent.Core.Attribute;
+using Intent.Adoption.Internal;
+
+namespace Intent.Adoption {
+  /// <summary>
+  /// Origin of an Inventor parameter being adopted.
+  /// </summary>
+  public enum ParameterType {
+    User,
+    Model,
+    Table,
+    Reference,
+    Derived
+  };
+
+  /// <summary>
+  /// Which adoption setting of a parameter was changed.
+  /// </summary>
+  public enum ParameterChangeType {
+    AdoptFlagChanged,
+    RuleNameChanged
+  };
+
+}

@@ -1,0 +1,29 @@
+using System.Runtime.CompilerServices;
+
+namespace Autodesk.Intent.Kernel
+{
+    /// <summary> Method Function Argument <para />
+    ///   <param name="_Name"> Name </param> <para />
+    ///   <param name="_DataType"> Datatype </param> <para />
+    ///   <param name="_ArgumentKind"> Needed for dynamic arguments </param> <para />
+    ///   <param name="_DefaultArgumentSource"> Needed for dynamic arguments </param> <para />
+    /// </summary>
+    public class MethodFunctionArgument
+	{
+	    public readonly string _Name;
+        public readonly Autodesk.Intent.Kernel.DataType _DataType;
+        public readonly Autodesk.Intent.Kernel.ArgumentKind _ArgumentKind;
+        public readonly string _DefaultArgumentSource;
+
+	    public MethodFunctionArgument(string name,
+            Autodesk.Intent.Kernel.DataType dataType,
+            Autodesk.Intent.Kernel.ArgumentKind argumentKind,
+            string defaultArgumentSource)
+	    {
+	        _Name = name;
+	        _DataType = dataType;
+	        _ArgumentKind = argumentKind;
+	        _DefaultArgumentSource = defaultArgumentSource;
+	    }
+	}
+}

@@ -1,0 +1,25 @@
+using Autodesk.Intent;
+using Inventor;
+namespace Inventor
+{
+    /// <summary>
+    /// Creates an iMate result from two iMate definitions held by the base creator as oProxy1 and
+    /// oProxy2.
+    /// </summary>
+    class IvImateConstraintCreator : IvConstraintCreator
+    {
+
+        #region overridden virtual functions
+        protected override void ProcessTypeSpecificArgs()
+        {
+        }
+
+        protected override void CreateImateResult_Imate1_Imate2()
+        {
+            // Both proxies must be iMateDefinition objects, or the casts throw.
+            iMateResult = iMateResults.AddByTwoiMates((iMateDefinition)oProxy1, (iMateDefinition)oProxy2);
+        }
+
+        #endregion //overridden virtual functions
+    }
+}

@@ -1,0 +1,1059 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using Autodesk.Intent;
+using Autodesk.Intent.InventorUtils;
+using Autodesk.Intent.Kernel;
+using Autodesk.Intent.Kernel.CoreApi;
+using Autodesk.Intent.Kernel.LowApi;
+using dfk = Autodesk.Intent.Kernel.lowapi;
+using Inventor;
+
+
+internal partial class Module1
+{
+	/// <summary>
+	/// The MarkIntent...ForDelete methods share one pattern: each walks a drawing annotation
+	/// collection from startIndex and marks for deletion the entries created by rules.
+	/// </summary>
+	internal static void MarkIntentSketchedSymbolsForDelete(SketchedSymbols objColl, int startIndex)
+	{
+		SketchedSymbol sObject = null;
+		IvxSketchedSymbolHandle handle = null;
+		int i = 0;
+		int limit = default;
+
+		// Count is read once before the loop. Entries are only marked here, not deleted, so the
+		// collection keeps its size and indices while it is walked.
+		limit = objColl.Count;
+
+		// Inventor collections are 1-based, so the loop runs up to and including Count; a
+		// startIndex of 1 covers the whole collection and a startIndex above Count visits nothing.
+		for (i = startIndex; i <= limit; i++)
+		{
+			sObject = objColl[i];
+			// Only entries the handle reports as rule-generated (IsIntent) are marked; the handle
+			// is released on both paths so none is held past one pass.
+			handle = new IvxSketchedSymbolHandle(sObject, null);
+			if (handle.IsIntent)
+			{
+				handle.MarkForDelete();
+			}
+			handle.Release();
+		}
+	}
+
+	internal static void MarkIntentGeneralNotesForDelete(GeneralNotes objColl, int startIndex)
+	{
+		GeneralNote sObject = null;
+		IvxGeneralNoteHandle handle = null;
+		int i = 0;
+		int limit = default;
+
+		limit = objColl.Count;
+
+		for (i = startIndex; i <= limit; i++)
+		{
+			sObject = objColl[i];
+			handle = new IvxGeneralNoteHandle(sObject, null);
+			if (handle.IsIntent)
+			{
+				handle.MarkForDelete();
+			}
+			handle.Release();
+		}
+	}
+
+	internal static void MarkIntentCustomTablesForDelete(CustomTables objColl, int startIndex)
+	{
+		CustomTable sObject = null;
+		IvxCustomTableHandle handle = null;
+		int i = 0;
+		int limit = default;
+
+		limit = objColl.Count;
+
+		for (i = startIndex; i <= limit; i++)
+		{
+			sObject = objColl[i];
+			handle = new IvxCustomTableHandle(sObject, null);
+			if (handle.IsIntent)
+			{
+				handle.MarkForDelete();
+			}
+			handle.Release();
+		}
+	}
+
+	internal static void MarkIntentPartsListsForDelete(PartsLists objColl, int startIndex)
+	{
+		PartsList sObject = null;
+		IvxPartsListHandle handle = null; 
+		int i = 0;
+		int limit = default;
+
+		limit = objColl.Count;
+
+		for (i = startIndex; i <= limit; i++)
+		{
+			sObject = objColl[i];
+			handle = new IvxPartsListHandle(sObject, null);
+			if (handle.IsIntent)
+			{
+				handle.MarkForDelete();
+			}
+			handle.Release();
+		}
+	}
+
+	internal static void MarkIntentCentermarksForDelete(Centermarks objColl, int startIndex)
+	{
+		Centermark sObject = null;
+		IvxCentermarkHandle handle = null;
+		int i = 0;
+		int limit = default;
+
+		limit = objColl.Count;
+
+		for (i = startIndex; i <= limit; i++)
+		{
+			sObject = objColl[i];
+			handle = new IvxCentermarkHandle(sObject, null);
+			if (handle.IsIntent)
+			{
+				handle.MarkForDelete();
+			}
+			handle.Release();
+		}
+	}
+
+	internal static void MarkIntentCenterlinesForDelete(Centerlines objColl, int startIndex)
+	{
+		Centerline sObject = null;
+		IvxCenterlineHandle handle = null;
+		int i = 0;
+		int limit = default;
+
+		limit = objColl.Count;
+
+		for (i = startIndex; i <= limit; i++)
+		{
+			sObject = objColl[i];
+			handle = new IvxCenterlineHandle(sObject, null);
+			if (handle.IsIntent)
+			{
+				handle.MarkForDelete();
+			}
+			handle.Release();
+		}
+	}
+
+	internal static void MarkIntentBalloonsForDelete(Balloons objColl, int startIndex)
+	{
+		Balloon sObject = null;
+		IvxBalloonHandle handle = null;
+		int i = 0;
+		int limit = default;
+
+		limit = objColl.Count;
+
+		for (i = startIndex; i <= limit; i++)
+		{
+			sObject = objColl[i];
+			handle = new IvxBalloonHandle(sObject, null);
+			if (handle.IsIntent)
+			{
+				handle.MarkForDelete();
+			}
+			handle.Release();
+		}
+	}
+
+	internal static void MarkIntentDrawingSketchesForDelete(DrawingSketches objColl, int startIndex)
+	{
+		DrawingSketch sObject = null;
+		IvxDrawingSketchHandle handle = null;
+		int i = 0;
+		int limit = default;
+
+		limit = objColl.Count; 
+
+		for (i = startIndex; i <= limit; i++)
+		{
+			sObject = objColl[i];
+			handle = new IvxDrawingSketchHandle(sObject, null);
+			if (handle.IsIntent)
+			{
+				handle.MarkForDelete();
+			}
+			handle.Release();
+		}
+	}
+
+	internal static void MarkIntentBreakOperationsForDelete(BreakOperations objColl, int startIndex)
+	{
+		BreakOperation sObject = null;
+		IvxBreakOperationHandle handle = null;
+		int i = 0;
+		int limit = default;
+
+		limit = objColl.Count;
+
+		for (i = startIndex; i <= limit; i++)
+		{
+			sObject = objColl[i];
+			handle = new IvxBreakOperationHandle(sObject, null);
+			if (handle.IsIntent)
+			{
+				handle.MarkForDelete();
+			}
+			handle.Release();
+		}
+	}
+
+
+	/// <summary>
+	/// Case insensitive substring search
+	/// </summary>
+	internal static  bool containsIgnoreCase(string strString, string strFilter)
+	{
+		int      i = 0;
+		bool returnValue = false;
+		string strFirstCharacter = null;
+
+		// An empty filter matches at position 0 and returns true. A filter longer than the string
+		// gives a negative bound, so the loop never runs and false is returned.
+		for (i = 0; i <= strString.Length - strFilter.Length; i = i + 1)
+		{
+			// This takes a window as long as the filter at each offset. For "WorkPlane1" and
+			// "plane" it compares "WorkP", "orkPl" and so on, and "Plane" at offset 4 matches.
+			strFirstCharacter = strString.Substring(i, strFilter.Length);
+			if (string.Compare(strFilter, strFirstCharacter, StringComparison.OrdinalIgnoreCase) == 0)
+			{
+				returnValue = true;
+				return returnValue;
+			}
+		}
+
+		returnValue = false;
+		return returnValue;
+
+	}
+
+	internal unsafe static DList* AddPropertyEntry(DList* pList, string strPropertyName, double dPropertyValue, void* p, ArgList* args, Value* rv, void* reserved)
+	{
+		string pPropertyValue = null;
+
+		// The double is formatted with the current culture, so the decimal separator in the stored
+		// text depends on the locale.
+		pPropertyValue = String.Format("{0}", dPropertyValue);
+		DList*  ret;
+		ret = AddPropertyEntry(pList, strPropertyName, pPropertyValue, p, args, rv, reserved);
+		return ret;
+	}
+
+	/// <summary>
+	/// Returns true for a work point, work axis or work plane. The local is named isPlane, but it
+	/// is set for all three types.
+	/// </summary>
+	internal static bool isWorkFeature(object pEntity)
+	{
+		
+		WorkPoint pWrkPnt = null;
+		WorkAxis pWrkAxs = null;
+		WorkPlane pWrkPln = null;
+		bool isPlane = false;
+		
+		pWrkPnt = pEntity as WorkPoint;
+		if (pWrkPnt != null)
+		{
+			isPlane = true;
+			return isPlane;
+		}
+
+		pWrkAxs = pEntity as WorkAxis;
+		if (pWrkAxs != null)
+		{
+			isPlane = true;
+			return isPlane;
+		}
+
+		pWrkPln = pEntity as WorkPlane;
+		if (pWrkPln != null)
+		{
+			isPlane = true;
+			return isPlane;
+		}
+
+		isPlane = false;
+		return isPlane;
+	}
+
+	/// <summary>
+	/// Show a message using the appropriate message box based on the current configuration
+	/// </summary>
+	internal static int MsgBox(string message, string caption, int Flags)
+	{
+		int returnValue = 0;
+		string buffer = null;
+		string caption1 = null;
+		int length = 0;
+
+		buffer = null;
+		caption1 = null;
+
+		// Only the Inventor branch returns the dialog result. The server branch and any other
+		// configuration return 0.
+		if (InventorGlobals.IsInventor)
+		{
+			returnValue = (int)System.Windows.Forms.MessageBox.Show(message, caption);
+		}
+		else if (InventorGlobals.IsServer)
+		{
+			// Write message to stdout
+			buffer = message;
+			caption1 = caption;
+			// The banner is as wide as the longer of message and caption, capped at one less than
+			// the console width. With a 30-character message, a 10-character caption and an
+			// 80-column console it is 30; with a 120-character message it is 79.
+			length = buffer.Length > caption1.Length ? buffer.Length : caption1.Length;
+			length = length < Console.WindowWidth - 1 ? length : Console.WindowWidth - 1;
+			
+			Console.WriteLine(new string('=', length));
+			Console.WriteLine(caption1);
+			Console.WriteLine(new string('=', length));
+			
+			Console.WriteLine(buffer);
+			Console.WriteLine(new string('=', length));
+			
+		}
+
+		return returnValue;
+	}
+
+	unsafe internal static Int64 DispatchMessage(tagMSG* lpMsg)
+	{
+		return DispatchMessageW(lpMsg);
+	}
+
+	unsafe internal static int GetMessage(tagMSG* lpMsg, HWND__* hWnd, UInt32 wMsgFilterMin, UInt32 wMsgFilterMax)
+	{
+		return GetMessageW(lpMsg, hWnd, wMsgFilterMin, wMsgFilterMax);
+	}
+
+	internal static Inventor.Document GetGenericDocument(string strHandle)
+	{
+		Inventor.Document returnValue = IvxDocumentHandle.GetGenericDocument(strHandle);
+		return returnValue;
+	}
+
+	unsafe internal static bool evaluateRule(string rule, DF_type desiredType, Value* pVal, void* p, ArgList* args, Value* rv, void* reserved)
+	{
+		bool returnValue = evaluateRule(p, rule, desiredType, pVal, p, args, rv, reserved);
+		return returnValue;
+	}
+
+	unsafe internal static void evaluateRule(string rule, ref string strValue, void* p, ArgList* args, Value* rv, void* reserved)
+	{
+		evaluateRule(p, rule, ref strValue, p, args, rv, reserved);
+	}
+
+	/// <summary>
+	/// Walks up the parent chain from descendant and returns the part directly below ancestor. For
+	/// world &gt; A &gt; B &gt; C, with ancestor A and descendant C, C's parent B is not A, so the
+	/// walk steps to B; B's parent is A, so B is returned.
+	/// </summary>
+	unsafe internal static void* getUltimateAncestorUnder(void* ancestor, void* descendant)
+	{
+		void* get_partNHA_2 = null, ret;
+		do
+		{
+			get_partNHA_2 = dfk.partNHA(descendant);
+			if ((System.IntPtr)get_partNHA_2 == (System.IntPtr)ancestor)
+			{
+				ret = descendant;
+				return ret;
+			}
+			descendant = get_partNHA_2;
+		} while ((System.IntPtr)get_partNHA_2 != (System.IntPtr)dfk.worldPart());
+		ret = null;
+		return ret;
+	}
+
+	// Raises a managed exception with the given message.
+	internal static void iv_raiseError(string msg)
+	{
+		throw new InventorHostException(msg);
+	}
+
+	internal static string removeDotAtEndOfString(string refChain)
+	{
+		int rcLen = refChain.Length;
+		// Only a single trailing dot is removed, so "a.b." becomes "a.b" and "a.b.." becomes
+		// "a.b.". An empty string is returned unchanged.
+		if (rcLen != 0 && refChain[rcLen - 1] == '.')
+		{
+			refChain = refChain.Substring(0, rcLen - 1);
+		}
+		
+		string returnValue = refChain;
+		return returnValue;
+	}
+
+	unsafe internal static string iv_getPrettyRefChain(void* part)
+	{
+		string prettyRefChain;
+		string refChain = null;
+
+		// A nonzero result from refForPart keeps refChain as returned, without trimming.
+		int nrc = dfk.refForPart(part, ref refChain);
+		if (nrc != 0)
+		{
+			prettyRefChain = refChain;
+		}
+		else
+		{
+			prettyRefChain = removeDotAtEndOfString(refChain);
+		}
+
+		return prettyRefChain;
+	}
+
+	internal static bool iv_namesMatch(string name1, string name2)
+	{
+		bool returnValue;
+
+		string cName1 = null;
+		cName1 = null;
+		string cName2 = null;
+		cName2 = null;
+
+		// Both names are coerced to legal names before comparing, so two names that differ only in
+		// characters the coercion changes count as a match. Letter case is ignored as well.
+		cName1 = dfk.coerceToLegalName(name1);
+		cName2 = dfk.coerceToLegalName(name2);
+
+		returnValue = String.Equals(cName1, cName2, StringComparison.OrdinalIgnoreCase);
+		return returnValue;
+
+	}
+
+	/// <summary>
+	/// The handle string is resolved through IvHandle for ComponentOccurrence; getWorkPoint,
+	/// getWorkAxisPtr and getWorkPlanePtr rely on it for their handle overloads.
+	/// </summary>
+	unsafe internal static ComponentOccurrence iv_getComponentOccurrence(string handleStr)
+	{
+		ComponentOccurrence returnValue = null;
+		returnValue = IvHandle<ComponentOccurrence>.Get(handleStr);
+		ComponentOccurrence returnValue1 = returnValue;
+		return returnValue1;
+	}
+
+	unsafe internal static IvxAssemblyDocumentHandle iv_getAssemblyDocumentHandle(string handleStr, void* p, ArgList* args, Value* rv, void* reserved)
+	{
+		IvxAssemblyDocumentHandle returnValue = default;
+		IvHandleBase ivHandle = null;
+
+		returnValue = null;
+		ivHandle = IvHandleBase.GetHandle(handleStr);
+		// The as cast gives null when the handle is not an assembly document handle.
+		returnValue = ivHandle as IvxAssemblyDocumentHandle;
+		IvxAssemblyDocumentHandle returnValue1 = returnValue;
+		return returnValue1;
+	}
+
+	unsafe internal static AssemblyDocument iv_getAssemblyDocument(string handleStr, void* p, ArgList* args, Value* rv, void* reserved)
+	{
+		AssemblyDocument returnValue = default;
+		IvxAssemblyDocumentHandle handle = null;
+
+		returnValue = null;
+		handle = iv_getAssemblyDocumentHandle(handleStr, p, args, rv, reserved);
+		// The value from iv_getAssemblyDocumentHandle is dereferenced directly, so the handle
+		// string must refer to an assembly document.
+		returnValue = handle.InventorObject as AssemblyDocument;
+		AssemblyDocument returnValue1 = returnValue;
+		return returnValue1;
+	}
+
+
+	unsafe internal static Inventor.Document iv_getDocument(string handleStr, void* p, ArgList* args, Value* rv, void* reserved)
+	{
+		Inventor.Document returnValue = IvxDocumentHandle.GetGenericDocument(handleStr);
+		return returnValue;
+	}
+
+
+	internal static object getNativeObject(string handleStr, string name1, NativeObjectSearchScope scope)
+	{
+		string workPointName = name1;
+
+		IvHandleBase rtnObjHandle = null;
+		rtnObjHandle = null;
+		Inventor.Document doc = null;
+		doc = null;
+		object rtnObject = null;
+		PartFeature rtnPF = null;
+		ComponentOccurrence skpOccurrence = null;
+
+		rtnObjHandle = IvHandleBase.GetHandle(handleStr);
+		IvxObjectType ivxType = rtnObjHandle.ObjectType;
+
+		// The document to search depends on the handle type: an assembly handle uses its own
+		// document, and a part feature searches each participant's document before its parent
+		// definition's document. Any other handle is read as a component occurrence.
+		if (ivxType == IvxObjectType.kIvxAssemblyDocumentObject)
+		{
+			doc = rtnObjHandle.IvObject as Inventor.Document;
+		}
+		else if (ivxType == IvxObjectType.kIvxPartObject)
+		{
+			rtnPF = rtnObjHandle.IvObject as PartFeature;
+
+			foreach (ComponentOccurrence occ in rtnPF.Participants)
+			{
+				ComponentDefinition def = occ.Definition;
+				doc = def.Document as Inventor.Document;
+
+				// The first participant whose document yields a match wins; later participants are
+				// not searched.
+				rtnObject = getNativeObject(doc, name1, scope);
+				if (rtnObject != null)
+					return rtnObject;
+			}
+
+			ComponentDefinition pDef = rtnPF.Parent;
+			doc = pDef.Document as Inventor.Document;
+		}
+		else
+		{
+			skpOccurrence = iv_getComponentOccurrence(handleStr);
+			doc = skpOccurrence.Definition.Document as Inventor.Document;
+		}
+
+		rtnObject = getNativeObject(doc, name1, scope);
+		if (rtnObject != null)
+			return rtnObject;
+
+		// For occurrences with body overrides, search the edges, faces and
+		// vertices of the overriding bodies
+		if (skpOccurrence != null &&skpOccurrence.HasBodyOverride)
+		{
+			SurfaceBodies ss = skpOccurrence.SurfaceBodies;
+			if (skpOccurrence.SurfaceBodies != null)
+			{
+				foreach (SurfaceBody sb in ss)
+				{
+					rtnObject = getEdgeByName(sb.Edges, workPointName);
+					if (rtnObject != null)
+						return rtnObject;
+
+					rtnObject = getFaceByName(sb.Faces, workPointName);
+					if (rtnObject != null)
+						return rtnObject;
+
+					rtnObject = getVertexByName(sb.Vertices, workPointName);
+					if (rtnObject != null)
+						return rtnObject;
+				}
+			}
+		}
+
+		return null;
+
+	}
+
+	internal static bool isNamedEntityObject(object pObj)
+	{
+		ObjectTypeEnum otObjTp = iv_getObjectType(pObj);
+		// Only the listed object type values count as named entities; every other type returns
+		// false.
+		switch ((int)otObjTp)
+		{
+			default:
+				return false;
+			case 67119408:
+			case 67119520:
+			case 67120176:
+			case 67120288:
+			case 67120432:
+			case 67120544:
+			case 83896064:
+			case 83896176:
+			case 83898880:
+			case 83898992:
+				return true;
+		}
+	}
+
+	internal static Object getNativeObject(PartDocument doc, string name, NativeObjectSearchScope scope)
+	{
+		Object returnValue = getNativeObject(doc as Inventor.Document, name, scope);
+		return returnValue;
+	}
+
+
+	internal static Object getNativeObject(AssemblyDocument doc, string name, NativeObjectSearchScope scope)
+	{
+		Object returnValue = getNativeObject(doc as Inventor.Document, name, scope);
+		return returnValue;
+	}
+
+	/// <summary>
+	/// Search order decides which object wins when a name is shared. The order is: entities tagged
+	/// with the "Intent" Name attribute, then work points, planes and axes, then the same three
+	/// under the translated local name, then sketches, part features and iMate definitions.
+	/// </summary>
+	internal static Object getNativeObject(Inventor.Document doc, string name, NativeObjectSearchScope scope)
+	{
+		Object returnObj = null;
+		string localName = null;
+		IEnumerator enumerator = null;
+		WorkPoint pWP = null;
+		WorkPlane pWPln = null;
+		WorkAxis pWAx = null;
+		Object obj = null;
+		iMateDefinition tmpiMtDef = null;
+
+		PartFeature tmpPrtFeat = null;
+		PlanarSketch tmpSkt = null;
+		AttributeManager atrMngr = null;
+		ObjectCollection objCol = null;
+		enumerator = null;
+		obj = null;
+		pWP = null;
+		pWPln = null;
+		pWAx = null;
+		localName = null;
+		tmpSkt = null;
+		tmpPrtFeat = null;
+		tmpiMtDef = null;
+		atrMngr = doc.AttributeManager;
+		objCol = atrMngr.FindObjects("Intent", "Name", name);
+		if (objCol.Count > 0)
+		{
+			enumerator = objCol.GetEnumerator();
+			while (enumerator.MoveNext())
+			{
+				obj = enumerator.Current;
+				// A tagged object is returned only if it is one of the entity types
+				// isNamedEntityObject accepts; other tagged objects are skipped.
+				if (isNamedEntityObject(obj))
+				{
+					returnObj = obj;
+					return returnObj;
+				}
+
+			}
+		}
+
+		pWP = getWorkPoint(doc, name, scope);
+		if (pWP != null)
+		{
+			returnObj = pWP;
+			return returnObj;
+		}
+
+		pWPln = getWorkPlanePtr(doc, name, scope);
+		if (pWPln != null)
+		{
+			returnObj = pWPln;
+			return returnObj;
+		}
+
+		pWAx = getWorkAxisPtr(doc, name, scope);
+		if (pWAx != null)
+		{
+			returnObj = pWAx;
+			return returnObj;
+		}
+
+		// Parts imported from Studio translate all of the references to the
+		// orbit defaults. For example:
+		//
+		// ID.HO_OP1_ORIGIN_W
+		//
+		// becomes:
+		//
+		// ID.HO_AXIS_1
+		//
+		// That means that we won't be able to find the parameter using its native name.
+		// This is useful when running a rule model directly on an inventor part asm
+		// that was imported from Studio, since ical rules reference the native names.
+
+		localName = WorkFeatureTranslator.TranslateToLocal(name);
+
+		// The translated-name pass runs only when TranslateToLocal gives a non-empty name.
+		if (!string.IsNullOrEmpty(localName))
+		{
+			pWP = getWorkPoint(doc, localName, scope);
+			if (pWP != null)
+			{
+				returnObj = pWP;
+				return returnObj;
+			}
+
+			pWPln = getWorkPlanePtr(doc, localName, scope);
+			if (pWPln != null)
+			{
+				returnObj = pWPln;
+				return returnObj;
+			}
+
+			pWAx = getWorkAxisPtr(doc, localName, scope);
+			if (pWAx != null)
+			{
+				returnObj = pWAx;
+				return returnObj;
+			}
+		}		
+
+		tmpSkt = getSketchPtr(doc, name, scope);
+		if (tmpSkt != null)
+		{
+			returnObj = tmpSkt;
+			return returnObj;
+		}
+
+		tmpPrtFeat = getPartFeature(doc, name);
+		if (tmpPrtFeat != null)
+		{
+			returnObj = tmpPrtFeat;
+			return returnObj;
+		}
+
+		tmpiMtDef = getiMateDefinition(doc, name);
+		if (tmpiMtDef != null)
+		{
+			returnObj = tmpiMtDef;
+			return returnObj;
+		}
+
+		returnObj = null;
+		return returnObj;
+	}
+
+	internal static WorkPoint getWorkPoint(string handleStr, string workPointName, NativeObjectSearchScope scope)
+	{
+		Inventor.Document pDoc = null;
+		ComponentOccurrence comp = null;
+		pDoc = null;
+
+		comp = iv_getComponentOccurrence(handleStr);
+		pDoc = comp.Definition.Document as Inventor.Document;
+		WorkPoint returnValue = getWorkPoint(pDoc, workPointName, scope);
+		return returnValue;
+	}
+
+	internal static WorkPoint getWorkPoint(Inventor.Document oDoc, string workPointName, NativeObjectSearchScope scope)
+	{
+		WorkPoints wrkPts = null;
+		WorkPoint pWrkPnt = null;
+		WorkPoint pWrkPnt2 = null;
+		AssemblyComponentDefinition asmCD = null;
+		AssemblyDocument asm = null;
+		PartComponentDefinition prtCD = null;
+		PartDocument prt = null;
+		Inventor.FlatPattern oFlat = null;
+		prtCD = null;
+		asmCD = null;
+		asm = null;
+		prt = null;
+		wrkPts = null;
+		pWrkPnt = null;
+		pWrkPnt2 = null;
+		oFlat = null;
+		// The model is searched before the flat pattern, so a model work point hides a
+		// flat-pattern work point of the same name. Any document that is not a part is treated as
+		// an assembly.
+		if (scope.SearchModel())
+		{
+			if (oDoc.DocumentType == DocumentTypeEnum.kPartDocumentObject)
+			{
+				prt = oDoc as PartDocument;
+				prtCD = prt.ComponentDefinition;
+				wrkPts = prtCD.WorkPoints;
+			}
+			else
+			{
+				asm = oDoc as AssemblyDocument;
+				asmCD = asm.ComponentDefinition;
+				wrkPts = asmCD.WorkPoints;
+			}
+
+			pWrkPnt2 = getWorkPointFromWorkPoints(wrkPts, workPointName);
+			if (pWrkPnt2 != null)
+			{
+				pWrkPnt = pWrkPnt2;
+				return pWrkPnt;
+			}
+		}
+
+		if (scope.SearchFlatPattern())
+		{
+			// When the flat-pattern search runs but the document has no flat pattern, pWrkPnt2 is
+			// still null from the model search, so null is returned.
+			oFlat = CSheetMetal.GetFlatPattern(oDoc);
+			if (oFlat != null)
+			{
+				pWrkPnt2 = getWorkPointFromWorkPoints(oFlat.WorkPoints, workPointName);
+			}
+		}
+
+		pWrkPnt = pWrkPnt2;
+		return pWrkPnt;
+	}
+
+	internal static WorkAxis getWorkAxisPtr(string handleStr, string workAxisName, NativeObjectSearchScope scope)
+	{
+		Inventor.Document pDoc = null;
+		ComponentOccurrence comp = null;
+
+		pDoc = null;
+
+		comp = iv_getComponentOccurrence(handleStr);
+		pDoc = comp.Definition.Document as Inventor.Document;
+
+		WorkAxis returnValue = getWorkAxisPtr(pDoc, workAxisName, scope);
+		return returnValue;
+	}
+
+	internal static WorkAxis getWorkAxisFromWorkAxes(WorkAxes oWorkAxes, string workAxisName)
+	{
+		IEnumerator enumerator = null;
+		WorkAxis wrkAxsCol = null;
+		WorkAxis returnValue = null;
+		string localName = null;
+		localName = null;
+
+		enumerator = oWorkAxes.GetEnumerator();
+		while (enumerator.MoveNext())
+		{
+			wrkAxsCol = (WorkAxis)enumerator.Current;
+			// Names are compared ignoring case. If there is no direct match, the name is
+			// translated to its local form and the search runs again under that name.
+			if (string.Equals(workAxisName, wrkAxsCol.Name, StringComparison.OrdinalIgnoreCase))
+			{
+				returnValue = wrkAxsCol;
+				return returnValue;
+			}
+		}
+
+		localName = WorkFeatureTranslator.TranslateToLocal(workAxisName);
+		if (!string.IsNullOrEmpty(localName))
+		{
+			returnValue = getWorkAxisFromWorkAxes(oWorkAxes, localName);
+		}
+		else
+		{
+			returnValue = null;
+		}
+
+		return returnValue;
+	}
+
+	internal static WorkAxis getWorkAxisPtr(Inventor.Document oDoc, string workAxisName, NativeObjectSearchScope scope)
+	{
+		WorkAxes wrkAxes = null;
+		WorkAxis pWrkAxs = null;
+		WorkAxis pWrkAxs2 = null;
+		AssemblyComponentDefinition asmCD = null;
+		AssemblyDocument  asm = null;
+		PartComponentDefinition prtCD = null;
+		PartDocument  prt = null;
+		Inventor.FlatPattern oFlat = null;
+		prtCD = null;
+		asmCD = null;
+		asm = null;
+		prt = null;
+		wrkAxes = null;
+		pWrkAxs = null;
+		pWrkAxs2 = null;
+		oFlat = null;
+		// This follows the same model-then-flat-pattern order as getWorkPoint, and non-part
+		// documents are treated as assemblies.
+		if (scope.SearchModel())
+		{
+			if (oDoc.DocumentType == DocumentTypeEnum.kPartDocumentObject)
+			{
+				prt = oDoc as PartDocument;
+				prtCD = prt.ComponentDefinition;
+				wrkAxes = prtCD.WorkAxes;
+			}
+			else
+			{
+				asm = oDoc as AssemblyDocument;
+				asmCD = asm.ComponentDefinition;
+				wrkAxes = asmCD.WorkAxes;
+			}
+
+			pWrkAxs2 = getWorkAxisFromWorkAxes(wrkAxes, workAxisName);
+			if (pWrkAxs2 != null)
+			{
+				pWrkAxs = pWrkAxs2;
+				return pWrkAxs;
+			}
+		}
+
+		if (scope.SearchFlatPattern())
+		{
+			oFlat = CSheetMetal.GetFlatPattern(oDoc);
+			if (oFlat != null)
+			{
+				pWrkAxs2 = getWorkAxisFromWorkAxes(oFlat.WorkAxes, workAxisName);
+			}
+		}
+
+		pWrkAxs = pWrkAxs2;
+		return pWrkAxs;
+	}
+
+	internal static WorkPlane getWorkPlanePtr(string handleStr, string workPlaneName, NativeObjectSearchScope scope)
+	{
+		Inventor.Document pDoc = null;
+		ComponentOccurrence comp = null;
+
+		pDoc = null;
+
+		comp = iv_getComponentOccurrence(handleStr);
+		pDoc = comp.Definition.Document as Inventor.Document;
+
+		WorkPlane returnValue = getWorkPlanePtr(pDoc, workPlaneName, scope);
+		return returnValue;
+	}
+
+	internal static WorkPlane getWorkPlanePtr(Inventor.Document oDoc, string workPlaneName, NativeObjectSearchScope scope)
+	{
+		WorkPlanes wrkPlnes = null;
+		WorkPlane pWrkPln = null;
+		WorkPlane pWrkPln2 = null;
+		AssemblyComponentDefinition asmCD = null;
+		AssemblyDocument asm = null;
+		PartComponentDefinition prtCD = null;
+		PartDocument prt = null;
+		FlatPattern oFlat = null;
+
+
+		prtCD = null;
+		asmCD = null;
+		asm = null;
+		prt = null;
+		wrkPlnes = null;
+		pWrkPln = null;
+		pWrkPln2 = null;
+		oFlat = null;
+		// This uses the same model-then-flat-pattern order as the work point and work axis
+		// lookups.
+		if (scope.SearchModel())
+		{
+			if (oDoc.DocumentType == DocumentTypeEnum.kPartDocumentObject)
+			{
+				prt = oDoc as PartDocument;
+				prtCD = prt.ComponentDefinition;
+				wrkPlnes = prtCD.WorkPlanes;
+			}
+			else
+			{
+				asm = oDoc as AssemblyDocument;
+				asmCD = asm.ComponentDefinition;
+				wrkPlnes = asmCD.WorkPlanes;
+			}
+
+			pWrkPln2 = getWorkPlaneFromWorkPlanes(wrkPlnes, workPlaneName);
+			if (pWrkPln2 != null)
+			{
+				pWrkPln = pWrkPln2;
+				return pWrkPln;
+			}
+		}
+
+		if (scope.SearchFlatPattern())
+		{
+			oFlat = CSheetMetal.GetFlatPattern(oDoc);
+			if (oFlat != null)
+			{
+				pWrkPln2 = getWorkPlaneFromWorkPlanes(oFlat.WorkPlanes, workPlaneName);
+			}
+		}
+
+		pWrkPln = pWrkPln2;
+		return pWrkPln;
+	}
+
+	internal static PlanarSketch getSketchFromCollection(PlanarSketches sketches, string name)
+	{
+		IEnumerator enumerator = null;
+		PlanarSketch aSkt = null;
+
+		enumerator = sketches.GetEnumerator();
+		while (enumerator.MoveNext())
+		{
+			aSkt = (PlanarSketch)enumerator.Current;
+			// The first sketch whose name matches, ignoring case, is returned. Sketch names are
+			// not translated.
+			if (string.Equals(name, aSkt.Name, StringComparison.OrdinalIgnoreCase))
+			{
+				PlanarSketch returnValue = aSkt;
+				return returnValue;
+			}
+		}
+
+		return null;
+	}
+
+	internal static PlanarSketch getSketchPtr(Inventor.Document oDoc, string name, NativeObjectSearchScope scope)
+	{
+		PlanarSketches pSkts = null;
+		PlanarSketch pSkt = null;
+		PlanarSketch pSkt2 = null;
+		AssemblyDocument asm = null;
+		PartDocument part = null;
+		Inventor.FlatPattern oFlat = null;
+		pSkts = null;
+		asm = null;
+		pSkt = null;
+		part = null;
+		oFlat = null;
+
+		if (scope.SearchModel())
+		{
+			// Unlike the work feature lookups, only part and assembly documents supply a sketch
+			// collection here; for other types pSkts stays null when it is passed on.
+			switch (oDoc.DocumentType)
+			{
+				default:
+					break;
+				case DocumentTypeEnum.kPartDocumentObject:
+					part = oDoc as PartDocument;
+					pSkts = part.ComponentDefinition.Sketches;
+					break;
+				case DocumentTypeEnum.kAssemblyDocumentObject:
+					asm = oDoc as AssemblyDocument;
+					pSkts = asm.ComponentDefinition.Sketches;
+					break;
+			}
+
+			pSkt2 = getSketchFromCollection(pSkts, name);
+			if (pSkt2 != null)
+			{
+				pSkt = pSkt2;
+				return pSkt;
+			}
+
+		}
+
+		if (scope.SearchFlatPattern())
+		{
+			oFlat = CSheetMetal.GetFlatPattern(oDoc);
+			if (oFlat != null)
+			{
+				pSkt2 = getSketchFromCollection(oFlat.Sketches, name);
+			}
+		}
+
+		pSkt = pSkt2;
+		return pSkt;
+	}
+}
