@@ -19,7 +19,7 @@ namespace Autodesk.Intent
         internal Argument(MethodFunctionArgument methodArgument)
         {
             _Name = methodArgument._Name;
-            _DataType = methodArgument._DataType;
+            _DataType = DataTypeConverter.FromIntent(methodArgument._DataType);
             _ArgumentKind = methodArgument._ArgumentKind;
             _DefaultArgumentSource = methodArgument._DefaultArgumentSource;
         }

@@ -1,5 +1,4 @@
 using Autodesk.Intent.Kernel;
-using DFLocalizedStrings = Autodesk.Intent.Language.DFLocalizedStrings;
 
 namespace Autodesk.Intent
 {

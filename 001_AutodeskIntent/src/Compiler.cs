@@ -1,7 +1,6 @@
 using Autodesk.Intent.Kernel;
 using Autodesk.Intent.Language;
 using DFKWrap = Autodesk.Intent.Kernel.DFKWrapper;
-using Autodesk.Intent.Kernel.DOM;
 
 namespace Autodesk.Intent
 {

@@ -34,7 +34,7 @@ namespace Autodesk.Intent
         {
             DFKStatus dfkStatus = DFKWrapper.GetDesignStatus(d.Name);
 
-            if (dfkStatus == DFKStatus.Ok)
+            if (dfkStatus == DFKStatus.OK)
             {
                 d.Status = DesignStatus.OK;
             }
@@ -989,15 +989,15 @@ namespace Autodesk.Intent
                                                            String msg;
                                                            // The source declared a different design name, which
                                                            // is refused rather than renaming the design.
-                                                           if (result == DfUpdate.RenamedDesignNot)
+                                                           if (result == DfUpdate.DesignRename)
                                                            {
                                                                msg = string.Format(Resources.AttemptToRenameDesign0ByChangedSource, this.Name);
                                                                throw new InvalidOperationException(msg);
                                                            }
                                                            // Any result other than AllSame marks the design
                                                            // modified.
-                                                           CompileResult ret = result;
-                                                           if (ret != CompileResult.AllSame)
+                                                           CompileResult ret = (CompileResult)result;
+                                                           if (ret != CompileResult.None)
                                                            {
                                                                IsModified = true;
                                                            }

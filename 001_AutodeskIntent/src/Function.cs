@@ -56,7 +56,7 @@ namespace Autodesk.Intent
         private static void CheckFunctionStatus(Function f)
         {
             var status = DFKWrapper.GetFunctionStatus(f.Name);
-            if (status != DFKStatus.Success)
+            if (status != DFKStatus.OK)
                 f.Status = FunctionStatus.Error;
             else
                 f.Status = FunctionStatus.OK;
@@ -309,7 +309,7 @@ namespace Autodesk.Intent
         {
             get
             {
-                return DFKWrapper.FunctionReturnType(this._Name);
+                return DataTypeConverter.FromIntent(DFKWrapper.FunctionReturnType(this._Name));
             }
         }
 

@@ -1,7 +1,6 @@
 using System;
 using Autodesk.Intent.Kernel;
 using Autodesk.Intent.Properties;
-using DataStreamNamespace;
 
 namespace Autodesk.Intent
 {

@@ -32,7 +32,11 @@ namespace Autodesk.Intent
         /// The numbers need not match the kernel enum; conversion goes through DataTypeConverter by
         /// name, not by casting.
         /// </summary>
-        User = 2048
+        User = 2048,
+        Design = 4096,
+        World = 8192,
+        /// <summary>Deprecated; no value converts to it.</summary>
+        Symbol = 16384
     }
 
     /// <summary>

@@ -67,11 +67,11 @@ namespace Autodesk.Intent
                 // If no value, default to Empty
                 valueArg = new Value();
             }
-            if (valueArg.DataType == DataType.DataTypeF)
+            if (valueArg.DataType == DataType.Frame)
             {
                 return false;
             }
-            if (valueArg.DataType == DataType.DataTypeV)
+            if (valueArg.DataType == DataType.List)
             {
                 Value[] values = (Value[])valueArg;
                 foreach (Value v in values)

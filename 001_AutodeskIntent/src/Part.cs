@@ -123,7 +123,7 @@ namespace Autodesk.Intent
         public PartsEnumerator GetSubParts(string ruleName)
         {
             Value childVal = this[ruleName];
-            if (childVal.CanConvertTo(DataType.DataTypeV))
+            if (childVal.CanConvertTo(DataType.List))
             {
                 Value[] vals = (Value[])childVal;
                 return new PartsEnumerator(vals);
@@ -550,7 +550,7 @@ namespace Autodesk.Intent
         internal void SetSlot(string ruleName, Value slotValue)
         {
             // Only string values are accepted; anything else throws before the kernel is touched.
-            if (slotValue.DataType != DataType.DataTypeS)
+            if (slotValue.DataType != DataType.String)
             {
                 throw new InvalidOperationException("slotValue must be a string value");
             }

@@ -116,7 +116,7 @@ namespace Autodesk.Intent
 			get
 			{
                 // Bit 32 of the flags marks a dynamic rule.
-                return (_ruleInfo.Flags & 32) != 0;
+                return ((int)_ruleInfo.Flags & 32) != 0;
 			}
 		}
 
@@ -261,7 +261,7 @@ namespace Autodesk.Intent
                             // Reading the rule on the part evaluates it, so deletion can trigger
                             // evaluation.
                             Value v = _part[this.Name];
-                            if (v.CanConvertTo(Autodesk.Intent.DataType.PART))
+                            if (v.CanConvertTo(Autodesk.Intent.DataType.Part))
                             {
                                 Part thePart = (Part)v;
                                 // A dynamic child part has its own dynamic rules removed first,

@@ -63,7 +63,7 @@ namespace Autodesk.Intent
         {
             get
             {
-                return this.GetFlagState(Intent.Kernel.RuleFlags.ChildGroup);
+                return this.GetFlagState(Intent.Kernel.RuleFlags.ChildList);
             }
         }
 

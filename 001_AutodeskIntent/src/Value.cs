@@ -67,7 +67,7 @@ namespace Autodesk.Intent
             {
                 // Only a value already typed as PART converts; no conversion from other types is
                 // attempted.
-                if (DataType == DataType.PART)
+                if (DataType == DataType.Part)
                 {
                     return (Part) AnObject;
                 }
@@ -78,7 +78,7 @@ namespace Autodesk.Intent
             }
             set
             {
-                DataType = DataType.PART;
+                DataType = DataType.Part;
                 AnObject = value;
             }
         }
@@ -143,13 +143,13 @@ namespace Autodesk.Intent
             {
                 // An INTEGER value widens to double on read, so a value set from 3 reads back as
                 // 3.0; the setter always stores NUMBER.
-                if (DataType == DataType.INTEGER)
+                if (DataType == DataType.Integer)
                 {
                     // The stored object is a boxed int, so it must be unboxed as int before
                     // widening; unboxing straight to double would throw.
                     return (int)AnObject;
                 }
-                else if (DataType == DataType.NUMBER)
+                else if (DataType == DataType.Number)
                 {
                     return (double)AnObject;
                 }
@@ -160,7 +160,7 @@ namespace Autodesk.Intent
             }
             set
             {
-                DataType = DataType.NUMBER;
+                DataType = DataType.Number;
                 AnObject = value;
             }
         }
@@ -273,35 +273,35 @@ namespace Autodesk.Intent
             // always true because every value can be formatted as a string.
             switch (dataType)
             {
-                case DataType.NONE:
-                    return this.DataType == DataType.NONE;
-                case DataType.SYMBOL:
+                case DataType.NoValue:
+                    return this.DataType == DataType.NoValue;
+                case DataType.Symbol:
                     // SYMBOL is a deprecated type - if we try to convert it does no good
                     return false;
-                case DataType.TEXT:
+                case DataType.String:
                     return true;
-                case DataType.BOOLEAN:
-                    return this.DataType == DataType.BOOLEAN;
-                case DataType.INTEGER:
-                    return this.DataType == DataType.INTEGER;
-                case DataType.LIST:
-                    return this.DataType == DataType.LIST;
-                case DataType.NUMBER:
+                case DataType.Boolean:
+                    return this.DataType == DataType.Boolean;
+                case DataType.Integer:
+                    return this.DataType == DataType.Integer;
+                case DataType.List:
+                    return this.DataType == DataType.List;
+                case DataType.Number:
                     // NUMBER accepts INTEGER as well, since the number getter widens integers; the
                     // reverse is false.
-                    return this.DataType == DataType.NUMBER || this.DataType == DataType.INTEGER;
-                case DataType.POINT:
-                    return this.DataType == DataType.POINT;
-                case DataType.VECTOR:
-                    return this.DataType == DataType.VECTOR;
-                case DataType.FRAME:
-                    return this.DataType == DataType.FRAME;
-                case DataType.NAME:
-                    return this.DataType == DataType.NAME;
-                case DataType.PART:
-                    return this.DataType == DataType.PART;
-                case DataType.USER:
-                    return this.DataType == DataType.USER;
+                    return this.DataType == DataType.Number || this.DataType == DataType.Integer;
+                case DataType.Point:
+                    return this.DataType == DataType.Point;
+                case DataType.Vector:
+                    return this.DataType == DataType.Vector;
+                case DataType.Frame:
+                    return this.DataType == DataType.Frame;
+                case DataType.Name:
+                    return this.DataType == DataType.Name;
+                case DataType.Part:
+                    return this.DataType == DataType.Part;
+                case DataType.User:
+                    return this.DataType == DataType.User;
             }
             // Types not listed, including CSHARP, never convert, so two CSHARP values are never
             // equal under ==.
@@ -333,10 +333,10 @@ namespace Autodesk.Intent
             {
                 switch (v1.DataType)
                 {
-                    case DataType.NONE:
+                    case DataType.NoValue:
                         return true;
 
-                    case DataType.TEXT:
+                    case DataType.String:
                         // Text is compared through the implicit string conversion, which is
                         // ToString.
                         string sa = (string)v1;
@@ -345,19 +345,19 @@ namespace Autodesk.Intent
                         // "ABC".
                         return CompareStrings(sa, sb);
 
-                    case DataType.BOOLEAN:
+                    case DataType.Boolean:
                         bool ba = (bool)v1;
                         bool bb = (bool)v2;
                         return (ba == bb);
 
-                    case DataType.INTEGER:
+                    case DataType.Integer:
                         double ia = (double)(int)v1;
                         double ib = (double)(int)v2;
                         // Integers go through the same approximate double test as numbers, keeping
                         // both paths consistent.
                         return Kernel.Conversion.IsEqual(ia, ib);
 
-                    case DataType.LIST:
+                    case DataType.List:
                         Value[] lista = (Value[])v1;
                         Value[] listb = (Value[])v2;
                         // if both are null, good.
@@ -395,39 +395,39 @@ namespace Autodesk.Intent
                         // At this point, the lists are equal.
                         return true;
 
-                    case DataType.NUMBER:
+                    case DataType.Number:
                         // NUMBER is very difficult due to rounding issues. So we
                         // will test them with an approximate equality test.
                         double na = (double)(double)v1;
                         double nb = (double)(double)v2;
                         return Kernel.Conversion.IsEqual(na, nb);
 
-                    case DataType.POINT:
+                    case DataType.Point:
                         Point pa = (Point)v1;
                         Point pb = (Point)v2;
                         return pa == pb;
 
-                    case DataType.VECTOR:
+                    case DataType.Vector:
                         Vector veca = (Vector)v1;
                         Vector vecb = (Vector)v2;
                         return veca == vecb;
 
-                    case DataType.FRAME:
+                    case DataType.Frame:
                         Frame fa = (Frame)v1;
                         Frame fb = (Frame)v2;
                         return fa == fb;
 
-                    case DataType.NAME:
+                    case DataType.Name:
                         Name Na = (Name)v1;
                         Name Nb = (Name)v2;
                         return Na == Nb;
 
-                    case DataType.PART:
+                    case DataType.Part:
                         Part pa1 = (Part)v1;
                         Part pb1 = (Part)v2;
                         return pa1 == pb1;
 
-                    case DataType.USER:
+                    case DataType.User:
                         UserValue uv1 = (UserValue)v1;
                         UserValue uv2 = (UserValue)v2;
                         return uv1 == uv2;
@@ -437,8 +437,8 @@ namespace Autodesk.Intent
             else
             {
                 // Number and Integer
-                if ((v1.DataType == DataType.NUMBER && v2.DataType == DataType.INTEGER) ||
-                    (v2.DataType == DataType.NUMBER && v1.DataType == DataType.INTEGER))
+                if ((v1.DataType == DataType.Number && v2.DataType == DataType.Integer) ||
+                    (v2.DataType == DataType.Number && v1.DataType == DataType.Integer))
                 {
                     double na = (double)(double)v1;
                     double nb = (double)(double)v2;
@@ -446,7 +446,7 @@ namespace Autodesk.Intent
                     // are equal.
                     return Kernel.Conversion.IsEqual(na, nb);
                 }
-                else if (v1.DataType == DataType.NAME && v2.DataType == DataType.TEXT)
+                else if (v1.DataType == DataType.Name && v2.DataType == DataType.String)
                 {
                     Name pa1 = (Name)v1;
                     string sb = (string)v2;
@@ -454,7 +454,7 @@ namespace Autodesk.Intent
                     // culture.
                     return CompareStrings(pa1.NameStr, sb);
                 }
-                else if (v2.DataType == DataType.NAME && v1.DataType == DataType.TEXT)
+                else if (v2.DataType == DataType.Name && v1.DataType == DataType.String)
                 {
                     string sa = (string)v1;
                     Name pb1 = (Name)v2;
@@ -567,7 +567,7 @@ namespace Autodesk.Intent
         /// <returns></returns>
         public System.Collections.IList ToIList()
         {
-            if (DataType == DataType.LIST)
+            if (DataType == DataType.List)
             {
                 // Only the raw payloads of the elements are returned, so nested lists come back as
                 // Value arrays rather than ILists.
@@ -596,7 +596,7 @@ namespace Autodesk.Intent
         {
             // The type is set before the elements are converted, so if a conversion throws the
             // value is left as LIST with the old payload.
-            DataType = DataType.LIST;
+            DataType = DataType.List;
 
             // A null list throws here, on reading Count.
             List<Value> l = new List<Value>(iList.Count);
@@ -634,7 +634,7 @@ namespace Autodesk.Intent
         {
             get
             {
-                if (DataType == DataType.LIST)
+                if (DataType == DataType.List)
                 {
                     return (Value[])AnObject;
                 }
@@ -645,7 +645,7 @@ namespace Autodesk.Intent
             }
             set
             {
-                DataType = DataType.LIST;
+                DataType = DataType.List;
                 // The array is stored by reference; the caller's later changes to it are seen by
                 // this value.
                 AnObject = DeepCopyList(value);
@@ -753,7 +753,7 @@ namespace Autodesk.Intent
         {
             get
             {
-                if (DataType == DataType.INTEGER)
+                if (DataType == DataType.Integer)
                 {
                     // Only INTEGER reads back as int; a NUMBER is not narrowed and throws.
                     return (int)AnObject;
@@ -765,7 +765,7 @@ namespace Autodesk.Intent
             }
             set
             {
-                DataType = DataType.INTEGER;
+                DataType = DataType.Integer;
                 AnObject = value;
             }
         }
@@ -828,7 +828,7 @@ namespace Autodesk.Intent
         {
             get
             {
-                if (DataType == DataType.USER)
+                if (DataType == DataType.User)
                 {
                     return (UserValue) AnObject;
                 }
@@ -839,7 +839,7 @@ namespace Autodesk.Intent
             }
             set
             {
-                DataType = DataType.USER;
+                DataType = DataType.User;
                 AnObject = value;
             }
         }
@@ -902,7 +902,7 @@ namespace Autodesk.Intent
         {
             get
             {
-                if (DataType == DataType.NAME)
+                if (DataType == DataType.Name)
                 {
                     return (Name)AnObject;
                 }
@@ -913,7 +913,7 @@ namespace Autodesk.Intent
             }
             set
             {
-                DataType = DataType.NAME;
+                DataType = DataType.Name;
                 AnObject = value;
             }
         }
@@ -947,7 +947,7 @@ namespace Autodesk.Intent
         {
             get
             {
-                if (DataType == DataType.CSHARP)
+                if (DataType == DataType.Object)
                 {
                     return AnObject;
                 }
@@ -958,7 +958,7 @@ namespace Autodesk.Intent
             }
             set
             {
-                DataType = DataType.CSHARP;
+                DataType = DataType.Object;
                 AnObject = value;
             }
         }
@@ -1020,7 +1020,7 @@ namespace Autodesk.Intent
             set
             {
                 // The argument is ignored; setting always clears this value to NoValue.
-                DataType = DataType.NONE;
+                DataType = DataType.NoValue;
                 AnObject = null;
             }
         }
@@ -1074,7 +1074,7 @@ namespace Autodesk.Intent
         {
             get
             {
-                if (DataType == DataType.FRAME)
+                if (DataType == DataType.Frame)
                 {
                     return (Frame) AnObject;
                 }
@@ -1085,7 +1085,7 @@ namespace Autodesk.Intent
             }
             set
             {
-                DataType = DataType.FRAME;
+                DataType = DataType.Frame;
                 AnObject = value;
             }
         }
@@ -1141,7 +1141,7 @@ namespace Autodesk.Intent
         public void SetFromString(string s)
         {
             // A null string is stored as TEXT with a null payload, which then formats as null.
-            DataType = DataType.TEXT;
+            DataType = DataType.String;
             AnObject = s;
         }
 
@@ -1168,42 +1168,42 @@ namespace Autodesk.Intent
         {
             switch (DataType)
             {
-                case DataType.NONE:
+                case DataType.NoValue:
                     return "NoValue";
-                case DataType.BOOLEAN:
+                case DataType.Boolean:
                     if ((bool)AnObject == false)
                         return "False";
                     else
                         return "True";
-                case DataType.PART:
+                case DataType.Part:
                     // A part is shown by its reference chain.
                     return ((Part)AnObject).RefChain.ToString();
-                case DataType.USER:
+                case DataType.User:
                     return ((UserValue)AnObject).ToString();
-                case DataType.NAME:
+                case DataType.Name:
                     return ((Name)AnObject).ToString();
-                case DataType.TEXT:
+                case DataType.String:
                     return (string)AnObject;
-                case DataType.LIST:
+                case DataType.List:
                     // Display lists use the separator from the options, so the output can differ
                     // between settings.
                     return CreateStringList(
                         (Value v) => { return v.ToString(); },
                         IntentAPI.Instance.Options.ListSeparator
                     );
-                case DataType.INTEGER:
+                case DataType.Integer:
                     return ((Int32)AnObject).ToString();
-                case DataType.NUMBER:
+                case DataType.Number:
                     // Numbers are formatted through the options, so the display can depend on
                     // them.
                     return IntentAPI.Instance.Options.ToString( (double)AnObject );
-                case DataType.POINT:
+                case DataType.Point:
                     return ((Point)AnObject).ToString();
-                case DataType.VECTOR:
+                case DataType.Vector:
                     return ((Vector)AnObject).ToString();
-                case DataType.FRAME:
+                case DataType.Frame:
                     return ((Frame)AnObject).ToString();
-                case DataType.CSHARP:
+                case DataType.Object:
                     return AnObject.ToString();
                 default:
                     // Types without a case here, such as SYMBOL, show as an empty string.
@@ -1215,33 +1215,33 @@ namespace Autodesk.Intent
         {
             switch( DataType )
             {
-                case DataType.BOOLEAN:
-                case DataType.NONE:
-                case DataType.PART:
-                case DataType.USER:
+                case DataType.Boolean:
+                case DataType.NoValue:
+                case DataType.Part:
+                case DataType.User:
                     return ToString();
-                case DataType.TEXT:
+                case DataType.String:
                     // Text is quoted and embedded quotes doubled, e.g. say "hi" becomes "say
                     // ""hi""" in quotes.
                     return "\"" + ((string)AnObject).Replace("\"", "\"\"") + "\"";
-                case DataType.NAME:
+                case DataType.Name:
                     return ((Name)AnObject).ToFormula();
-                case DataType.INTEGER:
+                case DataType.Integer:
                     return ((Int32)AnObject).ToString();
-                case DataType.LIST:
+                case DataType.List:
                     return CreateStringList(
                         (Value v) => { return v.ToFormula(); },
                         ","
                     );
-                case DataType.NUMBER:
+                case DataType.Number:
                     return IntentAPI.Instance.Options.ToFormula( (double)AnObject );
-                case DataType.POINT:
+                case DataType.Point:
                     return ((Point)AnObject).ToFormula();
-                case DataType.VECTOR:
+                case DataType.Vector:
                     return ((Vector)AnObject).ToFormula();
-                case DataType.FRAME:
+                case DataType.Frame:
                     return ((Frame)AnObject).ToFormula();
-                case DataType.CSHARP:
+                case DataType.Object:
                     // Opaque objects are wrapped in angle brackets.
                     return "<" + AnObject.ToString() + ">";
                 default:
@@ -1302,7 +1302,7 @@ namespace Autodesk.Intent
         {
             get
             {
-                if (DataType == DataType.BOOLEAN)
+                if (DataType == DataType.Boolean)
                 {
                     return (bool)AnObject;
                 }
@@ -1313,7 +1313,7 @@ namespace Autodesk.Intent
             }
             set
             {
-                DataType = DataType.BOOLEAN;
+                DataType = DataType.Boolean;
                 AnObject = value;
             }
         }
@@ -1372,7 +1372,7 @@ namespace Autodesk.Intent
         {
             get
             {
-                if (DataType == DataType.POINT)
+                if (DataType == DataType.Point)
                 {
                     return (Point)AnObject;
                 }
@@ -1383,7 +1383,7 @@ namespace Autodesk.Intent
             }
             set
             {
-                DataType = DataType.POINT;
+                DataType = DataType.Point;
                 AnObject = value;
             }
         }
@@ -1443,7 +1443,7 @@ namespace Autodesk.Intent
         {
             get
             {
-                if (DataType == DataType.VECTOR)
+                if (DataType == DataType.Vector)
                 {
                     return (Vector)AnObject;
                 }
@@ -1454,7 +1454,7 @@ namespace Autodesk.Intent
             }
             set
             {
-                DataType = DataType.VECTOR;
+                DataType = DataType.Vector;
                 AnObject = value;
             }
         }

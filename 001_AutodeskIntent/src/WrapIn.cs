@@ -1,5 +1,6 @@
 using System;
 using System.Reflection;
+using Autodesk.Intent.Kernel;
 
 namespace Autodesk.Intent
 {

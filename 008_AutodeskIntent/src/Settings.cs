@@ -323,6 +323,10 @@ namespace Autodesk.Intent
                         PathUtil.EnsurePathExists(ret);
                         return ret;
                     }
+                case FolderType.installLog:
+                    {
+                        return GetFolderPath(FolderType.AppTemp);
+                    }
                 case FolderType.CommonAppData:
                     {
                         string ret = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);

@@ -75,4 +75,31 @@ class LM_table {
   public void DeleteName(uint tName) {
     allEntries__m.Remove(tName);
   }
+  /// <summary>
+  /// Adds the names that a compiled (.ikb) file holds: designs for filter 2, functions otherwise.
+  /// </summary>
+  public unsafe int collectBinary(string path, uint filter) {
+    _iobuf* stream = null;
+    iCharacterEncodingType encoding;
+    uint* designNames = null, functionNames = null;
+    long* designLocs = null, functionLocs = null;
+    char* file = NativeKernelBridge.StrDup(path);
+    char* mode = NativeKernelBridge.StrDup("rb");
+    int result = NativeKernelBridge.openFile(file, mode, &stream, &encoding);
+    if (result == 0) {
+      result = NativeKernelBridge.readBinaryNames(stream, &designNames, &designLocs, &functionNames, &functionLocs);
+      NativeKernelBridge.closeStream(stream);
+    }
+    if (result == 0) {
+      for (uint* name = (filter == 2u ? designNames : functionNames); name != null && *name != 0; name++)
+        addEntry(*name, path);
+    }
+    NativeKernelBridge.free(designNames);
+    NativeKernelBridge.free(functionNames);
+    NativeKernelBridge.free(designLocs);
+    NativeKernelBridge.free(functionLocs);
+    NativeKernelBridge.free(file);
+    NativeKernelBridge.free(mode);
+    return result;
+  }
 }

@@ -52,4 +52,12 @@ class LM_table_entry {
     }
   }
 
+  /// <summary>
+  /// Writes each annotation as name = value to the debug output.
+  /// </summary>
+  public void DebugDumpAnnotations() {
+    foreach (KeyValuePair<uint, string> pair in annotations__m)
+      System.Diagnostics.Debug.WriteLine(string.Format("  {0} = {1}", new TokenID((int)pair.Key).AsString, pair.Value));
+  }
+
 }

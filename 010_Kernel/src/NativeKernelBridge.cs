@@ -429,6 +429,12 @@ public static partial class NativeKernelBridge {
         int a = Module1.dfk_desGetAllAnnotations(d, keysAndValues_out, nKeys);
         return a;
     }
+    public static unsafe int desAddAnnotation(iDesign* d, uint name, string value) {
+        fixed (char* v = value) {
+            int a = Module1.dfk_desAddAnnotation(d, name, v);
+            return a;
+        }
+    }
     public static unsafe int desGetCategoryOrder(iDesign* d, char* first, char* last, char*** categories_out) {
         int a = Module1.dfk_desGetCategoryOrder(d, first, last, categories_out);
         return a;
@@ -1072,6 +1078,12 @@ public static partial class NativeKernelBridge {
         char* a = Module1.dfk_strdup(str);
         return a;
     }
+    public static unsafe char* StrDup(string str) {
+        fixed (char* s = str) {
+            char* a = Module1.dfk_strdup(s);
+            return a;
+        }
+    }
 
     // kernel_type
     [return: MarshalAs(UnmanagedType.U1)]
@@ -1297,6 +1309,11 @@ public static partial class NativeKernelBridge {
     }
     public static void clearErrorMessage() {
         Module1.dfk_clearErrorMessage();
+    }
+    public static unsafe void EPrintf(string message) {
+        fixed (char* m = message) {
+            Module1.dfk_EPrintf(m);
+        }
     }
     public static unsafe int appendErrorMessage(char* msg) {
         int a = Module1.dfk_appendErrorMessage(msg);
@@ -1957,6 +1974,15 @@ public static partial class NativeKernelBridge {
         }
         [param: MarshalAs(UnmanagedType.U1)]
         set { _isShuttingDown = value; }
+    }
+
+    public static Autodesk.Intent.ValueBase DupValueBase(Autodesk.Intent.ValueBase val) {
+        Autodesk.Intent.ValueBase a = Module1.DupValueBase(val);
+        return a;
+    }
+    public static unsafe Autodesk.Intent.ValueBase CreateItem(Value* val, [MarshalAs(UnmanagedType.U1)] bool deep) {
+        Autodesk.Intent.ValueBase a = Module1.CreateItem(val, deep);
+        return a;
     }
 
     // Deep copy a mlist

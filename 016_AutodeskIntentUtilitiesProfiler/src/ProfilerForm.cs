@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.IO;
-using Autodesk.Intent.Utils.LookAndFeel;
+using static Autodesk.Intent.Utils.LookAndFeel;
 using System.Globalization;
 
 namespace Autodesk.Intent.Utilities.Profiler
@@ -474,7 +474,7 @@ namespace Autodesk.Intent.Utilities.Profiler
                         }
                         else
                         {
-                            thisNode.Nodes.Remove(thisNode);
+                            thisNode.Remove();
                         }
                     }
 

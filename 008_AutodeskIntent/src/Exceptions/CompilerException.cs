@@ -1,7 +1,7 @@
 using System;
 using Autodesk.IntentBase.Properties;
 
-namespace Autodesk.Intent.Exceptions
+namespace Autodesk.Intent
 {
   /// <summary>
   /// The member names are turned into resource keys, so renaming a member breaks its message
@@ -15,7 +15,14 @@ namespace Autodesk.Intent.Exceptions
     DuplicateRule,
     NoSuchVariable,
     NoSuchDesign,
-    NoSuchMixin
+    NoSuchMixin,
+    DuplicateRuleName,
+    AssemblyProcessError,
+    DesignProcessError,
+    DesignStreamReadError,
+    ExtensionProcessError,
+    ExtensionStreamError,
+    DesignReferenceError
   }
 
   [Serializable]
@@ -73,6 +80,7 @@ namespace Autodesk.Intent.Exceptions
         DesignName = extraInfo;
         break;
       case CompilerStatus.DuplicateRule:
+      case CompilerStatus.DuplicateRuleName:
         RuleName = extraInfo;
         break;
       case CompilerStatus.NoSuchMixin:

@@ -31,6 +31,14 @@ namespace Autodesk.Intent.Kernel
         }
 
         /// <summary>
+        /// True for the null token: the token of a null or empty name (-1), which names nothing.
+        /// </summary>
+        public static bool IsNull(TokenID id)
+        {
+            return id._Token == uint.MaxValue;
+        }
+
+        /// <summary>
         /// Return the string value of the symbol Token.
         /// </summary>
         public string AsString
@@ -61,6 +69,14 @@ namespace Autodesk.Intent.Kernel
         public static implicit operator int (TokenID id)
         {
             return (int)id._Token;
+        }
+
+        /// <summary>
+        /// The token as the kernel's unsigned token number.
+        /// </summary>
+        public static explicit operator uint (TokenID id)
+        {
+            return id._Token;
         }
 
         public static bool operator ==(TokenID x, TokenID y)

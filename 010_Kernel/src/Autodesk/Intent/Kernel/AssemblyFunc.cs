@@ -7,24 +7,24 @@ namespace Autodesk.Intent.Kernel
 	{
 		private static Dictionary<string, Assembly> g_loadedAssemblyTable = null;
 		
-		public unsafe static void Funcall(FunObj* fob, object[]argList, Value* rv, void* reserved)
+		public unsafe static void Funcall(FunObj* fob, object[]argList, global::Value* rv, void* reserved)
 		{
 			Funcall_(fob, (object)null, argList, rv, reserved);
 		}
 
-		internal unsafe static void Funcall_(FunObj* fob, object obj, object[]argList, Value* rv, void* reserved)
+		internal unsafe static void Funcall_(FunObj* fob, object obj, object[]argList, global::Value* rv, void* reserved)
 		{
 			CliFunc* dynaFunc = fob->DynaFunc;
 			Module1.fzc(dynaFunc, obj, argList, rv, reserved);
 		}	
 		
-		internal unsafe static void Funcall_(FunObj* fob, void* p, ArgList* args, Value* rv, void* reserved)
+		internal unsafe static void Funcall_(FunObj* fob, void* p, ArgList* args, global::Value* rv, void* reserved)
 		{
 			CliFunc* dynaFunc = fob->DynaFunc;
 			Module1.fzc(dynaFunc, null, false, p, args, rv, reserved);
 		}
 	
-		internal unsafe static void Invoke(FunObj* fob, Value* v, bool isProperty, object[] argList, Value* rv, void* reserved)
+		internal unsafe static void Invoke(FunObj* fob, global::Value* v, bool isProperty, object[] argList, global::Value* rv, void* reserved)
 		{
 			CliFunc* cliFunc;
 			object dstObject		= null;
@@ -36,7 +36,7 @@ namespace Autodesk.Intent.Kernel
 			Module1.freeDynamicFunction(cliFunc);
 		}
 
-		internal unsafe static FunObj* GetInstanceProperty(FunObj* fob, Value* argv, uint name, object[] managedArgs)
+		internal unsafe static FunObj* GetInstanceProperty(FunObj* fob, global::Value* argv, uint name, object[] managedArgs)
 		{
 			FunObj* retFob;
 			CliFunc* cliFunc = Module1.egv(argv, name);
@@ -52,7 +52,7 @@ namespace Autodesk.Intent.Kernel
 			return retFob;
 		}
 
-		internal unsafe static object[] CreateArgumentList(void* p, ArgList* args, Value* rv, void* reserved)
+		internal unsafe static object[] CreateArgumentList(void* p, ArgList* args, global::Value* rv, void* reserved)
 		{
 			List<object> managedArgs = null;
 			
@@ -65,7 +65,7 @@ namespace Autodesk.Intent.Kernel
 			// Argument indices are one-based, running from 1 to ic inclusive.
 			for(int i = 1; i <= ic; i++)
 			{
-				Value* v = CFunc.GetArg( reserved, 0, i, (void*)p, args );
+				global::Value* v = CFunc.GetArg( reserved, 0, i, (void*)p, args );
 				object managedArg = Conversion.FromIntentValue(v);
 				managedArgs.Add(managedArg);
 			}

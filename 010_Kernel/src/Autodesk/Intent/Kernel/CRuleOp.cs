@@ -170,6 +170,60 @@ namespace Autodesk.Intent.Kernel
             return 0;
         }
 
+        // Member: INVOKE
+        // Performs the op through the kernel, which records its inverse in the open undo group.
+        public unsafe int invoke()
+        {
+            char* source = null;
+            try
+            {
+                switch (this.m_opcode)
+                {
+                    case OpCode.CRULEOP_ADD:
+                    case OpCode.CRULEOP_CHANGE:
+                        if (this.m_isShadow)
+                        {
+                            DFKWrapper.CreateDynamicRule(this.m_shadowRefChain, this.m_newRule);
+                            return 0;
+                        }
+                        source = NativeKernelBridge.StrDup(this.m_newRule);
+                        return NativeKernelBridge.compile_rule(this.m_design, this.m_ruleName, source);
+                    case OpCode.CRULEOP_DELETE:
+                        if (this.m_isShadow)
+                        {
+                            DFKWrapper.DeleteDynamicRule(this.m_shadowRefChain, new TokenID((int)this.m_ruleName).AsString);
+                            return 0;
+                        }
+                        return NativeKernelBridge.delete_rule(this.m_design, this.m_ruleName);
+                    case OpCode.CRULEOP_REVERT:
+                        source = NativeKernelBridge.StrDup(this.m_newRule);
+                        return NativeKernelBridge.revert_design(this.m_design, source);
+                    case OpCode.CRULEOP_DELDES:
+                        return NativeKernelBridge.deleteDesign(this.m_design, false);
+                    case OpCode.CRULEOP_COMMENT:
+                        iDesign* design = null;
+                        int result = NativeKernelBridge.getDesignEx(this.m_design, &design);
+                        if (result != 0)
+                            return result;
+                        NativeKernelBridge.desSetComment(design, source = NativeKernelBridge.StrDup(this.m_oldRule));
+                        NativeKernelBridge.free(source);
+                        NativeKernelBridge.desSetEndComment(design, source = NativeKernelBridge.StrDup(this.m_newRule));
+                        return 0;
+                    default:
+                        return 0;
+                }
+            }
+            catch (KernelException e)
+            {
+                return e.ErrorCode;
+            }
+            finally
+            {
+                if (source != null)
+                    NativeKernelBridge.free(source);
+            }
+        }
+
         // Nested Type: OpCode
         private enum OpCode
         {

@@ -241,7 +241,7 @@ namespace Autodesk.Intent.Kernel
 
         public bool m_bound; // is the value for this slot bound? 
 
-        public unsafe Value* m_value;
+        public unsafe global::Value* m_value;
 
         // pointer to the CiPart where this slot is defined
         public unsafe CiPart* m_owner;

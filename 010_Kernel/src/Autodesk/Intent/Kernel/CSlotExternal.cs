@@ -27,7 +27,7 @@ namespace Autodesk.Intent.Kernel
             TokenID ruleTokenID = new TokenID((int)Name);
             chain = chain + ruleTokenID;
             object valueInfo = null;
-            valueInfo = Intent.Conversion.FromIntentValue(m_value);
+            valueInfo = Conversion.FromIntentValue(m_value);
             unBoundSlot = new Autodesk.Intent.UnboundSlot(chain, valueInfo);
             int returnVal = base.unbind(unbindDependents);
 

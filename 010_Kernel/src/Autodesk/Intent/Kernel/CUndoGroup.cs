@@ -76,7 +76,7 @@ namespace Autodesk.Intent.Kernel
 
             m_cur = 0;
 
-            Module1.undoEndGroup(true);
+            UndoActions.undoEndGroup(true);
 
             if (didPerformOps)
             {

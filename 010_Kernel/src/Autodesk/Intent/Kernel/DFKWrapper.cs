@@ -1,15 +1,11 @@
 namespace Autodesk.Intent.Kernel
 {
     using System;
-#if !ICADL
-    using Autodesk.Intent.Trace;
-#endif
     using System.Collections;
     using System.Collections.Generic;
     using System.Collections.Specialized;
     using System.Runtime.InteropServices;
     using System.IO;
-    using Autodesk.Intent.V3Parse;
     using Autodesk.Intent;
 
     /// <summary>
@@ -800,6 +796,18 @@ namespace Autodesk.Intent.Kernel
         /// </summary>
         public static bool ModelIsModified
         {
+            get
+            {
+                unsafe
+                {
+                    bool shadowSaved = false;
+                    int result = NativeKernelBridge.getShadowSaved(&shadowSaved);
+                    if (result != 0)
+                        throw IntentError.CreateKernelException(result);
+                    return !shadowSaved;
+                }
+            }
+
             [param: MarshalAs(UnmanagedType.U1)]
             set
             {

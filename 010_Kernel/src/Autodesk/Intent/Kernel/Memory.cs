@@ -41,11 +41,11 @@ namespace Autodesk.Intent.Kernel
 		/// <summary>
 		/// Create a vector.
 		/// </summary>
-		public unsafe static Vector* MakeVector(double x, double y, double z, Frame* f, int area)
+		public unsafe static global::Vector* MakeVector(double x, double y, double z, global::Frame* f, int area)
 		{
 			
 			// 24 bytes holds three 8-byte doubles for x, y and z.
-			Vector* result	= (Vector*) Module1.genMalloc( 24u, area );
+			global::Vector* result	= (global::Vector*) Module1.genMalloc( 24u, area );
 		
 			Module1.dfk_initV(x, y, z, f, result);
 
@@ -55,9 +55,9 @@ namespace Autodesk.Intent.Kernel
 		/// <summary>
 		/// Returns the current world frame.
 		/// </summary>
-		public unsafe static Frame* WorldFrame()
+		public unsafe static global::Frame* WorldFrame()
 		{
-			Frame* r;
+			global::Frame* r;
 			// The world frame is built once and cached; later calls return the same pointer.
 			if(Module1.World_Frame != null)
 			{
@@ -65,7 +65,7 @@ namespace Autodesk.Intent.Kernel
 			}
 			else
 			{
-				r = (Frame*) Module1.dfk_malloc( 128u );
+				r = (global::Frame*) Module1.dfk_malloc( 128u );
 				// Starts as an identity matrix, so it applies no rotation or offset.
 				Module1.identM( (DF_Matrix*) r );
 				Module1.World_Frame = r;

@@ -51,13 +51,17 @@ namespace Autodesk.Intent.Kernel
     }
 
     /// <summary>
-    /// Values are not in declaration order: Method is 1 and Child is 2.
+    /// Values are not in declaration order: Method is 1 and Child is 2. Computed is the name the
+    /// wrapper gives a Basic rule.
     /// </summary>
     public enum RuleKind
     {
         Basic = 0,
         Child = 2,
         Group = 3,
-        Method = 1
+        Method = 1,
+        Computed = Basic,
+        Binding = 4,
+        Missing = 5
     }
 }

@@ -165,6 +165,34 @@ namespace Autodesk.Intent.Kernel
         }
 
 
+        // Closes the open group on top of the undo stack.
+
+        static public int undoEndGroup(bool killEmpty)
+        {
+            CUndoGroup group = CUndoStack.g_undoStack.topGroup();
+
+            // 1000 means there is no open group to end.
+            if ((group == null) || !group.IsOpen)
+                return 1000;
+
+            group.close();
+            if (undoSupportsNesting() && (group.Level > 0))
+            {
+                // A nested group's ops join the enclosing group, so they are undone with it.
+                CUndoStack.g_undoStack.pop();
+                CUndoGroup parent = CUndoStack.g_undoStack.topGroup();
+                for (int i = 0; i < group.size(); i++)
+                    parent.addItem(group.At(i));
+            }
+            else if ((group.size() == 0) && killEmpty)
+            {
+                CUndoStack.g_undoStack.pop();
+            }
+
+            return 0;
+        }
+
+
         // Empties open group and removes it from the undo stack.
 
         static public void undoAbort()

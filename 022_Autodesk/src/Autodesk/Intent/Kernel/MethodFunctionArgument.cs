@@ -25,5 +25,23 @@ namespace Autodesk.Intent.Kernel
 	        _ArgumentKind = argumentKind;
 	        _DefaultArgumentSource = defaultArgumentSource;
 	    }
+
+        /// <summary> Reads the arguments of a function or method from the kernel. </summary>
+        internal static unsafe System.Collections.Generic.List<MethodFunctionArgument> ExtractFunctionArguments(FunObj* function)
+        {
+            System.Collections.Generic.List<MethodFunctionArgument> args = new System.Collections.Generic.List<MethodFunctionArgument>();
+            int count = Module1.dfk_funArgumentCount(function);
+            for (int i = 0; i < count; i++)
+            {
+                uint name;
+                DF_type type;
+                int kind;
+                char* defaultSource;
+                Module1.dfk_funArgument(function, i, &name, &type, &kind, &defaultSource);
+                args.Add(new MethodFunctionArgument(new TokenID((int)name).AsString, Conversion.ConvertDataType(type),
+                    (ArgumentKind)kind, (defaultSource == null ? null : new string(defaultSource))));
+            }
+            return args;
+        }
 	}
 }

@@ -84,7 +84,7 @@ namespace Autodesk.Intent.Kernel
         private unsafe void LoadFromRule()
         {
             // the rule's name token is stored at the start of the native rule
-            _ruleName = new string(DfkNative.getString(*(uint*)this.m_rule));
+            _ruleName = new TokenID((int)*(uint*)this.m_rule).AsString;
             _ruleDataType = this.GetRuleDataType();
             _ruleFlags = this.GetRuleFlags();
             _ruleDesign = this.GetRuleDesign();

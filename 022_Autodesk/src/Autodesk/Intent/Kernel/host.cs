@@ -89,6 +89,21 @@ public class CADHost : System.IDisposable
 {
 // MANAGED TO NATIVE: ---------------------------------------------------
 
+	/// <summary>
+	/// Starts the kernel session for the given host; Terminate ends it.
+	/// </summary>
+	public unsafe void Initialize(CADHostInfoBase hostInfo)
+	{
+		this._hostInfo = hostInfo;
+		int exitCode = 0;
+		int result = Module1.dfk_KernelManagerInit(&exitCode, null);
+		if (result != 0)
+		{
+			this._hostInfo = null;
+			throw new HostInitializationException(result);
+		}
+	}
+
 	public unsafe void Terminate()
 	{
 	    // assume Start was successful if Terminate called
@@ -181,8 +196,8 @@ public class CADHost : System.IDisposable
 
     public bool ShowTimestamp 
     { 
-        get { return Autodesk.Intent.Configuration.Settings.ShowTimestamp; }
-        set { Autodesk.Intent.Configuration.Settings.ShowTimestamp = value; }
+        get { return Autodesk.Intent.Settings.ShowTimestamp; }
+        set { Autodesk.Intent.Settings.ShowTimestamp = value; }
     }
 
     /// <summary>

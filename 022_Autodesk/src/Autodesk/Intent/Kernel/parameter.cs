@@ -18,7 +18,7 @@ namespace Autodesk.Intent.Kernel
         /// </summary>
         internal unsafe Parameter(UInt32 nameToken, char* formula)
         {
-            _name = new string(DfkNative.getString(nameToken));
+            _name = new TokenID((int)nameToken).AsString;
             _formula = new string(formula);
         }
 

@@ -2,38 +2,6 @@ using System;
 using System.Collections.Generic;
 
 namespace Autodesk.Intent.Kernel {
-public struct TokenID
-{
-    private UInt32 _token;
-
-    /// <summary> Construct TokenID from string </summary>
-    /// <param name="string"></param>
-    public TokenID(string @string)
-    {
-        // Gets the kernel token id for the string.
-        this._token = DfkNative.GetToken(@string);
-    }
-
-    public TokenID(UInt32 token)
-    {
-        this._token = token;
-    }
-
-    /// <summary> Implicit conversion to UInt </summary>
-    public static implicit operator UInt32(TokenID id)
-    {
-        return id._token;
-    }
-
-    /// <summary> Returns the string associated with this token </summary>
-    /// <returns>String associated with this token </returns>
-    public override unsafe string ToString()
-    {
-        // Reads the token's text back from the kernel string table.
-        return new string(DfkNative.getString(_token));
-    }
-}
-
 /// <summary> List of TokenIDs </summary>
 public partial class TokenIDList : List<TokenID>
 {
@@ -59,15 +27,15 @@ public partial class TokenIDList : List<TokenID>
         try {
             if (list != null) {
                 uint* _list = FromList(list);
-                _tokens = DfkNative.canonRef(_list);
-                DfkNative.free(_list);
+                _tokens = NativeKernelBridge.canonRef(_list);
+                NativeKernelBridge.free(_list);
             } else
-                _tokens = DfkNative.canonRef(null);
+                _tokens = NativeKernelBridge.canonRef(null);
 
             result = new TokenIDList(_tokens);
         } 
         finally {
-            DfkNative.free(_tokens);
+            NativeKernelBridge.free(_tokens);
         }
         return result;
     }

@@ -268,7 +268,7 @@ namespace Autodesk.Intent.Language
             // reported in errors subtract one to get back to the caller's numbering. MergeSources
             // strips this newline again from the first block's lead comment. SourceString keeps
             // the same offsets, so parser character positions index it directly.
-            sb.Insert(0, Environment.NewLine);
+            sb.Insert(0, "\r\n");
 
             SourceString = sb.ToString();
 
@@ -509,7 +509,7 @@ namespace Autodesk.Intent.Language
             m_sourceBlocks[m_curTopIndex].TailComment.Append(m_curBlock);
 
             // This removes the newline that parseString inserted ahead of the source.
-            m_sourceBlocks[0].LeadComment.Remove(0, Environment.NewLine.Length);
+            m_sourceBlocks[0].LeadComment.Remove(0, "\r\n".Length);
 
             if (xmlRoot.Name != "Declarations")
                 return;
@@ -704,14 +704,14 @@ namespace Autodesk.Intent.Language
         /// </summary>
         private void Peel(GParser parser)
         {
-            String text = parser.LineText + Environment.NewLine;
+            String text = parser.LineText + "\r\n";
             addLine(text);
             if (m_isContinued)
                 return;
             String virt = m_virtLine.ToString();
 
             IntentSourceUtil.LineClass yy_lineClass = IntentSourceUtil.classifyLine(virt);
-            bool yy_error = yy_lineClass == IntentSourceUtil.LineClass.Empty
+            bool yy_error = yy_lineClass == IntentSourceUtil.LineClass.Blank
                             || yy_lineClass == IntentSourceUtil.LineClass.Comment;
 
             switch (m_peelState)
