@@ -72,6 +72,13 @@ class LM_table {
     return 0;
   }
 
+  /// <summary>
+  /// The names in the table, in the order they were found.
+  /// </summary>
+  public IEnumerable<uint> names() {
+    return allEntries__m.Keys;
+  }
+
   public void DeleteName(uint tName) {
     allEntries__m.Remove(tName);
   }

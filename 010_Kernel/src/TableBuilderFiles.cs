@@ -31,8 +31,9 @@ unsafe abstract internal partial class TableBuilder
         return true;
     }
 
-    // Matches the builder's pattern against each line of the current file; annotation lines that
-    // precede a line are joined to it. Scanning stops when a match says the file is not kept.
+    // Matches the builder's pattern against each line of the current file; annotation lines
+    // continued with " _" are joined to the line after them. Scanning stops when a match says the
+    // file is not kept.
     protected void ProcessFile(FileInfo file)
     {
         string pending = null;
@@ -49,9 +50,9 @@ unsafe abstract internal partial class TableBuilder
                 if (!this.OnRegexMatch(match))
                     return;
             }
-            else if (line.StartsWith("<"))
+            else if (line.StartsWith("<") && line.EndsWith("_"))
             {
-                pending = line;
+                pending = line.Substring(0, line.Length - 1).TrimEnd();
             }
         }
     }
@@ -63,7 +64,7 @@ unsafe abstract internal partial class TableBuilder
 /// </summary>
 internal class AnnotationParser
 {
-    private static readonly Regex s_entry = new Regex(@"(?<name>[^\s,(]+)\s*\(\s*""(?<value>(""""|[^""])*)""\s*\)");
+    private static readonly Regex s_entry = new Regex(@"(?<name>[^\s,(<>]+)\s*\(\s*""(?<value>(""""|[^""])*)""\s*\)");
     private readonly string m_annotations;
 
     public AnnotationParser(string annotations)

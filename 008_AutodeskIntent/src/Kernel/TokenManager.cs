@@ -37,6 +37,8 @@ namespace Autodesk.Intent.Kernel
         /// </summary>
         private TokenManager()
         {
+            // Token 0 ends the kernel's token lists, so no name may have it.
+            Add("%%NoToken");
         }
 
         /// <summary>

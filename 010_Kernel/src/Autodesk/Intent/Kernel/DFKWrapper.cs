@@ -165,7 +165,7 @@ namespace Autodesk.Intent.Kernel
                 char** dfkCharArray ;
                 int j;
                 // allocate space for the searchpath length plus null entry at end
-                dfkCharArray = (char**)NativeKernelBridge.calloc(searchPath.Length +1 , sizeof(int));
+                dfkCharArray = (char**)NativeKernelBridge.calloc(searchPath.Length +1 , (uint)sizeof(char*));
 
                 char** move = dfkCharArray;
                 for(int i=0 ; i < searchPath.Length ; i++)
@@ -767,7 +767,7 @@ namespace Autodesk.Intent.Kernel
             if (result != 0)
                 throw IntentError.CreateKernelException(result);
 
-            Module1.kmi(GetDesign(designName));
+            Module1.kmi(GetDesign(newName));
         }
 
 

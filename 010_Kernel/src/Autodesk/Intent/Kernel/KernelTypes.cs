@@ -127,13 +127,6 @@ namespace Autodesk.Intent
 /// <summary>Kernel natives that the managed kernel types read.</summary>
 internal static unsafe partial class Module1
 {
-    [System.Runtime.InteropServices.DllImport("dfk")] public static extern int dfk_KernelManagerInit(int* exitCode, void* dfkCallbacks);
-    [System.Runtime.InteropServices.DllImport("dfk")] public static extern uint* dfk_ruleGivens(iRule_s* rule);
-    [System.Runtime.InteropServices.DllImport("dfk")] public static extern DF_type dfk_ruleType(iRule_s* rule);
-    [System.Runtime.InteropServices.DllImport("dfk")] public static extern uint dfk_ruleDesign(iRule_s* rule);
-    [System.Runtime.InteropServices.DllImport("dfk")] public static extern FunObj* dfk_ruleMethod(iRule_s* rule);
-    [System.Runtime.InteropServices.DllImport("dfk")] public static extern int dfk_funArgumentCount(FunObj* function);
-    [System.Runtime.InteropServices.DllImport("dfk")] public static extern int dfk_funArgument(FunObj* function, int index, uint* name, DF_type* type, int* kind, char** defaultSource);
     [System.Runtime.InteropServices.DllImport("dfk")] public static extern int dfk_inputPackStatus(Input_Pack* pack);
     [System.Runtime.InteropServices.DllImport("dfk")] public static extern uint* dfk_inputPackRemaining(Input_Pack* pack);
 }

@@ -1,0 +1,334 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using Autodesk.Intent;
+using Autodesk.Intent.Kernel;
+using Xunit;
+
+namespace Intent.Tests
+{
+	/// <summary>The host a test plays.</summary>
+	class TestHostInfo : CADHostInfoBase
+	{
+		public TestHostInfo()
+		{
+			Name = "IntentTests";
+			Version = new Version(1, 0);
+			ProjectLibraryName = "ProjectLib";
+		}
+	}
+
+	/// <summary>An engine session through the public API, with a folder of source files for a library.</summary>
+	sealed class EngineSession : IDisposable
+	{
+		public readonly IntentAPI Api;
+		public readonly string Folder = Path.Combine(Path.GetTempPath(), "IntentTests" + Guid.NewGuid().ToString("N"));
+
+		public EngineSession(params string[] namesAndSources)
+		{
+			// A host starts the API once per process; the tests start it once per test.
+			typeof(IntentAPI).GetField("s_API", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+			typeof(IntentAPI).GetProperty("Initialized").GetSetMethod(true).Invoke(null, new object[] { false });
+			Settings.SetProductId("IntentTests");
+			Directory.CreateDirectory(Folder);
+			for (int i = 0; i < namesAndSources.Length; i += 2)
+				Write(namesAndSources[i], namesAndSources[i + 1]);
+			Api = IntentAPI.Create();
+			Api.Initialize(new TestHostInfo());
+		}
+
+		public string Write(string file, string source)
+		{
+			string path = Path.Combine(Folder, file);
+			File.WriteAllText(path, "'! Intent Language(tm) 3.0\r\n" + source);
+			return path;
+		}
+
+		public Library AddLibrary()
+		{
+			return Api.Libraries.AddSearchedTextLibrary("TestLib", "Test library", Folder);
+		}
+
+		public void Dispose()
+		{
+			Api.Dispose();
+			Directory.Delete(Folder, true);
+		}
+	}
+
+	/// <summary>
+	/// The engine is one per process, and the parser and settings under it are not thread-safe:
+	/// the engine's tests run in one collection, apart from the others.
+	/// </summary>
+	[CollectionDefinition("Engine", DisableParallelization = true)]
+	public class EngineCollection
+	{
+	}
+
+	/// <summary>The engine's first half: host start, libraries, designs and functions.</summary>
+	[Collection("Engine")]
+	public class EngineDesignTests
+	{
+		const string Shapes =
+			"<%%Category(\"Shapes\")> _\r\n" +
+			"Design Shape : BasePart\r\n" +
+			"  Parameter Rule width As Number = 2.5 ' wide\r\n" +
+			"  Rule color As Name = :Red\r\n" +
+			"End Design\r\n" +
+			"\r\n" +
+			"Design Box : Shape Lidded\r\n" +
+			"  <%%Hidden(\"True\")> _\r\n" +
+			"  Rule color As Name = :Blue\r\n" +
+			"  Uncached Rule area As Number\r\n" +
+			"    area = width * width\r\n" +
+			"  End Rule\r\n" +
+			"  Child lid As :Lidded, Quantity = 2\r\n" +
+			"    lidHeight = width * 2\r\n" +
+			"  End Child\r\n" +
+			"  Method grow(d As Number) As Number\r\n" +
+			"    Return width + d\r\n" +
+			"  End Method\r\n" +
+			"End Design\r\n";
+
+		const string Lidded =
+			"Design Lidded\r\n" +
+			"  Rule color As Name = :Green\r\n" +
+			"  Rule lidHeight As Number = 1\r\n" +
+			"End Design\r\n" +
+			"\r\n" +
+			"Function twice(x As Number, Optional y As Integer = 3) As Number\r\n" +
+			"  Return x * y\r\n" +
+			"End Function\r\n";
+
+		static string Formula(Design design, string rule)
+		{
+			return ((BasicRule)design.GetRule(rule)).Formula.ToString();
+		}
+
+		[Fact]
+		public void HostLooksUpCompilesSavesAndDeletesDesigns()
+		{
+			using (EngineSession session = new EngineSession("shapes.iks", Shapes, "lidded.iks", Lidded))
+			{
+				IntentAPI api = session.Api;
+				Library library = session.AddLibrary();
+				Assert.Equal(new[] { "Shape", "Box", "Lidded" }, library.GetDesigns().Select(d => d.Name).ToArray(), StringComparer.OrdinalIgnoreCase);
+
+				Design box = api.GetDesign("Box");
+				Assert.True(box.IsValid);
+				Assert.Equal(Path.Combine(session.Folder, "shapes.iks"), box.LoadPath);
+				Assert.Equal("TestLib", box.Library.Name);
+				Rule[] rules = box.GetAllRules().ToArray();
+				Assert.Equal(new[] { "color", "area", "lid", "grow", "width" }, rules.Take(5).Select(r => r.Name).ToArray(), StringComparer.OrdinalIgnoreCase);
+				Assert.Equal("Lidded", rules.Single(r => r.Name == "lidHeight").Design.Name);
+				Assert.Equal("BasePart", rules.Single(r => r.Name == "Children").Design.Name);
+				Assert.Equal(new[] { "BasicRule", "BasicRule", "ChildRule", "MethodRule", "BasicRule" }, rules.Take(5).Select(r => r.GetType().Name).ToArray());
+				Assert.Equal(":Blue", Formula(box, "color"));
+				Assert.True(box.GetRule("color").IsHidden);
+				Assert.Equal("area = width * width", Formula(box, "area"));
+				Assert.Equal("2.5", Formula(box, "width"));
+				Assert.Equal(Autodesk.Intent.DataType.Number, ((BasicRule)box.GetRule("width")).ReturnType);
+				Assert.True(box.GetRule("width").RuleFlags.IsParameter);
+				Assert.False(box.GetRule("area").RuleFlags.IsCached);
+				Assert.True(box.GetRule("lid").RuleFlags.IsChildList);
+				Assert.Equal("width * 2", ((ChildRule)box.GetRule("lid")).Parameters["lidHeight"].Formula.ToString());
+				Assert.Equal("Shape", box.GetRule("width").Design.Name);
+
+				api.Compiler.Compile("Design Fresh : Box\r\n  Rule width As Number = 7\r\nEnd Design\r\n");
+				Design fresh = api.GetDesign("Fresh");
+				Assert.True(fresh.IsModified);
+				Assert.Equal("7", Formula(fresh, "width"));
+				fresh.Save();
+				string file = Path.Combine(session.Folder, "Fresh.iks");
+				Assert.Equal("'! Intent Language(tm) 3.0\r\nDesign Fresh : Box\r\n  Rule width As Number = 7\r\nEnd Design\r\n", File.ReadAllText(file));
+				Assert.False(fresh.IsModified);
+				Assert.Contains("Fresh", library.GetDesigns().Select(d => d.Name));
+
+				fresh.Delete(true);
+				Assert.False(File.Exists(file));
+				Assert.Null(api.GetDesign("Fresh"));
+			}
+		}
+
+		[Fact]
+		public void HostStartMakesSystemDesignsAndSessionsStartAgain()
+		{
+			List<string> standard = null;
+			EventHandler<Autodesk.Intent.Kernel.StandardLibrariesEventArgs> handler = (sender, e) => standard = e.Libraries;
+			DFKWrapper.Host.StandardLibraries += handler;
+			using (EngineSession session = new EngineSession())
+			{
+				DFKWrapper.Host.StandardLibraries -= handler;
+				Assert.NotNull(standard);
+				Assert.Contains("BasePart", DFKWrapper.AllDesigns);
+				Assert.Contains("%%Project", DFKWrapper.AllDesigns);
+				Assert.True(DFKWrapper.DesignIsLocked("BasePart"));
+				Assert.Same(Engine.World, Engine.Project.Parent);
+				Assert.Equal("%%project.Root", lowapi.ListFromTokens(Marshal.ReadInt32(Engine.Root.Handle, 28)).AsString);
+				Assert.True(DFKWrapper.DesignIsKindOf("%%Project", new TokenID("BasePart")));
+				Assert.Equal("No such design.", Utils.Error_String(2));
+				session.AddLibrary();
+			}
+			using (EngineSession session = new EngineSession())
+				Assert.Empty(DFKWrapper.AllLibraries);
+		}
+
+		[Fact]
+		public void LibrariesAreNamedAndSearchedInOrder()
+		{
+			using (EngineSession session = new EngineSession("a.iks", "Design Thing\r\n  Rule from As String = \"a\"\r\nEnd Design\r\n"))
+			{
+				string other = Path.Combine(session.Folder, "other");
+				Directory.CreateDirectory(other);
+				File.WriteAllText(Path.Combine(other, "b.iks"), "'! Intent Language(tm) 3.0\r\nDesign Thing\r\n  Rule from As String = \"b\"\r\nEnd Design\r\n");
+				session.AddLibrary();
+				DFKWrapper.CreateTextLibrary("Other", "Other one", other, true, false, "", "");
+				Assert.Equal(new[] { "TestLib", "Other" }, DFKWrapper.AllLibraries.ToArray(), StringComparer.OrdinalIgnoreCase);
+				Assert.Equal(new[] { "TestLib" }, DFKWrapper.GetLibrarySearchPath());
+				Assert.True(DFKWrapper.LibraryIsLocked("Other"));
+				Assert.Equal("Other one", DFKWrapper.LibraryPrettyName("Other"));
+				Assert.Equal(other, DFKWrapper.LibraryLocation("Other"));
+				Assert.False(DFKWrapper.LibraryIsInSearchPath("Other"));
+
+				DFKWrapper.SetLibrarySearchPath(new[] { "Other", "TestLib" });
+				Assert.Equal("Other", DFKWrapper.LibraryOfDesign("Thing"));
+				Assert.Equal("\"b\"", Formula(session.Api.GetDesign("Thing"), "from"));
+				Assert.True(DFKWrapper.DesignIsLocked("Thing"));
+
+				DFKWrapper.DeleteLibrary("Other");
+				Assert.Equal(new[] { "TestLib" }, DFKWrapper.AllLibraries.ToArray(), StringComparer.OrdinalIgnoreCase);
+				Assert.Throws<KernelException>(() => DFKWrapper.AddLibrarySearchPath("Other"));
+			}
+		}
+
+		[Fact]
+		public void MixinsInheritRulesAndTheEarlierOverrides()
+		{
+			using (EngineSession session = new EngineSession("shapes.iks", Shapes, "lidded.iks", Lidded))
+			{
+				session.AddLibrary();
+				Assert.Equal(new[] { "Shape", "Lidded" }, DFKWrapper.GetDesignMixins("Box").ToArray(), StringComparer.OrdinalIgnoreCase);
+				Assert.True(DFKWrapper.DesignIsKindOf("Box", new TokenID("BasePart")));
+				Assert.False(DFKWrapper.DesignIsKindOf("Lidded", new TokenID("Shape")));
+				Design box = session.Api.GetDesign("Box");
+				Assert.True(box.IsKindOf("Lidded"));
+				// The design's own rule beats its mixins', and Shape (first) beats Lidded.
+				Assert.Equal("Box", box.GetRule("color").Design.Name);
+				DFKWrapper.DeleteDesignRule("Box", "color");
+				Assert.Equal(":Red", Formula(box, "color"));
+				Assert.Equal("Lidded", box.GetRule("lidHeight").Design.Name);
+				Assert.Equal(new[] { "area", "lid", "grow" }, box.GetLocalRules().Select(r => r.Name).ToArray(), StringComparer.OrdinalIgnoreCase);
+			}
+		}
+
+		[Fact]
+		public void DesignThatFailsToCompileReportsErrorAndLine()
+		{
+			using (EngineSession session = new EngineSession("bad.iks", "Design Bad\r\n  Rule a As Number = 1\r\n\r\n  Rule b As Number = = 2\r\nEnd Design\r\n"))
+			{
+				ParserException error = Assert.Throws<ParserException>(() =>
+					session.Api.Compiler.Compile("Design Worse\r\n  Rule a As Number = 1\r\n  Rule b As = 2\r\nEnd Design\r\n"));
+				Assert.Equal(3, error.LineNumber);
+
+				session.AddLibrary();
+				Design bad = session.Api.GetDesign("Bad");
+				Assert.False(bad.IsValid);
+				Assert.True(bad.IsKnownInvalid);
+				error = Assert.Throws<ParserException>(() => bad.GetAllRules());
+				Assert.Equal(5, error.LineNumber);
+				Assert.Contains("Rule b As Number = = 2", bad.Source.Text);
+			}
+		}
+
+		[Fact]
+		public void RescannedLibraryFindsChangedFiles()
+		{
+			using (EngineSession session = new EngineSession("one.iks", "Design One\r\nEnd Design\r\n"))
+			{
+				Library library = session.AddLibrary();
+				Assert.Null(session.Api.GetDesign("Two"));
+				string path = session.Write("one.iks", "<%%Icon(\"two.ico\")> _\r\nDesign Two : One\r\nEnd Design\r\n");
+				Assert.Null(session.Api.GetDesign("Two"));
+				library.Rescan();
+				Assert.Null(session.Api.GetDesign("One"));
+				Assert.Equal("two.ico", DFKWrapper.GetAnnotations("Two")["%%Icon"]);
+				Assert.Equal(new[] { "One" }, DFKWrapper.GetDesignMixins("Two").ToArray(), StringComparer.OrdinalIgnoreCase);
+				Assert.Equal(path, session.Api.GetDesign("Two").LoadPath);
+			}
+		}
+
+		[Fact]
+		public void LockedOrMissingDesignIsRefused()
+		{
+			using (EngineSession session = new EngineSession("shapes.iks", Shapes, "lidded.iks", Lidded))
+			{
+				DFKWrapper.CreateTextLibrary("Locked", "Locked", session.Folder, true, false, "", "");
+				DFKWrapper.AddLibrarySearchPath("Locked");
+				Design box = session.Api.GetDesign("Box");
+				Assert.True(box.IsLocked);
+				Assert.Throws<KernelException>(() => DFKWrapper.DeleteDesign("Box"));
+				Assert.Throws<KernelException>(() => DFKWrapper.SaveDesign("Box", false));
+				Assert.Throws<KernelException>(() => DFKWrapper.CompileRule("Box", "x", "Rule x As Number = 1"));
+				Assert.Throws<KernelException>(() => DFKWrapper.DeleteDesign("Missing"));
+				Assert.Throws<KernelException>(() => DFKWrapper.GetAllDesignRules("Missing"));
+				Assert.False(DFKWrapper.HasDesign("Missing"));
+			}
+		}
+
+		[Fact]
+		public void DesignsAreRevertedReloadedRenamedAndSavedAs()
+		{
+			using (EngineSession session = new EngineSession("shapes.iks", Shapes, "lidded.iks", Lidded))
+			{
+				session.AddLibrary();
+				DfUpdate changes = DFKWrapper.RevertDesignFromString("\r\nDesign Box : Shape\r\n  <%%Hidden(\"True\")> _\r\n  Rule color As Name = :Blue\r\n  Rule extra As Integer = 3\r\nEnd Design\r\n", "Box");
+				Assert.Equal(DfUpdate.RuleAdd | DfUpdate.RuleDelete | DfUpdate.MixinDelete, changes);
+				Assert.Equal(DfUpdate.DesignRename, DFKWrapper.RevertDesignFromString("Design Other\r\nEnd Design\r\n", "Box"));
+				DFKWrapper.CompileRule("Box", "added", "Rule added As String = \"hi\"");
+				Assert.Equal(new[] { "color", "extra", "added" }, DFKWrapper.GetAllDesignRules("Box").Take(3).Select(t => t.AsString).ToArray(), StringComparer.OrdinalIgnoreCase);
+				Assert.Contains("Rule added As String = \"hi\"", DFKWrapper.GetDesignSource("Box"));
+
+				DFKWrapper.ReloadDesign("Box");
+				Assert.Equal("area", DFKWrapper.GetAllDesignRules("Box")[1].AsString);
+				Assert.Equal(Shapes.Substring(Shapes.IndexOf("\r\nDesign Box")), DFKWrapper.SourceFromStorage("Box"));
+
+				DFKWrapper.SaveDesignAs("Box", "Crate");
+				Assert.Equal(Path.Combine(session.Folder, "Crate.iks"), DFKWrapper.LoadPathOfDesign("Crate"));
+				DFKWrapper.RenameDesign("Crate", "Chest");
+				Assert.True(DFKWrapper.HasDesign("Chest"));
+				DFKWrapper.ForceSaveDesign("Chest", "Design Chest\r\n  Rule a As Number = = 1\r\nEnd Design\r\n");
+				Assert.False(DFKWrapper.DesignIsValid("Chest"));
+				Assert.Contains("= = 1", File.ReadAllText(Path.Combine(session.Folder, "Chest.iks")));
+			}
+		}
+
+		[Fact]
+		public void FunctionsCompileWithArgumentsAndReturnType()
+		{
+			using (EngineSession session = new EngineSession("lidded.iks", Lidded))
+			{
+				session.AddLibrary();
+				Function twice = session.Api.GetFunction("twice");
+				Assert.True(twice.IsValid);
+				Assert.Equal(Autodesk.Intent.DataType.Number, twice.ReturnType);
+				Argument[] args = twice.Arguments.ToArray();
+				Assert.Equal(new[] { "x", "y" }, args.Select(a => a.Name).ToArray(), StringComparer.OrdinalIgnoreCase);
+				Assert.True(args[1].IsOptional);
+				Assert.Equal("3", args[1].DefaultFormula.ToString());
+				Assert.Equal(Path.Combine(session.Folder, "lidded.iks"), DFKWrapper.LoadPathOfFunction("twice"));
+
+				DFKWrapper.RevertFunctionFromString("twice", "Function twice(x As Number) As Integer\r\n  Return 2\r\nEnd Function\r\n");
+				Assert.Equal(Autodesk.Intent.DataType.Integer, twice.ReturnType);
+				Assert.True(twice.IsModified);
+				DFKWrapper.SaveFunction("twice");
+				Assert.Contains("Design Lidded", File.ReadAllText(twice.LoadPath.ToString()));
+				Assert.Contains("As Integer", DFKWrapper.FunctionSourceFromStorage("twice"));
+				DFKWrapper.DeleteFunction("twice", "TestLib", true);
+				Assert.Null(session.Api.GetFunction("twice"));
+			}
+		}
+	}
+}

@@ -1,0 +1,181 @@
+using System.Linq;
+using Autodesk.Intent;
+using Xunit;
+
+namespace Intent.Tests
+{
+	/// <summary>The engine's second half: parts, rule values through the slots, and model files.</summary>
+	[Collection("Engine")]
+	public class EngineEvaluationTests
+	{
+		const string Box =
+			"Design Box : BasePart\r\n" +
+			"  Parameter Rule width As Number = 2\r\n" +
+			"  Parameter Rule count As Integer = 3\r\n" +
+			"  Rule area As Number = width * width\r\n" +
+			"  Rule label As String = \"box of \" & count\r\n" +
+			"  Rule twiceArea As Number = twice(area)\r\n" +
+			"  Child lid As :Lid, Quantity = count\r\n" +
+			"    size = width * Child.index\r\n" +
+			"  End Child\r\n" +
+			"  Child top As :Lid\r\n" +
+			"    size = area\r\n" +
+			"  End Child\r\n" +
+			"  Method grow(d As Number, Optional times As Integer = 1) As Number\r\n" +
+			"    Dim total As Number = width\r\n" +
+			"    For i = 1 To times\r\n" +
+			"      total = total + d\r\n" +
+			"    Next\r\n" +
+			"    Return total\r\n" +
+			"  End Method\r\n" +
+			"  Rule grown As Number = grow(3, times := 2)\r\n" +
+			"  Rule a As Number = b + 1\r\n" +
+			"  Rule b As Number = a + 1\r\n" +
+			"  Rule bad As Number = label\r\n" +
+			"End Design\r\n" +
+			"\r\n" +
+			"Design Lid : BasePart\r\n" +
+			"  Parameter Rule size As Number = 1\r\n" +
+			"  Rule up As Number = Parent.width + size\r\n" +
+			"  Rule rootLabel As String = Root.label\r\n" +
+			"End Design\r\n" +
+			"\r\n" +
+			"Function twice(x As Number) As Number\r\n" +
+			"  Return x * 2\r\n" +
+			"End Function\r\n";
+
+		const string Model =
+			"'! Intent Language(tm) 3.0\r\n" +
+			"Node\r\n" +
+			"  Child Root As :Box\r\n" +
+			"    width = 3\r\n" +
+			"  End Child\r\n" +
+			"End Node\r\n";
+
+		/// <summary>A session whose model's Root is a Box with width 3.</summary>
+		static EngineSession BoxSession()
+		{
+			EngineSession session = new EngineSession("box.iks", Box);
+			session.AddLibrary();
+			session.Api.ActiveModel.LoadFromString(Model);
+			return session;
+		}
+
+		static Autodesk.Intent.Value Eval(EngineSession session, string expression)
+		{
+			return session.Api.ActiveRoot.EvaluateExpression(new Source(expression));
+		}
+
+		[Fact]
+		public void ValuesAreCachedAndDependentsUnbound()
+		{
+			using (EngineSession session = BoxSession())
+			{
+				Part root = session.Api.ActiveRoot;
+				Assert.Equal("Box", root.Design.Name);
+				Assert.Equal(9.0, (double)root["area"]);
+				Assert.True(root.IsBound("area"));
+				Assert.Equal(9.0, (double)root.GetBoundValue("area"));
+				Assert.Contains("%%project.Root.area", root.Dependents("width").Select(r => r.ToString()));
+
+				root.SetRuleValue("width", new Autodesk.Intent.Value(4.0));
+				Assert.False(root.IsBound("area"));
+				Assert.Equal(16.0, (double)root["area"]);
+				Assert.Equal(16.0, (double)Eval(session, "top.size"));
+				root.Unbind("area");
+				Assert.False(root.IsBound("area"));
+			}
+		}
+
+		[Fact]
+		public void ChildListsMakePartsWithTheirParameters()
+		{
+			using (EngineSession session = BoxSession())
+			{
+				Part root = session.Api.ActiveRoot;
+				Assert.True(root.MayHaveChildren);
+				Assert.Equal(new[] { "%%project.Root.lid_1", "%%project.Root.lid_2", "%%project.Root.lid_3", "%%project.Root.top" },
+					root.GetChildren().Select(p => p.ToString()).ToArray());
+				Assert.Equal(6.0, (double)Eval(session, "lid_2.size"));
+				Assert.Equal(3, ((Autodesk.Intent.Value[])root["lid"]).Length);
+				Assert.Equal("Lid", new Part(new RefChain("%%project.Root.lid_3")).Design.Name);
+
+				root.SetRuleValue("count", new Autodesk.Intent.Value(2));
+				Assert.Equal(2, ((Autodesk.Intent.Value[])root["lid"]).Length);
+				Assert.Equal(3, root.GetChildren().Count());
+				Assert.Equal("No such rule.", Assert.Throws<KernelException>(() => new Part(new RefChain("%%project.Root.lid_3")).Design).Message);
+			}
+		}
+
+		[Fact]
+		public void ReferenceChainsFollowParentAndRoot()
+		{
+			using (EngineSession session = BoxSession())
+			{
+				Assert.Equal(9.0, (double)Eval(session, "lid_2.up"));
+				Assert.Equal("\"box of 3\"", Eval(session, "lid_1.rootLabel").ToFormula());
+				Assert.Equal("%%project.Root", Eval(session, "lid_1.Parent").ToString());
+				Assert.Equal("%%project.Root", Eval(session, "top.Root").ToString());
+				Part lid = (Part)Eval(session, "lid_1");
+				Assert.Equal("%%project.Root", lid.Parent.ToString());
+			}
+		}
+
+		[Fact]
+		public void CircularReferenceIsReported()
+		{
+			using (EngineSession session = BoxSession())
+			{
+				CircularReferenceException error = Assert.Throws<CircularReferenceException>(() => Eval(session, "a"));
+				Assert.Contains("Circular reference", error.Message);
+				Assert.Contains("%%project.Root.a", error.Message);
+				Assert.Equal(3.0, (double)Eval(session, "width"));
+			}
+		}
+
+		[Fact]
+		public void TypeErrorIsReportedWithRuleAndPart()
+		{
+			using (EngineSession session = BoxSession())
+			{
+				EvaluatorException error = Assert.Throws<EvaluatorException>(() => Eval(session, "bad"));
+				Assert.Contains("Rule \"bad\" of %%project.Root", error.Message);
+				Assert.Contains("Type mismatch", error.Message);
+				Assert.Contains("Type mismatch", Assert.Throws<EvaluatorException>(() => Eval(session, "width + \"x\"")).Message);
+			}
+		}
+
+		[Fact]
+		public void FunctionsAndMethodsTakeArguments()
+		{
+			using (EngineSession session = BoxSession())
+			{
+				Assert.Equal(18.0, (double)Eval(session, "twiceArea"));
+				Assert.Equal(9.0, (double)Eval(session, "grown"));
+				Assert.Equal(4.0, (double)Eval(session, "grow(1)"));
+				Assert.Equal(10.0, (double)Eval(session, "twice(x := 5)"));
+				Assert.Equal("{1, :a, \"s\", True, NoValue}", "{" + string.Join(", ", ((Autodesk.Intent.Value[])Eval(session, "{1, :a, \"s\", True, NoValue}")).Select(v => v.ToFormula())) + "}");
+				Assert.Equal(2, (int)Eval(session, "(If width > 2 Then 2 Else 1)"));
+			}
+		}
+
+		[Fact]
+		public void ModelFileSetsRulesOfNamedParts()
+		{
+			using (EngineSession session = new EngineSession("box.iks", Box))
+			{
+				session.AddLibrary();
+				Model model = session.Api.ActiveModel;
+				model.LoadFromString(Model + "Node Root\r\n  Rule count As Integer = 1\r\nEnd Node\r\nNode Root.lid_1\r\n  Rule size As Number = 10\r\nEnd Node\r\n");
+				Assert.Single((Autodesk.Intent.Value[])session.Api.ActiveRoot["lid"]);
+				Assert.Equal(13.0, (double)Eval(session, "lid_1.up"));
+				Assert.Contains("Rule count As Integer = 1", session.Api.ActiveRoot.ExportDynamicRules().ToString());
+
+				model.Reset();
+				Assert.True(model.IsEmpty);
+				model.LoadFromString(Model);
+				Assert.Equal(3, ((Autodesk.Intent.Value[])session.Api.ActiveRoot["lid"]).Length);
+			}
+		}
+	}
+}
