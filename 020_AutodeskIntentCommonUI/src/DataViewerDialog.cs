@@ -129,7 +129,7 @@ namespace Autodesk.Intent.Common.UI {
 
 			// Only collections and strings have a viewer; every other type yields null.
 			switch (value.DataType) {
-				case DataType.Collection:
+				case DataType.List:
 					return typeof(Autodesk.Intent.Common.UI.Controls.ListViewerControl);
 				case DataType.String:
 					return typeof(Autodesk.Intent.Common.UI.Controls.StringViewerControl);

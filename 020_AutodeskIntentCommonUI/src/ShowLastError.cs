@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Autodesk.Intent.Common.UI.Dialogs;
 using Autodesk.Intent.Common.UI.Properties;
 using Autodesk.Intent.Kernel;
-using DFK;
 
 namespace Autodesk.Intent.Common.UI
 {

@@ -56,8 +56,10 @@ namespace Autodesk.Intent.Utils
             if (HasUser32)
                 return SendMessage32(hWnd, msg, wParam, lParam);
             TextBoxBase textBox = Control.FromHandle(hWnd) as TextBoxBase;
+            // Lines are counted from the first line's number, which is 0 on .NET and 1 on Mono;
+            // wrapped lines count, as with user32.
             if (msg == EM_GETLINECOUNT && textBox != null)
-                return new IntPtr(textBox.GetLineFromCharIndex(textBox.TextLength) + 1);
+                return new IntPtr(textBox.GetLineFromCharIndex(textBox.TextLength) - textBox.GetLineFromCharIndex(0) + 1);
             return IntPtr.Zero;
         }
     }

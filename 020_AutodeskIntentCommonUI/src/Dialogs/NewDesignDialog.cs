@@ -564,7 +564,7 @@ namespace Autodesk.Intent.Common.UI.Dialogs
 
         private bool IsPointOnTreeItem(TreeList tree)
         {
-            Point position = tree.PointToClient(Control.MousePosition);
+            System.Drawing.Point position = tree.PointToClient(Control.MousePosition);
             TreeListHitInfo hitInfo = tree.CalcHitInfo(position);
             if ((hitInfo.HitInfoType == HitInfoType.Cell && (hitInfo.Column == ParentDesignColumn || hitInfo.Column == SystemDesignColumn))
                 || hitInfo.HitInfoType == HitInfoType.Row)

@@ -125,8 +125,8 @@ namespace Autodesk.Intent.Common.UI.Dialogs
 				// title bar, stays None.
 				if (dialog.DialogResult == YesToAllDialogResult.None)
 				{
-					if (result == DialogResult.Yes) dialog.DialogResult = YesToAllDialogResult.Yes;
-					else if (result == DialogResult.No) dialog.DialogResult = YesToAllDialogResult.No;
+					if (result == System.Windows.Forms.DialogResult.Yes) dialog.DialogResult = YesToAllDialogResult.Yes;
+					else if (result == System.Windows.Forms.DialogResult.No) dialog.DialogResult = YesToAllDialogResult.No;
 				}
 
 				return dialog.DialogResult;

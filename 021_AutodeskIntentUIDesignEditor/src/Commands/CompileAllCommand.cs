@@ -11,7 +11,7 @@ namespace Autodesk.Intent.UI.DesignEditor.Commands
 
     using Autodesk.Intent.UI.DesignEditor.Properties;
 
-    using UndoGroup = Autodesk.Intent.IntentLib.UndoGroup;
+    using UndoGroup = Autodesk.Intent.UndoGroup;
 
     #endregion
 
