@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Runtime.InteropServices;
 using Autodesk.Intent;
 using Autodesk.Intent.Kernel;
@@ -30,8 +29,7 @@ namespace Intent.Tests
 		public EngineSession(params string[] namesAndSources)
 		{
 			// A host starts the API once per process; the tests start it once per test.
-			typeof(IntentAPI).GetField("s_API", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-			typeof(IntentAPI).GetProperty("Initialized").GetSetMethod(true).Invoke(null, new object[] { false });
+			IntentAPI.Release();
 			Settings.SetProductId("IntentTests");
 			Directory.CreateDirectory(Folder);
 			for (int i = 0; i < namesAndSources.Length; i += 2)

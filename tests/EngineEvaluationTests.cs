@@ -1,3 +1,6 @@
+using System;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using Autodesk.Intent;
 using Xunit;
@@ -175,6 +178,57 @@ namespace Intent.Tests
 				Assert.True(model.IsEmpty);
 				model.LoadFromString(Model);
 				Assert.Equal(3, ((Autodesk.Intent.Value[])session.Api.ActiveRoot["lid"]).Length);
+			}
+		}
+
+		/// <summary>Runs MinHost's console form in a folder with the library (lib) and a model file (model.ikm of the given width).</summary>
+		static string MinHost(string folder, double width, string args)
+		{
+			Directory.CreateDirectory(Path.Combine(folder, "lib"));
+			Directory.CreateDirectory(Path.Combine(folder, "model"));
+			File.WriteAllText(Path.Combine(folder, "lib", "box.iks"), "'! Intent Language(tm) 3.0\r\n" + Box);
+			File.WriteAllText(Path.Combine(folder, "model", "model.ikm"), Model.Replace("width = 3", "width = " + width));
+			string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MinHost.exe");
+			ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + exe + "\" " + args.Replace("$", folder)) { UseShellExecute = false, RedirectStandardOutput = true };
+			using (Process process = Process.Start(info))
+			{
+				string output = process.StandardOutput.ReadToEnd();
+				process.WaitForExit();
+				return output.Trim();
+			}
+		}
+
+		[Fact]
+		public void MinHostPrintsAValueOfAModelFile()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "IntentMinHost" + Guid.NewGuid().ToString("N"));
+			try
+			{
+				const string args = "-m \"$/model/model.ikm\" -path \"$/lib\" -eval ";
+				Assert.Equal("25.0", MinHost(folder, 5, args + "area"));
+				Assert.Equal("15.0", MinHost(folder, 5, args + "lid_2.up"));
+				Assert.Equal("36.0", MinHost(folder, 6, args + "area"));
+				Assert.Equal("\"box of 3!\"", MinHost(folder, 6, args + "\"label & '!'\""));
+				Assert.Contains("Type mismatch", MinHost(folder, 6, args + "bad"));
+			}
+			finally
+			{
+				Directory.Delete(folder, true);
+			}
+		}
+
+		[Fact]
+		public void MinHostPrintsAValueOfADesign()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "IntentMinHost" + Guid.NewGuid().ToString("N"));
+			try
+			{
+				Assert.Equal("8.0", MinHost(folder, 5, "-d Box -path \"$/lib\" -eval twiceArea"));
+				Assert.Equal("6.0", MinHost(folder, 5, "-d Box -path \"$/lib\" -eval lid_2.up"));
+			}
+			finally
+			{
+				Directory.Delete(folder, true);
 			}
 		}
 	}

@@ -21,6 +21,15 @@ namespace Autodesk.Intent
       /// </summary>
       internal IntentAPI() { EventFiring.IntentAPI = this; }
 
+      /// <summary>
+      /// Releases the singleton after Dispose, so that a later session can create it again.
+      /// </summary>
+      internal static void Release()
+      {
+         s_API = null;
+         Initialized = false;
+      }
+
       internal delegate void CreateApiStub();
 
       /// <summary>

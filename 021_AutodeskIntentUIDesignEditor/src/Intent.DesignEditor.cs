@@ -9,8 +9,6 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using System.ComponentModel;
 using System.Globalization;
-using Autodesk.Forge.CoreTypes.DesignDataAccess;
-using Autodesk.Forge.StaticLib;
 
 namespace Autodesk.Intent.UI.DesignEditor
 {

@@ -10,6 +10,8 @@ using Autodesk.Intent.MinHost.Properties;
 
 namespace Autodesk.Intent.MinHost
 {
+	using Point = System.Drawing.Point;
+
 	internal class DesignViewerDialog : Form
 	{
 		const string NOTEPAD_EXE = "Notepad.exe";

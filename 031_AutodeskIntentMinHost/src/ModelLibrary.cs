@@ -1,5 +1,3 @@
-using Autodesk.Intent.API;
-
 namespace Autodesk.Intent.MinHost
 {
     static class ModelLibrary

@@ -116,14 +116,15 @@ namespace Autodesk.Intent.MinHost {
 				IntentConnect.UpdateSearchPath();
 			} catch (IntentException ex) {
 				Console.WriteLine(ex.Message);
-				return;
+				if (!UIMode) return;
 			} catch (InvalidOperationException ex) {
 				Console.WriteLine(ex.Message);
-				return;
+				if (!UIMode) return;
             } catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
-                return;
+                // The window still opens without a session; it says so and keeps its commands off.
+                if (!UIMode) return;
             }
 
             // Stored even in UI mode so the window can pick up the file and expression given on
@@ -248,7 +249,7 @@ namespace Autodesk.Intent.MinHost {
 						}
 						else
 						{
-							ErrorMsg = string.Format(CultureInfo.CurrentUICulture, Resources.Directory0DoesNotExist1, GetArg(args, i));
+							ErrorMsg = string.Format(CultureInfo.CurrentUICulture, Resources.Directory0DoesNotExist1, GetArg(args, i), GetArg(args, i));
 							return false;
 						}
 					} else {

@@ -1,5 +1,3 @@
-using Autodesk.Intent.UI.StateCaptureBrowser;
-
 namespace Autodesk.Intent.HostServices.Commands
 {
     public class RevertAllCommand : SimpleCommand

@@ -3,23 +3,8 @@ using System.Drawing;
 using System.Windows.Forms;
 using Autodesk.Intent.Common.UI.Controls;
 
-// A namespace of its own, so that callers name the event data AddChildDialog.InsertDesignEventArgs
-// both through "using ...Dialogs" and through "using ...Dialogs.AddChildDialog".
-namespace Autodesk.Intent.Common.UI.Dialogs.AddChildDialog
+namespace Autodesk.Intent.Common.UI.Dialogs
 {
-	/// <summary>
-	/// The design picked to be added as a child.
-	/// </summary>
-	public class InsertDesignEventArgs : EventArgs
-	{
-		public InsertDesignEventArgs(Design designToInsert)
-		{
-			DesignToInsert = designToInsert;
-		}
-
-		public Design DesignToInsert { get; private set; }
-	}
-
 	/// <summary>
 	/// Lists the designs (TreeDesigns, populated on load) and raises InsertDesign with the chosen
 	/// one when Insert is pressed or a design is double-clicked. The dialog stays open; the host
@@ -27,6 +12,19 @@ namespace Autodesk.Intent.Common.UI.Dialogs.AddChildDialog
 	/// </summary>
 	public class AddChildDialog : CommonForm
 	{
+		/// <summary>
+		/// The design picked to be added as a child.
+		/// </summary>
+		public class InsertDesignEventArgs : EventArgs
+		{
+			public InsertDesignEventArgs(Design designToInsert)
+			{
+				DesignToInsert = designToInsert;
+			}
+
+			public Design DesignToInsert { get; private set; }
+		}
+
 		private TreeDesigns treeDesigns;
 		private FlowLayoutPanel buttonPanel;
 		private Button insertButton;

@@ -3,7 +3,6 @@ using System.Globalization;
 using Autodesk.Intent.UI.DesignEditor.Commands;
 using System.Windows.Forms;
 using Autodesk.Intent.UI.DesignEditor.Properties;
-using Autodesk.Forge.StaticLib;
 
 namespace Autodesk.Intent.UI.DesignEditor.Commands
 {

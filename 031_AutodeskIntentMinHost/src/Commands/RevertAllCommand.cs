@@ -1,4 +1,3 @@
-using Autodesk.Intent.API;
 using Autodesk.Intent.HostServices;
 
 namespace Autodesk.Intent.MinHost.Commands

@@ -1,0 +1,155 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+using Autodesk.Intent.UI.PartEditor.Properties;
+
+namespace Autodesk.Intent.UI.PartEditor
+{
+    /// <summary>
+    /// The standard part editor: a grid of the context part's parameters (name, formula, value)
+    /// where the formulas can be edited; ApplyChanges sets the edited formulas on the part.
+    /// </summary>
+    public class PartEditorControl : UserControl, IPartEditorControl
+    {
+        private const int NameColumn = 0, FormulaColumn = 1, ValueColumn = 2;
+
+        private readonly DataGridView grid = new DataGridView();
+        private readonly ControlConfiguration configuration = new ControlConfiguration();
+        private Part contextPart;
+
+        public PartEditorControl()
+        {
+            grid.Dock = DockStyle.Fill;
+            grid.AllowUserToAddRows = false;
+            grid.AllowUserToDeleteRows = false;
+            grid.RowHeadersVisible = false;
+            grid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
+            grid.SelectionMode = DataGridViewSelectionMode.CellSelect;
+            grid.Columns.Add("Name", "Name");
+            grid.Columns.Add("Formula", Resources.Rule_FormulaTitle);
+            grid.Columns.Add("Value", Resources.Rule_ValueTitle);
+            grid.Columns[NameColumn].ReadOnly = true;
+            grid.Columns[ValueColumn].ReadOnly = true;
+            grid.CellValueChanged += OnCellValueChanged;
+            Controls.Add(grid);
+            configuration.PreferredSize = new Size(420, 300);
+            configuration.MinimumSize = new Size(240, 160);
+            configuration.IsResizable = true;
+            configuration.AllowStandardPartEditor = true;
+        }
+
+        /// <summary>
+        /// Setting the part fills the grid with its parameters.
+        /// </summary>
+        public Part ContextPart
+        {
+            get { return contextPart; }
+            set
+            {
+                contextPart = value;
+                RefreshData();
+            }
+        }
+
+        public object InventorInteractionEventsObject { get; set; }
+
+        public ControlConfiguration ControlConfiguration
+        {
+            get { return configuration; }
+        }
+
+        public event EventHandler<UpdateButtonEventArgs> UpdateOkButton;
+
+        public event EventHandler<UpdateButtonEventArgs> UpdateApplyButton;
+
+        /// <summary>
+        /// Reads the parameters of the context part again; edits not applied are dropped.
+        /// </summary>
+        public void RefreshData()
+        {
+            grid.CellValueChanged -= OnCellValueChanged;
+            grid.Rows.Clear();
+            if (contextPart != null)
+            {
+                foreach (Rule rule in contextPart.GetAllRules())
+                {
+                    if (!rule.RuleFlags.IsParameter || rule.IsHidden)
+                        continue;
+                    string formula = contextPart.GetRuleFormula(rule.Name);
+                    int row = grid.Rows.Add(rule.Name, formula, ValueText(rule.Name));
+                    // The formula as read, to tell the edited rows from the others.
+                    grid.Rows[row].Tag = formula;
+                }
+            }
+            grid.CellValueChanged += OnCellValueChanged;
+            RaiseUpdateButtons(false);
+        }
+
+        private string ValueText(string ruleName)
+        {
+            try
+            {
+                return contextPart.GetRuleValue(ruleName).ToFormula();
+            }
+            catch (IntentException)
+            {
+                return Resources.Rule_Unevaluated;
+            }
+        }
+
+        /// <summary>
+        /// The edited rules and their formulas.
+        /// </summary>
+        public IDictionary<string, object> GetRulesCurrentValues()
+        {
+            grid.EndEdit();
+            Dictionary<string, object> values = new Dictionary<string, object>();
+            foreach (DataGridViewRow row in grid.Rows)
+            {
+                string formula = Convert.ToString(row.Cells[FormulaColumn].Value);
+                if (formula != (string)row.Tag)
+                    values[(string)row.Cells[NameColumn].Value] = formula;
+            }
+            return values;
+        }
+
+        public void RefreshFromRulesCurrentValues(IDictionary<string, object> modifiedRules)
+        {
+            RefreshData();
+            foreach (DataGridViewRow row in grid.Rows)
+            {
+                object formula;
+                if (modifiedRules.TryGetValue((string)row.Cells[NameColumn].Value, out formula))
+                    row.Cells[FormulaColumn].Value = Convert.ToString(formula);
+            }
+        }
+
+        /// <summary>
+        /// Sets the edited formulas on the given part (the context part, or the part that takes
+        /// its place); the grid then shows the new values.
+        /// </summary>
+        public bool ApplyChanges(Part renamedPart)
+        {
+            IDictionary<string, object> values = GetRulesCurrentValues();
+            foreach (KeyValuePair<string, object> value in values)
+                renamedPart.SetRuleFormula(value.Key, new Source((string)value.Value), false);
+            contextPart = renamedPart;
+            RefreshData();
+            return values.Count > 0;
+        }
+
+        private void OnCellValueChanged(object sender, DataGridViewCellEventArgs e)
+        {
+            RaiseUpdateButtons(true);
+        }
+
+        private void RaiseUpdateButtons(bool modified)
+        {
+            if (UpdateOkButton != null)
+                UpdateOkButton(this, new UpdateButtonEventArgs(true));
+            if (UpdateApplyButton != null)
+                UpdateApplyButton(this, new UpdateButtonEventArgs(modified));
+        }
+    }
+}
