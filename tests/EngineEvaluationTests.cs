@@ -163,6 +163,17 @@ namespace Intent.Tests
 		}
 
 		[Fact]
+		public void LoopExpressionsGatherAndReturn()
+		{
+			using (EngineSession session = BoxSession())
+			{
+				Assert.Equal(new[] { 1, 4, 9 }, ((Autodesk.Intent.Value[])Eval(session, "%%loop { %%for i %%from 1 %%to count %%collect i * i }")).Select(v => (int)v));
+				Assert.Equal(10, (int)Eval(session, "%%loop { %%for i %%from 1 %%sum i %%into s %%if s > 6 %%return s }"));
+				Assert.Equal(14.0, (double)Eval(session, "%%loop { %%for x %%in {1, 2} %%sum x * width %%into s %%return %%is s + 5 }"));
+			}
+		}
+
+		[Fact]
 		public void ModelFileSetsRulesOfNamedParts()
 		{
 			using (EngineSession session = new EngineSession("box.iks", Box))

@@ -335,9 +335,154 @@ namespace Autodesk.Intent.Kernel
                     return k.ConvertAll<object>(Eval);
                 case "BeginEnd":
                     return new Evaluator(m_self, m_child, null, m_locals).Run(e);
+                case "CLoop":
+                    return Loop(k);
                 default:
                     throw new EvaluationError("An expression of the kind " + e.Name + " can't be evaluated");
             }
+        }
+
+        /// <summary>
+        /// A %%loop { ... } expression, run like a Lisp loop: each pass runs its LoopClauses in order. %%with binds
+        /// once; a %%for binds its variable on the first pass and steps it on the next, and the loop ends when a
+        /// %%for runs out (past %%to, at the end of its %%in list). %%for ... %%from without %%to and %%is ... %%then
+        /// never run out: an %%if ... %%return ends them (%%is alone takes its expression anew each pass).
+        /// %%collect, %%append, %%sum, %%max_of and %%min_of gather into the loop's value, or with %%into into
+        /// that variable. %%if c %%return e ends the loop with e at once; %%return %%is e is the loop's value when
+        /// it ends (Lisp's "finally return"). The loop's variables are its own.
+        /// </summary>
+        private object Loop(List<XmlElement> clauses)
+        {
+            Dictionary<string, object> outer = new Dictionary<string, object>(m_locals, StringComparer.OrdinalIgnoreCase);
+            object total = null;
+            string totalKind = null;
+            XmlElement final = null;
+            foreach (XmlElement c in clauses)
+            {
+                string kind = c.GetAttribute("type").Replace("Into", string.Empty).Replace("If", string.Empty);
+                if (c.GetAttribute("type") == "Return")
+                    final = Engine.Elements(c)[0];
+                else if (c.GetAttribute("type").EndsWith("Into"))
+                    m_locals[c.GetAttribute("var")] = StartOf(kind);
+                else if (totalKind == null && kind != "Return" && kind != "Do" && kind != "With" && !kind.StartsWith("For"))
+                    total = StartOf(totalKind = kind);
+            }
+            object[] to = new object[clauses.Count], by = new object[clauses.Count];
+            try
+            {
+                for (int pass = 0; ; pass++)
+                {
+                    for (int i = 0; i < clauses.Count; i++)
+                    {
+                        List<XmlElement> k = Engine.Elements(clauses[i]);
+                        string type = clauses[i].GetAttribute("type"), name = clauses[i].GetAttribute("var");
+                        switch (type)
+                        {
+                            case "With":
+                                if (pass == 0)
+                                    m_locals[name] = Eval(k[0]);
+                                break;
+                            case "ForFrom":
+                            case "ForFromTo":
+                            case "ForFromToBy":
+                                if (pass == 0)
+                                {
+                                    m_locals[name] = Eval(k[0]);
+                                    to[i] = k.Count > 1 ? Eval(k[1]) : null;
+                                    by[i] = k.Count > 2 ? Eval(k[2]) : 1;
+                                    if (Num(by[i]) == 0)
+                                        throw new EvaluationError("%%for ... %%by 0 never ends");
+                                }
+                                else
+                                    m_locals[name] = Add(m_locals[name], by[i]);
+                                if (to[i] != null && (Num(by[i]) > 0 ? Num(m_locals[name]) > Num(to[i]) : Num(m_locals[name]) < Num(to[i])))
+                                    return final != null ? Eval(final) : total;
+                                break;
+                            case "ForIn":
+                                if (pass == 0 && (to[i] = Eval(k[0]) as List<object>) == null)
+                                    throw new EvaluationError("%%for ... %%in needs a list");
+                                if (pass >= ((List<object>)to[i]).Count)
+                                    return final != null ? Eval(final) : total;
+                                m_locals[name] = ((List<object>)to[i])[pass];
+                                break;
+                            case "ForIs":
+                            case "ForIsThen":
+                                m_locals[name] = Eval(k[pass == 0 || k.Count == 1 ? 0 : 1]);
+                                break;
+                            case "Do":
+                                Eval(k[0]);
+                                break;
+                            case "Return":
+                                break;
+                            case "IfReturn":
+                                if (Truth(Eval(k[0])))
+                                    return Eval(k[1]);
+                                break;
+                            default:
+                                if (type.StartsWith("If") && !Truth(Eval(k[0])))
+                                    break;
+                                string kind = type.Replace("Into", string.Empty).Replace("If", string.Empty);
+                                object item = Eval(k[k.Count - 1]);
+                                if (type.EndsWith("Into"))
+                                    m_locals[name] = Gather(kind, m_locals[name], item);
+                                else
+                                    total = Gather(kind, total, item);
+                                break;
+                        }
+                    }
+                }
+            }
+            finally
+            {
+                foreach (XmlElement c in clauses)
+                {
+                    object old;
+                    if (outer.TryGetValue(c.GetAttribute("var"), out old))
+                        m_locals[c.GetAttribute("var")] = old;
+                    else
+                        m_locals.Remove(c.GetAttribute("var"));
+                }
+            }
+        }
+
+        /// <summary>What a loop gathers into before its first value: a list for %%collect and %%append, 0 for %%sum, else NoValue.</summary>
+        private static object StartOf(string kind)
+        {
+            if (kind == "Collect" || kind == "Append")
+                return new List<object>();
+            return kind == "Sum" ? (object)0 : null;
+        }
+
+        /// <summary>Gathers a loop value: collects it, appends a list's elements, adds it, or keeps the larger or smaller.</summary>
+        private static object Gather(string kind, object total, object item)
+        {
+            List<object> list = total as List<object>;
+            switch (kind)
+            {
+                case "Collect":
+                case "Append":
+                    if (list == null)
+                        throw new EvaluationError("%%" + kind.ToLowerInvariant() + " can't gather into " + Engine.Show(total) + ", which %%sum, %%max_of or %%min_of gave");
+                    if (kind == "Collect")
+                        list.Add(item);
+                    else if (item is List<object>)
+                        list.AddRange((List<object>)item);
+                    else
+                        throw new EvaluationError("Type mismatch: %%append needs a list, not " + Engine.Show(item));
+                    return list;
+                case "Sum":
+                    return Add(total, item);
+                default:
+                    return total == null || (Compare(kind, item, total) > 0) == (kind == "Max") ? item : total;
+            }
+        }
+
+        /// <summary>The sum of two numbers: an Integer while it fits.</summary>
+        private static object Add(object a, object b)
+        {
+            if (a is int && b is int && (long)(int)a + (int)b == (int)a + (int)b)
+                return (int)a + (int)b;
+            return Num(a) + Num(b);
         }
 
         private static object Literal(XmlElement e)
