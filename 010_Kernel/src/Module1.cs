@@ -153,10 +153,7 @@ internal static unsafe partial class Module1
 	[DllImport("dfk")] public static extern bool dfk_setUpdateLocked(bool flag);
 	[DllImport("dfk")] public static extern bool dfk_updateLocked();
 	[DllImport("dfk")] public static extern int dfk_revert_design(uint designName, iSTRING* source);
-	[DllImport("dfk")] public static extern int dfk_revert_design(uint designName, char* source);
 	[DllImport("dfk")] public static extern int dfk_exportModel(void* p, _iobuf* stream);
-	[DllImport("dfk")] public static extern int dfk_exportModel(void* p, char* filename);
-	[DllImport("dfk")] public static extern int dfk_exportModelToString(void* rootPart, iSTRING* str);
 	[DllImport("dfk")] public static extern int dfk_printCache();
 	[DllImport("dfk")] public static extern int dfk_clearHitCounts();
 	[DllImport("dfk")] public static extern int dfk_writeHitCounts(char* filename);
@@ -323,8 +320,6 @@ internal static unsafe partial class Module1
 	[DllImport("dfk")] public static extern CliFunc* egv(Value* argv, uint name);
 	[DllImport("dfk")] public static extern FunObj* fyx(CliFunc* func, FunObj* fob, Value* argv, uint name, object[] managedArgs);
 	[DllImport("dfk")] public static extern void* diDelhandle(DbHandle* db, uint flags);
-	[DllImport("dfk")] public static extern Autodesk.Intent.Kernel.CUndoStack dfk_GetRedoStack();
-	[DllImport("dfk")] public static extern string dfk_getStackDescription(Autodesk.Intent.Kernel.CUndoStack stack);
 	[DllImport("dfk")] public static extern int dfk_desAddAnnotation(iDesign* d, uint name, char* value);
 	[DllImport("dfk")] public static extern Value* dfk_getArg(void* voidbci, uint name, int index, void* p, ArgList* args);
 	[DllImport("dfk")] public static extern Autodesk.Intent.ValueBase CreateItem(Value* val, bool deep);

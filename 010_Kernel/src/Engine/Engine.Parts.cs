@@ -81,7 +81,14 @@ namespace Autodesk.Intent.Kernel
         internal static bool ModelSaved
         {
             get { Session(); return s_saved; }
-            set { Session(); s_saved = value; }
+            set
+            {
+                Session();
+                if (s_saved == value)
+                    return;
+                s_saved = value;
+                DFKWrapper.Host.SetModelModified(!value);
+            }
         }
 
         private static EngineDesign BasePart
@@ -278,7 +285,8 @@ namespace Autodesk.Intent.Kernel
         /// <summary>A dynamic rule of a part changed: its slot, the part's children and the parts the old rule made go.</summary>
         private static void RuleChanged(TokenIDList chain, EngineRule old, string name)
         {
-            s_saved = false;
+            RecordRuleChange(chain, old, name);
+            ModelSaved = false;
             EnginePart part = FindPart(chain, false);
             if (part == null)
                 return;
@@ -558,7 +566,8 @@ internal static unsafe partial class Module1
         {
             throw new KernelException(EngineError.FileError, EngineError.Text(EngineError.FileError) + " " + e.Message);
         }
-        Engine.ImportNodes(source, Engine.ImportChainOf(refChain, childName));
+        using (Engine.NoUndo())
+            Engine.ImportNodes(source, Engine.ImportChainOf(refChain, childName));
         Engine.ModelSaved = true;
     }
 
@@ -575,6 +584,7 @@ internal static unsafe partial class Module1
     {
         string source = Handles.Get<string>(e);
         Handles.Release((IntPtr)e);
+        using (Engine.Edit())
         try
         {
             Engine.ImportNodes(source, Engine.ImportChainOf(lowapi.g_importParentRef, lowapi.g_importChildName));

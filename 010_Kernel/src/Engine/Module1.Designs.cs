@@ -155,7 +155,7 @@ internal static unsafe partial class Module1
             EngineLibrary holder = Engine.LibraryHolding(designName, Engine.DesignType);
             library = holder != null ? holder.Name : null;
         }
-        return Engine.Load(designName, Engine.DesignType, library, path);
+        return Engine.RecordDesigns(Engine.DesignSources(), Engine.Load(designName, Engine.DesignType, library, path));
     }
 
     public static int dfk_desModificationCount(iDesign* d)
@@ -321,10 +321,11 @@ internal static unsafe partial class Module1
             return Engine.LibraryHolding(name, Engine.DesignType) != null ? 0 : EngineError.NoSuchDesign;
         if (design.Locked)
             return EngineError.Locked;
+        Dictionary<EngineDesign, string> before = Engine.DesignSources();
         Engine.Designs.Remove(name);
         Engine.DesignOrder.Remove(design);
         Engine.InvalidDesigns.Remove(name);
-        return 0;
+        return Engine.RecordDesigns(before, 0);
     }
 
     /// <summary>
@@ -361,7 +362,7 @@ internal static unsafe partial class Module1
             oldAnnotations = old.Annotations;
             oldComment = old.Comment + old.EndComment;
         }
-        int result = Engine.CompileSource(IString(source), null, null);
+        int result = Engine.RecordDesigns(Engine.DesignSources(), Engine.CompileSource(IString(source), null, null));
         if (result != 0)
             return result;
 
@@ -427,6 +428,7 @@ internal static unsafe partial class Module1
         }
         EngineRule compiled = Engine.NewRule(element, design);
         int index = design.Rules.FindIndex(r => Engine.Token(r.Name) == Engine.Token(compiled.Name));
+        Engine.RecordDesignRule(design, Engine.Token(compiled.Name), index >= 0 ? design.Rules[index].Source : null, compiled.Source);
         if (index >= 0)
             design.Rules[index] = compiled;
         else
@@ -451,8 +453,11 @@ internal static unsafe partial class Module1
             return EngineError.NoSuchDesign;
         if (design.Locked)
             return EngineError.Locked;
-        if (design.Rules.RemoveAll(r => Engine.Token(r.Name) == ruleName) == 0)
+        EngineRule rule = design.Rules.Find(r => Engine.Token(r.Name) == ruleName);
+        if (rule == null)
             return EngineError.NoSuchRule;
+        Engine.RecordDesignRule(design, ruleName, rule.Source, null);
+        design.Rules.RemoveAll(r => Engine.Token(r.Name) == ruleName);
         return DesignEdited(design);
     }
 

@@ -42,9 +42,9 @@ namespace Autodesk.Intent.Kernel
             int i;
             bool didPerformOps = false;
 
-            // Invoking ops records their inverses in a new group, which callers move to the other
-            // stack.
-            UndoActions.undoBeginGroup(2, "%%Transactions", true, null);
+            // Invoking ops records their inverses in a new group of the same name, which callers
+            // move to the other stack.
+            UndoActions.undoBeginGroup(2, m_strGroupName, true, null);
 
             if (asStack)
             {
@@ -76,7 +76,8 @@ namespace Autodesk.Intent.Kernel
 
             m_cur = 0;
 
-            UndoActions.undoEndGroup(true);
+            // The group is kept even if empty: the callers take it off the stack.
+            UndoActions.undoEndGroup(false);
 
             if (didPerformOps)
             {

@@ -59,6 +59,7 @@ namespace Autodesk.Intent.Kernel
             if (group != null)
             {
                 m_arr[m_cur] = null;
+                m_count--;
 
                 if (m_cur == 0)
                 {
@@ -90,6 +91,10 @@ namespace Autodesk.Intent.Kernel
                 if (disposable != null)
                     disposable.Dispose();
             }
+            else
+            {
+                m_count++;
+            }
 
             m_arr[m_cur] = group;
             return 0;
@@ -119,15 +124,14 @@ namespace Autodesk.Intent.Kernel
             }
 
             m_cur = 0;
+            m_count = 0;
             return 0;
         }
 
+        // The number of groups on the stack (the ring may have wrapped, so it is counted).
         public uint size()
         {
-            // Returns the top index plus one, not a count: an empty stack and one with a single
-            // group both give 1, and after wrapping the value no longer matches the number of
-            // groups.
-            return (uint)(this.m_cur + 1);
+            return (uint)this.m_count;
         }
 
         public CUndoGroup topGroup()
@@ -141,9 +145,10 @@ namespace Autodesk.Intent.Kernel
             return 0;
         }
 
+        // The i-th group from the bottom (oldest) of the stack.
         public CUndoGroup At(int i)
         {
-            return m_arr[i];
+            return m_arr[((m_cur - m_count + 1 + i) % m_size + m_size) % m_size];
         }
 
         /// <summary>
@@ -165,6 +170,7 @@ namespace Autodesk.Intent.Kernel
         public static CUndoGroup g_pendingOps = null;
 
         int m_cur;
+        int m_count;
         int m_size;
         CUndoGroup[] m_arr;
         bool m_locked;

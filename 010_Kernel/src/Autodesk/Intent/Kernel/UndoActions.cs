@@ -52,10 +52,12 @@ namespace Autodesk.Intent.Kernel
             {
                 // Get the top undo group:
                 group = CUndoStack.g_undoStack.pop();
-                // 1000 means fewer than n groups were available; the redo stack stays locked on
-                // this path.
+                // 1000 means fewer than n groups were available.
                 if (group == null)
+                {
+                    CUndoStack.g_redoStack.unlock();
                     return 1000;
+                }
 
                 int result = group.process(true /*as stack*/);
                 if (result != 1001)
@@ -63,9 +65,12 @@ namespace Autodesk.Intent.Kernel
                     handled = true;
                 }
 
-                // Any other nonzero result returns early, leaving the redo stack locked.
-                if (result != 0)
+                // Any other nonzero result returns early.
+                if (result != 0 && result != 1001)
+                {
+                    CUndoStack.g_redoStack.unlock();
                     return result;
+                }
 
                 // Move the transaction recorded while processing onto the redo stack:
                 CUndoStack.g_redoStack.push(CUndoStack.g_undoStack.pop());
@@ -208,7 +213,10 @@ namespace Autodesk.Intent.Kernel
                     // The group is popped before processing so its size baseline excludes it.
                     CUndoStack.g_undoStack.pop();
                     uint firstSize = CUndoStack.g_undoStack.size();
-                    int result = group.process(true /*as stack*/);
+                    // The changes are taken back for good: what they record is not kept.
+                    int result;
+                    using (Engine.NoUndo())
+                        result = group.process(true /*as stack*/);
 
                     // Dispose of the group:
                     IDisposable disposable = group as IDisposable;

@@ -19,7 +19,7 @@ namespace Autodesk.Intent.Kernel
         /// <summary>Compiles the designs and functions of the source; a failure is kept for dfk_throwLastIntentException.</summary>
         public static int compileString(string source, uint designName)
         {
-            return Engine.CompileSource(source, null, null);
+            return Engine.RecordDesigns(Engine.DesignSources(), Engine.CompileSource(source, null, null));
         }
 
         /// <summary>The names of a design's rules, its own first, then those it inherits.</summary>
@@ -149,16 +149,22 @@ namespace Autodesk.Intent.Kernel
         {
             return Engine.RemoveDynamicRule(refChain.Parent ?? new TokenIDList(), refChain.Last.AsString) ? 0 : EngineError.NoSuchRule;
         }
-        /// <summary>Deletes the dynamic rules of a part and of the parts below it; what they computed goes.</summary>
+        /// <summary>Deletes the dynamic rules of a part and of the parts below it; what they computed goes. Resetting the model is not undone.</summary>
         public static int cacheClearSubtree(TokenIDList refChain)
         {
-            Engine.ClearSubtree(refChain ?? TokenIDList.ProjectRef);
+            using (Engine.NoUndo())
+                Engine.ClearSubtree(refChain ?? TokenIDList.ProjectRef);
             return 0;
         }
+        /// <summary>Deletes the dynamic rules of a part and of the parts below it, as one undo step.</summary>
         public static int cacheClearSubtree(void* part)
         {
             EnginePart p = Engine.PartOf(part);
-            return p != null ? cacheClearSubtree(Engine.RefChainOf(p)) : EngineError.InvalidArgument;
+            if (p == null)
+                return EngineError.InvalidArgument;
+            using (Engine.Edit())
+                Engine.ClearSubtree(Engine.RefChainOf(p));
+            return 0;
         }
         /// <summary>Takes a part's dynamic rules away for the model source that sets them again (NativeKernelBridge.loadDynamicRules).</summary>
         public static int deleteNodeDynamicRules(TokenIDList refChain)
