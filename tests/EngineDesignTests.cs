@@ -171,7 +171,7 @@ namespace Intent.Tests
 				session.AddLibrary();
 			}
 			using (EngineSession session = new EngineSession())
-				Assert.Empty(DFKWrapper.AllLibraries);
+				Assert.Equal(new[] { "%%System" }, DFKWrapper.AllLibraries);
 		}
 
 		[Fact]
@@ -184,7 +184,7 @@ namespace Intent.Tests
 				File.WriteAllText(Path.Combine(other, "b.iks"), "'! Intent Language(tm) 3.0\r\nDesign Thing\r\n  Rule from As String = \"b\"\r\nEnd Design\r\n");
 				session.AddLibrary();
 				DFKWrapper.CreateTextLibrary("Other", "Other one", other, true, false, "", "");
-				Assert.Equal(new[] { "TestLib", "Other" }, DFKWrapper.AllLibraries.ToArray(), StringComparer.OrdinalIgnoreCase);
+				Assert.Equal(new[] { "%%System", "TestLib", "Other" }, DFKWrapper.AllLibraries.ToArray(), StringComparer.OrdinalIgnoreCase);
 				Assert.Equal(new[] { "TestLib" }, DFKWrapper.GetLibrarySearchPath());
 				Assert.True(DFKWrapper.LibraryIsLocked("Other"));
 				Assert.Equal("Other one", DFKWrapper.LibraryPrettyName("Other"));
@@ -196,9 +196,35 @@ namespace Intent.Tests
 				Assert.Equal("\"b\"", Formula(session.Api.GetDesign("Thing"), "from"));
 				Assert.True(DFKWrapper.DesignIsLocked("Thing"));
 
+				// A host that defines its searched libraries again (MinHost's options) gets the new definition.
+				DFKWrapper.CreateTextLibrary("Other", "Other again", session.Folder, false, false, "", "");
+				Assert.Equal(session.Folder, DFKWrapper.LibraryLocation("Other"));
+				Assert.False(DFKWrapper.LibraryIsLocked("Other"));
+				Assert.Equal(3, DFKWrapper.AllLibraries.Count);
+
 				DFKWrapper.DeleteLibrary("Other");
-				Assert.Equal(new[] { "TestLib" }, DFKWrapper.AllLibraries.ToArray(), StringComparer.OrdinalIgnoreCase);
+				Assert.Equal(new[] { "%%System", "TestLib" }, DFKWrapper.AllLibraries.ToArray(), StringComparer.OrdinalIgnoreCase);
 				Assert.Throws<KernelException>(() => DFKWrapper.AddLibrarySearchPath("Other"));
+			}
+		}
+
+		[Fact]
+		public void DesignTreeListsLibraryAndSystemDesigns()
+		{
+			using (EngineSession session = new EngineSession("shapes.iks", Shapes, "lidded.iks", Lidded))
+			{
+				session.AddLibrary();
+				Assert.Empty(DFKWrapper.ActiveDesignNames("TestLib"));
+				// What the add child and root design dialogs list: library designs not loaded yet, and the system designs.
+				var designs = Autodesk.Intent.Common.UI.Config.ProjectDesignsFunctionsCollection.Collect(true, null, null, null).Designs;
+				var rows = new DesignsEnumerator(designs).GetDataTable(true).Rows.Cast<System.Data.DataRow>();
+				Assert.Equal(new[] { "Shape", "Box", "BasePart" }, rows.Select(r => r["Design"] as Design).Where(d => d != null).Select(d => d.Name).ToArray());
+				Design basePart = session.Api.GetDesign("BasePart");
+				Assert.Equal("%%System", basePart.Library.Name);
+				Assert.True(basePart.IsSystem && basePart.IsLocked && basePart.IsRootDesign);
+				Assert.False(session.Api.GetDesign("Box").IsSystem);
+				Assert.Equal(new[] { "BasePart", "%%Project" }, DFKWrapper.AllDesignNames("%%System"));
+				session.Api.Libraries.RescanAll();
 			}
 		}
 

@@ -101,6 +101,17 @@ namespace Intent.Tests
 		}
 
 		[Fact]
+		public void ModelRendersAfterTheRootDesignChanges()
+		{
+			using (EngineSession session = BoxSession())
+			{
+				session.Api.ActiveModel.ProjectPart.GetDynamicRules().AddChild("Root", session.Api.GetDesign("Lid"));
+				session.Api.ActiveModel.Render();
+				Assert.Equal("Lid", session.Api.ActiveRoot.Design.Name);
+			}
+		}
+
+		[Fact]
 		public void ValueChangeIsUndoneAndRedone()
 		{
 			using (EngineSession session = BoxSession())

@@ -16,20 +16,26 @@ namespace Autodesk.Intent.Kernel
             return Libraries.Find(l => string.Equals(l.Name, name, StringComparison.OrdinalIgnoreCase));
         }
 
-        /// <summary>Defines a library of source files in a folder and scans it.</summary>
+        /// <summary>
+        /// Defines a library of source files in a folder and scans it. A name defined before takes
+        /// the new definition: hosts define their searched libraries anew whenever the folders change.
+        /// </summary>
         public static int DefineLibrary(string name, string prettyName, string type, string location, bool isLocked,
                                         bool isSystem, string resourceAssembly, string resourceCollection, string helpId)
         {
             if (string.IsNullOrEmpty(name) || string.IsNullOrEmpty(location))
                 return EngineError.InvalidArgument;
-            if (FindLibrary(name) != null)
-                return EngineError.AlreadyDefined;
             // Text libraries only: the settings name them "TextFile" or "Standard", or leave the type empty.
             if (!string.IsNullOrEmpty(type) && !type.Equals("TextFile", StringComparison.OrdinalIgnoreCase)
                 && !type.Equals("Standard", StringComparison.OrdinalIgnoreCase))
                 return EngineError.NotSupported;
 
-            EngineLibrary library = new EngineLibrary();
+            EngineLibrary library = FindLibrary(name);
+            if (library == null)
+            {
+                library = new EngineLibrary();
+                Libraries.Add(library);
+            }
             library.Name = name;
             library.PrettyName = string.IsNullOrEmpty(prettyName) ? name : prettyName;
             library.Location = Path.GetFullPath(location);
@@ -38,13 +44,14 @@ namespace Autodesk.Intent.Kernel
             library.ResourceAssembly = resourceAssembly ?? string.Empty;
             library.ResourceCollection = resourceCollection ?? string.Empty;
             library.HelpId = helpId ?? string.Empty;
-            Libraries.Add(library);
             return Scan(library);
         }
 
         /// <summary>Reads the library's folder again into its design and function tables.</summary>
         public static int Scan(EngineLibrary library)
         {
+            if (library.Location.Length == 0)
+                return 0;
             try
             {
                 fixed (char* dir = library.Location)

@@ -15,14 +15,21 @@ namespace Autodesk.Intent.Kernel
     {
         /// <summary>
         /// The system designs the API creates parts from. Children's formula calls the built-in
-        /// that lists a part's child parts; the evaluator supplies it.
+        /// that lists a part's child parts; the evaluator supplies it. Model.Render reads the root's
+        /// RenderSelf, which has nothing to draw here. BasePart is the root design under which the
+        /// design lists place the designs that mix it in.
         /// </summary>
         private const string SystemSource =
+            "<%%RootDesign(\"True\")> _\r\n" +
             "Design BasePart\r\n" +
             "  Rule Children As List = %%PartChildren()\r\n" +
+            "  Rule RenderSelf As Boolean = True\r\n" +
             "End Design\r\n" +
             "Design %%Project : BasePart\r\n" +
             "End Design\r\n";
+
+        /// <summary>The library of the system designs.</summary>
+        public const string SystemLibrary = "%%System";
 
         public static bool Running;
         public static readonly List<EngineLibrary> Libraries = new List<EngineLibrary>();
@@ -69,11 +76,16 @@ namespace Autodesk.Intent.Kernel
             UndoActions.undoInit();
             Running = true;
 
-            int result = CompileSource(SystemSource, null, null);
+            // The system designs belong to a locked system library that holds no folder.
+            EngineLibrary system = new EngineLibrary();
+            system.Name = SystemLibrary;
+            system.PrettyName = "System";
+            system.Location = string.Empty;
+            system.Locked = system.IsSystem = true;
+            Libraries.Add(system);
+            int result = CompileSource(SystemSource, SystemLibrary, null);
             if (result != 0)
                 return result;
-            foreach (EngineDesign design in DesignOrder)
-                design.Locked = true;
             World = NewPart("%%world", Designs[Token("BasePart")], null);
             Project = NewPart("%%project", Designs[Token("%%Project")], World);
             Root = NewPart("Root", Designs[Token("BasePart")], Project);

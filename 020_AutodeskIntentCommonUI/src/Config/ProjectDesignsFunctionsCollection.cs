@@ -46,6 +46,12 @@ namespace Autodesk.Intent.Common.UI.Config
 					functionSources.Add(library.GetFunctions());
 				}
 			}
+			foreach (string name in IntentAPI.Instance.SearchPath.LibNames())
+			{
+				designSources.Add(IntentAPI.Instance.Libraries.Find(name).GetDesigns());
+				functionSources.Add(IntentAPI.Instance.Libraries.Find(name).GetFunctions());
+			}
+			// Then those loaded from elsewhere: the system designs and those compiled from source.
 			designSources.Add(IntentAPI.Instance.GetDesigns());
 			functionSources.Add(IntentAPI.Instance.GetFunctions());
 
