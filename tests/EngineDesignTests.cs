@@ -50,6 +50,24 @@ namespace Intent.Tests
 			return Api.Libraries.AddSearchedTextLibrary("TestLib", "Test library", Folder);
 		}
 
+		/// <summary>A model whose Root is a Box with width 3.</summary>
+		public const string BoxModel =
+			"'! Intent Language(tm) 3.0\r\n" +
+			"Node\r\n" +
+			"  Child Root As :Box\r\n" +
+			"    width = 3\r\n" +
+			"  End Child\r\n" +
+			"End Node\r\n";
+
+		/// <summary>A session with the Box source as its library and BoxModel loaded.</summary>
+		public static EngineSession WithBoxModel(string boxSource)
+		{
+			EngineSession session = new EngineSession("box.iks", boxSource);
+			session.AddLibrary();
+			session.Api.ActiveModel.LoadFromString(BoxModel);
+			return session;
+		}
+
 		public void Dispose()
 		{
 			Api.Dispose();

@@ -21,20 +21,9 @@ namespace Intent.Tests
 			"  Rule up As Number = Parent.area + size\r\n" +
 			"End Design\r\n";
 
-		const string Model =
-			"'! Intent Language(tm) 3.0\r\n" +
-			"Node\r\n" +
-			"  Child Root As :Box\r\n" +
-			"    width = 3\r\n" +
-			"  End Child\r\n" +
-			"End Node\r\n";
-
 		static EngineSession BoxSession()
 		{
-			EngineSession session = new EngineSession("box.iks", Box);
-			session.AddLibrary();
-			session.Api.ActiveModel.LoadFromString(Model);
-			return session;
+			return EngineSession.WithBoxModel(Box);
 		}
 
 		static double Number(Part part, string rule)

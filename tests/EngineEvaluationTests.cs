@@ -47,21 +47,9 @@ namespace Intent.Tests
 			"  Return x * 2\r\n" +
 			"End Function\r\n";
 
-		const string Model =
-			"'! Intent Language(tm) 3.0\r\n" +
-			"Node\r\n" +
-			"  Child Root As :Box\r\n" +
-			"    width = 3\r\n" +
-			"  End Child\r\n" +
-			"End Node\r\n";
-
-		/// <summary>A session whose model's Root is a Box with width 3.</summary>
 		static EngineSession BoxSession()
 		{
-			EngineSession session = new EngineSession("box.iks", Box);
-			session.AddLibrary();
-			session.Api.ActiveModel.LoadFromString(Model);
-			return session;
+			return EngineSession.WithBoxModel(Box);
 		}
 
 		static Autodesk.Intent.Value Eval(EngineSession session, string expression)
@@ -180,14 +168,14 @@ namespace Intent.Tests
 			{
 				session.AddLibrary();
 				Model model = session.Api.ActiveModel;
-				model.LoadFromString(Model + "Node Root\r\n  Rule count As Integer = 1\r\nEnd Node\r\nNode Root.lid_1\r\n  Rule size As Number = 10\r\nEnd Node\r\n");
+				model.LoadFromString(EngineSession.BoxModel + "Node Root\r\n  Rule count As Integer = 1\r\nEnd Node\r\nNode Root.lid_1\r\n  Rule size As Number = 10\r\nEnd Node\r\n");
 				Assert.Single((Autodesk.Intent.Value[])session.Api.ActiveRoot["lid"]);
 				Assert.Equal(13.0, (double)Eval(session, "lid_1.up"));
 				Assert.Contains("Rule count As Integer = 1", session.Api.ActiveRoot.ExportDynamicRules().ToString());
 
 				model.Reset();
 				Assert.True(model.IsEmpty);
-				model.LoadFromString(Model);
+				model.LoadFromString(EngineSession.BoxModel);
 				Assert.Equal(3, ((Autodesk.Intent.Value[])session.Api.ActiveRoot["lid"]).Length);
 			}
 		}
@@ -198,7 +186,7 @@ namespace Intent.Tests
 			Directory.CreateDirectory(Path.Combine(folder, "lib"));
 			Directory.CreateDirectory(Path.Combine(folder, "model"));
 			File.WriteAllText(Path.Combine(folder, "lib", "box.iks"), "'! Intent Language(tm) 3.0\r\n" + Box);
-			File.WriteAllText(Path.Combine(folder, "model", "model.ikm"), Model.Replace("width = 3", "width = " + width));
+			File.WriteAllText(Path.Combine(folder, "model", "model.ikm"), EngineSession.BoxModel.Replace("width = 3", "width = " + width));
 			string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MinHost.exe");
 			ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + exe + "\" " + args.Replace("$", folder)) { UseShellExecute = false, RedirectStandardOutput = true };
 			using (Process process = Process.Start(info))

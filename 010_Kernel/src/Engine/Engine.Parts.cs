@@ -103,17 +103,17 @@ namespace Autodesk.Intent.Kernel
                 if (!rule.Deleted && Token(rule.Name) == name)
                     return rule;
             EngineRule found = part.Design != null ? FindRule(part.Design, name) : null;
-            if (found == null && BasePart != null)
-                found = FindRule(BasePart, name);
-            return found;
+            EngineDesign basePart = found == null ? BasePart : null;
+            return basePart != null ? FindRule(basePart, name) : found;
         }
 
         /// <summary>The rules in force for a part, design rules in their order and dynamic ones over them.</summary>
         internal static List<EngineRule> RulesOf(EnginePart part)
         {
             List<EngineRule> rules = part.Design != null ? AllRules(part.Design) : new List<EngineRule>();
-            if (BasePart != null)
-                foreach (EngineRule rule in AllRules(BasePart))
+            EngineDesign basePart = BasePart;
+            if (basePart != null)
+                foreach (EngineRule rule in AllRules(basePart))
                     if (!rules.Exists(r => SameName(r, rule.Name)))
                         rules.Add(rule);
             foreach (EngineRule rule in part.DynamicRules)

@@ -13,7 +13,7 @@ internal static unsafe partial class Module1
 
     public static void* dfk_malloc(uint size)
     {
-        return (void*)Marshal.AllocHGlobal((int)Math.Max(size, 1u));
+        return (void*)Handles.Alloc((int)size);
     }
 
     public static void* dfk_calloc(int n, uint size)
