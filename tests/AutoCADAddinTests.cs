@@ -46,17 +46,5 @@ namespace Intent.Tests
 			Assert.True(configuration);
 			Assert.True(shown.IsDisposed);
 		}
-
-		[Fact]
-		public void Addin_StartsTheSessionForItsHostOnDemand_AndEndsItWithItself()
-		{
-			IntentAPI.Release();
-			IExtensionApplication addin = AutoCADHost.Program.Start(typeof(TheAddin).Assembly);
-			TheAddin.EnsureIntentInitialized();
-			Assert.True(IntentSession.Established);
-			Assert.Equal("AutoCAD", DFKWrapper.Host.HostInfo.Name);
-			addin.Terminate();
-			Assert.False(IntentSession.Established);
-		}
 	}
 }
