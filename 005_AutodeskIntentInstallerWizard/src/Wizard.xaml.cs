@@ -22,6 +22,19 @@ namespace Autodesk.Intent.InstallerWizard
         }
 
         /// <summary>
+        /// A page's Next link leaves the page only when the page accepts its entries; going back
+        /// is not checked.
+        /// </summary>
+        private void NavigationWindow_Navigating(object sender, NavigatingCancelEventArgs e)
+        {
+            IValidatePage page = this.Content as IValidatePage;
+            if (page != null && e.NavigationMode == NavigationMode.New && !page.Validate())
+            {
+                e.Cancel = true;
+            }
+        }
+
+        /// <summary>
         /// Offers to save only once a project name exists and the view-model has not turned the
         /// prompt off. Yes saves and then closes, No closes without saving, Cancel keeps the window
         /// open.
