@@ -372,5 +372,119 @@ namespace Intent.Tests
 				Assert.Null(session.Api.GetFunction("twice"));
 			}
 		}
+
+		/// <summary>A Box whose rules have categories, and parameters with and without a formula.</summary>
+		const string Boxes =
+			"Design Panel : BasePart\r\n" +
+			"  <%%Category(\"Size\")> _\r\n" +
+			"  Parameter Rule width As Number = NoValue\r\n" +
+			"  <%%Category(\"Look\")> _\r\n" +
+			"  Parameter Rule color As Name = :Red\r\n" +
+			"  <%%Category(\"Size\")> _\r\n" +
+			"  Rule area As Number = width * width\r\n" +
+			"End Design\r\n" +
+			"\r\n" +
+			"<%%Icon(\"box.ico\")> _\r\n" +
+			"Design Box : Panel\r\n" +
+			"  <%%Category(\"Lid\")> _\r\n" +
+			"  Parameter Rule lidHeight As Number = 1\r\n" +
+			"End Design\r\n";
+
+		[Fact]
+		public void CategoryOrderListsTheRulesCategoriesOwnFirst()
+		{
+			using (EngineSession session = EngineSession.WithBoxModel(Boxes))
+				Assert.Equal(new[] { "Lid", "Size", "Look" }, session.Api.GetDesign("Box").CategoryOrder);
+		}
+
+		[Fact]
+		public void ParameterStatusSaysHowFarTheGivenNamesGo()
+		{
+			using (EngineSession session = EngineSession.WithBoxModel(Boxes))
+			{
+				Design box = session.Api.GetDesign("Box");
+				ParameterStatus none = box.GetParameterStatus(new string[0]);
+				Assert.Equal(CompletionStatus.Incomplete, none.CompletionStatus);
+				Assert.Equal(new[] { "lidHeight", "width", "color" }, none.RemainingParameters.ToArray(), StringComparer.OrdinalIgnoreCase);
+				ParameterStatus width = box.GetParameterStatus(new[] { "width" });
+				Assert.Equal(CompletionStatus.Sufficient, width.CompletionStatus);
+				Assert.Equal(new[] { "lidHeight", "color" }, width.RemainingParameters.ToArray(), StringComparer.OrdinalIgnoreCase);
+				Assert.Equal(CompletionStatus.Complete, box.GetParameterStatus(new List<string> { "width", "color", "lidHeight" }).CompletionStatus);
+				Assert.Equal(CompletionStatus.Overspecified, box.GetParameterStatus(new[] { "width", "area" }).CompletionStatus);
+			}
+		}
+
+		[Fact]
+		public void EvaluatorStackSettingsAreKeptAndChecked()
+		{
+			using (EngineSession session = EngineSession.WithBoxModel(Boxes))
+			{
+				Autodesk.Intent.Evaluator evaluator = session.Api.Evaluator;
+				Assert.Equal("DSS = 10000, DSI = 1000", evaluator.ToString());
+				evaluator.DataStackSize = 5000;
+				evaluator.DataStackIncrement = 50;
+				Assert.Equal("DSS = 5000, DSI = 50", evaluator.ToString());
+				Assert.Throws<KernelException>(() => { evaluator.DataStackSize = 0; });
+				Assert.Equal(5000, evaluator.DataStackSize);
+			}
+		}
+
+		[Fact]
+		public void SourceHeaderIsTheFirstLineOfSavedFiles()
+		{
+			using (EngineSession session = EngineSession.WithBoxModel(Boxes))
+			{
+				Design box = session.Api.GetDesign("Box");
+				Assert.True(box.IsValid);
+				box.Save();
+				string saved = File.ReadAllText(Path.Combine(session.Folder, "box.iks"));
+				Assert.Equal("'! Intent Language(tm) 3.0\r\n", Source.HeaderLine);
+				Assert.StartsWith(Source.HeaderLine, saved);
+				Assert.Equal("'! Intent Language(tm) 3.0", Source.Header);
+			}
+		}
+
+		[Fact]
+		public void DesignAnnotationsAddedAndDeletedAreSavedAndLoadAgain()
+		{
+			using (EngineSession session = EngineSession.WithBoxModel(Boxes))
+			{
+				Design box = session.Api.GetDesign("Box");
+				box.Annotations.Add("Note", "say \"hi\"");
+				box.Annotations.Add("%%Icon", "crate.ico");
+				Assert.True(box.IsModified);
+				Assert.Equal(new[] { "%%Icon(\"crate.ico\")", "Note(\"say \"hi\"\")" }, box.Annotations.Select(a => a.ToString()).ToArray());
+				box.Annotations["%%Icon"].Delete();
+				box.Save();
+				Assert.Contains("<Note(\"say \"\"hi\"\"\")> _\r\nDesign Box : Panel\r\n", File.ReadAllText(Path.Combine(session.Folder, "box.iks")));
+
+				box.Reload();
+				Assert.Equal(new[] { "Note(\"say \"hi\"\")" }, box.Annotations.Select(a => a.ToString()).ToArray());
+				Assert.Throws<KernelException>(() => session.Api.GetDesign("BasePart").Annotations.Add("Note", "x"));
+			}
+		}
+
+		[Fact]
+		public void DesignAddedToALibraryTakesRulesAndMakesChildren()
+		{
+			using (EngineSession session = EngineSession.WithBoxModel(Boxes))
+			{
+				Library library = session.Api.Libraries["TestLib"];
+				Design crate = library.GetDesigns().Add("Crate", new[] { "Panel" });
+				Assert.Equal("TestLib", crate.Library.Name);
+				Assert.True(crate.IsModified);
+				Assert.True(crate.IsKindOf("Panel"));
+				crate.CompileRule(new Source("Rule volume As Number = area * 2"));
+				crate.Save();
+				Assert.Contains("Design Crate : Panel", File.ReadAllText(Path.Combine(session.Folder, "Crate.iks")));
+
+				Parameters given = new Parameters();
+				given.Add("Design", new Source(":Crate"));
+				given.Add("width", new Source("2"));
+				session.Api.ActiveRoot.GetDynamicRules().AddChild("spare", given);
+				Assert.Equal(8.0, (double)session.Api.ActiveRoot.EvaluateExpression(new Source("spare.volume")));
+				Assert.Throws<KernelException>(() => library.GetDesigns().Add("Box", new string[0]));
+			}
+		}
 	}
 }

@@ -59,7 +59,6 @@ internal static unsafe partial class Module1
 	[DllImport("dfk")] public static extern char* dfk_debugInfo();
 	[DllImport("dfk")] public static extern int dfk_KernelManagerExit(int code);
 	[DllImport("dfk")] public static extern int dfk_KernelManagerReset();
-	[DllImport("dfk")] public static extern int dfk_kernelParameters(bool getOnly, int parameter, int* old, void* reserved);
 	[DllImport("dfk")] public static extern int dfk_kernelParameters(bool getOnly, int parameter, bool* old, void* reserved);
 	[DllImport("dfk")] public static extern int dfk_disableModeler();
 	[DllImport("dfk")] public static extern int dfk_allocateExternalResource(uint id, void* ptr, void* p, ArgList* args, Value* rv, void* reserved, void** returnedResource);
@@ -84,16 +83,13 @@ internal static unsafe partial class Module1
 	[DllImport("dfk")] public static extern int dfk_saveAllDesigns(bool isAutoSave);
 	[DllImport("dfk")] public static extern int dfk_saveAllFunctions();
 	[DllImport("dfk")] public static extern int dfk_setCircularReferenceHandler(void* voidbci, bool err_p, int nCycles, Value* final, bool printCycle);
-	[DllImport("dfk")] public static extern int dfk_desRemoveAnnotation(iDesign* d, uint name);
 	[DllImport("dfk")] public static extern int dfk_desAddPart(iDesign* d, void* p);
 	[DllImport("dfk")] public static extern int dfk_desDeletePart(iDesign* d, void* p);
 	[DllImport("dfk")] public static extern int dfk_desGetAnnotation(iDesign* d, uint label, char** value_out);
-	[DllImport("dfk")] public static extern int dfk_desGetCategoryOrder(iDesign* d, char* first, char* last, char*** categories_out);
 	[DllImport("dfk")] public static extern char* dfk_desGetGroupSource(iDesign* d, void* part, uint label);
 	[DllImport("dfk")] public static extern uint dfk_desGetSize(iDesign* d);
 	[DllImport("dfk")] public static extern uint dfk_desGetUniqueRuleName(iDesign* d, char* root);
 	[DllImport("dfk")] public static extern bool dfk_desHasRule(iDesign* d, uint label);
-	[DllImport("dfk")] public static extern Input_Pack* dfk_desInputs(iDesign* d, uint* soFar);
 	[DllImport("dfk")] public static extern int dfk_desIsDefinedByAncestor(iDesign* d, uint label);
 	[DllImport("dfk")] public static extern int dfk_desIsFreeParam(iDesign* d, uint label);
 	[DllImport("dfk")] public static extern bool dfk_desIsLocal(iDesign* d, uint label);
@@ -131,7 +127,6 @@ internal static unsafe partial class Module1
 	[DllImport("dfk")] public static extern int dfk_decompose_fstate(uint fstate, int* state, uint* fname);
 	[DllImport("dfk")] public static extern int dfk_decompose_sstate(uint sstate, int* state, int* offset);
 	[DllImport("dfk")] public static extern bool dfk_hasRHS(iRule_s* rule);
-	[DllImport("dfk")] public static extern void dfk_inputPackFree(Input_Pack* ip);
 	[DllImport("dfk")] public static extern bool dfk_isActionRule(iRule_s* rule);
 	[DllImport("dfk")] public static extern bool dfk_isBaseRuleLabel(uint label);
 	[DllImport("dfk")] public static extern bool dfk_isDefaultedArg(char* nameStr, int index, ArgList* args);
@@ -270,7 +265,6 @@ internal static unsafe partial class Module1
 	[DllImport("dfk")] public static extern int dfk_closeAllStreams();
 	[DllImport("dfk")] public static extern int dfk_closeStream(_iobuf* stream);
 	[DllImport("dfk")] public static extern char* dfk_getCurrentDirectory();
-	[DllImport("dfk")] public static extern int dfk_addDesign(uint designName, int mixinsCount, uint* mixins);
 	[DllImport("dfk")] public static extern char** dfk_getDesignsInDirectory(char* dir);
 	[DllImport("dfk")] public static extern char** dfk_getDesignsInLibs(char** libNames);
 	[DllImport("dfk")] public static extern int dfk_insertLibraryInPath(char* libName, int pos);
@@ -284,7 +278,6 @@ internal static unsafe partial class Module1
 	[DllImport("dfk")] public static extern int dfk_setStandardLibraries(char** libs);
 	[DllImport("dfk")] public static extern int dfk_updateDFT(char* dir);
 	[DllImport("dfk")] public static extern int dfk_updateSearchPath();
-	[DllImport("dfk")] public static extern void dfk_writeDFAHeader(_iobuf* stream, iCharacterEncodingType encoding);
 	[DllImport("dfk")] public static extern int dfk_cacheClearAll();
 	[DllImport("dfk")] public static extern int dfk_deleteDynamicRule(uint* @ref);
 	[DllImport("dfk")] public static extern int dfk_closeDirectory(OPENDIR* opendir);
@@ -297,9 +290,7 @@ internal static unsafe partial class Module1
 	[DllImport("dfk")] public static extern int dfk_openDefignFile(char* path, char* baseMode, _iobuf** stream_out, iCharacterEncodingType* encoding_out);
 	[DllImport("dfk")] public static extern int dfk_openDirectory(char* path, char* ext, OPENDIR* opendir);
 	[DllImport("dfk")] public static extern int dfk_rewindDirectory(OPENDIR* dir);
-	[DllImport("dfk")] public static extern int dfk_tmpclose(_iobuf* tmpstream, char* fileName);
 	[DllImport("dfk")] public static extern void dfk_tmpdir(iSTRING* a);
-	[DllImport("dfk")] public static extern _iobuf* dfk_tmpfile(char* fileName, bool binary);
 	[DllImport("dfk")] public static extern int dfk_libraryType(char* libName, char** libType_out);
 	[DllImport("dfk")] public static extern int dfk_libraryGetLoadedNames(char* libName, uint objType, char*** names_out);
 	[DllImport("dfk")] public static extern int dfk_libraryDefinedForProductVersion(char* libName, char** version_out);
@@ -320,7 +311,6 @@ internal static unsafe partial class Module1
 	[DllImport("dfk")] public static extern CliFunc* egv(Value* argv, uint name);
 	[DllImport("dfk")] public static extern FunObj* fyx(CliFunc* func, FunObj* fob, Value* argv, uint name, object[] managedArgs);
 	[DllImport("dfk")] public static extern void* diDelhandle(DbHandle* db, uint flags);
-	[DllImport("dfk")] public static extern int dfk_desAddAnnotation(iDesign* d, uint name, char* value);
 	[DllImport("dfk")] public static extern Value* dfk_getArg(void* voidbci, uint name, int index, void* p, ArgList* args);
 	[DllImport("dfk")] public static extern Autodesk.Intent.ValueBase CreateItem(Value* val, bool deep);
 	[DllImport("dfk")] public static extern Autodesk.Intent.ValueBase DupValueBase(Autodesk.Intent.ValueBase val);

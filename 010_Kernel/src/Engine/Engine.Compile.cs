@@ -243,6 +243,18 @@ namespace Autodesk.Intent.Kernel
             return text.Append("End Design" + design.EndComment).ToString();
         }
 
+        /// <summary>Writes the design's annotations into its source: one block before its Design line, as the parser reads them.</summary>
+        public static void WriteAnnotations(EngineDesign design)
+        {
+            List<string> entries = new List<string>();
+            foreach (KeyValuePair<string, string> pair in design.Annotations)
+                entries.Add(pair.Key + "(\"" + pair.Value.Replace("\"", "\"\"") + "\")");
+            Match line = Regex.Match(design.Header, @"^[ \t]*Design\b", RegexOptions.IgnoreCase | RegexOptions.Multiline);
+            design.Header = (entries.Count != 0 ? "<" + string.Join(", ", entries.ToArray()) + "> _\r\n" : string.Empty)
+                + design.Header.Substring(line.Index);
+            design.Source = DesignText(design);
+        }
+
         /// <summary>The design of the name: compiled already, or compiled now from the library that holds it.</summary>
         public static EngineDesign LoadDesign(uint name)
         {

@@ -48,6 +48,8 @@ namespace Autodesk.Intent.Kernel
         public static Action<EngineDesign> DesignChanged;
         /// <summary>The world part, %%project below it and %%project.Root.</summary>
         public static EnginePart World, Project, Root;
+        /// <summary>The kernel parameters by number: 1 the data stack's size in values, 2 the size of each of its buffers.</summary>
+        public static readonly Dictionary<int, int> KernelParameters = new Dictionary<int, int>();
 
         private static readonly Dictionary<int, TokenIDList> s_refChains = new Dictionary<int, TokenIDList>();
         private static int s_lastRefChain;
@@ -75,6 +77,8 @@ namespace Autodesk.Intent.Kernel
                 TokenManager.Instance.SetToken(0, "%%NoToken");
             UndoActions.undoInit();
             Running = true;
+            KernelParameters[1] = Common.CommonSettings.GetSetting("DataStackSize", 10000);
+            KernelParameters[2] = Common.CommonSettings.GetSetting("DataStackIncrement", 1000);
 
             // The system designs belong to a locked system library that holds no folder.
             EngineLibrary system = new EngineLibrary();

@@ -158,6 +158,14 @@ namespace Autodesk.Intent.Kernel
         public LM_table Functions = new LM_table();
     }
 
+    /// <summary>The input status of a design for the parameters given: its completion and the parameters not given.</summary>
+    internal sealed class EngineInputPack
+    {
+        public DFKInputStatus.CompletionStatus Status;
+        /// <summary>A zero-terminated token list, freed with the pack.</summary>
+        public IntPtr Remaining;
+    }
+
     /// <summary>A part of the model: an instance of a design, below its parent.</summary>
     internal sealed class EnginePart
     {

@@ -201,6 +201,105 @@ internal static unsafe partial class Module1
         return Handle(Engine.FindRule(Design(d), label));
     }
 
+    /// <summary>Sets an annotation of a design; it is written with the design's source when saved.</summary>
+    public static int dfk_desAddAnnotation(iDesign* d, uint name, char* value)
+    {
+        EngineDesign design = Design(d);
+        if (design.Locked)
+            return EngineError.Locked;
+        design.Annotations[Engine.Name(name)] = new string(value);
+        Engine.WriteAnnotations(design);
+        return 0;
+    }
+
+    public static int dfk_desRemoveAnnotation(iDesign* d, uint name)
+    {
+        EngineDesign design = Design(d);
+        if (design.Locked)
+            return EngineError.Locked;
+        design.Annotations.Remove(Engine.Name(name));
+        Engine.WriteAnnotations(design);
+        return 0;
+    }
+
+    /// <summary>The categories (%%Category) of the design's rules in rule order; first and last, if given, lead and end.</summary>
+    public static int dfk_desGetCategoryOrder(iDesign* d, char* first, char* last, char*** categories_out)
+    {
+        List<string> categories = new List<string>();
+        foreach (EngineRule rule in Engine.AllRules(Design(d)))
+        {
+            string category;
+            if (rule.Annotations.TryGetValue(Annotation.CategoryId, out category) && !categories.Contains(category))
+                categories.Add(category);
+        }
+        if (first != null)
+        {
+            categories.Remove(new string(first));
+            categories.Insert(0, new string(first));
+        }
+        if (last != null)
+        {
+            categories.Remove(new string(last));
+            categories.Add(new string(last));
+        }
+        *categories_out = Handles.Strings(categories);
+        return 0;
+    }
+
+    /// <summary>
+    /// How far the names given so far supply the design's parameters: a name that is no parameter
+    /// overspecifies, a parameter not given whose formula is empty or NoValue leaves them
+    /// incomplete, and the parameters not given are those remaining.
+    /// </summary>
+    public static Input_Pack* dfk_desInputs(iDesign* d, uint* soFar)
+    {
+        List<uint> given = new List<uint>();
+        for (uint* t = soFar; t != null && *t != 0; t++)
+            given.Add(*t);
+        List<EngineRule> parameters = Engine.AllRules(Design(d)).FindAll(r => r.Has("Parameter"));
+        List<EngineRule> remaining = parameters.FindAll(p => !given.Contains(Engine.Token(p.Name)));
+        EngineInputPack pack = new EngineInputPack();
+        pack.Status = given.Exists(t => !parameters.Exists(p => Engine.Token(p.Name) == t)) ? DFKInputStatus.CompletionStatus.Overspecified
+            : remaining.Count == 0 ? DFKInputStatus.CompletionStatus.Complete
+            : remaining.Exists(p => Engine.Formula(p).Length == 0 || Engine.Formula(p).Equals("NoValue", StringComparison.OrdinalIgnoreCase))
+            ? DFKInputStatus.CompletionStatus.Incomplete
+            : DFKInputStatus.CompletionStatus.Sufficient;
+        pack.Remaining = (IntPtr)Handles.Tokens(remaining.ConvertAll(p => new TokenID(p.Name)));
+        return (Input_Pack*)Handles.New(pack, sizeof(IntPtr));
+    }
+
+    public static int dfk_inputPackStatus(Input_Pack* pack)
+    {
+        return (int)Handles.Get<EngineInputPack>(pack).Status;
+    }
+
+    public static uint* dfk_inputPackRemaining(Input_Pack* pack)
+    {
+        return (uint*)Handles.Get<EngineInputPack>(pack).Remaining;
+    }
+
+    public static void dfk_inputPackFree(Input_Pack* ip)
+    {
+        EngineInputPack pack = Handles.Get<EngineInputPack>(ip);
+        if (pack == null)
+            return;
+        dfk_free((void*)pack.Remaining);
+        Handles.Release((IntPtr)ip);
+    }
+
+    /// <summary>A new empty design with the mixins, in the top library of the search path until it is moved.</summary>
+    public static int dfk_addDesign(uint designName, int mixinsCount, uint* mixins)
+    {
+        if (Engine.Designs.ContainsKey(designName) || Engine.LibraryHolding(designName, Engine.DesignType) != null)
+            return EngineError.AlreadyDefined;
+        List<string> names = new List<string>();
+        for (int i = 0; i < mixinsCount; i++)
+            names.Add(Engine.Name(mixins[i]));
+        string source = "Design " + Engine.Name(designName) + (names.Count != 0 ? " : " + string.Join(" ", names.ToArray()) : string.Empty)
+            + "\r\nEnd Design\r\n";
+        return Engine.RecordDesigns(Engine.DesignSources(), Engine.CompileSource(source, null, null));
+    }
+
     /// <summary>The source of a design in its library's folder.</summary>
     public static int dfk_forceGetDesign(uint desName, iSTRING* source)
     {

@@ -1,5 +1,6 @@
 // Natives of the kernel library `dfk`, written over the managed engine: memory and strings, the
-// session's start and end, libraries, the search path and the library scanner.
+// session's start and end and its parameters, temporary files, libraries, the search path and the
+// library scanner.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -132,6 +133,50 @@ internal static unsafe partial class Module1
     public static void dfkTerminate()
     {
         Engine.Stop();
+    }
+
+    /// <summary>Reads a kernel parameter into *old, or sets it to *old and hands back the value it had.</summary>
+    public static int dfk_kernelParameters(bool getOnly, int parameter, int* old, void* reserved)
+    {
+        int value;
+        if (!Engine.KernelParameters.TryGetValue(parameter, out value) || !getOnly && *old < 1)
+            return EngineError.InvalidArgument;
+        if (!getOnly)
+            Engine.KernelParameters[parameter] = *old;
+        *old = value;
+        return 0;
+    }
+
+    #endregion
+
+    #region Files
+
+    /// <summary>Opens the named file for writing, empty, as a stream that dfk_tmpclose closes.</summary>
+    public static _iobuf* dfk_tmpfile(char* fileName, bool binary)
+    {
+        try
+        {
+            return (_iobuf*)Handles.New(new FileStream(new string(fileName), FileMode.Create, FileAccess.ReadWrite), sizeof(IntPtr));
+        }
+        catch (Exception e)
+        {
+            Engine.LastError = e;
+            return null;
+        }
+    }
+
+    /// <summary>Writes the header line that begins every source file.</summary>
+    public static void dfk_writeDFAHeader(_iobuf* stream, iCharacterEncodingType encoding)
+    {
+        byte[] header = System.Text.Encoding.UTF8.GetBytes(Engine.FileHeader + "\r\n");
+        Handles.Get<Stream>(stream).Write(header, 0, header.Length);
+    }
+
+    public static int dfk_tmpclose(_iobuf* tmpstream, char* fileName)
+    {
+        Handles.Get<Stream>(tmpstream).Dispose();
+        Handles.Release((IntPtr)tmpstream);
+        return 0;
     }
 
     #endregion

@@ -123,10 +123,3 @@ namespace Autodesk.Intent
         }
     }
 }
-
-/// <summary>Kernel natives that the managed kernel types read.</summary>
-internal static unsafe partial class Module1
-{
-    [System.Runtime.InteropServices.DllImport("dfk")] public static extern int dfk_inputPackStatus(Input_Pack* pack);
-    [System.Runtime.InteropServices.DllImport("dfk")] public static extern uint* dfk_inputPackRemaining(Input_Pack* pack);
-}
