@@ -226,11 +226,8 @@ internal static unsafe partial class Module1
 	[DllImport("dfk")] public static extern int dfk_setLastErrorCode(int errCode);
 	[DllImport("dfk")] public static extern int dfk_getExtraErrorInfo(char*** info_out);
 	[DllImport("dfk")] public static extern int dfk_getLastErrorCode();
-	[DllImport("dfk")] public static extern int dfk_createBinaryFile(uint includeSource, uint* designs, uint* designAnnotations, uint* ruleAnnotations, uint* functions, uint* functionAnnotations, uint* types, uint* typeAnnotations, char* userText, char* outfile);
 	[DllImport("dfk")] public static extern int dfk_freeArgList(ArgList* argList);
 	[DllImport("dfk")] public static extern int dfk_hasBeenComputed(void* p, uint label);
-	[DllImport("dfk")] public static extern int dfk_readBinaryFile(_iobuf* stream, uint name, uint objType, char* libname, iCharacterEncodingType encoding, void* extraInfo);
-	[DllImport("dfk")] public static extern int dfk_readBinaryNames(_iobuf* stream, uint** designNames, long** designLocs, uint** functionNames, long** functionLocs);
 	[DllImport("dfk")] public static extern bool dfk_isCanonicalRef(uint* refchain);
 	[DllImport("dfk")] public static extern int dfk_convertToRefChain(char* refString, uint** refChain_out);
 	[DllImport("dfk")] public static extern int dfk_stringArrayToTlist(char** strings, uint** tlist_out);
@@ -268,7 +265,6 @@ internal static unsafe partial class Module1
 	[DllImport("dfk")] public static extern int dfk_recursivePartLevels(void* p, uint d);
 	[DllImport("dfk")] public static extern int dfk_addOpenStream(_iobuf* stream, char* path, int mode, int isDFA);
 	[DllImport("dfk")] public static extern int dfk_closeAllStreams();
-	[DllImport("dfk")] public static extern int dfk_closeStream(_iobuf* stream);
 	[DllImport("dfk")] public static extern char* dfk_getCurrentDirectory();
 	[DllImport("dfk")] public static extern int dfk_addDesign(uint designName, int mixinsCount, uint* mixins);
 	[DllImport("dfk")] public static extern char** dfk_getDesignsInDirectory(char* dir);
@@ -293,7 +289,6 @@ internal static unsafe partial class Module1
 	[DllImport("dfk")] public static extern bool dfk_isSystemLibrary(char* libName);
 	[DllImport("dfk")] public static extern int dfk_mergeDirectories(OPENDIR* dir1, OPENDIR* dir2);
 	[DllImport("dfk")] public static extern char* dfk_nextFile(OPENDIR* opendir, int format);
-	[DllImport("dfk")] public static extern int dfk_openFile(char* path, char* baseMode, _iobuf** stream_out, iCharacterEncodingType* encoding_out);
 	[DllImport("dfk")] public static extern int dfk_openDefignFile(char* path, char* baseMode, _iobuf** stream_out, iCharacterEncodingType* encoding_out);
 	[DllImport("dfk")] public static extern int dfk_openDirectory(char* path, char* ext, OPENDIR* opendir);
 	[DllImport("dfk")] public static extern int dfk_rewindDirectory(OPENDIR* dir);

@@ -177,7 +177,7 @@ namespace MakeIKB
                 }
                 Console.WriteLine("...done");
             }
-            catch (Autodesk.Intent.Exceptions.IntentException ex)
+            catch (Autodesk.Intent.IntentException ex)
             {
                 Console.WriteLine(ex.Message);
             }
@@ -299,8 +299,8 @@ namespace MakeIKB
                             // is treated as a directory and wrapped in a temporary text library.
                             if (DFKWrapper.AllLibraries.Contains(library))
                             {
-                                // get the libraryLocation.
-                                libraryPath = DFKWrapper.LibraryLocation(library);
+                                // the search path and the name lists take the library's name, as for a directory's temporary library.
+                                libraryPath = library;
                             }
                             else
                             {
@@ -477,7 +477,7 @@ namespace MakeIKB
         /// <summary>
         /// Event Handler which replaces libraries in the base list
         /// </summary>
-        static void OnHostStandardLibraries(object sender, StandardLibrariesEventArgs e)
+        static void OnHostStandardLibraries(object sender, Autodesk.Intent.Kernel.StandardLibrariesEventArgs e)
         {
             // With host None the list is null and the standard library list is left unchanged.
             if (HostReplacer.LibraryReplacements != null)

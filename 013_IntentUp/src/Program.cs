@@ -514,7 +514,7 @@ namespace IntentUp
       /// Runs when the host builds its standard library list, which is why it must be subscribed
       /// before Initialize is called.
       /// </summary>
-      private static void OnHostStandardLibraries(object sender, StandardLibrariesEventArgs e)
+      private static void OnHostStandardLibraries(object sender, Autodesk.Intent.Kernel.StandardLibrariesEventArgs e)
       {
          List<string> libraries = e.Libraries;
 

@@ -271,6 +271,8 @@ namespace Autodesk.Intent.Kernel
         {
             string kind = objType == DesignType ? "Design" : "Function";
             Dictionary<uint, Exception> invalid = objType == DesignType ? InvalidDesigns : InvalidFunctions;
+            if (IsBinary(path))
+                return LoadBinary(name, objType, library, path);
             string source;
             try
             {

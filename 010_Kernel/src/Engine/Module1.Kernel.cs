@@ -126,6 +126,9 @@ internal static unsafe partial class Module1
     {
         if (exitCode != null)
             *exitCode = 0;
+        // A host that set no product id (the console tools) has the settings read under its host info's.
+        if (Settings.ProductId == null && DFKWrapper.Host.HostInfo != null)
+            Settings.SetProductId(DFKWrapper.Host.HostInfo.ProductId);
         return Engine.Start();
     }
 
