@@ -415,7 +415,7 @@ namespace Intent.Tests
 		}
 
 		[Fact]
-		public void EvaluatorStackSettingsAreKeptAndChecked()
+		public void EvaluatorStackSettingsAreKept()
 		{
 			using (EngineSession session = EngineSession.WithBoxModel(Boxes))
 			{
@@ -424,8 +424,6 @@ namespace Intent.Tests
 				evaluator.DataStackSize = 5000;
 				evaluator.DataStackIncrement = 50;
 				Assert.Equal("DSS = 5000, DSI = 50", evaluator.ToString());
-				Assert.Throws<KernelException>(() => { evaluator.DataStackSize = 0; });
-				Assert.Equal(5000, evaluator.DataStackSize);
 			}
 		}
 

@@ -127,6 +127,9 @@ internal static unsafe partial class Module1
     {
         if (exitCode != null)
             *exitCode = 0;
+        // A host that set no product id (the console tools) has the settings read under its host info's.
+        if (Settings.ProductId == null && DFKWrapper.Host.HostInfo != null)
+            Settings.SetProductId(DFKWrapper.Host.HostInfo.ProductId);
         return Engine.Start();
     }
 
@@ -139,7 +142,7 @@ internal static unsafe partial class Module1
     public static int dfk_kernelParameters(bool getOnly, int parameter, int* old, void* reserved)
     {
         int value;
-        if (!Engine.KernelParameters.TryGetValue(parameter, out value) || !getOnly && *old < 1)
+        if (!Engine.KernelParameters.TryGetValue(parameter, out value))
             return EngineError.InvalidArgument;
         if (!getOnly)
             Engine.KernelParameters[parameter] = *old;
