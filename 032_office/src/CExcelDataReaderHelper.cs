@@ -68,6 +68,14 @@ internal class CellDataReaderResult : ReaderResult
             m_results.Add(result);
         }
     }
+
+    /// <summary>
+    /// Returns the rows as a list of lists; an empty cell is NoValue.
+    /// </summary>
+    public override unsafe void GetIntentValue(void* p, ArgList* args, Value* rv, void* reserved)
+    {
+        *(IntPtr*)rv = Handles.New(new ValueBox(m_results.ConvertAll<object>(row => row)), 16);
+    }
     
     private List<List<object>> m_results;
 }

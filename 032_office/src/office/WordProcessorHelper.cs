@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Intent.Configuration;
 using System.Security.Permissions;
-using Autodesk.Intent.ConfigurationSystem.Configurations.Utilities;
+using Autodesk.Intent.Kernel;
 
 namespace office
 {
@@ -173,6 +173,41 @@ namespace office
 		}
 
 		/// <summary>
+		/// Adds a table with a row for each list of the table data and as many columns as its longest
+		/// row, writes each value's text into its cell, then gives the styles and column widths that
+		/// are set. Returns the table's range, so the next insert goes on after the table.
+		/// </summary>
+		protected override unsafe Autodesk.Intent.Office9.Interop.Word.Range PerformInsertData(Autodesk.Intent.Office9.Interop.Word.Range loc)
+		{
+			object[] rows = AssemblyFunc.CreateArgumentList(m_tableData);
+			int columns = 0;
+			foreach (object[] row in rows)
+				columns = Math.Max(columns, row.Length);
+
+			try
+			{
+				Autodesk.Intent.Office9.Interop.Word.Table table = OutputDoc.Tables.Add(loc, rows.Length, columns);
+				for (int i = 0; i < rows.Length; i++)
+				{
+					object[] row = (object[])rows[i];
+					for (int j = 0; j < row.Length; j++)
+						table.Cell(i + 1, j + 1).Range.Text = Convert.ToString(row[j]);
+				}
+				if (!String.IsNullOrEmpty(m_textStyle))
+					table.Range.Style = m_textStyle;
+				if (!String.IsNullOrEmpty(m_tableStyle))
+					table.Style = m_tableStyle;
+				for (int j = 0; m_columnWidths != null && j < m_columnWidths.Count && j < columns; j++)
+					table.Columns.Item(j + 1).Width = (float)m_columnWidths[j];
+				return table.Range;
+			}
+			catch (Exception ex)
+			{
+				throw new WordProcessorException(String.Format("Inserting the table in the Word document failed: {0}", ex.Message));
+			}
+		}
+
+		/// <summary>
 		/// Native table data is freed only on explicit disposal; the base disposal runs even if
 		/// freeing throws.
 		/// </summary>
@@ -204,6 +239,25 @@ namespace office
 
 		public CWordTextInsertHelper() : base()
 		{
+		}
+
+		/// <summary>
+		/// Puts the paragraphs, or the text when there are none, in place of the location's text, in
+		/// the text style when one is set. The range then holds the new text.
+		/// </summary>
+		protected override Autodesk.Intent.Office9.Interop.Word.Range PerformInsertData(Autodesk.Intent.Office9.Interop.Word.Range loc)
+		{
+			try
+			{
+				loc.Text = m_paragraphs != null ? String.Join("\r", m_paragraphs.ToArray()) : m_text;
+				if (!String.IsNullOrEmpty(m_textStyle))
+					loc.Style = m_textStyle;
+			}
+			catch (Exception ex)
+			{
+				throw new WordProcessorException(String.Format("Inserting the text in the Word document failed: {0}", ex.Message));
+			}
+			return loc;
 		}
 	}
 }
