@@ -189,7 +189,36 @@ namespace Intent.Tests
 				session.AddLibrary();
 			}
 			using (EngineSession session = new EngineSession())
-				Assert.Equal(new[] { "%%System" }, DFKWrapper.AllLibraries);
+				Assert.Equal(new[] { "%%System", "UserLib" }, DFKWrapper.AllLibraries);
+		}
+
+		/// <summary>As MinHost's IntentConnect sets it: the model library, then a library for each folder, the standard ones last.</summary>
+		[Fact]
+		public void SearchPathUpdatesKeepTheStandardLibrariesLast()
+		{
+			using (EngineSession session = new EngineSession())
+			{
+				SearchPath path = session.Api.SearchPath;
+				Func<string, Library> add = name => path.AddSearchedTextLibrary(name, name, session.Folder);
+				Assert.False(path.Update(path.ModelLibrary, new[] { add("MhLibrary_0") }));
+				add("ProjectLib");
+				Assert.True(path.Update(path.ModelLibrary, new[] { add("MhLibrary_1") }));
+				Assert.Equal(new[] { "ProjectLib", "MhLibrary_1", "UserLib" }, DFKWrapper.GetLibrarySearchPath());
+				Assert.False(path.Update(path.ModelLibrary, new[] { add("MhLibrary_1"), add("MhLibrary_2") }));
+				Assert.Equal(new[] { "ProjectLib", "MhLibrary_1", "MhLibrary_2", "UserLib" }, DFKWrapper.GetLibrarySearchPath());
+			}
+		}
+
+		[Fact]
+		public void ConfigurationReportNamesLibrariesAndSearchPath()
+		{
+			using (EngineSession session = new EngineSession())
+			{
+				session.AddLibrary();
+				string report = session.Api.Utilities.ConfigurationReport;
+				Assert.Contains("TestLib (Test library): " + session.Folder + Environment.NewLine, report);
+				Assert.EndsWith("Search path:" + Environment.NewLine + "  TestLib" + Environment.NewLine + "  UserLib" + Environment.NewLine, report);
+			}
 		}
 
 		[Fact]
@@ -202,8 +231,8 @@ namespace Intent.Tests
 				File.WriteAllText(Path.Combine(other, "b.iks"), "'! Intent Language(tm) 3.0\r\nDesign Thing\r\n  Rule from As String = \"b\"\r\nEnd Design\r\n");
 				session.AddLibrary();
 				DFKWrapper.CreateTextLibrary("Other", "Other one", other, true, false, "", "");
-				Assert.Equal(new[] { "%%System", "TestLib", "Other" }, DFKWrapper.AllLibraries.ToArray(), StringComparer.OrdinalIgnoreCase);
-				Assert.Equal(new[] { "TestLib" }, DFKWrapper.GetLibrarySearchPath());
+				Assert.Equal(new[] { "%%System", "UserLib", "TestLib", "Other" }, DFKWrapper.AllLibraries.ToArray(), StringComparer.OrdinalIgnoreCase);
+				Assert.Equal(new[] { "TestLib", "UserLib" }, DFKWrapper.GetLibrarySearchPath());
 				Assert.True(DFKWrapper.LibraryIsLocked("Other"));
 				Assert.Equal("Other one", DFKWrapper.LibraryPrettyName("Other"));
 				Assert.Equal(other, DFKWrapper.LibraryLocation("Other"));
@@ -218,10 +247,10 @@ namespace Intent.Tests
 				DFKWrapper.CreateTextLibrary("Other", "Other again", session.Folder, false, false, "", "");
 				Assert.Equal(session.Folder, DFKWrapper.LibraryLocation("Other"));
 				Assert.False(DFKWrapper.LibraryIsLocked("Other"));
-				Assert.Equal(3, DFKWrapper.AllLibraries.Count);
+				Assert.Equal(4, DFKWrapper.AllLibraries.Count);
 
 				DFKWrapper.DeleteLibrary("Other");
-				Assert.Equal(new[] { "%%System", "TestLib" }, DFKWrapper.AllLibraries.ToArray(), StringComparer.OrdinalIgnoreCase);
+				Assert.Equal(new[] { "%%System", "UserLib", "TestLib" }, DFKWrapper.AllLibraries.ToArray(), StringComparer.OrdinalIgnoreCase);
 				Assert.Throws<KernelException>(() => DFKWrapper.AddLibrarySearchPath("Other"));
 			}
 		}

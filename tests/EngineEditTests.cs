@@ -146,6 +146,21 @@ namespace Intent.Tests
 			}
 		}
 
+		/// <summary>The Parameters dialog's formula: the one the parent's child rule gives, or the part's dynamic rule.</summary>
+		[Fact]
+		public void RuleFormulaIsTheOneInForce()
+		{
+			using (EngineSession session = BoxSession())
+			{
+				Part root = session.Api.ActiveRoot;
+				Assert.Equal("3", root.GetRuleFormula("width"));
+				Assert.True(root.GetRule("width").RuleFlags.IsParameter);
+				root.SetRuleFormula("width", new Source("4 + 1"), false);
+				Assert.Equal("4 + 1", root.GetRuleFormula("width"));
+				Assert.Equal(5.0, Number(root, "width"));
+			}
+		}
+
 		[Fact]
 		public void AddedChildIsUndoneAndRedone()
 		{

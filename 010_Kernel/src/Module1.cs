@@ -56,7 +56,6 @@ internal static unsafe partial class Module1
 	[DllImport("dfk")] public static extern Frame* dfk_transF(double dx, double dy, double dz, Frame* f);
 	[DllImport("dfk")] public static extern Vector* dfk_vectorize(Point* p, Vector* v);
 	[DllImport("dfk")] public static extern int dfk_debugDump(_iobuf* f);
-	[DllImport("dfk")] public static extern char* dfk_debugInfo();
 	[DllImport("dfk")] public static extern int dfk_KernelManagerExit(int code);
 	[DllImport("dfk")] public static extern int dfk_KernelManagerReset();
 	[DllImport("dfk")] public static extern int dfk_kernelParameters(bool getOnly, int parameter, int* old, void* reserved);

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Windows.Forms;
 
@@ -55,7 +56,7 @@ namespace Autodesk.Intent.MinHost
 
 			Design d = IntentAPI.Instance.GetDesign(n);
 			if(d == null) {
-				IntentConnect.MsgBox(Resources.NoSuchDesign);
+				IntentConnect.MsgBox(string.Format(CultureInfo.CurrentCulture, Resources.NoSuchDesign, n));
 				return;
 			}
 

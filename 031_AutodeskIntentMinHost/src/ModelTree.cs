@@ -150,7 +150,8 @@ namespace Autodesk.Intent.MinHost {
 		static void AddRule(TreeNode partNode, Rule rule)
 		{
 			RuleFlags flags = rule.RuleFlags;
-			if (flags.IsChild || flags.IsChildList)
+			// Child rules show as their parts; a parameter that the parent's child rule gives stays.
+			if ((flags.IsChild || flags.IsChildList) && !flags.IsParent)
 				return;
 			if ((flags.IsMethod && !Options.ShowMethods) || (flags.IsGroup && !Options.ShowGroups))
 				return;

@@ -116,15 +116,14 @@ namespace Autodesk.Intent.MinHost {
 				IntentConnect.UpdateSearchPath();
 			} catch (IntentException ex) {
 				Console.WriteLine(ex.Message);
-				if (!UIMode) return;
+				return;
 			} catch (InvalidOperationException ex) {
 				Console.WriteLine(ex.Message);
-				if (!UIMode) return;
+				return;
             } catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
-                // The window still opens without a session; it says so and keeps its commands off.
-                if (!UIMode) return;
+                return;
             }
 
             // Stored even in UI mode so the window can pick up the file and expression given on

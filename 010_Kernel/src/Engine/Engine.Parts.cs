@@ -459,11 +459,11 @@ internal static unsafe partial class Module1
         return null;
     }
 
-    /// <summary>The rule in force for a slot of a part.</summary>
+    /// <summary>The rule in force for a slot of a part: for a parameter that its parent gives, the parent's child rule.</summary>
     public static int dfk_partGetRule(void* p, uint label, iRule_s** result)
     {
         EnginePart part = Engine.PartOf(p);
-        EngineRule rule = part != null ? Engine.FindPartRule(part, label) : null;
+        EngineRule rule = part != null ? Engine.GivenRule(part, label) ?? Engine.FindPartRule(part, label) : null;
         *result = Handle(rule);
         return rule != null ? 0 : EngineError.NoSuchRule;
     }

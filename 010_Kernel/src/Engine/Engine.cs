@@ -34,6 +34,8 @@ namespace Autodesk.Intent.Kernel
         public static bool Running;
         public static readonly List<EngineLibrary> Libraries = new List<EngineLibrary>();
         public static readonly List<EngineLibrary> SearchPath = new List<EngineLibrary>();
+        /// <summary>The standard libraries of the settings: the search path keeps them after the libraries the host adds.</summary>
+        public static readonly List<EngineLibrary> StandardLibraries = new List<EngineLibrary>();
         /// <summary>Compiled designs and functions by name token, and in the order they were compiled.</summary>
         public static readonly Dictionary<uint, EngineDesign> Designs = new Dictionary<uint, EngineDesign>();
         public static readonly List<EngineDesign> DesignOrder = new List<EngineDesign>();
@@ -104,7 +106,10 @@ namespace Autodesk.Intent.Kernel
             {
                 EngineLibrary library = FindLibrary(name);
                 if (library != null && !SearchPath.Contains(library))
+                {
                     SearchPath.Add(library);
+                    StandardLibraries.Add(library);
+                }
             }
             return 0;
         }
@@ -115,6 +120,7 @@ namespace Autodesk.Intent.Kernel
             Running = false;
             Libraries.Clear();
             SearchPath.Clear();
+            StandardLibraries.Clear();
             Designs.Clear();
             DesignOrder.Clear();
             Functions.Clear();

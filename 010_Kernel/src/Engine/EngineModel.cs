@@ -97,6 +97,8 @@ namespace Autodesk.Intent.Kernel
         /// <summary>A dynamic (shadow) rule of a part, and whether it was deleted.</summary>
         public bool Dynamic;
         public bool Deleted;
+        /// <summary>A child rule under the name of each parameter it gives, as the parts it makes see it.</summary>
+        public Dictionary<uint, EngineRule> Given;
 
         public bool Has(string flag)
         {

@@ -811,6 +811,29 @@ namespace Autodesk.Intent.Kernel
             return null;
         }
 
+        /// <summary>
+        /// The rule in force for a parameter that the parent's child rule gives the part: that child
+        /// rule under the parameter's name, with the flags, type, design and annotations of the part's
+        /// own rule and the Parent flag; null when the part's own rule is in force.
+        /// </summary>
+        internal static EngineRule GivenRule(EnginePart part, uint name)
+        {
+            EngineRule own = FindPartRule(part, name);
+            if (own != null && (own.Dynamic || own.Kind != EngineRuleKind.Basic) || Supplied(part, Name(name)) == null)
+                return null;
+            EngineRule child = part.ChildRule, given;
+            if (child.Given == null)
+                child.Given = new Dictionary<uint, EngineRule>();
+            if (!child.Given.TryGetValue(name, out given))
+                child.Given[name] = given = new EngineRule { Name = Name(name), Kind = child.Kind, Element = child.Element,
+                                                             Source = child.Source };
+            given.Flags = new List<string>(own != null ? own.Flags : new List<string>()) { "Parent" };
+            given.TypeName = own != null ? own.TypeName : "Any";
+            given.Design = own != null ? own.Design : child.Design;
+            given.Annotations = own != null ? own.Annotations : child.Annotations;
+            return given;
+        }
+
         /// <summary>The value of a name in a part: a rule or given parameter, a child of a child list, a part made at start, or its index.</summary>
         internal static object ReadRule(EnginePart part, string name)
         {

@@ -1,5 +1,6 @@
 // Natives of the kernel library `dfk`, written over the managed engine: memory and strings, the
-// session's start and end, libraries, the search path and the library scanner.
+// session's start and end, its configuration report, libraries, the search path and the library
+// scanner.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -134,6 +135,23 @@ internal static unsafe partial class Module1
         Engine.Stop();
     }
 
+    /// <summary>The configuration report: the kernel's version, its settings folders, the libraries and the search path.</summary>
+    public static char* dfk_debugInfo()
+    {
+        System.Text.StringBuilder report = new System.Text.StringBuilder();
+        report.AppendLine("Kernel version: " + typeof(Engine).Assembly.GetName().Version);
+        report.AppendLine("Install folder: " + Settings.GetFolderPath(FolderType.Root));
+        report.AppendLine("Settings folder: " + Settings.GetFolderPath(FolderType.Bin));
+        report.AppendLine("Library folder: " + Settings.GetFolderPath(FolderType.Library));
+        report.AppendLine("Libraries:");
+        foreach (EngineLibrary library in Engine.Libraries)
+            report.AppendLine("  " + library.Name + " (" + library.PrettyName + "): " + library.Location);
+        report.AppendLine("Search path:");
+        foreach (EngineLibrary library in Engine.SearchPath)
+            report.AppendLine("  " + library.Name);
+        return Handles.String(report.ToString());
+    }
+
     #endregion
 
     #region Libraries and search path
@@ -157,12 +175,16 @@ internal static unsafe partial class Module1
         return library != null ? 0 : EngineError.NoSuchLibrary;
     }
 
+    /// <summary>Adds a library to the search path, before the standard libraries.</summary>
     public static int dfk_addLibraryToPath(char* libName)
     {
         EngineLibrary library;
         int result = Library(libName, out library);
         if (result == 0 && !Engine.SearchPath.Contains(library))
-            Engine.SearchPath.Add(library);
+        {
+            int standard = Engine.SearchPath.FindIndex(l => Engine.StandardLibraries.Contains(l));
+            Engine.SearchPath.Insert(standard >= 0 ? standard : Engine.SearchPath.Count, library);
+        }
         return result;
     }
 

@@ -72,7 +72,7 @@ namespace Autodesk.Intent.Kernel
 
 
         /// <summary>
-        /// Add a library to the end of the search path.
+        /// Add a library to the search path, before the standard libraries.
         /// </summary>
         public static unsafe void AddLibrarySearchPath(string libraryName)
         {
