@@ -43,6 +43,33 @@ namespace Autodesk.Intent.InventorUtils
         }
 
         /// <summary>
+        /// Connects this sink to a new change processor of the named change definition and runs it
+        /// on the document. False when no definition has that name.
+        /// </summary>
+        public bool Connect(string internalName, _Document doc)
+        {
+            m_pChangeProcessorObj = IntentChangeDefs.CreateProcessor(internalName, true);
+            if (m_pChangeProcessorObj == null)
+                return false;
+            m_pChangeProcessorObj.OnExecute += OnExecute;
+            m_pChangeProcessorObj.OnTerminate += OnTerminate;
+            m_pChangeProcessorObj.Execute(doc);
+            return true;
+        }
+
+        /// <summary>
+        /// Detaches this sink from its change processor, if it has one.
+        /// </summary>
+        public void Disconnect()
+        {
+            if (m_pChangeProcessorObj == null)
+                return;
+            m_pChangeProcessorObj.OnExecute -= OnExecute;
+            m_pChangeProcessorObj.OnTerminate -= OnTerminate;
+            m_pChangeProcessorObj = null;
+        }
+
+        /// <summary>
         /// executes the update
         /// </summary>
         /// <param name="Document"> a document part, assembly or drawing</param>

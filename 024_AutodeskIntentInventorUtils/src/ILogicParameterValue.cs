@@ -43,11 +43,11 @@ namespace Autodesk.Intent.InventorUtils
 
             // Anything that converts to a quantity is accepted, including types other than Text
             // and Logical.
-            if (aValue.CanConvertTo(DataType.Quantity))
+            if (aValue.CanConvertTo(DataType.Number))
                 return true;
             
-            if (aValue.DataType == DataType.Text ) return true;
-            if (aValue.DataType == DataType.Logical) return true;
+            if (aValue.DataType == DataType.String ) return true;
+            if (aValue.DataType == DataType.Boolean) return true;
 
             // Every other data type, such as lists, is reported as unsupported.
             return false;

@@ -113,7 +113,7 @@ namespace Autodesk.Intent.InventorUtils
 
                 obj.GetType().InvokeMember(
                     propertyName,
-                    BindingFlags.Instance | BindingFlags.SetProperty, null,
+                    BindingFlags.Public | BindingFlags.Instance | BindingFlags.SetProperty, null,
                     obj, args);
             }
             catch (Exception)
@@ -243,7 +243,7 @@ namespace Autodesk.Intent.InventorUtils
             try
             {
                 attributeSets = (AttributeSets)inventorObj.GetType().InvokeMember("AttributeSets",
-                    BindingFlags.Instance | BindingFlags.GetProperty, null,
+                    BindingFlags.Public | BindingFlags.Instance | BindingFlags.GetProperty, null,
                     inventorObj, null);
             }
             catch (Exception)
@@ -294,7 +294,7 @@ namespace Autodesk.Intent.InventorUtils
             try
             {
                 attributeSets = (AttributeSets)inventorObj.GetType().InvokeMember("AttributeSets",
-                    BindingFlags.Instance | BindingFlags.GetProperty, null,
+                    BindingFlags.Public | BindingFlags.Instance | BindingFlags.GetProperty, null,
                     inventorObj, null);
             }
             catch (Exception)
@@ -435,7 +435,7 @@ namespace Autodesk.Intent.InventorUtils
             try
             {
                 attribSets = (AttributeSets)component.GetType().InvokeMember("AttributeSets",
-                    BindingFlags.Instance | BindingFlags.GetProperty, null,
+                    BindingFlags.Public | BindingFlags.Instance | BindingFlags.GetProperty, null,
                     component, null, CultureInfo.CurrentCulture);
             }
             catch
@@ -495,7 +495,7 @@ namespace Autodesk.Intent.InventorUtils
             try
             {
                 attrSets = (AttributeSets)component.GetType().InvokeMember("AttributeSets",
-                    BindingFlags.Instance | BindingFlags.GetProperty, null,
+                    BindingFlags.Public | BindingFlags.Instance | BindingFlags.GetProperty, null,
                     component, null, CultureInfo.CurrentCulture);
             }
             catch (Exception)

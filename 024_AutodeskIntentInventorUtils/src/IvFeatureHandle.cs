@@ -1,6 +1,5 @@
 namespace Autodesk.Intent.InventorUtils
 {
-    using Autodesk.Intent.API;
 
     using Inventor;
 

@@ -1,6 +1,5 @@
 namespace Autodesk.Intent.InventorUtils
 {
-    using Autodesk.Intent.API;
 
     /// <summary>
     /// Deletion only runs the base behaviour; the pattern element itself is not deleted here.

@@ -1,6 +1,5 @@
 namespace Autodesk.Intent.InventorUtils
 {
-    using Autodesk.Intent.API;
     using Autodesk.Intent.Kernel;
 
     using Inventor;
@@ -373,7 +372,7 @@ namespace Autodesk.Intent.InventorUtils
         public IvxCenterlineHandle(Centerline obj, TokenIDList tidl) : base(obj, tidl, IvxObjectType.ivCenterline) { }
         public override string ToString()
         {
-            var prefix = InventorObject.CenterlineType == CenterlineTypeEnum.kBisectorCenterlineType ? "Bisector [" : "Centerline [";
+            var prefix = InventorObject.CenterlineType == CenterlineTypeEnum.kBisectorCenterline ? "Bisector [" : "Centerline [";
             return string.Format("{0}{1}, {2} - {3}, {4}], {5}", prefix,
                 InventorObject.StartPoint.X, InventorObject.StartPoint.Y, InventorObject.EndPoint.X, InventorObject.EndPoint.Y, base.ToString());
         }

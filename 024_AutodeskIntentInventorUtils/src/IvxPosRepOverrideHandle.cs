@@ -1,4 +1,3 @@
-using Autodesk.Intent.Api;
 using Autodesk.Intent.Kernel;
 
 namespace Autodesk.Intent.InventorUtils

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Autodesk.Intent.Api;
 using Inventor;
 
 namespace Autodesk.Intent.InventorUtils

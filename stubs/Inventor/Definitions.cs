@@ -1,0 +1,269 @@
+// Stand-in for the CAD host (see Host.cs): the component definitions of parts and assemblies,
+// with their parameters, work features and component occurrences.
+using System;
+using System.Collections;
+using System.Globalization;
+using System.Linq;
+using System.Xml.Linq;
+
+namespace Inventor
+{
+	public interface ComponentDefinition
+	{
+		object Document { get; }
+	}
+
+	public interface PartComponentDefinition : ComponentDefinition
+	{
+		Features Features { get; }
+		iMateDefinitions iMateDefinitions { get; }
+		Parameters Parameters { get; }
+		ReferenceComponents ReferenceComponents { get; }
+		PlanarSketches Sketches { get; }
+		SurfaceBodies SurfaceBodies { get; }
+		WorkAxes WorkAxes { get; }
+		WorkPlanes WorkPlanes { get; }
+		WorkPoints WorkPoints { get; }
+	}
+
+	public interface AssemblyComponentDefinition : ComponentDefinition
+	{
+		AssemblyConstraints Constraints { get; }
+		Features Features { get; }
+		iMateDefinitions iMateDefinitions { get; }
+		iMateResults iMateResults { get; }
+		OccurrencePatterns OccurrencePatterns { get; }
+		ComponentOccurrences Occurrences { get; }
+		RepresentationsManager RepresentationsManager { get; }
+		PlanarSketches Sketches { get; }
+		WorkAxes WorkAxes { get; }
+		WorkPlanes WorkPlanes { get; }
+		WorkPoints WorkPoints { get; }
+	}
+
+	/// <summary>
+	/// What parts and assemblies both have: parameters and work features, read from the document's
+	/// file. Sketches, features, bodies and iMates are not modelled: they read as empty or null.
+	/// </summary>
+	public abstract class StandInDefinition : ComponentDefinition
+	{
+		internal readonly StandInDocument Doc;
+
+		protected StandInDefinition(StandInDocument doc)
+		{
+			Doc = doc;
+			Parameters = new StandInParameters();
+			WorkPlanes = new StandInWorkPlanes();
+			WorkAxes = new StandInWorkAxes();
+			WorkPoints = new StandInWorkPoints();
+			// The origin work features, in their fixed order, with the definition types that mark them fixed.
+			AddWorkFeature("WorkPoint", "Center Point", 12806, "0 0 0", null, null);
+			AddWorkFeature("WorkAxis", "X Axis", 12551, "0 0 0", "1 0 0", null);
+			AddWorkFeature("WorkAxis", "Y Axis", 12551, "0 0 0", "0 1 0", null);
+			AddWorkFeature("WorkAxis", "Z Axis", 12551, "0 0 0", "0 0 1", null);
+			AddWorkFeature("WorkPlane", "YZ Plane", 12041, "0 0 0", "0 1 0", "0 0 1");
+			AddWorkFeature("WorkPlane", "XZ Plane", 12041, "0 0 0", "1 0 0", "0 0 1");
+			AddWorkFeature("WorkPlane", "XY Plane", 12041, "0 0 0", "1 0 0", "0 1 0");
+		}
+
+		public object Document { get { return Doc; } }
+		public Parameters Parameters { get; private set; }
+		public WorkPlanes WorkPlanes { get; private set; }
+		public WorkAxes WorkAxes { get; private set; }
+		public WorkPoints WorkPoints { get; private set; }
+		public iMateDefinitions iMateDefinitions { get { return new StandInEmpty(); } }
+		public PlanarSketches Sketches { get { return new StandInEmpty(); } }
+		public Features Features { get { return null; } }
+
+		internal void Read(XElement root)
+		{
+			foreach (XElement element in root.Elements())
+				Read(element.Name.LocalName, element);
+		}
+
+		protected virtual void Read(string kind, XElement element)
+		{
+			if (kind == "Parameter")
+				((StandInParameters)Parameters).Add(new StandInParameter(Doc, (string)element.Attribute("Name"), (string)element.Attribute("Expression")));
+			else if (kind.StartsWith("Work"))
+				AddWorkFeature(kind, (string)element.Attribute("Name"), 0, (string)element.Attribute("Origin") ?? "0 0 0",
+					(string)element.Attribute("XAxis") ?? "1 0 0", (string)element.Attribute("YAxis") ?? "0 1 0");
+			else
+				throw new FormatException(Doc.FullFileName + ": unknown element " + kind);
+		}
+
+		private void AddWorkFeature(string kind, string name, int definitionType, string origin, string xAxis, string yAxis)
+		{
+			IList list = kind == "WorkPlane" ? ((StandInWorkPlanes)WorkPlanes).Items
+				: kind == "WorkAxis" ? ((StandInWorkAxes)WorkAxes).Items
+				: kind == "WorkPoint" ? (IList)((StandInWorkPoints)WorkPoints).Items : null;
+			if (list == null)
+				throw new FormatException(Doc.FullFileName + ": unknown element " + kind);
+			StandInWorkFeature feature = kind == "WorkPlane" ? new StandInWorkPlane() : kind == "WorkAxis" ? new StandInWorkAxis() : (StandInWorkFeature)new StandInWorkPoint();
+			feature.Initialize(Doc, list, name, definitionType, Vector(origin), Vector(xAxis), Vector(yAxis));
+			list.Add(feature);
+		}
+
+		private static StandInGeometry Vector(string text)
+		{
+			if (text == null)
+				return null;
+			double[] xyz = text.Split((char[])null, StringSplitOptions.RemoveEmptyEntries).Select(s => double.Parse(s, CultureInfo.InvariantCulture)).ToArray();
+			return new StandInGeometry(xyz[0], xyz[1], xyz[2]);
+		}
+	}
+
+	public class StandInPartDefinition : StandInDefinition, PartComponentDefinition
+	{
+		public StandInPartDefinition(StandInDocument doc) : base(doc) { }
+
+		public ReferenceComponents ReferenceComponents { get { return null; } }
+		public SurfaceBodies SurfaceBodies { get { return null; } }
+	}
+
+	/// <summary>An assembly's definition: its occurrences; constraints, patterns and iMate results are not modelled and stay empty.</summary>
+	public class StandInAssemblyDefinition : StandInDefinition, AssemblyComponentDefinition
+	{
+		public StandInAssemblyDefinition(StandInDocument doc) : base(doc)
+		{
+			Occurrences = new StandInOccurrences();
+		}
+
+		public ComponentOccurrences Occurrences { get; private set; }
+		public AssemblyConstraints Constraints { get { return new StandInEmpty(); } }
+		public OccurrencePatterns OccurrencePatterns { get { return new StandInEmpty(); } }
+		public iMateResults iMateResults { get { return new StandInEmpty(); } }
+		public RepresentationsManager RepresentationsManager { get { return null; } }
+
+		protected override void Read(string kind, XElement element)
+		{
+			if (kind != "Occurrence")
+			{
+				base.Read(kind, element);
+				return;
+			}
+			StandInDocuments documents = (StandInDocuments)Doc.App.Documents;
+			Document doc = documents.Open(documents.Resolve((string)element.Attribute("File"), Doc), false);
+			string stem = System.IO.Path.GetFileNameWithoutExtension(doc.FullFileName) + ":";
+			int number = 1;
+			while (Occurrences.Cast<ComponentOccurrence>().Any(o => o.Name == stem + number))
+				number++;
+			((StandInOccurrences)Occurrences).Add(new StandInOccurrence(this, (string)element.Attribute("Name") ?? stem + number, doc));
+		}
+	}
+
+	/// <summary>The collections of the things that the host does not model: always empty.</summary>
+	public class StandInEmpty : StandInList<object>, AssemblyConstraints, OccurrencePatterns, iMateResults, iMateDefinitions, PlanarSketches
+	{
+		AssemblyConstraint AssemblyConstraints.this[int Index] { get { return null; } }
+		OccurrencePattern OccurrencePatterns.this[int Index] { get { return null; } }
+		iMateResult iMateResults.this[int Index] { get { return null; } }
+		iMateResult iMateResults.AddByTwoiMates(object iMateOne, object iMateTwo) { throw new NotSupportedException("The stand-in host has no iMates."); }
+	}
+
+	public interface ComponentOccurrences : IEnumerable
+	{
+		int Count { get; }
+		ComponentOccurrence this[int Index] { get; }
+	}
+
+	public class StandInOccurrences : StandInList<ComponentOccurrence>, ComponentOccurrences { }
+
+	public interface ComponentOccurrence
+	{
+		BOMStructureEnum BOMStructure { get; set; }
+		ComponentDefinition ContextDefinition { get; }
+		ComponentDefinition Definition { get; }
+		bool HasBodyOverride { get; }
+		string Name { get; }
+		ComponentOccurrencesEnumerator OccurrencePath { get; }
+		OccurrencePatternElement PatternElement { get; }
+		DocumentDescriptor ReferencedDocumentDescriptor { get; }
+		SurfaceBodies SurfaceBodies { get; }
+		ObjectTypeEnum Type { get; }
+		void Delete();
+		void SetDesignViewRepresentation(string Representation, string Reserved, bool Associative);
+	}
+
+	public interface DocumentDescriptor
+	{
+		string FullDocumentName { get; }
+		object ReferencedDocument { get; }
+		FileDescriptor ReferencedFileDescriptor { get; }
+		bool ReferenceMissing { get; }
+		bool ReferenceSuppressed { get; }
+	}
+
+	public interface FileDescriptor
+	{
+		string FullFileName { get; }
+	}
+
+	/// <summary>A component of an assembly, placed once; it also describes the document it references.</summary>
+	public class StandInOccurrence : ComponentOccurrence, DocumentDescriptor, FileDescriptor
+	{
+		private readonly StandInAssemblyDefinition parent;
+		private readonly Document doc;
+
+		public StandInOccurrence(StandInAssemblyDefinition parent, string name, Document doc)
+		{
+			this.parent = parent;
+			this.doc = doc;
+			Name = name;
+			AttributeSets = new StandInAttributeSets(parent.Doc, this);
+		}
+
+		public string Name { get; private set; }
+		public AttributeSets AttributeSets { get; private set; }
+		public ObjectTypeEnum Type { get { return ObjectTypeEnum.kComponentOccurrenceObject; } }
+		public BOMStructureEnum BOMStructure { get; set; }
+		public ComponentDefinition ContextDefinition { get { return parent; } }
+		public ComponentDefinition Definition { get { return doc is PartDocument ? (ComponentDefinition)((PartDocument)doc).ComponentDefinition : ((AssemblyDocument)doc).ComponentDefinition; } }
+		public bool HasBodyOverride { get { return false; } }
+		public DocumentDescriptor ReferencedDocumentDescriptor { get { return this; } }
+		public string FullDocumentName { get { return doc.FullDocumentName; } }
+		public string FullFileName { get { return doc.FullFileName; } }
+		public object ReferencedDocument { get { return doc; } }
+		public FileDescriptor ReferencedFileDescriptor { get { return this; } }
+		public bool ReferenceMissing { get { return false; } }
+		public bool ReferenceSuppressed { get { return false; } }
+		public ComponentOccurrencesEnumerator OccurrencePath { get { return null; } }
+		public OccurrencePatternElement PatternElement { get { return null; } }
+		public SurfaceBodies SurfaceBodies { get { return null; } }
+		public void SetDesignViewRepresentation(string Representation, string Reserved, bool Associative) { }
+
+		public void Delete()
+		{
+			var items = ((StandInOccurrences)parent.Occurrences).Items;
+			int index = items.IndexOf(this);
+			items.Remove(this);
+			parent.Doc.Changed(() => items.Insert(index, this));
+		}
+	}
+
+	public interface Parameters : IEnumerable { }
+
+	public class StandInParameters : StandInList<Parameter>, Parameters { }
+
+	public interface Parameter
+	{
+		string Name { get; }
+		string Units { get; }
+		object Value { get; set; }
+	}
+
+	/// <summary>A model parameter: its value is held in database units, its units are those of its expression.</summary>
+	public class StandInParameter : StandInValue, Parameter
+	{
+		public StandInParameter(StandInDocument doc, string name, string expression) : base(doc, null)
+		{
+			int unit;
+			Name = name;
+			Value = ((StandInUnitsOfMeasure)doc.UnitsOfMeasure).Parse(expression, "ul", out unit);
+			Units = StandInUnitsOfMeasure.Names[unit];
+		}
+
+		public string Name { get; private set; }
+		public string Units { get; private set; }
+	}
+}
