@@ -102,7 +102,7 @@ namespace Inventor
 			if (open.Count == 0 || open.Peek() != transaction)
 				throw new InvalidOperationException("Transaction " + transaction.DisplayName + " is not the open one.");
 			HandlingCodeEnum code;
-			NameValueMap context = StandInGeometry.Instance.CreateNameValueMap();
+			NameValueMap context = StandInObjects.Context;
 			foreach (EventTimingEnum timing in new[] { EventTimingEnum.kBefore, EventTimingEnum.kAfter })
 			{
 				if (timing == EventTimingEnum.kAfter)
@@ -322,8 +322,8 @@ namespace Inventor
 			HandlingCodeEnum code;
 			if (OnEnvironmentChange == null || from == to)
 				return;
-			OnEnvironmentChange(from, EnvironmentStateEnum.kChangeFromEnvironment, timing, StandInGeometry.Instance.CreateNameValueMap(), out code);
-			OnEnvironmentChange(to, EnvironmentStateEnum.kChangeToEnvironment, timing, StandInGeometry.Instance.CreateNameValueMap(), out code);
+			OnEnvironmentChange(from, EnvironmentStateEnum.kChangeFromEnvironment, timing, StandInObjects.Context, out code);
+			OnEnvironmentChange(to, EnvironmentStateEnum.kChangeToEnvironment, timing, StandInObjects.Context, out code);
 		}
 	}
 
@@ -401,7 +401,7 @@ namespace Inventor
 			if (!Enabled)
 				throw new InvalidOperationException("The button " + InternalName + " is disabled.");
 			if (OnExecute != null)
-				OnExecute(StandInGeometry.Instance.CreateNameValueMap());
+				OnExecute(StandInObjects.Context);
 		}
 	}
 }

@@ -255,11 +255,10 @@ namespace Inventor
 	/// <summary>A model parameter: its value is held in database units, its units are those of its expression.</summary>
 	public class StandInParameter : StandInValue, Parameter
 	{
-		public StandInParameter(StandInDocument doc, string name, string expression) : base(doc, null)
+		public StandInParameter(StandInDocument doc, string name, string expression)
+			: base(doc, ((StandInUnitsOfMeasure)doc.UnitsOfMeasure).Parse(expression, "ul", out int unit))
 		{
-			int unit;
 			Name = name;
-			Value = ((StandInUnitsOfMeasure)doc.UnitsOfMeasure).Parse(expression, "ul", out unit);
 			Units = StandInUnitsOfMeasure.Names[unit];
 		}
 

@@ -127,7 +127,7 @@ namespace Inventor
 		{
 			HandlingCodeEnum code;
 			if (handler != null)
-				handler(doc, name, timing, StandInGeometry.Instance.CreateNameValueMap(), out code);
+				handler(doc, name, timing, StandInObjects.Context, out code);
 		}
 
 		internal void RaiseActivate(_Document doc, EventTimingEnum timing) { Raise(OnActivateDocument, doc, doc.FullDocumentName, timing); }
@@ -163,11 +163,9 @@ namespace Inventor
 			string full = null;
 			HandlingCodeEnum code = HandlingCodeEnum.kEventNotHandled;
 			if (OnFileResolution != null)
-				OnFileResolution(relativeName, referencing, EventTimingEnum.kBefore, CreateMap(), out full, out code);
+				OnFileResolution(relativeName, referencing, EventTimingEnum.kBefore, StandInObjects.Context, out full, out code);
 			return code == HandlingCodeEnum.kEventHandled ? full : Path.Combine(Path.GetDirectoryName(referencing.FullFileName), relativeName);
 		}
-
-		private static NameValueMap CreateMap() { return StandInGeometry.Instance.CreateNameValueMap(); }
 
 		/// <summary>Closes every document, or with UnreferencedOnly those that no open assembly has a component of.</summary>
 		public void CloseAll(bool UnreferencedOnly)
@@ -257,7 +255,7 @@ namespace Inventor
 		{
 			HandlingCodeEnum code;
 			if (OnChange != null)
-				OnChange(CommandTypesEnum.kEditCmdType, timing, StandInGeometry.Instance.CreateNameValueMap(), out code);
+				OnChange(CommandTypesEnum.kEditCmdType, timing, StandInObjects.Context, out code);
 		}
 
 		/// <summary>Makes this the active document; the user interface changes to its environment.</summary>
@@ -279,7 +277,7 @@ namespace Inventor
 			HandlingCodeEnum code;
 			documents.RaiseClose(this, EventTimingEnum.kBefore);
 			if (OnClose != null)
-				OnClose(EventTimingEnum.kBefore, StandInGeometry.Instance.CreateNameValueMap(), out code);
+				OnClose(EventTimingEnum.kBefore, StandInObjects.Context, out code);
 			documents.Items.Remove(this);
 			Open = false;
 			if (App.ActiveDocument == this)
@@ -291,7 +289,7 @@ namespace Inventor
 					((StandInUserInterfaceManager)App.UserInterfaceManager).ChangeEnvironment(StandInUserInterfaceManager.MainFrame, () => App.ActiveDocument = null);
 			}
 			if (OnClose != null)
-				OnClose(EventTimingEnum.kAfter, StandInGeometry.Instance.CreateNameValueMap(), out code);
+				OnClose(EventTimingEnum.kAfter, StandInObjects.Context, out code);
 			documents.RaiseClose(this, EventTimingEnum.kAfter);
 		}
 

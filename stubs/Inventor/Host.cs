@@ -209,6 +209,9 @@ namespace Inventor
 	public class StandInObjects : StandInList<object>, ObjectsEnumerator, ObjectCollection, NameValueMap
 	{
 		public StandInObjects(IEnumerable items) { foreach (object item in items) Items.Add(item); }
+
+		/// <summary>A new, empty context for an event.</summary>
+		internal static NameValueMap Context { get { return new StandInObjects(new object[0]); } }
 		public void Add(object Item) { Items.Add(Item); }
 	}
 
@@ -260,7 +263,7 @@ namespace Inventor
 		public Point2d CreatePoint2d(double XCoord, double YCoord) { return new StandInGeometry(XCoord, YCoord, 0); }
 		public UnitVector CreateUnitVector(double XCoord, double YCoord, double ZCoord) { return new StandInGeometry(XCoord, YCoord, ZCoord); }
 		public Box CreateBox() { return null; }
-		public NameValueMap CreateNameValueMap() { return new StandInObjects(new object[0]); }
+		public NameValueMap CreateNameValueMap() { return StandInObjects.Context; }
 		public ObjectCollection CreateObjectCollection(object Vector) { return new StandInObjects((Vector as IEnumerable) ?? new object[0]); }
 	}
 }

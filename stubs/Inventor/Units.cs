@@ -55,7 +55,7 @@ namespace Inventor
 		/// <summary>Each unit in its database unit: the first of its kind (centimetre, radian, unitless).</summary>
 		private static readonly double[] Factors = { 1, 0.1, 100, 1e-4, 2.54, 30.48, 91.44, 160934.4, 1, Math.PI / 180, Math.PI / 200, 1 };
 		private static readonly int[] Kinds = { 0, 0, 0, 0, 0, 0, 0, 0, 8, 8, 8, 11 };
-		private static readonly Regex Expression = new Regex(@"^\s*([-+]?(?:\d+\.?\d*|\.\d+)(?:[eE][-+]?\d+)?)\s*([a-z]*)\s*$");
+		private static readonly Regex Pattern = new Regex(@"^\s*([-+]?(?:\d+\.?\d*|\.\d+)(?:[eE][-+]?\d+)?)\s*([a-z]*)\s*$");
 
 		public StandInUnitsOfMeasure(string lengthUnits)
 		{
@@ -88,7 +88,7 @@ namespace Inventor
 		/// <summary>The expression's value in database units, and the index of its unit.</summary>
 		internal double Parse(string text, object units, out int unit)
 		{
-			Match match = Expression.Match(text ?? string.Empty);
+			Match match = Pattern.Match(text ?? string.Empty);
 			if (!match.Success)
 				throw new ArgumentException("Not a valid expression: " + text);
 			unit = Index(match.Groups[2].Length == 0 ? units : match.Groups[2].Value);
