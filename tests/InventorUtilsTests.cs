@@ -32,7 +32,7 @@ namespace Intent.Tests
 
 		static Parameter Length(ComponentOccurrence occurrence)
 		{
-			return ((PartComponentDefinition)occurrence.Definition).Parameters.Cast<Parameter>().First();
+			return ((PartComponentDefinition)occurrence.Definition).Parameters[1];
 		}
 
 		[Fact]

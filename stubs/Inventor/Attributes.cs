@@ -22,6 +22,7 @@ namespace Inventor
 
 	public interface AttributeSet : IEnumerable
 	{
+		int Count { get; }
 		string Name { get; }
 		Attribute Add(string AttributeName, ValueTypeEnum ValueType, object Value);
 		Attribute get_Item(object Index);
@@ -30,6 +31,7 @@ namespace Inventor
 
 	public interface AttributeSets : IEnumerable
 	{
+		int Count { get; }
 		AttributeSet Add(string AttributeSetName, bool CopyWithOwner);
 		AttributeSet AddTransient(string AttributeSetName, bool CopyWithOwner);
 		AttributeSet get_Item(object Index);
@@ -150,6 +152,8 @@ namespace Inventor
 
 	public interface PropertySet : IEnumerable
 	{
+		int Count { get; }
+		Property this[int Index] { get; }
 		string InternalName { get; }
 		string Name { get; }
 		Property Add(object PropValue, string Name = "", int PropId = 0);
@@ -157,6 +161,7 @@ namespace Inventor
 
 	public interface PropertySets : IEnumerable
 	{
+		int Count { get; }
 		PropertySet this[object Index] { get; }
 		PropertySet Add(string Name, string InternalName = "");
 	}
@@ -231,6 +236,8 @@ namespace Inventor
 
 	public interface DocumentInterests : IEnumerable
 	{
+		int Count { get; }
+		DocumentInterest this[int Index] { get; }
 		DocumentInterest Add(string ClientId, string Name, DocumentInterestTypeEnum InterestType, int DataVersion, string ClientData = "");
 		bool HasInterest(string ClientId);
 	}

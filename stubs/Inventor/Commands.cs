@@ -36,6 +36,7 @@ namespace Inventor
 	public interface TransactionsEnumerator : IEnumerable
 	{
 		int Count { get; }
+		Transaction this[int Index] { get; }
 	}
 
 	public interface TransactionManager

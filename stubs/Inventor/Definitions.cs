@@ -241,7 +241,11 @@ namespace Inventor
 		}
 	}
 
-	public interface Parameters : IEnumerable { }
+	public interface Parameters : IEnumerable
+	{
+		int Count { get; }
+		Parameter this[int Index] { get; }
+	}
 
 	public class StandInParameters : StandInList<Parameter>, Parameters { }
 

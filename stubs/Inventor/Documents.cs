@@ -25,6 +25,8 @@ namespace Inventor
 
 	public interface Documents : IEnumerable
 	{
+		int Count { get; }
+		Document this[int Index] { get; }
 		void CloseAll(bool UnreferencedOnly);
 		Document Open(string FullDocumentName, bool OpenVisible);
 	}
@@ -76,6 +78,7 @@ namespace Inventor
 	public interface Views : IEnumerable
 	{
 		int Count { get; }
+		View this[int Index] { get; }
 	}
 
 	public class StandInViews : StandInList<View>, Views { }

@@ -150,7 +150,7 @@ namespace Inventor
 		public ApplicationEvents ApplicationEvents { get { return (StandInDocuments)Documents; } }
 		public FileAccessEvents FileAccessEvents { get { return (StandInDocuments)Documents; } }
 		public Document ActiveDocument { get; internal set; }
-		public View ActiveView { get { return ActiveDocument == null || ActiveDocument.Views.Count == 0 ? null : ((StandInViews)ActiveDocument.Views)[1]; } }
+		public View ActiveView { get { return ActiveDocument == null || ActiveDocument.Views.Count == 0 ? null : ActiveDocument.Views[1]; } }
 		public SoftwareVersion SoftwareVersion { get { return this; } }
 		public FileLocations FileLocations { get { return this; } }
 		public DisplayOptions DisplayOptions { get { return this; } }
