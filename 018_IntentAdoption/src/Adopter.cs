@@ -1,12 +1,8 @@
 using IOut = Inventor;
-using IIO = Intent.Model.IO;
 
 
 
 using Intent;
-using Intent.Model;
-using Intent.Core;
-using Intent.Engine.Utilities;
 
 using Intent.Adoption;
 using Intent.Adoption.Internal;
@@ -14,7 +10,6 @@ using Intent.Adoption.Internal;
 using Autodesk.Intent;
 using Autodesk.Intent.InventorUtils;
 
-using DxData = DevExpress.Data;
 using DxUtil = DevExpress.Utils;
 
 namespace Intent.Adoption {

@@ -1,10 +1,7 @@
 using Autodesk.Intent;
 
-using IO = Intent.Model.IO;
 
-using Autodesk.Intent.InventorAddIn;
 using Autodesk.Intent.InventorUtils;
-using Autodesk.IntentBase;
 
 using Intent.Adoption;
 using Intent.Adoption.Internal;

@@ -1,11 +1,7 @@
 using System;
-using Autodesk.IntentBase;
 using System.Windows.Forms;
-using Autodesk.Intent.InventorAddIn;
-using Intent.Model.IO;
 using Autodesk.Intent.InventorUtils;
 
-using Attribute = Intent.Core.Attribute;
 using Intent.Adoption.Internal;
 
 namespace Intent.Adoption {

@@ -1,11 +1,6 @@
 using System;
 using System.Windows.Forms;
-using Autodesk.Intent.API;
-using Autodesk.Intent.IO;
 using Intent.Adoption.Internal;
-using Intent.Utils;
-using Autodesk.Intent.MFG.Inventor;
-using Autodesk.Intent.MFG.Inventor.Translators;
 using Inventor;
 
 namespace Intent.Adoption

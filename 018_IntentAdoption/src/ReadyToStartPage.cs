@@ -8,12 +8,10 @@ using System.Xml.Serialization;
 using IEnumerable = System.Collections.IEnumerable;
 using ArrayList = System.Collections.ArrayList;
 
-using Intent.UIUtilities;
 using Intent.Adoption.Internal;
-using Intent.Adoption.Schemas;
+using AdoptInstructions = Intent.Adoption.Schemas.AdoptInstructions;
 
 using ParsedAdoptFile = Intent.Adoption.Schemas.AdoptInstructions.AdoptInstructions;
-using Dbg = Intent.Adoption.Internal.Dbg;
 
 namespace Intent.Adoption {
     public partial class ReadyToStartPage : WizardPage {

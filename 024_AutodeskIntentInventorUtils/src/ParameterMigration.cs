@@ -29,7 +29,7 @@ namespace Autodesk.Intent.InventorUtils
         /// <param name="parameter">the model parameter.</param>
         /// <returns>double</returns>
         /// <exception cref="System.ArgumentNullException">if parameter is null.</exception>
-        public static double GetValue(Parameter parameter)
+        public static double GetValue(this Parameter parameter)
         {
             if (parameter == null)
                 throw new ArgumentNullException("parameter");

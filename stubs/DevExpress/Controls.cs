@@ -72,6 +72,12 @@ namespace DevExpress.XtraEditors.Controls
 	/// <summary>The items of a combo box editor, shown in its drop-down list by ToString.</summary>
 	public class ComboBoxItemCollection : Collection<object>
 	{
+		/// <summary>Adds the item last and returns its index.</summary>
+		public new int Add(object item)
+		{
+			base.Add(item);
+			return Count - 1;
+		}
 	}
 
 	public delegate void ClosedEventHandler(object sender, ClosedEventArgs e);

@@ -67,6 +67,12 @@ namespace DevExpress.XtraEditors.ViewInfo
 	public class EditorButtonObjectCollection : Collection<EditorButtonObjectInfoArgs>
 	{
 	}
+
+	/// <summary>The view info of a text editor: that of any editor.</summary>
+	public class TextEditViewInfo : BaseEditViewInfo
+	{
+		public TextEditViewInfo(RepositoryItem item) : base(item) { }
+	}
 }
 
 namespace DevExpress.XtraEditors.Drawing
@@ -182,5 +188,10 @@ namespace DevExpress.XtraEditors.Drawing
 				e.Cache = null;
 			}
 		}
+	}
+
+	/// <summary>Paints a text editor as any editor.</summary>
+	public class TextEditPainter : BaseEditPainter
+	{
 	}
 }

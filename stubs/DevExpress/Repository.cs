@@ -75,7 +75,12 @@ namespace DevExpress.XtraEditors.Repository
 
 	public class RepositoryItemTextEdit : RepositoryItem
 	{
+		int maxLength;
+
 		public override string EditorTypeName { get { return "TextEdit"; } }
+
+		/// <summary>The most characters that can be typed; 0 for no limit.</summary>
+		public int MaxLength { get { return maxLength; } set { maxLength = value; OnPropertiesChanged(); } }
 	}
 
 	public class RepositoryItemButtonEdit : RepositoryItemTextEdit
@@ -129,6 +134,9 @@ namespace DevExpress.XtraEditors.Repository
 		}
 
 		public bool ShowPopupCloseButton { get; set; }
+
+		/// <summary>Whether the popup can be resized; it keeps the size of its control.</summary>
+		public bool PopupSizeable { get; set; }
 	}
 
 	public class RepositoryItemComboBox : RepositoryItemPopupBase

@@ -42,6 +42,9 @@ namespace DevExpress.XtraEditors
 
 		public event EventHandler EditValueChanged;
 
+		/// <summary>Why the edit value is not valid; empty when it is.</summary>
+		public string ErrorText { get; set; }
+
 		public virtual object EditValue
 		{
 			get { return editValue; }
@@ -165,7 +168,8 @@ namespace DevExpress.XtraEditors
 		{
 			Box.BackColor = PaintBackColor;
 			AppearanceObject a = PaintAppearance;
-			Box.ForeColor = a.Options.UseForeColor ? a.ForeColor : SystemColors.WindowText;
+			Box.ForeColor = a.Options.UseForeColor ? a.ForeColor : ForeColor;
+			Box.MaxLength = Properties.MaxLength > 0 ? Properties.MaxLength : 32767;
 			if (base.Properties.AutoHeight) Height = 0;
 			base.PropertiesChanged();
 		}
@@ -173,6 +177,12 @@ namespace DevExpress.XtraEditors
 		protected override void OnFontChanged(EventArgs e)
 		{
 			base.OnFontChanged(e);
+			PropertiesChanged();
+		}
+
+		protected override void OnForeColorChanged(EventArgs e)
+		{
+			base.OnForeColorChanged(e);
 			PropertiesChanged();
 		}
 
@@ -413,6 +423,26 @@ namespace DevExpress.XtraEditors
 
 		public new RepositoryItemComboBox Properties { get { return (RepositoryItemComboBox)base.Properties; } }
 
+		int selectedIndex = -1;
+
+		public event EventHandler SelectedIndexChanged;
+
+		/// <summary>The index of the edit value among the items; -1 when it is none of them.</summary>
+		public int SelectedIndex
+		{
+			get { return selectedIndex; }
+			set { EditValue = value >= 0 && value < Properties.Items.Count ? Properties.Items[value] : null; }
+		}
+
+		protected override void OnEditValueChanged()
+		{
+			base.OnEditValueChanged();
+			int index = Properties.Items.IndexOf(EditValue);
+			if (index == selectedIndex) return;
+			selectedIndex = index;
+			if (SelectedIndexChanged != null) SelectedIndexChanged(this, EventArgs.Empty);
+		}
+
 		protected override PopupBaseForm CreatePopupForm()
 		{
 			return new PopupListBoxForm(this);
@@ -449,5 +479,11 @@ namespace DevExpress.XtraEditors
 			if (e.KeyCode == Keys.Enter) AddText();
 			base.OnKeyDown(e);
 		}
+	}
+
+	/// <summary>A text label that takes the size of its text.</summary>
+	public class LabelControl : Label
+	{
+		public LabelControl() { AutoSize = true; }
 	}
 }

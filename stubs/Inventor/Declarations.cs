@@ -1,6 +1,7 @@
 // Stand-in for the CAD host (see Host.cs): the part of its API that the callers name but that the
-// in-memory host does not model (drawings and their annotations, B-rep geometry, constraints,
-// patterns, iMates, representations, sheet metal, options, the change manager). Declared only.
+// in-memory host does not model (drawings and their annotations, B-rep geometry, constraints other
+// than mates, patterns, iMates, representations, sheet metal, options, the change manager). Declared
+// only.
 using System.Collections;
 
 namespace Inventor
@@ -19,7 +20,9 @@ namespace Inventor
 		kWorkAxisObject = 83897472,
 		kWorkAxisProxyObject = 83897584,
 		kWorkPointObject = 83898880,
-		kWorkPointProxyObject = 83898992
+		kWorkPointProxyObject = 83898992,
+		kAssemblyConstraintObject = 100663296,
+		kMateConstraintObject = 100663552
 	}
 
 	public enum ProductEditionEnum
@@ -570,11 +573,17 @@ namespace Inventor
 		DrawingSketch SectionLineSketch { get; }
 	}
 
-	public enum CurveTypeEnum { }
+	public enum CurveTypeEnum
+	{
+		kEllipseFullCurve = 1,
+		kEllipticalArcCurve
+	}
 
 	public interface DrawingCurve
 	{
 		CurveTypeEnum CurveType { get; }
+		/// <summary>The entity of the model that the curve shows.</summary>
+		object ModelGeometry { get; }
 		DrawingView Parent { get; }
 	}
 

@@ -117,11 +117,11 @@ namespace Inventor
 	{
 		public StandInPartDefinition(StandInDocument doc) : base(doc) { }
 
-		public ReferenceComponents ReferenceComponents { get { return null; } }
+		public ReferenceComponents ReferenceComponents { get; } = new StandInReferenceComponents();
 		public SurfaceBodies SurfaceBodies { get { return null; } }
 	}
 
-	/// <summary>An assembly's definition: its occurrences; constraints, patterns and iMate results are not modelled and stay empty.</summary>
+	/// <summary>An assembly's definition: its occurrences and constraints; patterns and iMate results are not modelled and stay empty.</summary>
 	public class StandInAssemblyDefinition : StandInDefinition, AssemblyComponentDefinition
 	{
 		public StandInAssemblyDefinition(StandInDocument doc) : base(doc)
@@ -130,13 +130,18 @@ namespace Inventor
 		}
 
 		public ComponentOccurrences Occurrences { get; private set; }
-		public AssemblyConstraints Constraints { get { return new StandInEmpty(); } }
+		public AssemblyConstraints Constraints { get; } = new StandInConstraints();
 		public OccurrencePatterns OccurrencePatterns { get { return new StandInEmpty(); } }
 		public iMateResults iMateResults { get { return new StandInEmpty(); } }
 		public RepresentationsManager RepresentationsManager { get { return null; } }
 
 		protected override void Read(string kind, XElement element)
 		{
+			if (kind == "Constraint")
+			{
+				((StandInConstraints)Constraints).Add(StandInConstraint.Read(this, element));
+				return;
+			}
 			if (kind != "Occurrence")
 			{
 				base.Read(kind, element);

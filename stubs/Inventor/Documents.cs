@@ -4,6 +4,8 @@
 //     <Parameter Name="Length" Expression="25 mm" />       model parameters, kept in database units
 //     <Occurrence File="Bolt.ipt" />                      (assembly) a component, opened with it
 //     <WorkPlane Name="Mid" Origin="0 0 1" XAxis="1 0 0" YAxis="0 1 0" />   also WorkAxis, WorkPoint
+//     <Constraint Kind="Mate" Name="Mate:1" One="Bolt:1/XY Plane" Two="Mid" Offset="5 mm" />
+//                                    (assembly, after the occurrences) see Constraints.cs
 //   </Document>
 // The extension gives the kind: .ipt part, .iam assembly, .idw or .dwg drawing. Parts and
 // assemblies start with the origin work planes, axes and point.

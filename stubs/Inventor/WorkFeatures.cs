@@ -41,7 +41,11 @@ namespace Inventor
 		void GetPosition(out Point Origin, out UnitVector XAxis, out UnitVector YAxis);
 	}
 
-	public interface WorkAxis : WorkFeature { }
+	public interface WorkAxis : WorkFeature
+	{
+		/// <summary>A point of the axis and its direction.</summary>
+		void GetLineData(out Point RootPoint, out UnitVector Direction);
+	}
 
 	public interface WorkPoint : WorkFeature
 	{
@@ -99,6 +103,13 @@ namespace Inventor
 			Origin = origin;
 			XAxis = xAxis;
 			YAxis = yAxis;
+		}
+
+		/// <summary>An axis lies along its x axis.</summary>
+		public void GetLineData(out Point RootPoint, out UnitVector Direction)
+		{
+			RootPoint = origin;
+			Direction = xAxis;
 		}
 
 		public void Delete(bool RetainDependents)

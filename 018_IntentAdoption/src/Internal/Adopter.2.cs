@@ -2,8 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Text;
 
-using Autodesk.Inventor.Interop;
-using v3Parse.Inventor;
 
 namespace Intent.Adoption.Internal
 {

@@ -12,7 +12,6 @@ using System.Reflection;
 
 using Autodesk.Intent.Utils;
 using Autodesk.Intent.InventorUtils;
-using Autodesk.Intent.Creator;
 using Inventor;
 using Autodesk.Intent;
 
@@ -510,8 +509,8 @@ namespace Intent.Adoption.Internal
         }
 
         /// <summary>
-        /// Attaches lazily to a running Inventor. GetActiveObject throws when no instance is
-        /// registered. Dispose drops the reference, so a later access attaches again.
+        /// The host application that ThisApplication holds, taken on first use. Dispose drops the
+        /// reference, so a later access takes it again.
         /// </summary>
         public Inventor.Application InventorApplication
         {
@@ -519,7 +518,7 @@ namespace Intent.Adoption.Internal
             {
                 if ( inventorApp == null )
                 {
-                    object obj = Marshal.GetActiveObject( "Inventor.Application" );
+                    object obj = ThisApplication.Application;
                     inventorApp = obj as Inventor.Application;
                 }
                 return inventorApp;

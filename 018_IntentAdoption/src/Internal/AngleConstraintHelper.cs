@@ -3,7 +3,6 @@ using Inventor;
 using Autodesk.Intent;
 using Autodesk.Intent.InventorUtils;
 
-using Intent.Model.IO;
 
 namespace Intent.Adoption.Internal {
   /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using Inventor;
-using v3Parse;
 
 namespace Intent.Adoption.Internal
 {

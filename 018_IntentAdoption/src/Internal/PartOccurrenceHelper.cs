@@ -28,7 +28,7 @@ namespace Intent.Adoption.Internal
         /// </summary>
         private void GetDerivedComponentDetails(ParameterValueDictionary details)
         {
-            foreach (DerivedPartComponent derivedPart in pcd.ReferenceComponents.DerivedPartComponents)
+            foreach (global::Inventor.DerivedPartComponent derivedPart in pcd.ReferenceComponents.DerivedPartComponents)
             {
                 if (!(derivedPart.LinkedToFile))
                     continue;
@@ -91,7 +91,7 @@ namespace Intent.Adoption.Internal
            return null;
         }
 
-        private void CreateRefPart(DerivedPartComponent derivedPart, string refPartName)
+        private void CreateRefPart(global::Inventor.DerivedPartComponent derivedPart, string refPartName)
         {
             PartDocument refPartDoc = derivedPart.ReferencedDocumentDescriptor.ReferencedDocument as PartDocument;
             if (refPartDoc == null)

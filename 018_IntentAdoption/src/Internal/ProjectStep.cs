@@ -17,13 +17,13 @@ namespace Intent.Adoption.Internal
     {
         // Constants ----
         
-        private const int kNumOriginWorkPlanes = 3;
-        private const int kNumOriginWorkAxes = 3;
+        internal const int kNumOriginWorkPlanes = 3;
+        internal const int kNumOriginWorkAxes = 3;
         /// <summary>
         /// The origin features come first in each work feature collection; the strip below keeps
         /// only that many leading entries of each kind.
         /// </summary>
-        private const int kNumOriginWorkPoints = 1;
+        internal const int kNumOriginWorkPoints = 1;
 
         // Private data -----
 
@@ -127,6 +127,7 @@ namespace Intent.Adoption.Internal
             string template = AdoptUtil.GetTemplate("iam.AssemblyFile");
             // Placeholder 0 is the root design, 1 the units string, 2 the current time.
             string content = string.Format(template, this.RootDesign, this.ProjectUnits, DateTime.Now);
+            OutputWriter.Write(content);
             ikpAsmDoc.SetIntentData(content);
 
             // Must close the adopted IAM, otherwise we can't copy it when we write out the adopt tree

@@ -43,7 +43,7 @@ namespace Intent.Adoption.Internal
 			ParameterValueDictionary parmValues = new ParameterValueDictionary();
 			// Every part adopted through this adopter is marked as a reference part; no other
 			// parameter is written.
-			parmValues["isRef?"] = true;
+			parmValues.Add("isRef?", true);
 
 			return parmValues;
 		}

@@ -1,10 +1,8 @@
 using Inventor;
 
 using Autodesk.Intent;
-using Autodesk.IntentBase;
 using Autodesk.Intent.InventorUtils;
 
-using Intent.Model.IO;
 
 namespace Intent.Adoption.Internal {
   /// <summary>

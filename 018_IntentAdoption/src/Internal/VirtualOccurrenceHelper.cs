@@ -44,7 +44,7 @@ namespace Intent.Adoption.Internal
 
             // We have to get the value, because the parameter holds it internally as a double.
             // We convert to a string, and cover ourselves by providing the base units as well.
-            Parameter parameter = quantityVal as Parameter;
+            Inventor.Parameter parameter = quantityVal as Inventor.Parameter;
             UnitsOfMeasure uom = Adopter.Instance.Uom;
             // The value is written as a string in the quantity's base units, with those units
             // alongside, so it can be read back unambiguously.

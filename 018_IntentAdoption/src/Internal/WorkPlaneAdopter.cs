@@ -46,7 +46,7 @@ namespace Intent.Adoption.Internal
             paramValues.Add( "Grounded?", m_workPlane.Grounded );
             paramValues.Add( "Visible?", m_workPlane.Visible );
 
-            Point            origin;    // Use global coordinates
+            Inventor.Point   origin;    // Use global coordinates
             UnitVector       xAxis;
             UnitVector       yAxis;
 

@@ -1,0 +1,186 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Autodesk.Intent;
+using Autodesk.Intent.InventorUtils;
+using Intent.Adoption.CustomEditors;
+using Intent.Adoption.Internal;
+using Intent.Adoption.Schemas.AdoptInstructions;
+using Inventor;
+using Xunit;
+using Assembly = Intent.Adoption.Schemas.AdoptInstructions.Assembly;
+using Part = Intent.Adoption.Schemas.AdoptInstructions.Part;
+
+namespace Intent.Tests
+{
+	/// <summary>
+	/// The adoption (018): a stand-in assembly with two parts, a mate and a work plane becomes
+	/// designs through Adopter, as its wizard runs it.
+	/// </summary>
+	[Collection("Engine")]
+	public class AdoptionTests : IDisposable
+	{
+		const string Frame =
+			"<Document><Occurrence File='Bolt.ipt' /><Occurrence File='Plate.ipt' />" +
+			"<WorkPlane Name='Mid' Origin='0 0 1' XAxis='1 0 0' YAxis='0 1 0' />" +
+			"<Constraint Kind='Mate' Name='Mate:1' One='Bolt:1/XY Plane' Two='Plate:1/XZ Plane' Offset='5 mm' />{0}</Document>";
+
+		readonly EngineSession session;
+		readonly StandInApplication app = new StandInApplication();
+		readonly string models, designs;
+		readonly List<AdoptStatusEventArgs> reports = new List<AdoptStatusEventArgs>();
+
+		public AdoptionTests()
+		{
+			session = new EngineSession("AdoptedComponents.iks", "Design AdoptedComponents : BasePart\r\nEnd Design\r\n");
+			models = Path.Combine(session.Folder, "models");
+			designs = session.Folder;
+			Directory.CreateDirectory(models);
+			File.WriteAllText(Path.Combine(models, "Bolt.ipt"), "<Document LengthUnits='mm'><Parameter Name='Length' Expression='25 mm' /></Document>");
+			File.WriteAllText(Path.Combine(models, "Plate.ipt"), string.Empty);
+			File.WriteAllText(Model("Frame.iam"), string.Format(Frame, string.Empty));
+			ThisApplication.Initialize(app);
+		}
+
+		public void Dispose()
+		{
+			app.Quit();
+			session.Dispose();
+		}
+
+		string Model(string name)
+		{
+			return Path.Combine(models, name);
+		}
+
+		/// <summary>Adopts Frame.iam (with extra content), both parts and its project, into millimetres.</summary>
+		Adopter Adopt(string extra = "", EventHandler fileExists = null)
+		{
+			File.WriteAllText(Model("Frame.iam"), string.Format(Frame, extra));
+			app.Documents.Open(Model("Frame.iam"), true);
+			Adopter adopter = new Adopter();
+			adopter.StatusUpdate += (s, e) => reports.Add((AdoptStatusEventArgs)e);
+			adopter.AdoptFileExists += fileExists;
+			adopter.Uom = app.UnitsOfMeasure;
+			adopter.Instructions = new AdoptInstructions
+			{
+				OutputDirectory = designs,
+				LengthUnits = LengthUnits.mm,
+				Parts = new[] { new Part { FileName = Model("Bolt.ipt"), IntentDesign = "Bolt", ParentDesign = "AdoptedComponents" },
+				                new Part { FileName = Model("Plate.ipt"), IntentDesign = "Plate", ParentDesign = "AdoptedComponents" } },
+				Assemblies = new[] { new Assembly { FileName = Model("Frame.iam"), IntentDesign = "Frame", ParentDesign = "AdoptedComponents" } },
+				Project = new Project { Name = "Frame", RootDesign = "Frame", FileName = Model("Frame.iam") }
+			};
+			adopter.Adopt();
+			return adopter;
+		}
+
+		string Design(string name)
+		{
+			return File.ReadAllText(Path.Combine(designs, name + ".iks"));
+		}
+
+		[Fact]
+		public void AnAdoptedAssemblyIsALibraryOfDesignsThatTheEngineEvaluates()
+		{
+			Adopt();
+			AssemblyDocument frame = (AssemblyDocument)app.Documents.Open(Model("Frame.iam"), false);
+			ComponentOccurrence bolt = frame.ComponentDefinition.Occurrences[1];
+			Assert.Equal("Frame", AdoptUtil.GetIntentDesign(frame.ComponentDefinition));
+			Assert.Equal("Bolt", AdoptUtil.GetIntentDesign(bolt.Definition));
+			Assert.Equal("Bolt_1", AdoptUtil.GetRCFromAttset(bolt));
+			Assert.Equal("Intent Adoption", ((StandInTransaction)((StandInTransactionManager)app.TransactionManager).Committed.Single()).DisplayName);
+
+			session.AddLibrary();
+			session.Api.ActiveModel.LoadFromFile(new FileInfo(Path.Combine(designs, "Frame.ikp")));
+			Autodesk.Intent.Part root = session.Api.ActiveRoot;
+			Assert.Equal("Frame", root.Design.Name);
+			Assert.Equal(Model("Frame.iam"), (string)root["assemblyPathName"]);
+			Assert.Equal(Model("Bolt.ipt"), (string)root.EvaluateExpression(new Source("Bolt_1.memberPathName")));
+		}
+
+		[Fact]
+		public void EachKindOfObjectIsWrittenFromItsTemplateInTheDesignsUnits()
+		{
+			Adopt();
+			Assert.Equal(
+				"'! Intent Language(tm) 3.0\n" +
+				"Design Frame : AdoptedComponents\n" +
+				"  Rule assemblyPathName As String = \"" + Model("Frame.iam") + "\"\n" +
+				"  Child Bolt_1 As :Bolt\n  End Child\n" +
+				"  Child Plate_1 As :Plate\n  End Child\n" +
+				"  Child Mate_1 As :IvMateConstraint\n" +
+				"    part1 = Bolt_1\n    entity1 = \"XY Plane\"\n    part2 = Plate_1\n    entity2 = \"XZ Plane\"\n" +
+				"    solution = :mate\n    offset = 5.0\n  End Child\n" +
+				"  Child Mid As :IvWorkPlane\n" +
+				"    Name = \"Mid\"\n    Grounded? = True\n    Visible? = True\n" +
+				"    Origin = Point_(0.0, 0.0, 10.0)\n    xAxis = Vector_(1.0, 0.0, 0.0)\n    yAxis = Vector_(0.0, 1.0, 0.0)\n  End Child\n" +
+				"End Design\n", Design("Frame").Replace("\r\n", "\n"));
+			Assert.Equal("'! Intent Language(tm) 3.0\nDesign Bolt : AdoptedComponents\n  Rule memberPathName As String = \"" + Model("Bolt.ipt") + "\"\nEnd Design\n", Design("Bolt"));
+			string project = File.ReadAllText(Path.Combine(designs, "Frame.ikp"));
+			Assert.Contains("length units: mm\nNode\n  Child Root As :Frame\n  End Child\nEnd Node\n", project);
+			Assert.True(File.Exists(Model("Adopted.Frame.iam")));
+		}
+
+		[Fact]
+		public void AWorkPlaneThatTheHostAdoptsIsInTheWizardsLengthUnits()
+		{
+			AssemblyDocument frame = (AssemblyDocument)app.Documents.Open(Model("Frame.iam"), false);
+			string rule = null, text = null;
+			using (Intent.Adoption.AdoptWizard wizard = new Intent.Adoption.AdoptWizard())
+			{
+				wizard.SetDefaultLengthUnits(UnitsTypeEnum.kInchLengthUnits);
+				wizard.AdoptInventorObject(frame.ComponentDefinition.WorkPlanes[4], ref rule, ref text);
+			}
+			Assert.Equal("Mid", rule);
+			Assert.Contains("    Origin = Point_(0.0, 0.0, 0.39370078740157477)\n    xAxis = Vector_(1.0, 0.0, 0.0)\n", text.Replace("\r\n", "\n"));
+		}
+
+		[Fact]
+		public void AFileThatIsThereIsReplacedOnlyWhenTheUserSays()
+		{
+			Adopt();
+			File.WriteAllText(Path.Combine(designs, "Bolt.iks"), "kept");
+			File.WriteAllText(Path.Combine(designs, "Frame.iks"), "replaced");
+			List<string> asked = new List<string>();
+			Adopt(fileExists: (s, e) =>
+			{
+				AdoptFileExistsEventArgs args = (AdoptFileExistsEventArgs)e;
+				asked.Add(Path.GetFileName(args.FileName));
+				args.OverwriteMode = asked.Count == 1 ? AdoptOverwriteMode.noOverwrite : AdoptOverwriteMode.overwriteAll;
+			});
+			Assert.Equal(new[] { "Bolt.iks", "Plate.iks" }, asked);
+			Assert.Equal("kept", Design("Bolt"));
+			Assert.StartsWith("'! Intent Language(tm) 3.0\nDesign Frame", Design("Frame"));
+		}
+
+		[Fact]
+		public void AConstraintOfAKindThatIsNotSupportedIsReportedAndLeftOut()
+		{
+			Adopt("<Constraint Kind='Symmetry' Name='Symmetry:1' One='Bolt:1/YZ Plane' Two='Mid' />");
+			Assert.Contains(reports, r => r.UpdateType == StatusUpdateType.StepDetail
+				&& r.Description == "Constraint Symmetry:1 (kAssemblyConstraintObject) cannot be adopted and is left out.");
+			Assert.DoesNotContain(reports, r => r.UpdateType == StatusUpdateType.StepException);
+			Assert.DoesNotContain("Symmetry", Design("Frame"));
+			Assert.Contains("Child Mate_1 As :IvMateConstraint", Design("Frame"));
+		}
+
+		[Fact]
+		public void ADesignNameEditAcceptsOnlyDesignNames()
+		{
+			DesignNameEdit edit = new DesignNameEdit();
+			edit.EditValue = "Bolt_2";
+			Assert.True(edit.HaveValidValue);
+			Assert.Equal(string.Empty, edit.ErrorText);
+			edit.EditValue = "Bolt 2";
+			Assert.False(edit.HaveValidValue);
+			Assert.Equal("A design name has no spaces.", edit.ErrorText);
+			edit.EditValue = "2Bolt";
+			Assert.False(edit.HaveValidValue);
+			Assert.Equal("A design name has letters, digits and underscores only.", edit.ErrorText);
+			edit.EditValue = string.Empty;
+			Assert.Equal("A design name is needed.", edit.ErrorText);
+		}
+	}
+}
