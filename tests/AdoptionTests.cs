@@ -55,7 +55,7 @@ namespace Intent.Tests
 		}
 
 		/// <summary>Adopts Frame.iam (with extra content), both parts and its project, into millimetres.</summary>
-		Adopter Adopt(string extra = "", EventHandler fileExists = null)
+		Adopter Adopt(string extra = "", EventHandler fileExists = null, bool plate = true)
 		{
 			File.WriteAllText(Model("Frame.iam"), string.Format(Frame, extra));
 			app.Documents.Open(Model("Frame.iam"), true);
@@ -68,7 +68,7 @@ namespace Intent.Tests
 				OutputDirectory = designs,
 				LengthUnits = LengthUnits.mm,
 				Parts = new[] { new Part { FileName = Model("Bolt.ipt"), IntentDesign = "Bolt", ParentDesign = "AdoptedComponents" },
-				                new Part { FileName = Model("Plate.ipt"), IntentDesign = "Plate", ParentDesign = "AdoptedComponents" } },
+				                new Part { FileName = Model("Plate.ipt"), IntentDesign = "Plate", ParentDesign = "AdoptedComponents" } }.Take(plate ? 2 : 1).ToArray(),
 				Assemblies = new[] { new Assembly { FileName = Model("Frame.iam"), IntentDesign = "Frame", ParentDesign = "AdoptedComponents" } },
 				Project = new Project { Name = "Frame", RootDesign = "Frame", FileName = Model("Frame.iam") }
 			};
@@ -164,6 +164,26 @@ namespace Intent.Tests
 			Assert.DoesNotContain(reports, r => r.UpdateType == StatusUpdateType.StepException);
 			Assert.DoesNotContain("Symmetry", Design("Frame"));
 			Assert.Contains("Child Mate_1 As :IvMateConstraint", Design("Frame"));
+		}
+
+		[Fact]
+		public void AComponentThatIsNotAdoptedIsLeftOutWithItsConstraints()
+		{
+			Adopt(plate: false);
+			Assert.DoesNotContain("Plate", Design("Frame"));
+			Assert.Contains("Child Bolt_1 As :Bolt", Design("Frame"));
+			Assert.Contains(reports, r => r.Description == "Constraint Mate:1 (IvMateConstraint) is left out: a component that it joins is not adopted.");
+		}
+
+		[Fact]
+		public void AnAdoptionWithNoFolderStopsWithItsError()
+		{
+			Adopter adopter = new Adopter();
+			adopter.Uom = app.UnitsOfMeasure;
+			adopter.Instructions = new AdoptInstructions { OutputDirectory = string.Empty, Parts = new Part[0], Assemblies = new Assembly[0] };
+			AdoptException error = Assert.Throws<AdoptException>(() => adopter.Adopt());
+			Assert.Equal(AdoptError.NoOutputDirectory, error.ErrorCode);
+			Assert.Equal("There is no folder to write the designs to.", error.Message);
 		}
 
 		[Fact]

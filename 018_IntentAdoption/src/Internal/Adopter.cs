@@ -548,7 +548,8 @@ namespace Intent.Adoption.Internal
 			string tmpStr
 				;
 			tmpStr = GetString( resourceName );
-			return string.Format( tmpStr, args );
+			// An error without parameters passes null, which string.Format refuses.
+			return string.Format( tmpStr, args ?? new object[0] );
 		}
 
         /// <summary>
@@ -924,8 +925,8 @@ namespace Intent.Adoption.Internal
                 }
             }
 
-            // Every non-null entity returned above, so entity is always null here.
-            return entity == null;
+            // A document that is neither adopted already nor adopted in this run is not included.
+            return false;
         }
 
         internal static bool AreDocumentsIncluded( Inventor.AssemblyConstraint constraint )
