@@ -446,6 +446,7 @@ namespace Intent.Adoption
             buttonPanel.Controls.Add(proceedButton);
             buttonPanel.Controls.Add(backButton);
 
+            CancelButton = cancelButton;
             ClientSize = new Size(560, 420);
             Controls.Add(pagePanel);
             Controls.Add(headerPanel);
