@@ -10,10 +10,10 @@ using Inventor;
 namespace Intent.Adoption.Internal
 {
     /// <summary>
-    /// What the adoption reads from and writes on the host's objects: the code templates, the
-    /// marks that adoption leaves in the "Intent" attribute set (DesignName and ParentDesign on an
-    /// adopted document, IntentName on an adopted occurrence), the names and parts of entities, and
-    /// the host's units and enumerations as source text.
+    /// The adoption's helpers: the code templates; the marks that adoption leaves in the "Intent"
+    /// attribute set (DesignName and ParentDesign on an adopted document, IntentName on an adopted
+    /// occurrence), read back; the names and parts of entities; and the host's units and
+    /// enumerations as source text.
     /// </summary>
     public static class AdoptUtil
     {

@@ -61,7 +61,7 @@ namespace Intent.Adoption.Internal
 
         /// <summary>
         /// Placeholder 0 of the template is the design, 1 its parent design, 2 the document's file
-        /// as a string, 3 the rules and children of an assembly.
+        /// as a string, 3 the children of an assembly.
         /// </summary>
         protected override void OnPerform()
         {
