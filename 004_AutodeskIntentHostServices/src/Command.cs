@@ -30,6 +30,31 @@ namespace Autodesk.Intent.HostServices.Commands
         }
 
         /// <summary>
+        /// Whether the host's button of the command is enabled, as the command last told it.
+        /// </summary>
+        public bool ButtonEnabled { get; private set; } = true;
+
+        /// <summary>
+        /// Raised when the command tells its button to be enabled or disabled (ButtonEnabled).
+        /// </summary>
+        public event System.EventHandler CommandEnabledChanged;
+
+        protected void RaiseCommandEnabledChanged(bool enabled)
+        {
+            ButtonEnabled = enabled;
+            if (CommandEnabledChanged != null)
+                CommandEnabledChanged(this, System.EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Tells the command's button whether the command may run now.
+        /// </summary>
+        public virtual void UpdateButtonState()
+        {
+            RaiseCommandEnabledChanged(ShouldBeEnabled());
+        }
+
+        /// <summary>
         /// Runs OnExecute as the active command; the command that was active before is active
         /// again afterwards, so commands may run commands.
         /// </summary>

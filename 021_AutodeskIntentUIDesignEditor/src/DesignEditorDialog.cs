@@ -98,6 +98,30 @@ namespace Autodesk.Intent.UI.DesignEditor
         }
 
         /// <summary>
+        /// Opens the edit form of a design at a rule: Select selects the first mention of the
+        /// rule's name, Create first adds the rule, from the rule snippet, when the text has none.
+        /// </summary>
+        public EditForm OpenDesign(Design design, Autodesk.Intent.Common.UI.DesignEditorSelectOption option, string ruleName)
+        {
+            EditForm form = OpenDesign(design);
+            if (option == Autodesk.Intent.Common.UI.DesignEditorSelectOption.None || string.IsNullOrEmpty(ruleName))
+                return form;
+            System.Text.RegularExpressions.Match match = System.Text.RegularExpressions.Regex.Match(form.SyntaxEditorControl.Text,
+                @"\b" + System.Text.RegularExpressions.Regex.Escape(ruleName) + @"\b", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            if (match.Success)
+            {
+                form.SyntaxEditorControl.Editor.SelectedView.Selection.SelectRange(match.Index, match.Length);
+            }
+            else if (option == Autodesk.Intent.Common.UI.DesignEditorSelectOption.Create)
+            {
+                ActiproSoftware.SyntaxEditor.CodeSnippet snippet = Templates.TemplateManager.GetCodeSnippet("InsertRule.snippet");
+                snippet.Declarations["ruleName"].Default = ruleName;
+                form.SyntaxEditorControl.ActivateCodeSnippetBeforeEndDesign(snippet);
+            }
+            return form;
+        }
+
+        /// <summary>
         /// Opens (or brings forward) the edit form of a function.
         /// </summary>
         public EditForm OpenFunction(Function function)

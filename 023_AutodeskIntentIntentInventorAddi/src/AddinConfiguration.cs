@@ -173,7 +173,7 @@ namespace Autodesk.Intent.IntentInventor.Addin
             }
 
             // Create a library returning it
-            return new LibraryDefinition(idString, name, ps.DesignsPathAbs);
+            return new LibraryDefinition(idString, name, ps.DesignsPathAbs.FullName);
         }
 
         /// <summary>
@@ -297,6 +297,11 @@ namespace Autodesk.Intent.IntentInventor.Addin
             }
 
             _projectLibraries.DefineLibraries<IvLibraryFeedback>();
+
+            // The model library and the project libraries, in that order, lead the search path.
+            List<string> searchPath = new List<string>();
+            UpdateSearchPath(searchPath);
+            TheAddin.IntentAPI.SearchPath.Update(null, searchPath.ConvertAll(name => TheAddin.IntentAPI.Libraries[name]));
         }
 
         /// <summary>

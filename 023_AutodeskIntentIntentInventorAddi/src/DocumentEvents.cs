@@ -31,7 +31,8 @@ namespace Autodesk.Intent.IntentInventor.Addin
 		}
 
 		/// <summary>
-		/// Detaches the watcher which tracks the doc. Nothing happens if this document's lifetime is not being tracked.
+		/// Detaches the watcher which tracks the doc and forgets it, so the document can be watched
+		/// again when it opens again. Nothing happens if this document's lifetime is not being tracked.
 		/// </summary>
 		/// <param name="doc">Document to stop tracking.</param>
 		internal static void RemoveWatcher(Inventor.Document doc)
@@ -44,6 +45,7 @@ namespace Autodesk.Intent.IntentInventor.Addin
 				ActiveWatchers.TryGetValue(doc.FullDocumentName, out watcher))
 			{
 				watcher.Detach();
+				ActiveWatchers.Remove(doc.FullDocumentName);
 			}
 		}
 

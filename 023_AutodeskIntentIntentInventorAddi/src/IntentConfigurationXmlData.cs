@@ -1,9 +1,7 @@
 using System;
 using System.Xml.Serialization;
 using System.Collections.Generic;
-using Autodesk.Intent.UICore;
 using Autodesk.Intent.Utils;
-using Autodesk.Intent.ExceptionBase;
 
 namespace Autodesk.Intent.IntentInventor.Addin
 {

@@ -1,6 +1,4 @@
 using System;
-using Autodesk.Intent.UIServices;
-using Autodesk.Intent.Automation;
 using Inventor;
 using Autodesk.Intent.InventorUtils;
 

@@ -1,8 +1,5 @@
-using Autodesk.Intent.UICore;
-using Autodesk.Intent.Integrator;
 using Autodesk.Intent.IntentInventor.Addin;
 using Autodesk.Intent.IntentInventor.Addin.UndoRedo;
-using AppServices = IntentBase.AddIn.Integrator.AppServices;
 using Inventor;
 
 

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Autodesk.Intent;
 using Autodesk.IntentBase;
 using Inventor;
-using DevExpress.XtraEditors;
 using Autodesk.Intent.Common.UI;
 
 namespace Autodesk.Intent.IntentInventor.Addin
@@ -60,5 +59,23 @@ namespace Autodesk.Intent.IntentInventor.Addin
       return design;
     }
     #endregion
+
+    /// <summary>
+    /// Runs methods once the host's current event is over: on the next turn of the message loop.
+    /// </summary>
+    internal static class DelayedInvoker
+    {
+      internal static void Invoke(MethodInvoker method)
+      {
+        Timer timer = new Timer();
+        timer.Interval = 1;
+        timer.Tick += delegate
+        {
+          timer.Dispose();
+          method();
+        };
+        timer.Start();
+      }
+    }
   }
 }

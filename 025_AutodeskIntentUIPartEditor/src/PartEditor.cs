@@ -1,14 +1,20 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.Windows.Forms;
+using Autodesk.Intent.UI.PartEditor.Interfaces;
 using Autodesk.Intent.UI.PartEditor.Properties;
+using DevExpress.XtraEditors;
+using DevExpress.XtraEditors.Repository;
 
 namespace Autodesk.Intent.UI.PartEditor
 {
     /// <summary>
     /// The standard part editor: a grid of the context part's parameters (name, formula, value)
-    /// where the formulas can be edited; ApplyChanges sets the edited formulas on the part.
+    /// where the formulas can be edited; ApplyChanges sets the edited formulas on the part. The
+    /// formula of a rule whose %%EditorType annotation names an editor of another assembly is edited
+    /// with that editor, which gives a string.
     /// </summary>
     public class PartEditorControl : UserControl, IPartEditorControl
     {
@@ -32,6 +38,7 @@ namespace Autodesk.Intent.UI.PartEditor
             grid.Columns[NameColumn].ReadOnly = true;
             grid.Columns[ValueColumn].ReadOnly = true;
             grid.CellValueChanged += OnCellValueChanged;
+            grid.CellBeginEdit += OnCellBeginEdit;
             Controls.Add(grid);
             configuration.PreferredSize = new Size(420, 300);
             configuration.MinimumSize = new Size(240, 160);
@@ -80,6 +87,7 @@ namespace Autodesk.Intent.UI.PartEditor
                     int row = grid.Rows.Add(rule.Name, formula, ValueText(rule.Name));
                     // The formula as read, to tell the edited rows from the others.
                     grid.Rows[row].Tag = formula;
+                    grid.Rows[row].Cells[FormulaColumn].Tag = CreateCustomEditor(rule);
                 }
             }
             grid.CellValueChanged += OnCellValueChanged;
@@ -137,6 +145,58 @@ namespace Autodesk.Intent.UI.PartEditor
             contextPart = renamedPart;
             RefreshData();
             return values.Count > 0;
+        }
+
+        /// <summary>
+        /// The editors that other assemblies hold, by the editor type that a rule names.
+        /// </summary>
+        private static readonly Dictionary<EditorType, string> CustomEditorTypeNames = new Dictionary<EditorType, string>
+        {
+            { EditorType.InventorEntity, "Autodesk.Intent.UI.PartEditor.InventorControls.InventorEntitySelectionControl, Autodesk.Intent.UI.PartEditor.InventorControls" }
+        };
+
+        /// <summary>
+        /// The settings of the editor that the rule names, or null.
+        /// </summary>
+        private RepositoryItem CreateCustomEditor(Rule rule)
+        {
+            EditorType type;
+            string typeName;
+            if (!Enum.TryParse(rule.Annotations.GetValue("%%EditorType", false, string.Empty), out type) || !CustomEditorTypeNames.TryGetValue(type, out typeName))
+                return null;
+            Type editorType = Type.GetType(typeName);
+            if (editorType == null)
+                throw new InvalidOperationException(string.Format(CultureInfo.CurrentCulture, Resources.PartEditor_GetTypeFailed, typeName));
+            ICustomEditor editor = (ICustomEditor)Activator.CreateInstance(editorType);
+            editor.PEControl = this;
+            editor.CustomEditValueChanged += OnCustomEditValueChanged;
+            return editor.GetRepositoryItem();
+        }
+
+        /// <summary>
+        /// A formula cell with its own editor is edited in an editor of it, laid over the cell.
+        /// </summary>
+        private void OnCellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
+        {
+            RepositoryItem custom = grid.Rows[e.RowIndex].Cells[e.ColumnIndex].Tag as RepositoryItem;
+            if (custom == null)
+                return;
+            e.Cancel = true;
+            BaseEdit editor = custom.CreateEditor();
+            editor.Tag = grid.Rows[e.RowIndex].Cells[e.ColumnIndex];
+            editor.Bounds = grid.GetCellDisplayRectangle(e.ColumnIndex, e.RowIndex, false);
+            editor.Leave += delegate { grid.Controls.Remove(editor); };
+            grid.Controls.Add(editor);
+            editor.Focus();
+        }
+
+        /// <summary>
+        /// The string that an editor of a cell gives becomes the cell's formula.
+        /// </summary>
+        private void OnCustomEditValueChanged(object sender, EventArgs e)
+        {
+            BaseEdit editor = (BaseEdit)sender;
+            ((DataGridViewCell)editor.Tag).Value = new Value(editor.Text).ToFormula();
         }
 
         private void OnCellValueChanged(object sender, DataGridViewCellEventArgs e)

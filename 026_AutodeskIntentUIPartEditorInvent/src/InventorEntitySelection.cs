@@ -52,13 +52,12 @@ namespace Autodesk.Intent.UI.PartEditor.InventorControls
 		private Inventor.SelectEvents _selectEvents = null;
 
         /// <summary>
-        /// GetActiveObject attaches to an Inventor instance that is already running and throws if
-        /// none is registered.
+        /// Takes the host application that the add-in was started in.
         /// </summary>
         public InventorEntitySelection(object invInteractionEvents)
 		{
             //we need to get access to the inventor object to hook up inventor events
-            _InventorApp = (Inventor.Application)Marshal.GetActiveObject("Inventor.Application");
+            _InventorApp = ThisApplication.Application;
 
             //inventor events are different then the base inventor object
             _interactionEvents = invInteractionEvents as InteractionEvents;
@@ -87,7 +86,7 @@ namespace Autodesk.Intent.UI.PartEditor.InventorControls
         }
 
         #region OnPreSelect and OnSelect
-        private void _selectEvents_OnSelect(ObjectsEnumerator JustSelectedEntities, SelectionDeviceEnum SelectionDevice, Point ModelPosition, Point2d ViewPosition, View View)
+        private void _selectEvents_OnSelect(ObjectsEnumerator JustSelectedEntities, SelectionDeviceEnum SelectionDevice, global::Inventor.Point ModelPosition, Point2d ViewPosition, View View)
         {
             // Inventor collections are 1-based, so item 1 is the first pick; any further picks are
             // ignored.
@@ -129,7 +128,7 @@ namespace Autodesk.Intent.UI.PartEditor.InventorControls
         /// Uses the same name test as OnSelect, so only entities that OnSelect would accept are
         /// highlighted.
         /// </summary>
-        private void _selectEvents_OnPreSelect(ref object PreSelectEntity, out bool DoHighlight, ref ObjectCollection MorePreSelectEntities, SelectionDeviceEnum SelectionDevice, Point ModelPosition, Point2d ViewPosition, View View)
+        private void _selectEvents_OnPreSelect(ref object PreSelectEntity, out bool DoHighlight, ref ObjectCollection MorePreSelectEntities, SelectionDeviceEnum SelectionDevice, global::Inventor.Point ModelPosition, Point2d ViewPosition, View View)
         {
             InventorObjectUtil.SelectedEntity entityInfo = InventorObjectUtil.GetEntityInfo(PreSelectEntity, false);
 

@@ -23,6 +23,10 @@ namespace DevExpress.XtraEditors.Controls
 
 		public ButtonPredefines Kind { get; set; }
 		public Image Image { get; set; }
+		public string ToolTip { get; set; }
+
+		/// <summary>Whether the button can be clicked.</summary>
+		public bool Enabled { get; set; } = true;
 	}
 
 	/// <summary>

@@ -56,7 +56,37 @@ namespace DevExpress.XtraEditors.Repository
 		{
 			ConvertEditValueEventArgs e = new ConvertEditValueEventArgs(value);
 			if (FormatEditValue != null) FormatEditValue(this, e);
-			return e.Value == null || e.Value is DBNull ? string.Empty : e.Value.ToString();
+			return e.Value == null || e.Value is DBNull ? NullText ?? string.Empty : e.Value.ToString();
+		}
+
+		public DefaultBoolean AllowNullInput { get; set; }
+
+		/// <summary>The text shown for an empty edit value.</summary>
+		public string NullText { get; set; }
+
+		/// <summary>Raised, with the editor as sender, when the edit value of an editor of these settings changes.</summary>
+		public event EventHandler EditValueChanged;
+
+		/// <summary>Raised, with the editor as sender, when the focus leaves an editor of these settings.</summary>
+		public event EventHandler Leave;
+
+		internal void RaiseEditValueChanged(object editor)
+		{
+			if (EditValueChanged != null) EditValueChanged(editor, EventArgs.Empty);
+		}
+
+		internal void RaiseLeave(object editor)
+		{
+			if (Leave != null) Leave(editor, EventArgs.Empty);
+		}
+
+		/// <summary>A new editor with these settings, as a grid makes one for a cell.</summary>
+		public BaseEdit CreateEditor()
+		{
+			BaseEdit editor = (BaseEdit)Activator.CreateInstance(EditorRegistrationInfo.Default.Editors[EditorTypeName].EditorType);
+			editor.UseProperties(this);
+			editor.PropertiesChanged();
+			return editor;
 		}
 
 		public void BeginInit() { IsLoading = true; }
@@ -98,6 +128,14 @@ namespace DevExpress.XtraEditors.Repository
 
 		/// <summary>Whether the text can be typed (Standard), only chosen, or is hidden.</summary>
 		public TextEditStyles TextEditStyle { get { return textEditStyle; } set { textEditStyle = value; OnPropertiesChanged(); } }
+
+		/// <summary>Raised, with the editor as sender, when a button of an editor of these settings is clicked.</summary>
+		public event ButtonPressedEventHandler ButtonClick;
+
+		internal void RaiseButtonClick(object editor, ButtonPressedEventArgs e)
+		{
+			if (ButtonClick != null) ButtonClick(editor, e);
+		}
 	}
 
 	public class RepositoryItemPopupBase : RepositoryItemButtonEdit

@@ -10,6 +10,8 @@ namespace DevExpress.Utils
 {
 	public enum Trimming { Default, None, Character, Word, EllipsisCharacter, EllipsisWord, EllipsisPath }
 
+	public enum DefaultBoolean { True, False, Default }
+
 	public class TextOptions
 	{
 		public Trimming Trimming { get; set; }

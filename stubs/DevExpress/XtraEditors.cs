@@ -20,22 +20,28 @@ namespace DevExpress.XtraEditors
 	/// <summary>Base of the editors: settings, edit value, border and painting.</summary>
 	public abstract class BaseEdit : Control
 	{
-		readonly RepositoryItem properties;
+		RepositoryItem properties;
 		readonly BaseEditPainter painter;
-		readonly BaseEditViewInfo viewInfo;
+		BaseEditViewInfo viewInfo;
 		object editValue;
 
 		protected BaseEdit()
 		{
 			EditorClassInfo info = EditorRegistrationInfo.Default.Editors[EditorTypeName];
-			properties = (RepositoryItem)Activator.CreateInstance(info.RepositoryType);
-			properties.OwnerEdit = this;
 			painter = info.Painter;
-			viewInfo = (BaseEditViewInfo)Activator.CreateInstance(info.ViewInfoType, properties);
+			UseProperties((RepositoryItem)Activator.CreateInstance(info.RepositoryType));
 			SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw, true);
 		}
 
 		public abstract string EditorTypeName { get; }
+
+		/// <summary>Takes the settings, whose events the editor then raises.</summary>
+		internal void UseProperties(RepositoryItem item)
+		{
+			properties = item;
+			properties.OwnerEdit = this;
+			viewInfo = (BaseEditViewInfo)Activator.CreateInstance(EditorRegistrationInfo.Default.Editors[EditorTypeName].ViewInfoType, item);
+		}
 
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
 		public RepositoryItem Properties { get { return properties; } }
@@ -56,6 +62,13 @@ namespace DevExpress.XtraEditors
 		protected virtual void OnEditValueChanged()
 		{
 			if (EditValueChanged != null) EditValueChanged(this, EventArgs.Empty);
+			properties.RaiseEditValueChanged(this);
+		}
+
+		protected override void OnLeave(EventArgs e)
+		{
+			base.OnLeave(e);
+			properties.RaiseLeave(this);
 		}
 
 		internal int BorderWidth
@@ -263,7 +276,10 @@ namespace DevExpress.XtraEditors
 
 		protected virtual void OnClickButton(EditorButton button)
 		{
-			if (ButtonClick != null) ButtonClick(this, new ButtonPressedEventArgs(button));
+			if (!button.Enabled) return;
+			ButtonPressedEventArgs e = new ButtonPressedEventArgs(button);
+			if (ButtonClick != null) ButtonClick(this, e);
+			Properties.RaiseButtonClick(this, e);
 		}
 	}
 

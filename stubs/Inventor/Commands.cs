@@ -49,7 +49,7 @@ namespace Inventor
 	public delegate void TransactionEventsSink_OnCommitEventHandler(Transaction TransactionObject, NameValueMap Context, EventTimingEnum BeforeOrAfter, out HandlingCodeEnum HandlingCode);
 	public delegate void TransactionEventsSink_OnAbortEventHandler(Transaction TransactionObject, NameValueMap Context, EventTimingEnum BeforeOrAfter);
 
-	/// <summary>The host raises OnCommit and OnAbort; it has no undo command, so the others are never raised.</summary>
+	/// <summary>The host raises OnCommit, OnAbort and, for its Undo command, OnUndo; the others are never raised.</summary>
 	public interface TransactionEvents
 	{
 		event TransactionEventsSink_OnAbortEventHandler OnAbort;
@@ -79,7 +79,7 @@ namespace Inventor
 		public event TransactionEventsSink_OnCommitEventHandler OnCommit;
 		public event TransactionEventsSink_OnAbortEventHandler OnDelete { add { } remove { } }
 		public event TransactionEventsSink_OnCommitEventHandler OnRedo { add { } remove { } }
-		public event TransactionEventsSink_OnCommitEventHandler OnUndo { add { } remove { } }
+		public event TransactionEventsSink_OnCommitEventHandler OnUndo;
 
 		public Transaction StartTransaction(_Document Document, string DisplayName)
 		{
@@ -123,6 +123,24 @@ namespace Inventor
 				if (commit && transaction.Document != null)
 					transaction.Document.RaiseChange(timing);
 			}
+		}
+
+		/// <summary>
+		/// The host's Undo command: takes back the last committed transaction, between OnUndo before
+		/// and after. There is no Redo.
+		/// </summary>
+		public void UndoTransaction()
+		{
+			HandlingCodeEnum code;
+			if (Committed.Count == 0)
+				return;
+			StandInTransaction transaction = (StandInTransaction)Committed[Committed.Count - 1];
+			Committed.RemoveAt(Committed.Count - 1);
+			if (OnUndo != null)
+				OnUndo(transaction, StandInObjects.Context, EventTimingEnum.kBefore, out code);
+			transaction.Undo.AsEnumerable().Reverse().ToList().ForEach(undo => undo());
+			if (OnUndo != null)
+				OnUndo(transaction, StandInObjects.Context, EventTimingEnum.kAfter, out code);
 		}
 	}
 

@@ -190,4 +190,29 @@ namespace Autodesk.Intent.HostServices.Commands
             executeDesignEditorCommand(part.Design, name);
         }
     }
+
+    /// <summary>
+    /// Opens the design editor at a design: with Select the named rule is selected, with Create it
+    /// is added first when the design has no rule of that name.
+    /// </summary>
+    public class DesignEditorCommand : SimpleCommand
+    {
+        private readonly Design design;
+        private readonly Autodesk.Intent.Common.UI.DesignEditorSelectOption selectOption;
+        private readonly string ruleName;
+
+        public DesignEditorCommand(Design design, Autodesk.Intent.Common.UI.DesignEditorSelectOption selectOption, string ruleName)
+        {
+            this.design = design;
+            this.selectOption = selectOption;
+            this.ruleName = ruleName;
+        }
+
+        protected override void OnExecute()
+        {
+            Autodesk.Intent.UI.DesignEditor.DesignEditorDialog editor = Autodesk.Intent.UI.DesignEditor.DesignEditorDialog.Instance ?? new Autodesk.Intent.UI.DesignEditor.DesignEditorDialog();
+            editor.Show();
+            editor.OpenDesign(design, selectOption, ruleName);
+        }
+    }
 }

@@ -178,11 +178,11 @@ namespace Autodesk.Intent.HostServices.Commands
         }
 
         /// <summary>
-        /// Ends the command; a child still pending is dropped.
+        /// Ends the command; a child still pending is kept or dropped by the host (EndUndo or
+        /// AbortUndo), which may stop the command first.
         /// </summary>
         public void OnTerminate()
         {
-            AbortUndo();
             if (TheActiveCommand == this)
                 TheActiveCommand = null;
         }

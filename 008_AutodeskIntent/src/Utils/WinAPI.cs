@@ -5,8 +5,9 @@ using System.Windows.Forms;
 namespace Autodesk.Intent.Utils
 {
     /// <summary>
-    /// The user32 window calls that WndProcHooker and the UI libraries use. Where user32 is not
-    /// there (Mono on Linux), SetWindowOwner and SendMessage fall back to Windows Forms.
+    /// The user32 window calls that WndProcHooker, the UI libraries and the add-ins use. Where user32
+    /// is not there (Mono on Linux), SetWindowOwner, SendMessage and SetForegroundWindow fall back to
+    /// Windows Forms.
     /// </summary>
     public static class WinAPI
     {
@@ -27,6 +28,9 @@ namespace Autodesk.Intent.Utils
 
         [DllImport("user32.dll", EntryPoint = "SendMessage")]
         static extern IntPtr SendMessage32(IntPtr hWnd, UInt32 msg, IntPtr wParam, IntPtr lParam);
+
+        [DllImport("user32.dll", EntryPoint = "SetForegroundWindow")]
+        static extern bool SetForegroundWindow32(IntPtr hWnd);
 
         static bool HasUser32 { get { return Environment.OSVersion.Platform == PlatformID.Win32NT; } }
 
@@ -61,6 +65,21 @@ namespace Autodesk.Intent.Utils
             if (msg == EM_GETLINECOUNT && textBox != null)
                 return new IntPtr(textBox.GetLineFromCharIndex(textBox.TextLength) - textBox.GetLineFromCharIndex(0) + 1);
             return IntPtr.Zero;
+        }
+
+        /// <summary>
+        /// Brings the window to the front. Without user32 only a form of this process can be, and
+        /// false tells that the window is none.
+        /// </summary>
+        public static bool SetForegroundWindow(IntPtr hWnd)
+        {
+            if (HasUser32)
+                return SetForegroundWindow32(hWnd);
+            Form form = Control.FromHandle(hWnd) as Form;
+            if (form == null)
+                return false;
+            form.Activate();
+            return true;
         }
     }
 }

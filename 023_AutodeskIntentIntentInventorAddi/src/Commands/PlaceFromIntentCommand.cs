@@ -1,8 +1,8 @@
 using System;
 using Autodesk.Intent.HostServices.Commands;
-using Autodesk.Intent.Common.UI.Dialogs.AddChildDialog;
+using static Autodesk.Intent.Common.UI.Dialogs.AddChildDialog;
 using Autodesk.Intent.Utils;
-using Autodesk.Intent.UI.PartEditor.PartEditorDialog;
+using static Autodesk.Intent.UI.PartEditor.PartEditorDialog;
 using Autodesk.Intent.IntentInventor.Addin.UI;
 
 namespace Autodesk.Intent.IntentInventor.Addin.Commands

@@ -1,7 +1,5 @@
-using Autodesk.Intent.Automation;
 using Autodesk.Intent.IntentInventor.Automation;
 using Autodesk.Intent.InventorUtils;
-using Autodesk.Intent.Operations;
 using System;
 using Inventor;
 using System.Collections.Generic;
@@ -133,7 +131,7 @@ namespace Autodesk.Intent.IntentInventor.Addin.UI
             // The part is recorded only once a document exists, so with no active document the
             // next call tries again.
             List<object> highlightList = GetObjectsToHighLight(partToHighlight, highlightConstraints);
-            Document doc = InventorUtils.InventorUtils.ThisApplication.ActiveDocument;
+            Document doc = InventorUtils.ThisApplication.ActiveDocument as Document;
 
             if (doc == null)
             {
@@ -157,8 +155,8 @@ namespace Autodesk.Intent.IntentInventor.Addin.UI
                         // The colour applies to the whole set, so the last item added decides it
                         // for every item.
                         s_highlightSet.Color = is3d ?
-                            InventorUtils.InventorUtils.ThisApplication.ActiveColorScheme.HighlightColor :
-                            InventorUtils.InventorUtils.ThisApplication.ActiveColorScheme.HighlightColor2D;
+                            InventorUtils.ThisApplication.ActiveColorScheme.HighlightColor :
+                            InventorUtils.ThisApplication.ActiveColorScheme.HighlightColor2D;
                     }
                     catch (ArgumentException)
                     {
@@ -184,7 +182,7 @@ namespace Autodesk.Intent.IntentInventor.Addin.UI
 
             // Possibly a drawing, might want to only a particular sheet
             DrawingDocument drawing =
-                InventorUtils.InventorUtils.ThisApplication.ActiveDocument as DrawingDocument;
+                InventorUtils.ThisApplication.ActiveDocument as DrawingDocument;
 
             if (drawing == null) return false;
 
