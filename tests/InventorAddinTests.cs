@@ -1,3 +1,4 @@
+extern alias hostlib;
 using System;
 using System.Collections;
 using System.IO;
@@ -149,7 +150,7 @@ namespace Intent.Tests
 			Step(app, "Intent:SystemMessages", f => { messages |= f is SystemMessagesForm; return false; });
 			Step(app, "Intent:GarbageCollect", f => false);
 			Assert.True(about && editor && help && messages);
-			Assert.False(app.UserInterfaceManager.ButtonDefinitions[AddinUI.AdoptButton_InternalName].Enabled);
+			Assert.True(app.UserInterfaceManager.ButtonDefinitions[AddinUI.AdoptButton_InternalName].Enabled);
 
 			Step(app, "Undo", f => false);
 			Assert.Empty(root.GetChildren());
@@ -200,8 +201,8 @@ namespace Intent.Tests
 			Assert.Contains("size As Number = 7", File.ReadAllText(Path.Combine(designs, Name + "Root.iks")));
 			Assert.True(File.Exists(Path.Combine(designs, Name + "AdoptedComponents.iks")));
 			Assert.False(Directory.Exists(Path.Combine(workspace, "Design Files")));
-			Assert.Equal(UnitsTypeEnum.kInchLengthUnits, ProjectSettings.GetLinearUnits());
-			Assert.Equal(workspace, ProjectSettings.GetProjectPath());
+			Assert.Equal(UnitsTypeEnum.kInchLengthUnits, hostlib::ProjectSettings.GetLinearUnits());
+			Assert.Equal(workspace, hostlib::ProjectSettings.GetProjectPath());
 			OpenFrame();
 			Assert.Equal(7.0, IntentAPI.Instance.ActiveRoot.GetRuleValue("size").ToNumber());
 		}

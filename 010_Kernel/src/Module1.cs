@@ -59,7 +59,6 @@ internal static unsafe partial class Module1
 	[DllImport("dfk")] public static extern int dfk_KernelManagerExit(int code);
 	[DllImport("dfk")] public static extern int dfk_KernelManagerReset();
 	[DllImport("dfk")] public static extern int dfk_kernelParameters(bool getOnly, int parameter, bool* old, void* reserved);
-	[DllImport("dfk")] public static extern int dfk_disableModeler();
 	[DllImport("dfk")] public static extern int dfk_allocateExternalResource(uint id, void* ptr, void* p, ArgList* args, Value* rv, void* reserved, void** returnedResource);
 	[DllImport("dfk")] public static extern int dfk_externalResourcePointer(void* resource, void** outputPtr);
 	[DllImport("dfk")] public static extern int dfk_externalResourceSetIsClosed(void* resource, bool isClosed);
@@ -305,7 +304,6 @@ internal static unsafe partial class Module1
 	[DllImport("dfk")] public static extern CliFunc* egv(Value* argv, uint name);
 	[DllImport("dfk")] public static extern FunObj* fyx(CliFunc* func, FunObj* fob, Value* argv, uint name, object[] managedArgs);
 	[DllImport("dfk")] public static extern void* diDelhandle(DbHandle* db, uint flags);
-	[DllImport("dfk")] public static extern Value* dfk_getArg(void* voidbci, uint name, int index, void* p, ArgList* args);
 	[DllImport("dfk")] public static extern Autodesk.Intent.ValueBase CreateItem(Value* val, bool deep);
 	[DllImport("dfk")] public static extern Autodesk.Intent.ValueBase DupValueBase(Autodesk.Intent.ValueBase val);
 }

@@ -1,7 +1,9 @@
+extern alias hostlib;
 using System;
 using System.Collections.Generic;
 using Autodesk.Intent.HostServices.Commands;
 using Autodesk.Intent.IntentInventor.Addin.Commands;
+using Autodesk.Intent.UI.DesignEditor;
 
 namespace Autodesk.Intent.IntentInventor.Addin
 {
@@ -21,8 +23,8 @@ namespace Autodesk.Intent.IntentInventor.Addin
 		private static readonly List<Command> s_commands = new List<Command>();
 
 		/// <summary>
-		/// Defines the buttons. The adoption wizard is not among the add-in's parts: its button is
-		/// defined, disabled.
+		/// Defines the buttons. The adoption wizard's button runs the wizard that the host library
+		/// creates.
 		/// </summary>
 		internal static void CreateButtons()
 		{
@@ -39,9 +41,31 @@ namespace Autodesk.Intent.IntentInventor.Addin
 			};
 			Add("Intent:SystemMessages", "System Messages", () => new SystemMessagesCommand());
 			Add("Intent:GarbageCollect", "Garbage Collect", () => new GarbageCollectCommand());
-			s_buttons.Add(Buttons.Add("Adopt", AdoptButton_InternalName));
-			s_buttons[s_buttons.Count - 1].Enabled = false;
+			Inventor.ButtonDefinition adopt = Buttons.Add("Adopt", AdoptButton_InternalName);
+			adopt.OnExecute += delegate { RunAdoptWizard(); };
+			s_buttons.Add(adopt);
 			EnableDisableButtons();
+		}
+
+		/// <summary>
+		/// Runs the adoption wizard on the project: the top-level assembly and the active document,
+		/// the designs folder and its library, the default parent designs, the designs with unsaved
+		/// edits in the design editor, and the project's length units.
+		/// </summary>
+		private static void RunAdoptWizard()
+		{
+			global::Intent.Adoption.IAdoptWizard wizard = hostlib::Module1.CreateAdoptWizard();
+			wizard.SetTLA(ivhostlib.LibraryGlobals.GetTopLevelAssemblyDocument());
+			wizard.SetActiveDocument((Inventor.Document)InventorUtils.ThisApplication.ActiveDocument);
+			wizard.SetDesignsPath(AddinConfiguration.ProjectSettings.DesignsPathAbs);
+			wizard.SetDesignProjectRootLibrary(AddinConfiguration.DesignProjectRootLibrary.Name);
+			wizard.SetDefaultAdoptedComponentsDesign(AddinConfiguration.AdoptedComponentsDesignName);
+			wizard.SetDefaultProjectRootDesign(AddinConfiguration.ProjectRootDesignName);
+			List<Design> pending = new List<Design>();
+			DesignEditorInstance.GetPendingDesigns(AddinConfiguration.AdoptedComponentsDesignName, pending);
+			wizard.SetPendingDesignEditsInDE(pending);
+			wizard.SetDefaultLengthUnits(AddinConfiguration.ProjectSettings.Units.LinearUnits);
+			wizard.Run();
 		}
 
 		private static Inventor.ButtonDefinitions Buttons

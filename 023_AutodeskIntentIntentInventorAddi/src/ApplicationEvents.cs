@@ -7,7 +7,7 @@ namespace Autodesk.Intent.IntentInventor.Addin
 	/// (DocumentEvents), which goes after it closes. The engine holds the Intent model of the active
 	/// assembly: when another assembly becomes active, the model's text is kept (ModelCache) and the
 	/// assembly's own is loaded, or a new model whose root is the project's root design; it is dropped
-	/// when its assembly closes.
+	/// when its assembly closes. The assembly of the model is the host library's top-level assembly.
 	/// </summary>
 	internal class ApplicationEvents : InventorEventsBase
 	{
@@ -37,7 +37,9 @@ namespace Autodesk.Intent.IntentInventor.Addin
 			if (!model.IsEmpty)
 				model.Reset();
 			string text = ModelCache.GetModelString(FullDocumentName);
+			ivhostlib.LibraryGlobals.SetTopLevelAssemblyDocument((AssemblyDocument)DocumentObject);
 			model.LoadFromString(text.Length > 0 ? text : "Node\r\nChild Root As :" + AddinConfiguration.ProjectRootDesignName + "\r\nEnd Child\r\nEnd Node\r\n");
+			ivhostlib.LibraryGlobals.AfterModelOpen();
 			s_modelDocument = FullDocumentName;
 			AddinUI.EnableDisableButtons();
 		}
@@ -52,6 +54,7 @@ namespace Autodesk.Intent.IntentInventor.Addin
 			if (FullDocumentName != s_modelDocument)
 				return;
 			s_modelDocument = null;
+			ivhostlib.LibraryGlobals.SetTopLevelAssemblyDocument(null);
 			TheAddin.IntentAPI.ActiveModel.Reset();
 			AddinUI.EnableDisableButtons();
 		}

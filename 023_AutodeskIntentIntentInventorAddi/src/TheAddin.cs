@@ -12,8 +12,9 @@ namespace Autodesk.Intent.IntentInventor.Addin
 {
     /// <summary>
     /// The add-in's start class, which the host creates (through the starter add-in) and activates.
-    /// Activate starts the Intent session for this host, sets up the workspace of the host's project
-    /// (as it is now) and creates the buttons; Deactivate removes them and ends the session.
+    /// Activate hands the host to the host library, starts the Intent session for this host (with the
+    /// host library in the place of hostlib), sets up the workspace of the host's project (as it is
+    /// now) and creates the buttons; Deactivate removes them, ends the session and lets the host go.
     /// </summary>
     public class TheAddin : Inventor.ApplicationAddInServer, Inventor.IRxTranslatorAddInServer2
     {
@@ -23,8 +24,10 @@ namespace Autodesk.Intent.IntentInventor.Addin
         public void Activate(Inventor.ApplicationAddInSite AddInSiteObject, bool FirstTime)
         {
             InventorUtils.ThisApplication.Initialize(AddInSiteObject.Application);
+            ivhostlib.LibraryGlobals.InitializeInventorApplication(AddInSiteObject.Application);
             s_events = new InventorEvents();
             EnsureIntentInitialized();
+            ivhostlib.LibraryGlobals.InitializeLibrary();
             AddinConfiguration.Update(true);
             RenderProgressIndicatorCommand.EstablishCommand();
             AddinUI.CreateButtons();
@@ -38,7 +41,11 @@ namespace Autodesk.Intent.IntentInventor.Addin
                 s_events.Dispose();
             s_events = null;
             IntentModelUpdater.Instance = null;
+            ModelEvents.Instance.BeforeRender -= OnBeforeRender;
+            ModelEvents.Instance.AfterRender -= OnAfterRender;
             IntentSession.DeInitialize();
+            Kernel.DFKWrapper.Host.StandardLibraries -= OnStandardLibraries;
+            ivhostlib.LibraryGlobals.ReleaseInventor();
             InventorUtils.ThisApplication.Deinitialize();
         }
 
@@ -79,11 +86,37 @@ namespace Autodesk.Intent.IntentInventor.Addin
             if (IntentSession.Established)
                 return;
             Settings.SetProductId(HostId.Inventor.ToString());
+            Kernel.DFKWrapper.Host.StandardLibraries -= OnStandardLibraries;
+            Kernel.DFKWrapper.Host.StandardLibraries += OnStandardLibraries;
             IntentSession.Initialize(new CADHostInfo(HostId.Inventor));
+            ModelEvents.Instance.BeforeRender += OnBeforeRender;
+            ModelEvents.Instance.AfterRender += OnAfterRender;
             IntentModelUpdater.Instance = new IntentModelUpdater(null, ShowLastError, AddinUI.EnableDisableButtons, null);
             TreeDesigns.PopulateDesignFilter = design => true;
             TreeDesigns.ProjectLibraries = AddinConfiguration.GetProjectLibraries;
             UndoRedoCoordinator.Connect(IntentSession.IntentAPI);
+        }
+
+        /// <summary>
+        /// With this host, its host library takes the place of the kernel's hostlib among the
+        /// standard libraries.
+        /// </summary>
+        private static void OnStandardLibraries(object sender, Kernel.StandardLibrariesEventArgs e)
+        {
+            int index = e.Libraries.IndexOf("hostlib");
+            if (index >= 0)
+                e.Libraries[index] = "ivhostlib";
+        }
+
+        /// <summary>The host library takes part in each render of the model.</summary>
+        private static void OnBeforeRender(object sender, BeforeModelRenderArgs e)
+        {
+            ivhostlib.LibraryGlobals.BeforeModelRender();
+        }
+
+        private static void OnAfterRender(object sender, AfterModelRenderedArgs e)
+        {
+            ivhostlib.LibraryGlobals.AfterModelRender(e.Success);
         }
 
         /// <summary>

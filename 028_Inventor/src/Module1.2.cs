@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
 using System.IO;
+using ivhostlib;
+using dfk = Autodesk.Intent.Kernel.lowapi;
 
 partial class Module1
 {
@@ -30,7 +32,7 @@ partial class Module1
 		iv_raiseError(strMsg);
 	}
 
-	static unsafe void getEntityProxies(EntityInputType inputType1, EntityInputType inputType2,
+	internal static unsafe void getEntityProxies(EntityInputType inputType1, EntityInputType inputType2,
 							void* part1, void* part2,
 							string ent1, string ent2,
 							Value* occValue1, Value* occValue2,
@@ -219,7 +221,7 @@ partial class Module1
 	{
 		IvFuncTimer ivFuncTimer = null;
 		System.String funcName = null;
-		IvImateConstraintCreator imateCreator = null;
+		Inventor.IvImateConstraintCreator imateCreator = null;
 		Exception pException = null;
 		String context = null;
 		
@@ -230,7 +232,7 @@ partial class Module1
 			{
 				ivFuncTimer = ivFuncTimer2;
 				
-				imateCreator = new IvImateConstraintCreator(p, args, rv, reserved);
+				imateCreator = new Inventor.IvImateConstraintCreator(p, args, rv, reserved);
 				imateCreator.Execute();
 			}
 		}
@@ -666,7 +668,7 @@ partial class Module1
 		iv_copyString(rv, str);
 	}
 	
-	static unsafe Autodesk.Intent.Kernel.TokenIDList TidlForPart(void* part)
+	internal static unsafe Autodesk.Intent.Kernel.TokenIDList TidlForPart(void* part)
 	{
 		Autodesk.Intent.Kernel.TokenIDList tidl = Autodesk.Intent.Kernel.lowapi.refChainFromWorld(part);
 
@@ -894,7 +896,7 @@ partial class Module1
 					}
 										
 					// Wait a second then try again
-					Sleep(1000);
+					System.Threading.Thread.Sleep(1000);
 				}
 			}
 	

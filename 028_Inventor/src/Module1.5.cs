@@ -5,10 +5,9 @@ using System.Windows.Forms;
 using Autodesk.Intent;
 using Autodesk.Intent.InventorUtils;
 using Autodesk.Intent.Kernel;
-using Autodesk.Intent.Kernel.CoreApi;
-using Autodesk.Intent.Kernel.LowApi;
 using dfk = Autodesk.Intent.Kernel.lowapi;
 using Inventor;
+using Common;
 
 
 internal partial class Module1
@@ -504,11 +503,11 @@ internal partial class Module1
 		// The document to search depends on the handle type: an assembly handle uses its own
 		// document, and a part feature searches each participant's document before its parent
 		// definition's document. Any other handle is read as a component occurrence.
-		if (ivxType == IvxObjectType.kIvxAssemblyDocumentObject)
+		if (ivxType == IvxObjectType.ivAssemblyDocument)
 		{
 			doc = rtnObjHandle.IvObject as Inventor.Document;
 		}
-		else if (ivxType == IvxObjectType.kIvxPartObject)
+		else if (ivxType == IvxObjectType.ivAssemblyFeature)
 		{
 			rtnPF = rtnObjHandle.IvObject as PartFeature;
 
@@ -546,15 +545,15 @@ internal partial class Module1
 			{
 				foreach (SurfaceBody sb in ss)
 				{
-					rtnObject = getEdgeByName(sb.Edges, workPointName);
+					rtnObject = FindNamedEdge(sb.Edges, workPointName);
 					if (rtnObject != null)
 						return rtnObject;
 
-					rtnObject = getFaceByName(sb.Faces, workPointName);
+					rtnObject = FindNamedFace(sb.Faces, workPointName);
 					if (rtnObject != null)
 						return rtnObject;
 
-					rtnObject = getVertexByName(sb.Vertices, workPointName);
+					rtnObject = FindNamedVertex(sb.Vertices, workPointName);
 					if (rtnObject != null)
 						return rtnObject;
 				}
@@ -724,7 +723,7 @@ internal partial class Module1
 			return returnObj;
 		}
 
-		tmpiMtDef = getiMateDefinition(doc, name);
+		tmpiMtDef = FindiMateDefinition(doc, name);
 		if (tmpiMtDef != null)
 		{
 			returnObj = tmpiMtDef;

@@ -5,6 +5,7 @@ using System.Globalization;
 using System.IO;
 using Autodesk.Intent.InventorUtils;
 using InventorApplication = Autodesk.Intent.InventorUtils.ThisApplication;
+using dfk = Autodesk.Intent.Kernel.lowapi;
 
 internal unsafe partial class Module1
 {

@@ -1,6 +1,5 @@
 using Inventor;
 using Intent.Adopt;
-using Autodesk.Intent.Kernel.Interop;
 
 
 class PosRepGenerator : SignatureGenerator {

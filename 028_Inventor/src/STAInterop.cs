@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using Autodesk.Intent;
 using Microsoft.VisualC;
+using Inventor;
 
 internal static class GLOBALS
 {

@@ -11,6 +11,7 @@ using Inventor;
 using Autodesk.Intent.InventorUtils;
 using Autodesk.Intent;
 using System.Security.Permissions;
+using ivhostlib;
 
 internal partial class Module1
 {
@@ -231,7 +232,7 @@ internal partial class Module1
    /// without deleting anything yet. Later passes such as doq then remove them. Passing Count+1
    /// makes this a no-op. The sibling methods below do the same for each other collection type.
    /// </summary>
-   internal static void dnz(ComponentOccurrences objColl, int startIndex)
+   internal static void MarkAllOccurrences(ComponentOccurrences objColl, int startIndex)
    {
       ComponentOccurrence item;
 
@@ -241,7 +242,7 @@ internal partial class Module1
          item = objColl[i];
          // Every handle is released, whether or not it was marked, so that no handle is held after
          // the loop.
-         var handle = new IvxComponentOccurrenceHandle(item);
+         var handle = new IvxComponentOccurrenceHandle(item, null);
 
          if (handle.IsIntent)
          {
@@ -252,7 +253,7 @@ internal partial class Module1
       }
    }
 
-   internal static void doa(AssemblyConstraints objColl, int startIndex)
+   internal static void MarkAllConstraints(AssemblyConstraints objColl, int startIndex)
    {
       AssemblyConstraint item;
 
@@ -260,7 +261,7 @@ internal partial class Module1
       for (int i = startIndex; i <= lastOccurrence; i++)
       {
          item = objColl[i];
-         var handle = new IvxAssemblyConstraintHandle(item);
+         var handle = new IvxAssemblyConstraintHandle(item, null);
 
          if (handle.IsIntent)
          {
@@ -271,7 +272,7 @@ internal partial class Module1
       }
    }
 
-   internal static void dob(iMateResults objColl, int startIndex)
+   internal static void MarkAllIMateConstraints(iMateResults objColl, int startIndex)
    {
       iMateResult item;
 
@@ -279,7 +280,7 @@ internal partial class Module1
       for (int i = startIndex; i <= lastOccurrence; i++)
       {
          item = objColl[i];
-         var handle = new IvxiMateResultHandle(item);
+         var handle = new IvxiMateResultHandle(item, null);
 
          if (handle.IsIntent)
          {
@@ -290,7 +291,7 @@ internal partial class Module1
       }
    }
 
-   internal static void dod(OccurrencePatterns objColl, int startIndex)
+   internal static void MarkAllOccurrencePatterns(OccurrencePatterns objColl, int startIndex)
    {
       OccurrencePattern item;
 
@@ -298,7 +299,7 @@ internal partial class Module1
       for (int i = startIndex; i <= lastOccurrence; i++)
       {
          item = objColl[i];
-            var handle = new IvxOccurrencePatternHandle(item);
+            var handle = new IvxOccurrencePatternHandle(item, null);
 
          if (handle.IsIntent)
          {
@@ -309,7 +310,7 @@ internal partial class Module1
       }
    }
 
-   internal static void doe(PositionalRepresentations objColl, int startIndex)
+   internal static void MarkAllPositionRepresentations(PositionalRepresentations objColl, int startIndex)
    {
       PositionalRepresentation item;
 
@@ -317,7 +318,7 @@ internal partial class Module1
       for (int i = startIndex; i <= lastOccurrence; i++)
       {
          item = objColl[i];
-         var handle = new IvxPositionalRepresentationHandle(item);
+         var handle = new IvxPositionalRepresentationHandle(item, null);
 
          if (handle.IsIntent)
          {
@@ -328,7 +329,7 @@ internal partial class Module1
       }
    }
 
-   internal static void dof(WorkPlanes objColl, int startIndex)
+   internal static void MarkAllWorkPlanes(WorkPlanes objColl, int startIndex)
    {
       WorkPlane item;
 
@@ -336,7 +337,7 @@ internal partial class Module1
       for (int i = startIndex; i <= lastOccurrence; i++)
       {
          item = objColl[i];
-         var handle = new IvxWorkPlaneHandle(item);
+         var handle = new IvxWorkPlaneHandle(item, null);
 
          if (handle.IsIntent)
          {
@@ -347,7 +348,7 @@ internal partial class Module1
       }
    }
 
-   internal static void dog(WorkAxes objColl, int startIndex)
+   internal static void MarkAllWorkAxes(WorkAxes objColl, int startIndex)
    {
       WorkAxis item;
 
@@ -355,7 +356,7 @@ internal partial class Module1
       for (int i = startIndex; i <= lastOccurrence; i++)
       {
          item = objColl[i];
-         var handle = new IvxWorkAxisHandle(item);
+         var handle = new IvxWorkAxisHandle(item, null);
 
          if (handle.IsIntent)
          {
@@ -366,7 +367,7 @@ internal partial class Module1
       }
    }
 
-      internal static void doh(WorkPoints objColl, int startIndex)
+      internal static void MarkAllWorkPoints(WorkPoints objColl, int startIndex)
    {
       WorkPoint item;
 
@@ -374,7 +375,7 @@ internal partial class Module1
       for (int i = startIndex; i <= lastOccurrence; i++)
       {
          item = objColl[i];
-         var handle = new IvxWorkPointHandle(item);
+         var handle = new IvxWorkPointHandle(item, null);
 
          if (handle.IsIntent)
          {
@@ -385,7 +386,7 @@ internal partial class Module1
       }
    }
    
-    internal static void doi(Features objColl, int startIndex)
+    internal static void MarkAllFeatureDefinitions(Features objColl, int startIndex)
     {
         PartFeature item;
 
@@ -393,7 +394,7 @@ internal partial class Module1
         for (int i = startIndex; i <= lastOccurrence; i++)
         {
             item = objColl[i];
-            var handle = new IvxAssemblyFeatureHandle(item);
+            var handle = new IvxAssemblyFeatureHandle(item, null);
 
             if (handle.IsIntent)
             {
@@ -434,7 +435,7 @@ internal partial class Module1
             continue;
          }
 
-         handle = new IvxOccurrencePatternHandle(item);
+         handle = new IvxOccurrencePatternHandle(item, null);
 
          if (handle.IsMarkedForDelete())
          {
@@ -482,7 +483,7 @@ internal partial class Module1
             continue;
          }
 
-         handle = new IvxPositionalRepresentationHandle(item);
+         handle = new IvxPositionalRepresentationHandle(item, null);
 
          if (handle.IsMarkedForDelete())
          {
@@ -526,7 +527,7 @@ internal partial class Module1
             continue;
          }
 
-         handle = new IvxAssemblyConstraintHandle(item);
+         handle = new IvxAssemblyConstraintHandle(item, null);
 
          if (handle.IsMarkedForDelete())
          {
@@ -570,7 +571,7 @@ internal partial class Module1
             continue;
          }
 
-         handle = new IvxiMateResultHandle(item);
+         handle = new IvxiMateResultHandle(item, null);
 
          if (handle.IsMarkedForDelete())
          {
@@ -614,7 +615,7 @@ internal partial class Module1
             continue;
          }
 
-         handle = new IvxWorkPlaneHandle(item);
+         handle = new IvxWorkPlaneHandle(item, null);
 
          if (handle.IsMarkedForDelete())
          {
@@ -658,7 +659,7 @@ internal partial class Module1
             continue;
          }
 
-         handle = new IvxWorkAxisHandle(item);
+         handle = new IvxWorkAxisHandle(item, null);
 
          if (handle.IsMarkedForDelete())
          {
@@ -702,7 +703,7 @@ internal partial class Module1
             continue;
          }
 
-         handle = new IvxWorkPointHandle(item);
+         handle = new IvxWorkPointHandle(item, null);
 
          if (handle.IsMarkedForDelete())
          {
@@ -746,7 +747,7 @@ internal partial class Module1
             continue;
          }
 
-         handle = new IvxComponentOccurrenceHandle(item);
+         handle = new IvxComponentOccurrenceHandle(item, null);
 
          if (handle.IsMarkedForDelete())
          {
@@ -790,7 +791,7 @@ internal partial class Module1
                 continue;
             }
 
-            handle = new IvxAssemblyFeatureHandle(item);
+            handle = new IvxAssemblyFeatureHandle(item, null);
 
             if (handle.IsMarkedForDelete())
             {

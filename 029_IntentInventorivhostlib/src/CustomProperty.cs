@@ -3,6 +3,7 @@ using Autodesk.Intent;
 
 namespace Intent.Inventor.ivhostlib
 {
+	using Value = Autodesk.Intent.Value;
 	/// <summary>
 	/// A named property value with a flag that marks string values as dates.
 	/// </summary>

@@ -1,4 +1,5 @@
 namespace Intent.Inventor.ivhostlib {
+	using Value = Autodesk.Intent.Value;
 	using System;
 	using System.Runtime.Remoting.Channels;
 	using System.Runtime.Remoting.Contexts;

@@ -5,6 +5,7 @@ using Autodesk.Intent.InventorUtils;
 
 namespace Intent.Inventor.ivhostlib
 {
+	using Value = Autodesk.Intent.Value;
     using global::ivhostlib;
     using Properties = global::ivhostlib.Properties;
 	
@@ -128,7 +129,7 @@ namespace Intent.Inventor.ivhostlib
 			{
 				// Without a flag, any Boolean, integer, real or string value is accepted as it
 				// stands.
-				bool re_is_valid = (suppressVal.DataType == DataType.Boolean || suppressVal.DataType == DataType.Integer || suppressVal.DataType == DataType.Real || suppressVal.DataType == DataType.String);
+				bool re_is_valid = (suppressVal.DataType == DataType.Boolean || suppressVal.DataType == DataType.Integer || suppressVal.DataType == DataType.Number || suppressVal.DataType == DataType.String);
 				if (!re_is_valid)
 				{
 					throw new FileInstanceManagerException(Properties.Resources.SecondElementOfTheSublistShouldBeAValidType);

@@ -4,6 +4,7 @@ using Autodesk.Intent;
 
 namespace Intent.Inventor.ivhostlib
 {
+	using Value = Autodesk.Intent.Value;
 	using global::ivhostlib;
 	
 	/// <summary>
@@ -51,7 +52,7 @@ namespace Intent.Inventor.ivhostlib
 		public ParameterValue()
 		{
 			_ConvertedValueUnits = UnitsType.Unspecified;
-			_ValueType = DataType.Real;
+			_ValueType = DataType.Number;
 			_Value = (Value)0.0;
 		}
 
@@ -91,7 +92,7 @@ namespace Intent.Inventor.ivhostlib
 		/// </summary>
 		double NumericValue()
 		{
-			if (_Value.DataType == DataType.Real)
+			if (_Value.DataType == DataType.Number)
 			{
 				return (double)_Value;
 			}
@@ -219,7 +220,7 @@ namespace Intent.Inventor.ivhostlib
 
 			// When only one side has a converted value, the other side is converted using that
 			// side's units before they are compared.
-			if (lhs.ValueType == DataType.Real)
+			if (lhs.ValueType == DataType.Number)
 			{
 				double lval;
 				double rval;

@@ -1,12 +1,13 @@
 using System;
 using System.IO;
 using Autodesk.Intent;
-using Autodesk.InventorUtils;
+using Autodesk.Intent.InventorUtils;
 using System.Xml;
 using System.Text;
 
 namespace Intent.Inventor.ivhostlib
 {
+	using Value = Autodesk.Intent.Value;
     /// <summary>
     /// Builds the signature text for a configured part. Two calls with equal inputs give equal
     /// text, so parts can be matched by comparing it; any change to element names, order or

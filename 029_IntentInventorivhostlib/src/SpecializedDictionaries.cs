@@ -5,6 +5,7 @@ using Autodesk.Intent.InventorUtils;
 
 namespace Intent.Inventor.ivhostlib
 {
+	using Value = Autodesk.Intent.Value;
 	using global::ivhostlib;
 	using Properties = global::ivhostlib.Properties;
 	

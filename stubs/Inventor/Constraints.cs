@@ -9,7 +9,83 @@ using System.Xml.Linq;
 
 namespace Inventor
 {
-	public class StandInConstraints : StandInList<AssemblyConstraint>, AssemblyConstraints { }
+	/// <summary>The constraints of an assembly; new ones are mates, which an abort or Undo takes back.</summary>
+	public class StandInConstraints : StandInList<AssemblyConstraint>, AssemblyConstraints
+	{
+		private readonly StandInAssemblyDefinition parent;
+
+		public StandInConstraints(StandInAssemblyDefinition parent)
+		{
+			this.parent = parent;
+		}
+
+		/// <summary>A mate of two work planes at an offset: a number in cm or an expression.</summary>
+		public MateConstraint AddMateConstraint(object EntityOne, object EntityTwo, object Offset, InferredTypeEnum EntityOneInferenceType, InferredTypeEnum EntityTwoInferenceType, object BiasPointOne, object BiasPointTwo)
+		{
+			int number = 1;
+			while (Items.Any(c => c.Name == "Mate:" + number))
+				number++;
+			string name = "Mate:" + number;
+			string offset = Offset is double ? ((double)Offset).ToString("R", System.Globalization.CultureInfo.InvariantCulture) + " cm" : (string)Offset;
+			StandInMateConstraint mate = new StandInMateConstraint(parent, name, EntityOne, EntityTwo, new StandInParameter(parent.Doc, name + ".Offset", offset));
+			Add(mate);
+			parent.Doc.Changed(() =>
+			{
+				Items.Remove(mate);
+				parent.Doc.Attributed.Remove((StandInAttributeSets)mate.AttributeSets);
+			});
+			return mate;
+		}
+
+		public FlushConstraint AddFlushConstraint(object EntityOne, object EntityTwo, object Offset, object BiasPointOne, object BiasPointTwo) { throw NotModelled(); }
+		public AngleConstraint AddAngleConstraint(object EntityOne, object EntityTwo, object Angle, object BiasPointOne, object BiasPointTwo) { throw NotModelled(); }
+		public InsertConstraint AddInsertConstraint(object EntityOne, object EntityTwo, bool AxesOpposed, object Distance, object BiasPointOne, object BiasPointTwo) { throw NotModelled(); }
+		public TangentConstraint AddTangentConstraint(object EntityOne, object EntityTwo, bool InsideTangency, object Offset, object BiasPointOne, object BiasPointTwo) { throw NotModelled(); }
+
+		private static Exception NotModelled()
+		{
+			return new NotSupportedException("The stand-in host models mate constraints only.");
+		}
+	}
+
+	/// <summary>The design view representations of an assembly: Master, active at first, and those added.</summary>
+	public class StandInRepresentations : StandInList<DesignViewRepresentation>, RepresentationsManager, DesignViewRepresentations
+	{
+		public StandInRepresentations()
+		{
+			ActiveDesignViewRepresentation = Add(new StandInDesignView(this, "Master", DesignViewTypeEnum.kMasterDesignViewType));
+		}
+
+		public DesignViewRepresentations DesignViewRepresentations { get { return this; } }
+		public PositionalRepresentations PositionalRepresentations { get { return null; } }
+		public DesignViewRepresentation ActiveDesignViewRepresentation { get; internal set; }
+
+		public DesignViewRepresentation this[object Index]
+		{
+			get { return Index is int ? this[(int)Index] : Items.FirstOrDefault(r => r.Name == (string)Index); }
+		}
+
+		public DesignViewRepresentation Add(string Name, bool Private)
+		{
+			return Add(new StandInDesignView(this, Name, 0));
+		}
+	}
+
+	public class StandInDesignView : DesignViewRepresentation
+	{
+		private readonly StandInRepresentations owner;
+
+		internal StandInDesignView(StandInRepresentations owner, string name, DesignViewTypeEnum type)
+		{
+			this.owner = owner;
+			Name = name;
+			DesignViewType = type;
+		}
+
+		public string Name { get; private set; }
+		public DesignViewTypeEnum DesignViewType { get; private set; }
+		public void Activate() { owner.ActiveDesignViewRepresentation = this; }
+	}
 
 	/// <summary>A constraint between two work planes; it places nothing, since the host has no geometry to move.</summary>
 	public class StandInConstraint : AssemblyConstraint
@@ -22,6 +98,7 @@ namespace Inventor
 			Name = name;
 			EntityOne = one;
 			EntityTwo = two;
+			AttributeSets = new StandInAttributeSets(parent.Doc, this);
 		}
 
 		/// <summary>A constraint element of the assembly's file; its sides name work planes that are there already.</summary>
@@ -46,6 +123,7 @@ namespace Inventor
 		}
 
 		public string Name { get; private set; }
+		public AttributeSets AttributeSets { get; private set; }
 		public object EntityOne { get; private set; }
 		public object EntityTwo { get; private set; }
 		public ComponentOccurrence OccurrenceOne { get { return Occurrence(EntityOne); } }
@@ -59,12 +137,18 @@ namespace Inventor
 			return entity is WorkPlaneProxy ? ((WorkPlaneProxy)entity).ContainingOccurrence : null;
 		}
 
+		/// <summary>Takes the constraint out of the assembly, with its attributes; an abort or Undo puts it back.</summary>
 		public void Delete()
 		{
 			var items = ((StandInConstraints)parent.Constraints).Items;
 			int index = items.IndexOf(this);
 			items.Remove(this);
-			parent.Doc.Changed(() => items.Insert(index, this));
+			parent.Doc.Attributed.Remove((StandInAttributeSets)AttributeSets);
+			parent.Doc.Changed(() =>
+			{
+				items.Insert(index, this);
+				parent.Doc.Attributed.Add((StandInAttributeSets)AttributeSets);
+			});
 		}
 	}
 

@@ -34,8 +34,13 @@ namespace Inventor
 	/// <summary>Marks the proxies: an object of a component seen from an assembly.</summary>
 	public interface IRxGeometryProxy { }
 
-	public interface ApplicationAddIn { }
-	public interface ApplicationAddIns { }
+	public interface ApplicationAddIn
+	{
+		string ClassIdString { get; }
+	}
+
+	public interface ApplicationAddIns : IEnumerable { }
+
 	public interface AssemblyOptions { }
 	public interface Color { }
 	public interface DesignProjectManager { }
@@ -60,7 +65,11 @@ namespace Inventor
 		bool Show3DIndicator { get; set; }
 	}
 
-	public enum DefaultDrawingFileTypeEnum { }
+	public enum DefaultDrawingFileTypeEnum
+	{
+		kIDWDefaultDrawingFileType = 1,
+		kDWGDefaultDrawingFileType
+	}
 
 	public interface DrawingOptions
 	{
@@ -292,6 +301,11 @@ namespace Inventor
 	{
 		int Count { get; }
 		AssemblyConstraint this[int Index] { get; }
+		MateConstraint AddMateConstraint(object EntityOne, object EntityTwo, object Offset, InferredTypeEnum EntityOneInferenceType = InferredTypeEnum.kNoInference, InferredTypeEnum EntityTwoInferenceType = InferredTypeEnum.kNoInference, object BiasPointOne = null, object BiasPointTwo = null);
+		FlushConstraint AddFlushConstraint(object EntityOne, object EntityTwo, object Offset, object BiasPointOne = null, object BiasPointTwo = null);
+		AngleConstraint AddAngleConstraint(object EntityOne, object EntityTwo, object Angle, object BiasPointOne = null, object BiasPointTwo = null);
+		InsertConstraint AddInsertConstraint(object EntityOne, object EntityTwo, bool AxesOpposed, object Distance, object BiasPointOne = null, object BiasPointTwo = null);
+		TangentConstraint AddTangentConstraint(object EntityOne, object EntityTwo, bool InsideTangency, object Offset, object BiasPointOne = null, object BiasPointTwo = null);
 	}
 
 	public interface AssemblyConstraint
@@ -394,6 +408,7 @@ namespace Inventor
 	{
 		DesignViewRepresentations DesignViewRepresentations { get; }
 		PositionalRepresentations PositionalRepresentations { get; }
+		DesignViewRepresentation ActiveDesignViewRepresentation { get; }
 	}
 
 	public enum DesignViewTypeEnum
@@ -438,6 +453,42 @@ namespace Inventor
 		int Count { get; }
 		PartFeature this[int Index] { get; }
 		NonParametricBaseFeatures NonParametricBaseFeatures { get; }
+		ExtrudeFeatures ExtrudeFeatures { get; }
+		HoleFeatures HoleFeatures { get; }
+	}
+
+	public enum PartFeatureExtentDirectionEnum
+	{
+		kPositiveExtentDirection = 1,
+		kNegativeExtentDirection,
+		kSymmetricExtentDirection
+	}
+
+	public enum PartFeatureOperationEnum
+	{
+		kJoinOperation = 1,
+		kCutOperation,
+		kIntersectOperation
+	}
+
+	public interface ExtrudeFeatures : IEnumerable
+	{
+		ExtrudeFeature AddByDistanceExtent(Profile Profile, object Distance, PartFeatureExtentDirectionEnum ExtentDirection, PartFeatureOperationEnum Operation, object TaperAngle = null);
+	}
+
+	public interface HoleFeatures : IEnumerable
+	{
+		HoleFeature AddDrilledByDistanceExtent(object PlacementDefinition, object HoleDiameter, object Distance, PartFeatureExtentDirectionEnum ExtentDirection, bool FlatBottom = false, object BottomTipAngle = null);
+		SketchHolePlacementDefinition CreateSketchPlacementDefinition(ObjectCollection HoleCenterPoints);
+	}
+
+	public interface HoleFeature : PartFeature { }
+	public interface SketchHolePlacementDefinition { }
+	public interface Profile { }
+
+	public interface Profiles : IEnumerable
+	{
+		Profile AddForSolid(bool Combine = true, object Curves = null, object Reserved = null);
 	}
 
 	public interface PartFeature
@@ -467,6 +518,8 @@ namespace Inventor
 	public interface PlanarSketch
 	{
 		string Name { get; }
+		Profiles Profiles { get; }
+		IEnumerable SketchPoints { get; }
 		void Delete();
 	}
 
@@ -553,6 +606,17 @@ namespace Inventor
 	{
 		int Count { get; }
 		DrawingView this[int Index] { get; }
+		DrawingView AddBaseView(object Model, Point2d Position, double Scale, ViewOrientationTypeEnum ViewOrientation, DrawingViewStyleEnum ViewStyle, string ModelViewName = "", object ArbitraryCamera = null, NameValueMap AdditionalOptions = null);
+	}
+
+	public enum ViewOrientationTypeEnum
+	{
+		kFrontViewOrientation = 1
+	}
+
+	public enum DrawingViewStyleEnum
+	{
+		kHiddenLineDrawingViewStyle = 1
 	}
 
 	public interface DrawingView
@@ -566,6 +630,7 @@ namespace Inventor
 		double Width { get; }
 		void Delete();
 		Point2d ModelToDrawingViewSpace(Point ModelPoint);
+		void SetVisibility(object Object, bool Visibility);
 	}
 
 	public interface SectionDrawingView : DrawingView
@@ -772,7 +837,7 @@ namespace Inventor
 	public interface Balloon
 	{
 		BalloonValueSets BalloonValueSets { get; }
-		object Parent { get; }
+		Sheet Parent { get; }
 	}
 
 	public interface BalloonValueSets : IEnumerable
@@ -851,6 +916,8 @@ namespace Inventor
 	{
 		string Name { get; }
 		void Delete();
+		void Edit();
+		void ExitEdit();
 	}
 
 	public interface DrawingSketches : IEnumerable

@@ -28,6 +28,7 @@ namespace Inventor
 
 	public interface AssemblyComponentDefinition : ComponentDefinition
 	{
+		ComponentOccurrence ActiveOccurrence { get; }
 		AssemblyConstraints Constraints { get; }
 		Features Features { get; }
 		iMateDefinitions iMateDefinitions { get; }
@@ -127,13 +128,17 @@ namespace Inventor
 		public StandInAssemblyDefinition(StandInDocument doc) : base(doc)
 		{
 			Occurrences = new StandInOccurrences();
+			Constraints = new StandInConstraints(this);
+			RepresentationsManager = new StandInRepresentations();
 		}
 
 		public ComponentOccurrences Occurrences { get; private set; }
-		public AssemblyConstraints Constraints { get; } = new StandInConstraints();
+		public AssemblyConstraints Constraints { get; private set; }
 		public OccurrencePatterns OccurrencePatterns { get { return new StandInEmpty(); } }
 		public iMateResults iMateResults { get { return new StandInEmpty(); } }
-		public RepresentationsManager RepresentationsManager { get { return null; } }
+		public RepresentationsManager RepresentationsManager { get; private set; }
+		/// <summary>The occurrence being edited in place: none, since the host edits the assembly itself only.</summary>
+		public ComponentOccurrence ActiveOccurrence { get { return null; } }
 
 		protected override void Read(string kind, XElement element)
 		{
@@ -158,9 +163,8 @@ namespace Inventor
 	}
 
 	/// <summary>The collections of the things that the host does not model: always empty.</summary>
-	public class StandInEmpty : StandInList<object>, AssemblyConstraints, OccurrencePatterns, iMateResults, iMateDefinitions, PlanarSketches
+	public class StandInEmpty : StandInList<object>, OccurrencePatterns, iMateResults, iMateDefinitions, PlanarSketches
 	{
-		AssemblyConstraint AssemblyConstraints.this[int Index] { get { return null; } }
 		OccurrencePattern OccurrencePatterns.this[int Index] { get { return null; } }
 		iMateResult iMateResults.this[int Index] { get { return null; } }
 		iMateResult iMateResults.AddByTwoiMates(object iMateOne, object iMateTwo) { throw new NotSupportedException("The stand-in host has no iMates."); }
@@ -188,6 +192,7 @@ namespace Inventor
 		ObjectTypeEnum Type { get; }
 		void Delete();
 		void SetDesignViewRepresentation(string Representation, string Reserved, bool Associative);
+		void CreateGeometryProxy(object Geometry, out object Result);
 	}
 
 	public interface DocumentDescriptor
@@ -236,6 +241,14 @@ namespace Inventor
 		public OccurrencePatternElement PatternElement { get { return null; } }
 		public SurfaceBodies SurfaceBodies { get { return null; } }
 		public void SetDesignViewRepresentation(string Representation, string Reserved, bool Associative) { }
+
+		/// <summary>An entity of the component's document seen from the assembly; the host has proxies of work planes only.</summary>
+		public void CreateGeometryProxy(object Geometry, out object Result)
+		{
+			if (!(Geometry is WorkPlane))
+				throw new NotSupportedException("The stand-in host has proxies of work planes only.");
+			Result = new StandInWorkPlaneProxy(this, (WorkPlane)Geometry);
+		}
 
 		public void Delete()
 		{

@@ -173,10 +173,11 @@ namespace Inventor
 		}
 
 		/// <summary>Closes every document, or with UnreferencedOnly those that no open assembly has a component of.</summary>
+		/// <summary>Closes every document, or those that are neither shown in a view nor referenced by an assembly.</summary>
 		public void CloseAll(bool UnreferencedOnly)
 		{
 			foreach (StandInDocument doc in this)
-				if (!UnreferencedOnly || !Items.OfType<StandInAssemblyDocument>().Any(a => a.References(doc)))
+				if (!UnreferencedOnly || doc.Views.Count == 0 && !Items.OfType<StandInAssemblyDocument>().Any(a => a.References(doc)))
 					doc.Close(true);
 		}
 	}

@@ -204,7 +204,10 @@ namespace Inventor
 		void Add(object Item);
 	}
 
-	public interface NameValueMap { }
+	public interface NameValueMap
+	{
+		void Add(string Name, object Value);
+	}
 
 	public class StandInObjects : StandInList<object>, ObjectsEnumerator, ObjectCollection, NameValueMap
 	{
@@ -212,6 +215,8 @@ namespace Inventor
 
 		/// <summary>A new, empty context for an event.</summary>
 		internal static NameValueMap Context { get { return new StandInObjects(new object[0]); } }
+
+		public void Add(string Name, object Value) { Items.Add(new KeyValuePair<string, object>(Name, Value)); }
 		public void Add(object Item) { Items.Add(Item); }
 	}
 

@@ -96,7 +96,7 @@ namespace Autodesk.Intent.Kernel
             Project = NewPart("%%project", Designs[Token("%%Project")], World);
             Root = NewPart("Root", Designs[Token("BasePart")], Project);
 
-            List<string> standard = new List<string>();
+            List<string> standard = new List<string> { HostLibraryName };
             foreach (LibrarySpec spec in NativeKernelBridge.readLibraryDefinitions())
             {
                 result = DefineLibrary(spec.Name, spec.PrettyName, spec.LibraryType, spec.Args, spec.IsLocked,
@@ -109,7 +109,9 @@ namespace Autodesk.Intent.Kernel
             foreach (string name in standard)
             {
                 EngineLibrary library = FindLibrary(name);
-                if (library != null && !SearchPath.Contains(library))
+                if (library == null)
+                    LoadHostLibrary(name);
+                else if (!SearchPath.Contains(library))
                 {
                     SearchPath.Add(library);
                     StandardLibraries.Add(library);
@@ -135,6 +137,7 @@ namespace Autodesk.Intent.Kernel
             s_refChains.Clear();
             LastError = null;
             World = Project = Root = null;
+            ForgetHostLibraries();
         }
 
         /// <summary>

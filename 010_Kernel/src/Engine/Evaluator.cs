@@ -544,7 +544,7 @@ namespace Autodesk.Intent.Kernel
             }
         }
 
-        /// <summary>A method of the part, a user function, a built-in, or an element of a child list.</summary>
+        /// <summary>A method of the part, a user function, a rule function of the host library, a built-in, or an element of a child list.</summary>
         private object Call(XmlElement e, EnginePart target)
         {
             string name = e.GetAttribute("name");
@@ -569,6 +569,9 @@ namespace Autodesk.Intent.Kernel
             EngineFunction function = Engine.LoadFunction(Engine.Token(name));
             if (function != null)
                 return Engine.Call(function.Element, null, name, args);
+            Engine.HostEntryPoint host = Engine.HostFunction(name);
+            if (host != null)
+                return Engine.CallHost(host, m_self, args);
             return Builtin(name, args);
         }
 

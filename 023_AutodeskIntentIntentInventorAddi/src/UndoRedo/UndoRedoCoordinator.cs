@@ -7,8 +7,9 @@ namespace Autodesk.Intent.IntentInventor.Addin.UndoRedo
 
     /// <summary>
     /// Keeps the host's undo and the engine's in step. Each top-level undo group of the engine runs
-    /// in a host transaction of its name, which commits when the group ends with changes and aborts
-    /// otherwise. A committed transaction holds its own group and those of the transactions committed
+    /// in a host transaction of its name, which commits when the group ends with changes, or with the
+    /// host transactions that the host library made within it (the host's changes of its rule
+    /// functions), and aborts otherwise. A committed transaction holds its own group and those of the transactions committed
     /// within it; when the host undoes or redoes it, the engine undoes or redoes them, and when the
     /// host drops it from its undo list they are forgotten.
     /// </summary>
@@ -48,19 +49,25 @@ namespace Autodesk.Intent.IntentInventor.Addin.UndoRedo
         {
             TransactionArgs group = (TransactionArgs)e;
             if (!group.BeforeOrAfter)
-                s_open.RemoveIfExists(group.TransactionID, txn => Finish(txn, group.OpCount > 0));
+                s_open.RemoveIfExists(group.TransactionID, txn => Finish(txn, group.OpCount > 0, txn.ChildTransactions.Count > 0));
         }
 
         private static void OnAbortGroup(object sender, EventArgs e)
         {
             TransactionArgs group = (TransactionArgs)e;
             if (!group.BeforeOrAfter)
-                s_open.RemoveIfExists(group.TransactionID, txn => Finish(txn, false));
+                s_open.RemoveIfExists(group.TransactionID, txn => Finish(txn, false, false));
         }
 
-        private static void Finish(Transaction txn, bool commit)
+        /// <summary>
+        /// Commits the transaction when the engine or the host changed something in it; a group
+        /// without changes of the engine is none that the host's Undo undoes in the engine.
+        /// </summary>
+        private static void Finish(Transaction txn, bool engineChanged, bool hostChanged)
         {
-            if (commit)
+            if (!engineChanged)
+                s_groupOf.Remove(txn);
+            if (engineChanged || hostChanged)
                 txn.End();
             else
                 txn.Abort();

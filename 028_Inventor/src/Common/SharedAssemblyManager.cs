@@ -130,6 +130,14 @@ namespace Common
          return ReferencedSharedAssemblies.ContainsKey(key);
       }
 
+      /// <summary>
+      /// Forgets the shared assemblies that stayed open unsaved at the end of a render.
+      /// </summary>
+      public static void ClearUnsavedSharedAssemblyCache()
+      {
+         UnsavedSharedAssemblyCache.Clear();
+      }
+
       private static void RegisterUnsavedSharedAssembly(Inventor.AssemblyDocument doc, SharedAssemblyInfo sharedInfo)
       {
          Inventor.AssemblyDocument asmDoc = null;

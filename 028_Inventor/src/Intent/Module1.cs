@@ -8,14 +8,13 @@ using System.Windows.Forms;
 using System.Xml;
 
 using Autodesk.Intent;
-using Autodesk.Intent.API;
 using Autodesk.Intent.InventorUtils;
 using Autodesk.Intent.Kernel;
 
 using Inventor;
 using InventorAPI = global::Inventor;
+using XmlDictionary = Autodesk.Intent.InventorUtils.XmlDictionary;
 
-namespace Intent {
   internal partial class Module1 {
   unsafe internal static void iv_Locale(void* p, ArgList* args, Value* rv, void* reserved) {
       IvFuncTimer localTimer = null;
@@ -28,7 +27,7 @@ namespace Intent {
           localTimer = iv_timer;
 
           // The locale comes from the Inventor application, not the document.
-          returnStringValue(rv, InventorUtils.ThisApplication.Locale);
+          returnStringValue(rv, Autodesk.Intent.InventorUtils.ThisApplication.Locale);
         }
       }
       catch (System.Exception __ivw_exception__) {
@@ -158,10 +157,10 @@ namespace Intent {
       //Set performance memory saving options to indicate not to optimize for memory usage.
       //This is normally used on sheet creation and assumes that more memory is available and performance is more important.
 
-      InventorUtils.ThisApplication.DrawingOptions.EnableBackgroundUpdates = false;
+      Autodesk.Intent.InventorUtils.ThisApplication.DrawingOptions.EnableBackgroundUpdates = false;
       // Both options are global application settings, not per-document ones, and the sheet
       // argument is not used.
-      InventorUtils.ThisApplication.DrawingOptions.MemorySavingMode = false;
+      Autodesk.Intent.InventorUtils.ThisApplication.DrawingOptions.MemorySavingMode = false;
     }
     internal static int DrawingSketch_Dereference(DrawingSketch sketch) {     //====================================
       int iv_rcodeINT;
@@ -182,10 +181,10 @@ namespace Intent {
       }
     }
     internal static void InternalSketch_Dereference(Sketch sketch){  //====================================
-        Sketch_DereferenceArc(sketch.SketchArcs, 1);
-        Sketch_DereferenceCircle(sketch.SketchCircles, 1);
-        Sketch_DereferenceLine(sketch.SketchLines, 1);
-        Sketch_DereferenceText(sketch.TextBoxes, 1);
+        InternalSketch_DereferenceArc(sketch.SketchArcs, 1);
+        InternalSketch_DereferenceCircle(sketch.SketchCircles, 1);
+        InternalSketch_DereferenceLine(sketch.SketchLines, 1);
+        InternalSketch_DereferenceText(sketch.TextBoxes, 1);
     }
     unsafe internal static object findDrawingDerivedCntSelf(Document doc, void* component) //====================================
     {
@@ -399,7 +398,7 @@ namespace Intent {
     }
     internal static Inventor.Point2d TransientPoint2d(double x, double y) { //====================================
    		// Get the transient geometry object.
-     	return InventorUtils.ThisApplication.TransientGeometry.CreatePoint2d(
+     	return Autodesk.Intent.InventorUtils.ThisApplication.TransientGeometry.CreatePoint2d(
      	      GLOBALS.ModelLength(x),
      	      GLOBALS.ModelLength(y));
      	}
@@ -459,7 +458,7 @@ namespace Intent {
         pChildNd = findNodeAtPos(leader, p2);
 
      		// Create an object collection and add the points.
-     		coll = InventorUtils.ThisApplication.TransientObjects.CreateObjectCollection(System.Type.Missing);
+     		coll = Autodesk.Intent.InventorUtils.ThisApplication.TransientObjects.CreateObjectCollection(System.Type.Missing);
      		coll.Add(p1);
      		coll.Add(p2);
      		// The new branch starts at the existing node at p1, so that node must already be in
@@ -855,4 +854,3 @@ namespace Intent {
       }
     }
 	}
-}

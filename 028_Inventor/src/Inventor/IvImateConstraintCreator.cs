@@ -8,6 +8,9 @@ namespace Inventor
     /// </summary>
     class IvImateConstraintCreator : IvConstraintCreator
     {
+        public unsafe IvImateConstraintCreator(void* p, ArgList* args, global::Value* rv, void* reserved) : base(p, args, rv, reserved)
+        {
+        }
 
         #region overridden virtual functions
         protected override void ProcessTypeSpecificArgs()

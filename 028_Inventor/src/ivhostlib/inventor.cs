@@ -1,5 +1,7 @@
 using Autodesk.Intent.InventorUtils;
 using Autodesk.IntentBase;
+using Autodesk.AdoptWizard.Inventor;
+using Common;
 
 namespace ivhostlib
 {
@@ -17,6 +19,15 @@ namespace ivhostlib
         public static void UnregisterTopLevelDoc(string strHandle)
         {
             TopLevelDocs.Remove(strHandle);
+        }
+
+        public static void UnregisterTopLevelDoc(Inventor.Document doc)
+        {
+            string strHandle = null;
+            if (TopLevelDocs.FindInventorDoc(doc, false, ref strHandle))
+            {
+                UnregisterTopLevelDoc(strHandle);
+            }
         }
 
         /// <summary>

@@ -79,6 +79,45 @@ namespace Autodesk.Intent.Kernel
         {
             return refForPart(part, ref refChain);
         }
+        public static void* worldPart()
+        {
+            return Module1.dfk_worldPart();
+        }
+        /// <summary>The lowest part that is, or is above, both parts; null when one is none.</summary>
+        public static void* partCommonParent(void* part1, void* part2)
+        {
+            EnginePart p1 = Engine.PartOf(part1), p2 = Engine.PartOf(part2);
+            for (EnginePart p = p1; p != null && p2 != null; p = p.Parent)
+                for (EnginePart q = p2; q != null; q = q.Parent)
+                    if (q == p)
+                        return (void*)p.Handle;
+            return null;
+        }
+        public static int disableModeler()
+        {
+            return Module1.dfk_disableModeler();
+        }
+        public static string coerceToLegalName(string name)
+        {
+            return Utils.CoerceName(name);
+        }
+        /// <summary>Sets a Value to a managed value: a string, number, Boolean, or an array as a list.</summary>
+        public static void setValue(global::Value* value, object managed)
+        {
+            Engine.SetValue(value, managed);
+        }
+        /// <summary>The part that a Value holds, or null.</summary>
+        public static void* valuePart(global::Value* value)
+        {
+            EnginePart part = Engine.ValueOf(value) as EnginePart;
+            return part != null ? (void*)part.Handle : null;
+        }
+        /// <summary>The token of the name that a Value holds, or 0.</summary>
+        public static uint valueName(global::Value* value)
+        {
+            DataTypeNameHelper name = Engine.ValueOf(value) as DataTypeNameHelper;
+            return name != null ? Engine.Token(name.NameString) : 0;
+        }
         public static TokenIDList refChainFromWorld(void* part)
         {
             return Engine.RefChainOf(Engine.PartOf(part));

@@ -1,4 +1,5 @@
-using Autodesk.Intent.Kernel.debug; 
+using Intent.Adopt;
+
 
 namespace Autodesk.AdoptWizard.Inventor
 {

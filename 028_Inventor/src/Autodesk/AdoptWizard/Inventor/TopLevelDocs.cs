@@ -1,23 +1,15 @@
 using System;
 using System.Windows.Forms;
-using Autodesk.Intent.Kernel.debug;
 using System.Collections.Generic;
 
 using Autodesk.Intent;
-using Autodesk.Intent.UI;
 using Autodesk.Intent.Kernel;
-using Autodesk.Intent.Bindings;
-using Autodesk.Intent.Bindings.MOD;
 
 using Inventor;
-using Autodesk.AdoptWizard.DataTransfer;
 
 using Autodesk;
 using Autodesk.AdoptWizard;
-using Autodesk.AdoptWizard.AdoptSave;
-using Autodesk.AdoptWizard.Inventor.Interfaces;
 
-using Autodesk.AdoptWizard.PrototypeHelper;
 
 namespace Autodesk.AdoptWizard.Inventor
 {
@@ -67,6 +59,50 @@ namespace Autodesk.AdoptWizard.Inventor
             return null;
         }
         
+        /// <summary>
+        /// Finds the handle under which a document is registered. A handle no longer open is passed
+        /// over. Without bTopLevelOnly the document also counts when it is referenced by a registered
+        /// assembly, at any depth.
+        /// </summary>
+        public static bool FindInventorDoc(global::Inventor.Document doc, bool bTopLevelOnly, ref string strHandle)
+        {
+            foreach (string handle in m_handleToRefMap.Keys)
+            {
+                global::Inventor.Document registered = Module1.GetGenericDocument(handle);
+                if (registered == null)
+                    continue;
+                if (registered == doc || !bTopLevelOnly && References(registered, doc))
+                {
+                    strHandle = handle;
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        private static bool References(global::Inventor.Document parent, global::Inventor.Document doc)
+        {
+            global::Inventor.AssemblyDocument assembly = parent as global::Inventor.AssemblyDocument;
+            if (assembly == null)
+                return false;
+            foreach (global::Inventor.ComponentOccurrence occ in assembly.ComponentDefinition.Occurrences)
+            {
+                global::Inventor.Document referenced = occ.Definition.Document as global::Inventor.Document;
+                if (referenced == doc || References(referenced, doc))
+                    return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// The ref chain of the part that a top-level document is registered for, or null.
+        /// </summary>
+        public static string GetRefChain(global::Inventor.Document doc)
+        {
+            string strHandle = null;
+            return FindInventorDoc(doc, true, ref strHandle) ? m_handleToRefMap[strHandle] : null;
+        }
+
         /// <summary>
         /// Handles compare case-insensitively, so handles differing only in letter case share one
         /// entry.
