@@ -158,7 +158,7 @@ internal unsafe partial class Module1
 		if (handle == null)
 			handle = found is Inventor.Document ? new IvxDocumentHandle((Inventor.Document)found)
 				: found is ComponentOccurrence ? new IvxComponentOccurrenceHandle((ComponentOccurrence)found, null)
-				: (IvHandleBase)new IvxAssemblyConstraintHandle((AssemblyConstraint)found, null);
+				: new IvHandleBase(found, IvxObjectType.ivUnspecified);
 		return handle.Handle;
 	}
 
