@@ -463,7 +463,8 @@ internal static unsafe partial class Module1
     public static int dfk_partGetRule(void* p, uint label, iRule_s** result)
     {
         EnginePart part = Engine.PartOf(p);
-        EngineRule rule = part != null ? Engine.GivenRule(part, label) ?? Engine.FindPartRule(part, label) : null;
+        EngineRule own = part != null ? Engine.FindPartRule(part, label) : null;
+        EngineRule rule = part != null ? Engine.GivenRule(part, label, own) ?? own : null;
         *result = Handle(rule);
         return rule != null ? 0 : EngineError.NoSuchRule;
     }

@@ -817,11 +817,10 @@ namespace Autodesk.Intent.Kernel
         /// <summary>
         /// The rule in force for a parameter that the parent's child rule gives the part: that child
         /// rule under the parameter's name, with the flags, type, design and annotations of the part's
-        /// own rule and the Parent flag; null when the part's own rule is in force.
+        /// own rule (own, which FindPartRule gives) and the Parent flag; null when the part's own rule is in force.
         /// </summary>
-        internal static EngineRule GivenRule(EnginePart part, uint name)
+        internal static EngineRule GivenRule(EnginePart part, uint name, EngineRule own)
         {
-            EngineRule own = FindPartRule(part, name);
             if (own != null && (own.Dynamic || own.Kind != EngineRuleKind.Basic) || Supplied(part, Name(name)) == null)
                 return null;
             EngineRule child = part.ChildRule, given;

@@ -194,9 +194,7 @@ internal static unsafe partial class Module1
 
     public static int dfk_tmpclose(_iobuf* tmpstream, char* fileName)
     {
-        Handles.Get<Stream>(tmpstream).Dispose();
-        Handles.Release((IntPtr)tmpstream);
-        return 0;
+        return dfk_closeStream(tmpstream);
     }
 
     #endregion
