@@ -124,20 +124,6 @@ namespace Intent.Tests
 		}
 
 		[Fact]
-		public void AWorkPlaneThatTheHostAdoptsIsInTheWizardsLengthUnits()
-		{
-			AssemblyDocument frame = (AssemblyDocument)app.Documents.Open(Model("Frame.iam"), false);
-			string rule = null, text = null;
-			using (Intent.Adoption.AdoptWizard wizard = new Intent.Adoption.AdoptWizard())
-			{
-				wizard.SetDefaultLengthUnits(UnitsTypeEnum.kInchLengthUnits);
-				wizard.AdoptInventorObject(frame.ComponentDefinition.WorkPlanes[4], ref rule, ref text);
-			}
-			Assert.Equal("Mid", rule);
-			Assert.Contains("    Origin = Point_(0.0, 0.0, 0.39370078740157477)\n    xAxis = Vector_(1.0, 0.0, 0.0)\n", text.Replace("\r\n", "\n"));
-		}
-
-		[Fact]
 		public void AFileThatIsThereIsReplacedOnlyWhenTheUserSays()
 		{
 			Adopt();

@@ -18,12 +18,16 @@ namespace Intent.Tests
 	public class AutoCADAddinTests
 	{
 		[Fact]
-		public void AboutBoxCommand_FoundByItsAttribute_ShowsTheAboutDialogModally()
+		public void AboutBoxCommand_FoundByItsAttribute_StartsTheSessionFromConfiguration()
 		{
+			// A host starts the API once per process; the tests start it once per test.
+			IntentAPI.Release();
+			IExtensionApplication addin = AutoCADHost.Program.Start(typeof(TheAddin).Assembly);
 			MethodInfo command = AutoCADHost.Program.FindCommand(typeof(TheAddin).Assembly, "hint_aboutbox");
 			AboutDialog shown = null;
-			bool modal = false, systemMessages = true, configuration = false;
-			// The dialog is modal: a timer, run by its message loop, reads and closes it.
+			bool before = true, established = false;
+			string report = null;
+			// The dialog is modal: a timer, run by its message loop, presses Configuration and closes it.
 			using (Timer timer = new Timer { Interval = 50 })
 			{
 				timer.Tick += delegate
@@ -32,19 +36,21 @@ namespace Intent.Tests
 					if (shown == null)
 						return;
 					timer.Stop();
-					modal = shown.Modal;
-					systemMessages = shown.ConfigurationShowSystemMessages;
-					configuration = shown.Controls.Find("configurationButton", true)[0].Enabled;
+					before = IntentSession.Established;
+					((Button)shown.Controls.Find("configurationButton", true)[0]).PerformClick();
+					established = IntentSession.Established;
+					report = shown.Controls.Find("configurationTextBox", true)[0].Text;
 					shown.Close();
 				};
 				timer.Start();
 				command.Invoke(null, null);
 			}
-			Assert.NotNull(shown);
-			Assert.True(modal);
-			Assert.False(systemMessages);
-			Assert.True(configuration);
+			addin.Terminate();
+			Assert.False(before);
+			Assert.True(established);
+			Assert.NotEmpty(report);
 			Assert.True(shown.IsDisposed);
+			Assert.False(IntentSession.Established);
 		}
 	}
 }

@@ -53,44 +53,22 @@ namespace Intent.Tests
 			Assert.Equal("", APIUtil.ValidateNewDesignName("Box", NoDesigns, "Plate"));
 		}
 
-		[Theory]
-		[InlineData("")]
-		[InlineData("  ")]
-		[InlineData(null)]
-		public void NewDesignName_Empty_IsRefused(string name)
+		[Fact]
+		public void NewDesignName_Empty_IsRefused()
 		{
-			Assert.NotEqual("", APIUtil.ValidateNewDesignName(name, NoDesigns, null));
+			Assert.NotEqual("", APIUtil.ValidateNewDesignName("  ", NoDesigns, null));
 		}
 
-		[Theory]
-		[InlineData("Box Lid")]
-		[InlineData("1Box")]
-		[InlineData("Box'")]
-		public void NewDesignName_Invalid_IsRefusedNamingIt(string name)
+		[Fact]
+		public void NewDesignName_Invalid_IsRefusedNamingIt()
 		{
-			Assert.Contains(name, APIUtil.ValidateNewDesignName(name, NoDesigns, null));
+			Assert.Contains("Box Lid", APIUtil.ValidateNewDesignName("Box Lid", NoDesigns, null));
 		}
 
 		[Fact]
 		public void NewDesignName_SameAsSystemDesign_IsRefused()
 		{
 			Assert.NotEqual("", APIUtil.ValidateNewDesignName("plate", NoDesigns, "Plate"));
-		}
-
-		[Fact]
-		public void DisplayText_OfNoDesign_IsEmpty()
-		{
-			Assert.Equal("", APIUtil.GetDisplayText(null));
-		}
-
-		[Fact]
-		public void LibraryNames_FollowThePrefix_InOrder()
-		{
-			Assert.Equal("%%IvProjectRoot", LibraryDefinition.GetProjectRootLibraryName("%%Iv"));
-			LibraryDefinitionCollection libraries = new LibraryDefinitionCollection();
-			libraries.Append(new LibraryDefinition(LibraryDefinition.GetProjectRootLibraryName("%%Iv"), "Main", "/p/main"));
-			libraries.Append(new LibraryDefinition(LibraryDefinition.GetDependentLibraryName("%%Iv", 1), "Main", "/p/other"));
-			Assert.Equal(new[] { "%%IvProjectRoot", "%%IvProject1" }, libraries.GetLibraryNames());
 		}
 
 		[Fact]

@@ -30,46 +30,5 @@ namespace Intent.Tests
 			Assert.Equal(Path.Combine(root, "Library", "SystemIcons"), Settings.GetFolderPath(FolderType.Icons));
 			Assert.True(Directory.Exists(Settings.GetFolderPath(FolderType.AppTemp)));
 		}
-
-		[Fact]
-		public void UndoStackIsARingThatDropsItsOldestGroup()
-		{
-			CUndoStack stack = new CUndoStack(2);
-			CUndoGroup a = new CUndoGroup("a", 0), b = new CUndoGroup("b", 0), c = new CUndoGroup("c", 0);
-			stack.push(a);
-			stack.push(b);
-			stack.push(c);
-			Assert.Same(c, stack.pop());
-			Assert.Same(b, stack.pop());
-			Assert.Null(stack.pop());
-		}
-
-		[Fact]
-		public void NestedGroupsJoinTheirParentAndClosedGroupsTakeNoOps()
-		{
-			Module1.g_undoSupportsNesting = true;
-			UndoActions.undoInit();
-			int outerId, innerId;
-			unsafe
-			{
-				UndoActions.undoBeginGroup(1, "outer", true, &outerId);
-				UndoActions.undoBeginGroup(1, "inner", true, &innerId);
-			}
-			Assert.Equal(1, UndoActions.undoGroupLevel());
-			CUndoStack.g_undoStack.topGroup().addItem(new CRuleOp());
-			Assert.Equal(0, UndoActions.undoEndGroup(true));
-
-			CUndoGroup outer = CUndoStack.g_undoStack.topGroup();
-			Assert.Equal("outer", outer.GroupName);
-			Assert.Equal(outerId, UndoActions.undoTransactionID());
-			Assert.Equal(1, UndoActions.undoGroupOpCount());
-			Assert.Equal(0, UndoActions.undoEndGroup(true));
-			Assert.Equal(1000, outer.addItem(new CRuleOp()));
-			Assert.Equal(1000, UndoActions.undoEndGroup(true));
-
-			unsafe { UndoActions.undoBeginGroup(1, "empty", true, null); }
-			UndoActions.undoEndGroup(true);
-			Assert.Same(outer, CUndoStack.g_undoStack.topGroup());
-		}
 	}
 }

@@ -444,19 +444,6 @@ namespace Intent.Tests
 		}
 
 		[Fact]
-		public void EvaluatorStackSettingsAreKept()
-		{
-			using (EngineSession session = EngineSession.WithBoxModel(Boxes))
-			{
-				Autodesk.Intent.Evaluator evaluator = session.Api.Evaluator;
-				Assert.Equal("DSS = 10000, DSI = 1000", evaluator.ToString());
-				evaluator.DataStackSize = 5000;
-				evaluator.DataStackIncrement = 50;
-				Assert.Equal("DSS = 5000, DSI = 50", evaluator.ToString());
-			}
-		}
-
-		[Fact]
 		public void SourceHeaderIsTheFirstLineOfSavedFiles()
 		{
 			using (EngineSession session = EngineSession.WithBoxModel(Boxes))

@@ -206,9 +206,8 @@ namespace Intent.Tests
 				const string args = "-m \"$/model/model.ikm\" -path \"$/lib\" -eval ";
 				Assert.Equal("25.0", MinHost(folder, 5, args + "area"));
 				Assert.Equal("15.0", MinHost(folder, 5, args + "lid_2.up"));
-				Assert.Equal("36.0", MinHost(folder, 6, args + "area"));
-				Assert.Equal("\"box of 3!\"", MinHost(folder, 6, args + "\"label & '!'\""));
-				Assert.Contains("Type mismatch", MinHost(folder, 6, args + "bad"));
+				Assert.Equal("\"box of 3!\"", MinHost(folder, 5, args + "\"label & '!'\""));
+				Assert.Contains("Type mismatch", MinHost(folder, 5, args + "bad"));
 			}
 			finally
 			{

@@ -108,10 +108,12 @@ namespace Intent.Tests
 			wizard.ApplicationComponentsVM.InventorOEMConfigurationPath = Path.Combine(folder, "OEMConfigSettings.xml");
 			Assert.ThrowsAny<IOException>(() => wizard.ProcessInventorOEMSelection(false));
 			NewFile(folder, "OEMConfigSettings.xml");
-			wizard.ProcessInventorOEMSelection(false);
+			Assert.Null(Record.Exception(() => wizard.ProcessInventorOEMSelection(false)));
 			File.WriteAllText(wizard.ApplicationComponentsVM.InventorOEMConfigurationPath, "not xml");
+			Assert.Throws<System.Xml.XmlException>(() => wizard.ProcessInventorOEMSelection(false));
+			// Another target does not read the file.
 			wizard.ApplicationComponentsVM.DeploymentTarget = 1;
-			wizard.ProcessInventorOEMSelection(false);
+			Assert.Null(Record.Exception(() => wizard.ProcessInventorOEMSelection(false)));
 		}
 
 		[Fact]

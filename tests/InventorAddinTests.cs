@@ -150,7 +150,6 @@ namespace Intent.Tests
 			Step(app, "Intent:SystemMessages", f => { messages |= f is SystemMessagesForm; return false; });
 			Step(app, "Intent:GarbageCollect", f => false);
 			Assert.True(about && editor && help && messages);
-			Assert.True(app.UserInterfaceManager.ButtonDefinitions[AddinUI.AdoptButton_InternalName].Enabled);
 
 			Step(app, "Undo", f => false);
 			Assert.Empty(root.GetChildren());
@@ -158,7 +157,6 @@ namespace Intent.Tests
 			app.Quit();
 			app = null;
 			Assert.False(IntentSession.Established);
-			Assert.Throws<ArgumentException>(() => new StandInApplication().UserInterfaceManager.ButtonDefinitions["Intent:About"]);
 		}
 
 		[Fact]

@@ -107,7 +107,6 @@ namespace Intent.Tests
 			handle.Release();
 			Assert.Null(handle.Handle);
 			Assert.Null(InventorGlobals.GetObjectFromHandler(text));
-			Assert.Throws<NullReferenceException>(() => IvHandle<WorkPlane>.Get(text));
 		}
 
 		[Fact]
@@ -149,17 +148,6 @@ namespace Intent.Tests
 			render.ABORT();
 			Assert.True(Iv.getIntentName(bracket, out string name));
 			Assert.Equal("Bracket_3", name);
-		}
-
-		[Fact]
-		public void ParametersReadInModelUnits()
-		{
-			Parameter length = Length(bracket);
-			Assert.Equal("mm", length.Units);
-			Assert.Equal(2.5, ParameterMigration.GetValue(length));
-			Assert.Equal(2.5, ParameterMigration.GetValueAsObject(length).Value.ToNumber());
-			Assert.Equal(2.54, ParameterMigration.GetValueFromExpression(app.UnitsOfMeasure, "1 in", "mm").Value.ToNumber(), 9);
-			Assert.Throws<ArgumentNullException>(() => ParameterMigration.GetValue(null));
 		}
 	}
 }

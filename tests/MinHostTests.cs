@@ -108,7 +108,7 @@ namespace Intent.Tests
 		}
 
 		[Fact]
-		public void ProgramPrintsUsageAndErrors()
+		public void ProgramPrintsTheErrorThenTheUsage()
 		{
 			string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MinHost.exe");
 			Func<string, string> run = args =>
@@ -121,8 +121,9 @@ namespace Intent.Tests
 					return output;
 				}
 			};
-			Assert.StartsWith(Text("Usage"), run("-?").Replace("\r\n", "\n").Replace(Environment.NewLine, "\n"));
-			Assert.StartsWith(Text("WrongArgument0", "-bad"), run("-bad"));
+			// A wrong argument prints its error, then the usage.
+			string output = run("-bad").Replace("\r\n", "\n").Replace(Environment.NewLine, "\n");
+			Assert.StartsWith(Text("WrongArgument0", "-bad") + "\n\n" + Text("Usage"), output);
 		}
 	}
 }

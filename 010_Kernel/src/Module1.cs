@@ -1,6 +1,6 @@
 using System.Runtime.InteropServices;
 
-// Declarations of the native kernel library `dfk`; the engine issues replace them with the managed engine.
+// Declarations of the native kernel library `dfk` that no job reaches; the engine (Engine/) writes the others as members of this class.
 internal static unsafe partial class Module1
 {
 	public static void* g_eventPart;

@@ -3,8 +3,8 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using Microsoft.VisualC;
 
-// Native structs of the kernel library `dfk`, with the fields the code reads; the engine issues
-// replace them with the managed engine's records.
+// Native structs of the kernel library `dfk`, with the fields the code reads; the engine reads
+// and fills them where a value crosses to the code (the host library's arguments and results).
 
 [StructLayout(LayoutKind.Sequential, Size = 16)]
 public struct Value { private long storage; }

@@ -172,7 +172,6 @@ namespace Inventor
 			return code == HandlingCodeEnum.kEventHandled ? full : Path.Combine(Path.GetDirectoryName(referencing.FullFileName), relativeName);
 		}
 
-		/// <summary>Closes every document, or with UnreferencedOnly those that no open assembly has a component of.</summary>
 		/// <summary>Closes every document, or those that are neither shown in a view nor referenced by an assembly.</summary>
 		public void CloseAll(bool UnreferencedOnly)
 		{

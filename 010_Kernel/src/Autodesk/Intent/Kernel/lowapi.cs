@@ -4,8 +4,8 @@ using System.Collections.Generic;
 namespace Autodesk.Intent.Kernel
 {
     /// <summary>
-    /// The managed half of the kernel library `dfk`; the engine issues replace the bodies with the
-    /// managed engine.
+    /// The managed half of the kernel library `dfk`: the members that the kernel classes call,
+    /// written on the engine.
     /// </summary>
     public static unsafe class lowapi
     {
