@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Autodesk.Intent;
+using Autodesk.Intent.Common.UI.Dialogs;
 using Autodesk.Intent.InventorUtils;
 using Intent.Adoption.CustomEditors;
 using Intent.Adoption.Internal;
@@ -54,12 +55,12 @@ namespace Intent.Tests
 			return Path.Combine(models, name);
 		}
 
-		/// <summary>Adopts Frame.iam (with extra content), both parts and its project, into millimetres.</summary>
-		Adopter Adopt(string extra = "", EventHandler fileExists = null, bool plate = true)
+		/// <summary>Adopts Frame.iam (with extra content), both parts and its project, into millimetres (with the given adopter, or a new one).</summary>
+		Adopter Adopt(string extra = "", EventHandler fileExists = null, bool plate = true, Adopter adopter = null)
 		{
 			File.WriteAllText(Model("Frame.iam"), string.Format(Frame, extra));
 			app.Documents.Open(Model("Frame.iam"), true);
-			Adopter adopter = new Adopter();
+			adopter = adopter ?? new Adopter();
 			adopter.StatusUpdate += (s, e) => reports.Add((AdoptStatusEventArgs)e);
 			adopter.AdoptFileExists += fileExists;
 			adopter.Uom = app.UnitsOfMeasure;
@@ -153,6 +154,27 @@ namespace Intent.Tests
 			Assert.Equal(new[] { "Bolt.iks", "Plate.iks" }, asked);
 			Assert.Equal("kept", Design("Bolt"));
 			Assert.StartsWith("'! Intent Language(tm) 3.0\nDesign Frame", Design("Frame"));
+
+			// The wizard's question: after No to All it asks no more and keeps every file.
+			File.WriteAllText(Path.Combine(designs, "Frame.iks"), "kept too");
+			int questions = 0;
+			using (Intent.Adoption.AdoptWizard wizard = new Intent.Adoption.AdoptWizard())
+			using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 })
+			{
+				timer.Tick += delegate
+				{
+					YesToAllDialog question = System.Windows.Forms.Application.OpenForms.OfType<YesToAllDialog>().FirstOrDefault(f => f.Tag == null);
+					if (question == null)
+						return;
+					question.Tag = ++questions;
+					((System.Windows.Forms.Button)question.Controls.Find("noToAllButton", true)[0]).PerformClick();
+				};
+				timer.Start();
+				Adopt(adopter: wizard.TheAdopter);
+			}
+			Assert.Equal(1, questions);
+			Assert.Equal("kept", Design("Bolt"));
+			Assert.Equal("kept too", Design("Frame"));
 		}
 
 		[Fact]

@@ -142,6 +142,7 @@ namespace Intent.Tests
 				return true;
 			});
 			Assert.Contains("Rule " + placed.RefChain.Last + " As Any", designText);
+			Assert.Contains("Design " + Name + "Root :", designText);
 			Step(app, "Intent:Reference", f => { help = true; return false; });
 			bool progress = IntentAPI.Instance.Options.IsRenderProgressEnabled;
 			Step(app, "Intent:RenderProgress", f => false);
@@ -315,6 +316,7 @@ namespace Intent.Tests
 				grid.CurrentCell = grid.Rows[0].Cells[1];
 				grid.BeginEdit(true);
 				ButtonEdit picker = AllControls(grid).OfType<ButtonEdit>().Single();
+				Assert.Equal("\"none\"", picker.Text);
 				typeof(ButtonEdit).GetMethod("OnClickButton", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(picker, new object[] { picker.Properties.Buttons[0] });
 				using (Timer timer = new Timer { Interval = 50 })
 				{

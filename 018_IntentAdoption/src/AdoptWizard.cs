@@ -42,7 +42,7 @@ namespace Intent.Adoption
         private ProgressPage progressPage;
         private string projectLibraryName;
         private UnitsTypeEnum lengthUnits = UnitsTypeEnum.kDefaultDisplayLengthUnits;
-        private bool running, cancelRequested;
+        private bool running, cancelRequested, keepAllFiles;
 
         private Panel headerPanel;
         private Label titleLabel;
@@ -379,17 +379,24 @@ namespace Intent.Adoption
             }
         }
 
-        /// <summary>Asks whether the adoption replaces a file that is there already.</summary>
+        /// <summary>
+        /// Asks whether the adoption replaces a file that is there already; after No to All every
+        /// existing file is kept without asking.
+        /// </summary>
         private void Adopter_AdoptFileExists(object sender, EventArgs e)
         {
             AdoptFileExistsEventArgs args = (AdoptFileExistsEventArgs)e;
-            switch (YesToAllDialog.Show(string.Format(GetString("OverwriteFile"), args.FileName), Properties.Resources.Caption_AdoptWizard))
+            switch (keepAllFiles ? YesToAllDialogResult.NoToAll : YesToAllDialog.Show(string.Format(GetString("OverwriteFile"), args.FileName), Properties.Resources.Caption_AdoptWizard))
             {
                 case YesToAllDialogResult.Yes:
                     args.OverwriteMode = AdoptOverwriteMode.overwrite;
                     break;
                 case YesToAllDialogResult.YesToAll:
                     args.OverwriteMode = AdoptOverwriteMode.overwriteAll;
+                    break;
+                case YesToAllDialogResult.NoToAll:
+                    keepAllFiles = true;
+                    args.OverwriteMode = AdoptOverwriteMode.noOverwrite;
                     break;
                 default:
                     args.OverwriteMode = AdoptOverwriteMode.noOverwrite;

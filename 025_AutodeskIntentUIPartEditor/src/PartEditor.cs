@@ -183,6 +183,9 @@ namespace Autodesk.Intent.UI.PartEditor
                 return;
             e.Cancel = true;
             BaseEdit editor = custom.CreateEditor();
+            // The editor starts with the cell's formula; it is set before the editor knows its
+            // cell, so that the cell keeps it as it is.
+            editor.Text = Convert.ToString(grid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value);
             editor.Tag = grid.Rows[e.RowIndex].Cells[e.ColumnIndex];
             editor.Bounds = grid.GetCellDisplayRectangle(e.ColumnIndex, e.RowIndex, false);
             editor.Leave += delegate { grid.Controls.Remove(editor); };
@@ -196,7 +199,9 @@ namespace Autodesk.Intent.UI.PartEditor
         private void OnCustomEditValueChanged(object sender, EventArgs e)
         {
             BaseEdit editor = (BaseEdit)sender;
-            ((DataGridViewCell)editor.Tag).Value = new Value(editor.Text).ToFormula();
+            DataGridViewCell cell = editor.Tag as DataGridViewCell;
+            if (cell != null)
+                cell.Value = new Value(editor.Text).ToFormula();
         }
 
         private void OnCellValueChanged(object sender, DataGridViewCellEventArgs e)

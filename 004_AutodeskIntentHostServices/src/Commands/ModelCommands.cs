@@ -160,7 +160,7 @@ namespace Autodesk.Intent.HostServices.Commands
 
     /// <summary>
     /// Opens the design editor to make a design of the given design (Create) from a part: the
-    /// part's design and the name of the rule that makes it.
+    /// design of the part's parent and the name of the rule that makes the part.
     /// </summary>
     public delegate void ExecuteDesignEditorCommandHandler(Design parentDesign, string partRuleName);
 
@@ -187,7 +187,7 @@ namespace Autodesk.Intent.HostServices.Commands
             string question = string.Format(CultureInfo.CurrentCulture, Resources.Confirm_ConvertToDesignRule, name);
             if (MsgBox.Show(question, Resources.Caption_ConvertToDesignRule, MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
                 return;
-            executeDesignEditorCommand(part.Design, name);
+            executeDesignEditorCommand(part.Parent.Design, name);
         }
     }
 
