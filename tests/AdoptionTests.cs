@@ -156,14 +156,25 @@ namespace Intent.Tests
 		}
 
 		[Fact]
-		public void AConstraintOfAKindThatIsNotSupportedIsReportedAndLeftOut()
+		public void EachConstraintKindIsWrittenWithItsValues_AKindThatIsNotSupportedIsReportedAndLeftOut()
 		{
-			Adopt("<Constraint Kind='Symmetry' Name='Symmetry:1' One='Bolt:1/YZ Plane' Two='Mid' />");
+			Adopt("<Constraint Kind='Symmetry' Name='Symmetry:1' One='Bolt:1/YZ Plane' Two='Mid' />" +
+				"<Constraint Kind='Angle' Name='Angle:1' One='Bolt:1/YZ Plane' Two='Mid' Angle='45 deg' />" +
+				"<Constraint Kind='Flush' Name='Flush:1' One='Bolt:1/XZ Plane' Two='Plate:1/XZ Plane' Offset='1 mm' />" +
+				"<Constraint Kind='Insert' Name='Insert:1' One='Bolt:1/XY Plane' Two='Plate:1/XY Plane' AxesOpposed='true' Distance='2 mm' />" +
+				"<Constraint Kind='Tangent' Name='Tangent:1' One='Plate:1/YZ Plane' Two='Mid' InsideTangency='true' Offset='4 mm' />" +
+				"<WorkPlane Name='Aside' Grounded='false' Visible='false' />");
 			Assert.Contains(reports, r => r.UpdateType == StatusUpdateType.StepDetail
 				&& r.Description == "Constraint Symmetry:1 (kAssemblyConstraintObject) cannot be adopted and is left out.");
 			Assert.DoesNotContain(reports, r => r.UpdateType == StatusUpdateType.StepException);
 			Assert.DoesNotContain("Symmetry", Design("Frame"));
 			Assert.Contains("Child Mate_1 As :IvMateConstraint", Design("Frame"));
+			string frame = Design("Frame").Replace("\r\n", "\n");
+			Assert.Contains("  Child Angle_1 As :IvAngleConstraint\n    part1 = Bolt_1\n    entity1 = \"YZ Plane\"\n    part2 = Me\n    entity2 = \"Mid\"\n    angle = 45.0\n", frame);
+			Assert.Contains("  Child Flush_1 As :IvMateConstraint\n    part1 = Bolt_1\n    entity1 = \"XZ Plane\"\n    part2 = Plate_1\n    entity2 = \"XZ Plane\"\n    solution = :flush\n    offset = 1.0\n", frame);
+			Assert.Contains("  Child Insert_1 As :IvInsertConstraint\n    part1 = Bolt_1\n    entity1 = \"XY Plane\"\n    part2 = Plate_1\n    entity2 = \"XY Plane\"\n    distance = 2.0\n    axesOpposed? = True\n", frame);
+			Assert.Contains("    entity2 = \"Mid\"\n    offset = 4.0\n    insideTangency? = True\n", frame);
+			Assert.Contains("    Grounded? = False\n    Visible? = False\n", frame);
 		}
 
 		[Fact]

@@ -27,8 +27,8 @@ namespace Intent.Tests
 		public InventorHostLibraryTests()
 		{
 			Directory.CreateDirectory(Path.Combine(workspace, "Design Files"));
-			File.WriteAllText(Path.Combine(workspace, "Bolt.ipt"), "<Document LengthUnits='mm' />");
-			File.WriteAllText(Path.Combine(workspace, "Plate.ipt"), "<Document LengthUnits='mm' />");
+			File.WriteAllText(Path.Combine(workspace, "Bolt.ipt"), "<Document LengthUnits='mm'><iMate Name='Foot' Kind='Tangent' Entity='XY Plane' InsideTangency='true' Offset='2 mm' /></Document>");
+			File.WriteAllText(Path.Combine(workspace, "Plate.ipt"), "<Document LengthUnits='mm'><iMate Name='Seat' Kind='Tangent' Entity='XZ Plane' /></Document>");
 			File.WriteAllText(Path.Combine(workspace, "Frame.iam"), "<Document LengthUnits='mm'><Occurrence File='Bolt.ipt' /><Occurrence File='Plate.ipt' /></Document>");
 			IntentSession.DeInitialize();
 			IntentAPI.Release();
@@ -42,7 +42,7 @@ namespace Intent.Tests
 		}
 
 		[Fact]
-		public void ARulesHostFunctionsGiveTheHostsValuesSetItsPropertyAndMakeItsConstraint_ABadArgumentIsAnEvaluationError()
+		public void ARulesHostFunctionsGiveTheHostsValuesSetItsPropertyAndMakeItsConstraintsAndiMateResult_ABadArgumentIsAnEvaluationError()
 		{
 			string name = new DirectoryInfo(workspace).Name;
 			File.WriteAllText(Path.Combine(workspace, "Design Files", name + "Root.iks"),
@@ -55,6 +55,10 @@ namespace Intent.Tests
 				"  Rule titled? As Boolean = iv_setSummaryProperty(Me, \"Title\", assemblyName & \" in \" & locale)\r\n" +
 				"  Rule mate As String = iv_ensureMateConstraintExists(Bolt_1, \"XY Plane\", Plate_1, \"XZ Plane\", 5)\r\n" +
 				"  Rule badMate As String = iv_ensureMateConstraintExists(Bolt_1, \"XY Plane\", 3, \"XZ Plane\", 5)\r\n" +
+				"  Rule angle As String = iv_ensureAngleConstraintExists(Bolt_1, \"YZ Plane\", Plate_1, \"XY Plane\", 30)\r\n" +
+				"  Rule badAngle As String = iv_ensureAngleConstraintExists(Bolt_1, \"YZ Plane\", Plate_1, \"XY Plane\", \"right\")\r\n" +
+				"  Rule seat As String = iv_ensureiMateConstraintExists(Bolt_1, \"Foot\", Plate_1, \"Seat\")\r\n" +
+				"  Rule badSeat As String = iv_ensureiMateConstraintExists(Bolt_1, \"Foot\", Plate_1, \"XZ Plane\")\r\n" +
 				"End Design\r\n");
 			File.WriteAllText(Path.Combine(workspace, Autodesk.Intent.IntentInventor.Addin.IvProjectSettings.ConfigurationFileName),
 				"<AutodeskIntent><DesignsPath>Design Files</DesignsPath><Units><LinearUnits>kMillimeterLengthUnits</LinearUnits><AngularUnits>kDegreeAngleUnits</AngularUnits></Units><Dependents /></AutodeskIntent>");
@@ -81,6 +85,27 @@ namespace Intent.Tests
 			IntentException error = Assert.ThrowsAny<IntentException>(() => root.GetRuleValue("badMate"));
 			Assert.Contains("Managed exception in function 'iv_ensureMateConstraintExists': Entity2: there is no component 3.", error.Message);
 			Assert.Single(frame.ComponentDefinition.Constraints.Cast<AssemblyConstraint>());
+
+			// Each constraint that the root makes takes the place of the one it made before.
+			handle = root.GetRuleValue("angle").ToString();
+			AngleConstraint angle = (AngleConstraint)frame.ComponentDefinition.Constraints.Cast<AssemblyConstraint>().Single();
+			Assert.Same(angle, hostlib::ivhostlib.LibraryGlobals.GetObjectFromHandler(handle));
+			Assert.Equal(new[] { "YZ Plane", "XY Plane" }, new[] { ((WorkPlaneProxy)angle.EntityOne).Name, ((WorkPlaneProxy)angle.EntityTwo).Name });
+			Assert.Equal(Math.PI / 6, (double)angle.Angle.Value, 9);
+			error = Assert.ThrowsAny<IntentException>(() => root.GetRuleValue("badAngle"));
+			Assert.Contains("'iv_ensureAngleConstraintExists': Argument 5 is \"right\", not a Number.", error.Message);
+
+			handle = root.GetRuleValue("seat").ToString();
+			iMateResult seat = frame.ComponentDefinition.iMateResults.Cast<iMateResult>().Single();
+			Assert.Same(seat, hostlib::ivhostlib.LibraryGlobals.GetObjectFromHandler(handle));
+			TangentConstraint tangent = (TangentConstraint)frame.ComponentDefinition.Constraints.Cast<AssemblyConstraint>().Single();
+			Assert.Same(tangent, seat.Constraints[1]);
+			Assert.Equal(new[] { "Bolt:1", "Plate:1" }, new[] { tangent.OccurrenceOne.Name, tangent.OccurrenceTwo.Name });
+			Assert.True(tangent.InsideTangency);
+			Assert.Equal(0.2, (double)tangent.Offset.Value, 9);
+			error = Assert.ThrowsAny<IntentException>(() => root.GetRuleValue("badSeat"));
+			Assert.Contains("'iv_ensureiMateConstraintExists': An iMate constraint joins two iMates.", error.Message);
+			Assert.Single(frame.ComponentDefinition.iMateResults.Cast<iMateResult>());
 
 			bool wizard = false;
 			using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 })

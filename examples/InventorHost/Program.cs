@@ -2,10 +2,12 @@
 // where the starter add-in looks for it (an installer's job), creates the stand-in host, loads and
 // activates the starter add-in as the host would, then goes through its command line: a document file
 // is opened, Undo undoes the host's last transaction, and any other name presses the button of that
-// internal name. The host's message loop runs until the windows that a step opened are closed. At the
-// end the host quits: it closes the documents and deactivates the add-in.
+// internal name (a disabled button does nothing). The host's message loop runs until the windows that
+// a step opened are closed or hidden. At the end the host quits: it closes the documents and
+// deactivates the add-in.
 using System;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Linq;
@@ -50,7 +52,8 @@ namespace InventorHost
 		}
 
 		/// <summary>
-		/// One step of the command line: a document file, Undo, or a button's internal name.
+		/// One step of the command line: a document file, Undo, or a button's internal name; a
+		/// disabled button is reported and not pressed.
 		/// </summary>
 		public static void Run(StandInApplication app, string step)
 		{
@@ -58,12 +61,14 @@ namespace InventorHost
 				app.Documents.Open(step, true);
 			else if (step == "Undo")
 				((StandInTransactionManager)app.TransactionManager).UndoTransaction();
+			else if (!app.UserInterfaceManager.ButtonDefinitions[step].Enabled)
+				Console.WriteLine("The button " + step + " is disabled.");
 			else
 				app.UserInterfaceManager.ButtonDefinitions[step].Execute();
 		}
 
 		/// <summary>
-		/// Runs the message loop until no window is open.
+		/// Runs the message loop until no window is shown; a hidden one (a closed popup) does not count.
 		/// </summary>
 		public static void WaitForWindows()
 		{
@@ -72,7 +77,7 @@ namespace InventorHost
 				Application.DoEvents();
 				Thread.Sleep(20);
 			}
-			while (Application.OpenForms.Count > 0);
+			while (Application.OpenForms.Cast<Form>().Any(form => form.Visible));
 		}
 	}
 }

@@ -1,15 +1,23 @@
 // Stand-in for the CAD host (see Host.cs): the constraints of an assembly, read from its file:
 //   <Constraint Kind="Mate" Name="Mate:1" One="Bolt:1/XY Plane" Two="Mid" Offset="5 mm" />
-// Each side names a work plane: of a component ("occurrence/plane", seen through a proxy) or of
-// the assembly itself ("plane"). Mate constraints are modelled; a constraint of any other kind has
-// only what every constraint has. Parts have no reference components: the collection stays empty.
+//   <Constraint Kind="Flush" ... Offset="5 mm" />   <Constraint Kind="Angle" ... Angle="30 deg" />
+//   <Constraint Kind="Insert" ... AxesOpposed="true" Distance="2 mm" />
+//   <Constraint Kind="Tangent" ... InsideTangency="true" Offset="1 mm" />
+// An absent value is 0, or false. Each side names a work plane: of a component ("occurrence/plane",
+// seen through a proxy) or of the assembly itself ("plane"). A constraint of any other kind has only
+// what every constraint has. A part or assembly has iMates, read from its file after its work planes:
+//   <iMate Name="iMate:1" Kind="Mate" Entity="XY Plane" Offset="0 mm" />
+// An iMate is a constraint's kind and values on one of the document's work planes; two iMates joined
+// in an assembly make an iMate result, which holds the constraint of the first one's kind and values.
+// Composite iMates are not modelled. Parts have no reference components: the collection stays empty.
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
 
 namespace Inventor
 {
-	/// <summary>The constraints of an assembly; new ones are mates, which an abort or Undo takes back.</summary>
+	/// <summary>The constraints of an assembly; an abort or Undo takes back those added.</summary>
 	public class StandInConstraints : StandInList<AssemblyConstraint>, AssemblyConstraints
 	{
 		private readonly StandInAssemblyDefinition parent;
@@ -19,32 +27,54 @@ namespace Inventor
 			this.parent = parent;
 		}
 
-		/// <summary>A mate of two work planes at an offset: a number in cm or an expression.</summary>
-		public MateConstraint AddMateConstraint(object EntityOne, object EntityTwo, object Offset, InferredTypeEnum EntityOneInferenceType, InferredTypeEnum EntityTwoInferenceType, object BiasPointOne, object BiasPointTwo)
+		/// <summary>
+		/// Adds a constraint of the kind between two entities, described by the values of its file
+		/// element, under the kind's first free name.
+		/// </summary>
+		internal StandInConstraint Add(string kind, object one, object two, params object[] values)
 		{
 			int number = 1;
-			while (Items.Any(c => c.Name == "Mate:" + number))
+			while (Items.Any(c => c.Name == kind + ":" + number))
 				number++;
-			string name = "Mate:" + number;
-			string offset = Offset is double ? ((double)Offset).ToString("R", System.Globalization.CultureInfo.InvariantCulture) + " cm" : (string)Offset;
-			StandInMateConstraint mate = new StandInMateConstraint(parent, name, EntityOne, EntityTwo, new StandInParameter(parent.Doc, name + ".Offset", offset));
-			Add(mate);
+			StandInConstraint constraint = StandInConstraint.Make(parent, new XElement("Constraint", new XAttribute("Kind", kind), new XAttribute("Name", kind + ":" + number), values), one, two);
+			Add(constraint);
 			parent.Doc.Changed(() =>
 			{
-				Items.Remove(mate);
-				parent.Doc.Attributed.Remove((StandInAttributeSets)mate.AttributeSets);
+				Items.Remove(constraint);
+				parent.Doc.Attributed.Remove((StandInAttributeSets)constraint.AttributeSets);
 			});
-			return mate;
+			return constraint;
 		}
 
-		public FlushConstraint AddFlushConstraint(object EntityOne, object EntityTwo, object Offset, object BiasPointOne, object BiasPointTwo) { throw NotModelled(); }
-		public AngleConstraint AddAngleConstraint(object EntityOne, object EntityTwo, object Angle, object BiasPointOne, object BiasPointTwo) { throw NotModelled(); }
-		public InsertConstraint AddInsertConstraint(object EntityOne, object EntityTwo, bool AxesOpposed, object Distance, object BiasPointOne, object BiasPointTwo) { throw NotModelled(); }
-		public TangentConstraint AddTangentConstraint(object EntityOne, object EntityTwo, bool InsideTangency, object Offset, object BiasPointOne, object BiasPointTwo) { throw NotModelled(); }
-
-		private static Exception NotModelled()
+		/// <summary>A value given as a number in database units (cm, rad) or as an expression.</summary>
+		private static string Expression(object value, string unit)
 		{
-			return new NotSupportedException("The stand-in host models mate constraints only.");
+			return value is double ? ((double)value).ToString("R", CultureInfo.InvariantCulture) + " " + unit : (string)value;
+		}
+
+		public MateConstraint AddMateConstraint(object EntityOne, object EntityTwo, object Offset, InferredTypeEnum EntityOneInferenceType, InferredTypeEnum EntityTwoInferenceType, object BiasPointOne, object BiasPointTwo)
+		{
+			return (MateConstraint)Add("Mate", EntityOne, EntityTwo, new XAttribute("Offset", Expression(Offset, "cm")));
+		}
+
+		public FlushConstraint AddFlushConstraint(object EntityOne, object EntityTwo, object Offset, object BiasPointOne, object BiasPointTwo)
+		{
+			return (FlushConstraint)Add("Flush", EntityOne, EntityTwo, new XAttribute("Offset", Expression(Offset, "cm")));
+		}
+
+		public AngleConstraint AddAngleConstraint(object EntityOne, object EntityTwo, object Angle, object BiasPointOne, object BiasPointTwo)
+		{
+			return (AngleConstraint)Add("Angle", EntityOne, EntityTwo, new XAttribute("Angle", Expression(Angle, "rad")));
+		}
+
+		public InsertConstraint AddInsertConstraint(object EntityOne, object EntityTwo, bool AxesOpposed, object Distance, object BiasPointOne, object BiasPointTwo)
+		{
+			return (InsertConstraint)Add("Insert", EntityOne, EntityTwo, new XAttribute("AxesOpposed", AxesOpposed), new XAttribute("Distance", Expression(Distance, "cm")));
+		}
+
+		public TangentConstraint AddTangentConstraint(object EntityOne, object EntityTwo, bool InsideTangency, object Offset, object BiasPointOne, object BiasPointTwo)
+		{
+			return (TangentConstraint)Add("Tangent", EntityOne, EntityTwo, new XAttribute("InsideTangency", InsideTangency), new XAttribute("Offset", Expression(Offset, "cm")));
 		}
 	}
 
@@ -104,17 +134,29 @@ namespace Inventor
 		/// <summary>A constraint element of the assembly's file; its sides name work planes that are there already.</summary>
 		internal static StandInConstraint Read(StandInAssemblyDefinition parent, XElement element)
 		{
-			string name = (string)element.Attribute("Name");
-			object one = Plane(parent, (string)element.Attribute("One")), two = Plane(parent, (string)element.Attribute("Two"));
-			if ((string)element.Attribute("Kind") != "Mate")
-				return new StandInConstraint(parent, name, one, two);
-			return new StandInMateConstraint(parent, name, one, two, new StandInParameter(parent.Doc, name + ".Offset", (string)element.Attribute("Offset") ?? "0"));
+			return Make(parent, element, Plane(parent, (string)element.Attribute("One")), Plane(parent, (string)element.Attribute("Two")));
 		}
 
-		private static object Plane(StandInAssemblyDefinition parent, string path)
+		/// <summary>The constraint of the element's kind and values between two entities.</summary>
+		internal static StandInConstraint Make(StandInAssemblyDefinition parent, XElement element, object one, object two)
+		{
+			switch ((string)element.Attribute("Kind"))
+			{
+				case "Mate": return new StandInMateConstraint(parent, element, one, two);
+				case "Flush": return new StandInFlushConstraint(parent, element, one, two);
+				case "Angle": return new StandInAngleConstraint(parent, element, one, two);
+				case "Insert": return new StandInInsertConstraint(parent, element, one, two);
+				case "Tangent": return new StandInTangentConstraint(parent, element, one, two);
+				default: return new StandInConstraint(parent, (string)element.Attribute("Name"), one, two);
+			}
+		}
+
+		/// <summary>The work plane of a path: "occurrence/plane" (of an assembly's component, seen through a proxy) or "plane".</summary>
+		internal static object Plane(StandInDefinition parent, string path)
 		{
 			string[] parts = (path ?? string.Empty).Split('/');
-			ComponentOccurrence occurrence = parts.Length > 1 ? parent.Occurrences.Cast<ComponentOccurrence>().FirstOrDefault(o => o.Name == parts[0]) : null;
+			ComponentOccurrence occurrence = parts.Length > 1 && parent is StandInAssemblyDefinition
+				? ((StandInAssemblyDefinition)parent).Occurrences.Cast<ComponentOccurrence>().FirstOrDefault(o => o.Name == parts[0]) : null;
 			WorkPlanes planes = occurrence == null ? parent.WorkPlanes : ((StandInDefinition)occurrence.Definition).WorkPlanes;
 			WorkPlane plane = planes.Cast<WorkPlane>().FirstOrDefault(p => p.Name == parts[parts.Length - 1]);
 			if (plane == null || (parts.Length > 1 && occurrence == null))
@@ -130,7 +172,8 @@ namespace Inventor
 		public ComponentOccurrence OccurrenceTwo { get { return Occurrence(EntityTwo); } }
 		public virtual ObjectTypeEnum Type { get { return ObjectTypeEnum.kAssemblyConstraintObject; } }
 		public HealthStatusEnum HealthStatus { get { return HealthStatusEnum.kUpToDateHealth; } }
-		public iMateResult iMateResult { get { return null; } }
+		/// <summary>The iMate result that made the constraint, if any.</summary>
+		public iMateResult iMateResult { get; internal set; }
 
 		private static ComponentOccurrence Occurrence(object entity)
 		{
@@ -152,19 +195,173 @@ namespace Inventor
 		}
 	}
 
-	/// <summary>A mate of two planes at an offset; neither side has an inferred line or point.</summary>
-	public class StandInMateConstraint : StandInConstraint, MateConstraint
+	/// <summary>
+	/// A constraint of a kind that has a value (an offset, angle or distance) and, for some kinds, a
+	/// flag, read from its element: 0 and false when absent.
+	/// </summary>
+	public abstract class StandInValuedConstraint : StandInConstraint
 	{
-		internal StandInMateConstraint(StandInAssemblyDefinition parent, string name, object one, object two, Parameter offset)
-			: base(parent, name, one, two)
-		{
-			Offset = offset;
-		}
+		internal readonly Parameter Value;
+		internal readonly bool Flag;
 
-		public Parameter Offset { get; private set; }
+		internal StandInValuedConstraint(StandInAssemblyDefinition parent, XElement element, object one, object two, string value, string flag)
+			: base(parent, (string)element.Attribute("Name"), one, two)
+		{
+			Value = new StandInParameter(parent.Doc, Name + "." + value, (string)element.Attribute(value) ?? "0");
+			Flag = flag != null && ((bool?)element.Attribute(flag) ?? false);
+		}
+	}
+
+	/// <summary>A mate of two planes at an offset; neither side has an inferred line or point.</summary>
+	public class StandInMateConstraint : StandInValuedConstraint, MateConstraint
+	{
+		internal StandInMateConstraint(StandInAssemblyDefinition parent, XElement element, object one, object two) : base(parent, element, one, two, "Offset", null) { }
+
+		public Parameter Offset { get { return Value; } }
 		public InferredTypeEnum EntityOneInferredType { get { return InferredTypeEnum.kNoInference; } }
 		public InferredTypeEnum EntityTwoInferredType { get { return InferredTypeEnum.kNoInference; } }
 		public override ObjectTypeEnum Type { get { return ObjectTypeEnum.kMateConstraintObject; } }
+	}
+
+	public class StandInFlushConstraint : StandInValuedConstraint, FlushConstraint
+	{
+		internal StandInFlushConstraint(StandInAssemblyDefinition parent, XElement element, object one, object two) : base(parent, element, one, two, "Offset", null) { }
+		public Parameter Offset { get { return Value; } }
+	}
+
+	public class StandInAngleConstraint : StandInValuedConstraint, AngleConstraint
+	{
+		internal StandInAngleConstraint(StandInAssemblyDefinition parent, XElement element, object one, object two) : base(parent, element, one, two, "Angle", null) { }
+		public Parameter Angle { get { return Value; } }
+	}
+
+	public class StandInInsertConstraint : StandInValuedConstraint, InsertConstraint
+	{
+		internal StandInInsertConstraint(StandInAssemblyDefinition parent, XElement element, object one, object two) : base(parent, element, one, two, "Distance", "AxesOpposed") { }
+		public Parameter Distance { get { return Value; } }
+		public bool AxesOpposed { get { return Flag; } }
+	}
+
+	public class StandInTangentConstraint : StandInValuedConstraint, TangentConstraint
+	{
+		internal StandInTangentConstraint(StandInAssemblyDefinition parent, XElement element, object one, object two) : base(parent, element, one, two, "Offset", "InsideTangency") { }
+		public Parameter Offset { get { return Value; } }
+		public bool InsideTangency { get { return Flag; } }
+	}
+
+	public class StandIniMateDefinitions : StandInList<iMateDefinition>, iMateDefinitions { }
+
+	/// <summary>An iMate of a part or assembly: a constraint's kind and values (its file element), on one of its work planes.</summary>
+	public class StandIniMateDefinition : iMateDefinition
+	{
+		internal StandIniMateDefinition(StandInDefinition parent, XElement element)
+		{
+			Element = element;
+			Entity = StandInConstraint.Plane(parent, (string)element.Attribute("Entity"));
+		}
+
+		internal XElement Element { get; private set; }
+		internal object Entity { get; private set; }
+		public string Name { get { return (string)Element.Attribute("Name"); } }
+	}
+
+	/// <summary>An iMate of a component, seen from the assembly.</summary>
+	public class StandIniMateDefinitionProxy : iMateDefinition
+	{
+		internal readonly StandIniMateDefinition Native;
+		/// <summary>The iMate's work plane, seen from the assembly.</summary>
+		internal readonly object Entity;
+
+		internal StandIniMateDefinitionProxy(ComponentOccurrence occurrence, StandIniMateDefinition native)
+		{
+			Native = native;
+			occurrence.CreateGeometryProxy(native.Entity, out Entity);
+		}
+
+		public string Name { get { return Native.Name; } }
+	}
+
+	/// <summary>The iMate results of an assembly; an abort or Undo takes back those added.</summary>
+	public class StandIniMateResults : StandInList<iMateResult>, iMateResults
+	{
+		private readonly StandInAssemblyDefinition parent;
+
+		public StandIniMateResults(StandInAssemblyDefinition parent)
+		{
+			this.parent = parent;
+		}
+
+		/// <summary>
+		/// Joins two iMates (of the assembly or, through proxies, of its components) by the
+		/// constraint of the first one's kind and values.
+		/// </summary>
+		public iMateResult AddByTwoiMates(object iMateOne, object iMateTwo)
+		{
+			StandIniMateDefinitionProxy proxyOne = iMateOne as StandIniMateDefinitionProxy, proxyTwo = iMateTwo as StandIniMateDefinitionProxy;
+			StandIniMateDefinition one = proxyOne != null ? proxyOne.Native : (StandIniMateDefinition)iMateOne;
+			object[] values = one.Element.Attributes().Where(a => a.Name != "Name" && a.Name != "Kind" && a.Name != "Entity").ToArray();
+			StandInConstraint constraint = ((StandInConstraints)parent.Constraints).Add((string)one.Element.Attribute("Kind"),
+				proxyOne != null ? proxyOne.Entity : one.Entity, proxyTwo != null ? proxyTwo.Entity : ((StandIniMateDefinition)iMateTwo).Entity, values);
+			int number = 1;
+			while (Items.Any(r => r.Name == "iMate:" + number))
+				number++;
+			StandIniMateResult result = new StandIniMateResult(parent, "iMate:" + number, constraint, (iMateDefinition)iMateOne, iMateTwo);
+			constraint.iMateResult = result;
+			Add(result);
+			parent.Doc.Changed(() =>
+			{
+				Items.Remove(result);
+				parent.Doc.Attributed.Remove((StandInAttributeSets)result.AttributeSets);
+			});
+			return result;
+		}
+	}
+
+	/// <summary>Two iMates joined: it holds their constraint; it is neither composite nor suppressed.</summary>
+	public class StandIniMateResult : iMateResult
+	{
+		private readonly StandInAssemblyDefinition parent;
+		private readonly iMateDefinition one;
+		private readonly object two;
+
+		internal StandIniMateResult(StandInAssemblyDefinition parent, string name, StandInConstraint constraint, iMateDefinition one, object two)
+		{
+			this.parent = parent;
+			this.one = one;
+			this.two = two;
+			Name = name;
+			Constraints = new StandInConstraints(parent);
+			((StandInConstraints)Constraints).Add(constraint);
+			AttributeSets = new StandInAttributeSets(parent.Doc, this);
+		}
+
+		public string Name { get; private set; }
+		public AttributeSets AttributeSets { get; private set; }
+		public AssemblyConstraints Constraints { get; private set; }
+		public bool IsComposite { get { return false; } }
+		public iMateResult ParentComposite { get { return null; } }
+		public bool Suppressed { get { return false; } }
+
+		public void GetInputs(out iMateDefinition iMateDefinitionOne, out object iMateDefinitionTwo)
+		{
+			iMateDefinitionOne = one;
+			iMateDefinitionTwo = two;
+		}
+
+		/// <summary>Takes the result out of the assembly with its constraint and attributes; an abort or Undo puts them back.</summary>
+		public void Delete()
+		{
+			var items = ((StandIniMateResults)parent.iMateResults).Items;
+			int index = items.IndexOf(this);
+			items.Remove(this);
+			parent.Doc.Attributed.Remove((StandInAttributeSets)AttributeSets);
+			Constraints[1].Delete();
+			parent.Doc.Changed(() =>
+			{
+				items.Insert(index, this);
+				parent.Doc.Attributed.Add((StandInAttributeSets)AttributeSets);
+			});
+		}
 	}
 
 	/// <summary>A work plane of a component, seen from the assembly; components are not moved, so it lies where its plane does.</summary>

@@ -1,7 +1,7 @@
 // Stand-in for the CAD host (see Host.cs): the part of its API that the callers name but that the
-// in-memory host does not model (drawings and their annotations, B-rep geometry, constraints other
-// than mates, patterns, iMates, representations, sheet metal, options, the change manager). Declared
-// only.
+// in-memory host does not model (drawings and their annotations, B-rep geometry, patterns,
+// composite iMates, sheet metal, options, the change manager), declared only; and the interfaces of
+// the constraints, iMates and representations that Constraints.cs models.
 using System.Collections;
 
 namespace Inventor

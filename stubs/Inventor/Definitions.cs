@@ -43,8 +43,8 @@ namespace Inventor
 	}
 
 	/// <summary>
-	/// What parts and assemblies both have: parameters and work features, read from the document's
-	/// file. Sketches, features, bodies and iMates are not modelled: they read as empty or null.
+	/// What parts and assemblies both have: parameters, work features and iMates, read from the
+	/// document's file. Sketches, features and bodies are not modelled: they read as empty or null.
 	/// </summary>
 	public abstract class StandInDefinition : ComponentDefinition
 	{
@@ -72,7 +72,7 @@ namespace Inventor
 		public WorkPlanes WorkPlanes { get; private set; }
 		public WorkAxes WorkAxes { get; private set; }
 		public WorkPoints WorkPoints { get; private set; }
-		public iMateDefinitions iMateDefinitions { get { return new StandInEmpty(); } }
+		public iMateDefinitions iMateDefinitions { get; } = new StandIniMateDefinitions();
 		public PlanarSketches Sketches { get { return new StandInEmpty(); } }
 		public Features Features { get { return null; } }
 
@@ -87,13 +87,19 @@ namespace Inventor
 			if (kind == "Parameter")
 				((StandInParameters)Parameters).Add(new StandInParameter(Doc, (string)element.Attribute("Name"), (string)element.Attribute("Expression")));
 			else if (kind.StartsWith("Work"))
-				AddWorkFeature(kind, (string)element.Attribute("Name"), 0, (string)element.Attribute("Origin") ?? "0 0 0",
+			{
+				StandInWorkFeature feature = AddWorkFeature(kind, (string)element.Attribute("Name"), 0, (string)element.Attribute("Origin") ?? "0 0 0",
 					(string)element.Attribute("XAxis") ?? "1 0 0", (string)element.Attribute("YAxis") ?? "0 1 0");
+				feature.Grounded = (bool?)element.Attribute("Grounded") ?? true;
+				feature.Visible = (bool?)element.Attribute("Visible") ?? true;
+			}
+			else if (kind == "iMate")
+				((StandIniMateDefinitions)iMateDefinitions).Add(new StandIniMateDefinition(this, element));
 			else
 				throw new FormatException(Doc.FullFileName + ": unknown element " + kind);
 		}
 
-		private void AddWorkFeature(string kind, string name, int definitionType, string origin, string xAxis, string yAxis)
+		private StandInWorkFeature AddWorkFeature(string kind, string name, int definitionType, string origin, string xAxis, string yAxis)
 		{
 			IList list = kind == "WorkPlane" ? ((StandInWorkPlanes)WorkPlanes).Items
 				: kind == "WorkAxis" ? ((StandInWorkAxes)WorkAxes).Items
@@ -103,6 +109,7 @@ namespace Inventor
 			StandInWorkFeature feature = kind == "WorkPlane" ? new StandInWorkPlane() : kind == "WorkAxis" ? new StandInWorkAxis() : (StandInWorkFeature)new StandInWorkPoint();
 			feature.Initialize(Doc, list, name, definitionType, Vector(origin), Vector(xAxis), Vector(yAxis));
 			list.Add(feature);
+			return feature;
 		}
 
 		private static StandInGeometry Vector(string text)
@@ -122,20 +129,21 @@ namespace Inventor
 		public SurfaceBodies SurfaceBodies { get { return null; } }
 	}
 
-	/// <summary>An assembly's definition: its occurrences and constraints; patterns and iMate results are not modelled and stay empty.</summary>
+	/// <summary>An assembly's definition: its occurrences, constraints and iMate results; patterns are not modelled and stay empty.</summary>
 	public class StandInAssemblyDefinition : StandInDefinition, AssemblyComponentDefinition
 	{
 		public StandInAssemblyDefinition(StandInDocument doc) : base(doc)
 		{
 			Occurrences = new StandInOccurrences();
 			Constraints = new StandInConstraints(this);
+			iMateResults = new StandIniMateResults(this);
 			RepresentationsManager = new StandInRepresentations();
 		}
 
 		public ComponentOccurrences Occurrences { get; private set; }
 		public AssemblyConstraints Constraints { get; private set; }
 		public OccurrencePatterns OccurrencePatterns { get { return new StandInEmpty(); } }
-		public iMateResults iMateResults { get { return new StandInEmpty(); } }
+		public iMateResults iMateResults { get; private set; }
 		public RepresentationsManager RepresentationsManager { get; private set; }
 		/// <summary>The occurrence being edited in place: none, since the host edits the assembly itself only.</summary>
 		public ComponentOccurrence ActiveOccurrence { get { return null; } }
@@ -163,11 +171,9 @@ namespace Inventor
 	}
 
 	/// <summary>The collections of the things that the host does not model: always empty.</summary>
-	public class StandInEmpty : StandInList<object>, OccurrencePatterns, iMateResults, iMateDefinitions, PlanarSketches
+	public class StandInEmpty : StandInList<object>, OccurrencePatterns, PlanarSketches
 	{
 		OccurrencePattern OccurrencePatterns.this[int Index] { get { return null; } }
-		iMateResult iMateResults.this[int Index] { get { return null; } }
-		iMateResult iMateResults.AddByTwoiMates(object iMateOne, object iMateTwo) { throw new NotSupportedException("The stand-in host has no iMates."); }
 	}
 
 	public interface ComponentOccurrences : IEnumerable
@@ -242,12 +248,15 @@ namespace Inventor
 		public SurfaceBodies SurfaceBodies { get { return null; } }
 		public void SetDesignViewRepresentation(string Representation, string Reserved, bool Associative) { }
 
-		/// <summary>An entity of the component's document seen from the assembly; the host has proxies of work planes only.</summary>
+		/// <summary>An entity of the component's document seen from the assembly; the host has proxies of work planes and iMates only.</summary>
 		public void CreateGeometryProxy(object Geometry, out object Result)
 		{
-			if (!(Geometry is WorkPlane))
-				throw new NotSupportedException("The stand-in host has proxies of work planes only.");
-			Result = new StandInWorkPlaneProxy(this, (WorkPlane)Geometry);
+			if (Geometry is StandIniMateDefinition)
+				Result = new StandIniMateDefinitionProxy(this, (StandIniMateDefinition)Geometry);
+			else if (Geometry is WorkPlane)
+				Result = new StandInWorkPlaneProxy(this, (WorkPlane)Geometry);
+			else
+				throw new NotSupportedException("The stand-in host has proxies of work planes and iMates only.");
 		}
 
 		public void Delete()

@@ -3,7 +3,9 @@
 //   <Document LengthUnits="mm">
 //     <Parameter Name="Length" Expression="25 mm" />       model parameters, kept in database units
 //     <Occurrence File="Bolt.ipt" />                      (assembly) a component, opened with it
-//     <WorkPlane Name="Mid" Origin="0 0 1" XAxis="1 0 0" YAxis="0 1 0" />   also WorkAxis, WorkPoint
+//     <WorkPlane Name="Mid" Origin="0 0 1" XAxis="1 0 0" YAxis="0 1 0" />   also WorkAxis, WorkPoint;
+//                                    Grounded="false", Visible="false" (true when absent)
+//     <iMate Name="iMate:1" Kind="Mate" Entity="XY Plane" Offset="0 mm" />   see Constraints.cs
 //     <Constraint Kind="Mate" Name="Mate:1" One="Bolt:1/XY Plane" Two="Mid" Offset="5 mm" />
 //                                    (assembly, after the occurrences) see Constraints.cs
 //   </Document>

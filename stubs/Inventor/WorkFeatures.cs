@@ -70,7 +70,7 @@ namespace Inventor
 		WorkPoint NativeObject { get; }
 	}
 
-	/// <summary>A work feature, grounded and visible, at its position in the definition's model space (centimetres).</summary>
+	/// <summary>A work feature, grounded and visible unless its file says otherwise, at its position in the definition's model space (centimetres).</summary>
 	public abstract class StandInWorkFeature : WorkFeature
 	{
 		private StandInDocument doc;
@@ -94,8 +94,8 @@ namespace Inventor
 		public object DefinitionType { get; private set; }
 		public string Name { get; private set; }
 		public abstract ObjectTypeEnum Type { get; }
-		public bool Grounded { get { return true; } }
-		public bool Visible { get { return true; } }
+		public bool Grounded { get; internal set; } = true;
+		public bool Visible { get; internal set; } = true;
 		public Point Point { get { return origin; } }
 
 		public void GetPosition(out Point Origin, out UnitVector XAxis, out UnitVector YAxis)
