@@ -492,6 +492,55 @@ namespace Intent.Tests
 		}
 
 		[Fact]
+		public void MixinsSetThroughTheApiRecompileTheDesignAndAreSaved()
+		{
+			using (EngineSession session = new EngineSession(
+				"parts.iks", "Design Box : BasePart\r\n  Rule area As Number = 6\r\nEnd Design\r\n\r\nDesign Lid : BasePart\r\n  Rule thickness As Number = 2\r\nEnd Design\r\n",
+				"Crate.iks", "<%%Icon(\"crate.ico\")> _\r\nDesign Crate : Box ' a crate\r\n  Rule depth As Number = 1\r\nEnd Design\r\n"))
+			{
+				session.AddLibrary();
+				session.Api.ActiveModel.LoadFromString(EngineSession.BoxModel.Replace(":Box", ":Crate"));
+				Part root = session.Api.ActiveRoot;
+				Assert.Equal(6.0, (double)root.EvaluateExpression(new Source("area")));
+
+				Design crate = session.Api.GetDesign("Crate");
+				Designs mixins = crate.Mixins;
+				mixins.RemoveAt(0);
+				mixins.Insert(0, session.Api.GetDesign("Lid"));
+				crate.Mixins = mixins;
+				Assert.True(crate.IsKindOf("Lid"));
+				Assert.False(crate.IsKindOf("Box"));
+				Assert.True(crate.IsModified);
+				Assert.Equal(2.0, (double)root.EvaluateExpression(new Source("thickness")));
+				Assert.ThrowsAny<IntentException>(() => root.EvaluateExpression(new Source("area")));
+
+				crate.Save();
+				string file = Path.Combine(session.Folder, "Crate.iks");
+				Assert.Equal("'! Intent Language(tm) 3.0\r\n<%%Icon(\"crate.ico\")> _\r\nDesign Crate : Lid ' a crate\r\n  Rule depth As Number = 1\r\nEnd Design\r\n", File.ReadAllText(file));
+				crate.Reload();
+				Assert.Equal(new[] { "Lid" }, DFKWrapper.GetDesignMixins("Crate").ToArray());
+				Assert.Equal("crate.ico", crate.Annotations["%%Icon"].Content);
+			}
+		}
+
+		[Fact]
+		public void SaveIntoAFileThatNoLongerParsesIsRefusedAndLeavesIt()
+		{
+			using (EngineSession session = new EngineSession("good.iks", "Design Good\r\n  Rule a As Number = 1\r\nEnd Design\r\n"))
+			{
+				session.AddLibrary();
+				Design good = session.Api.GetDesign("Good");
+				good.CompileRule(new Source("Rule a As Number = 2"));
+				string file = Path.Combine(session.Folder, "good.iks");
+				File.AppendAllText(file, "\r\nDesign Other\r\n  Rule b As Number = = 3\r\nEnd Design\r\n");
+				string text = File.ReadAllText(file);
+				KernelException error = Assert.Throws<KernelException>(() => good.Save());
+				Assert.Contains("(line 7)", error.Message);
+				Assert.Equal(text, File.ReadAllText(file));
+			}
+		}
+
+		[Fact]
 		public void DesignAddedToALibraryTakesRulesAndMakesChildren()
 		{
 			using (EngineSession session = EngineSession.WithBoxModel(Boxes))

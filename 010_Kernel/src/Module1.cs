@@ -96,7 +96,6 @@ internal static unsafe partial class Module1
 	[DllImport("dfk")] public static extern uint* dfk_desParameters(iDesign* d);
 	[DllImport("dfk")] public static extern int dfk_desPartCount(iDesign* d);
 	[DllImport("dfk")] public static extern void dfk_desPrintSelf(iDesign* d);
-	[DllImport("dfk")] public static extern int dfk_desSetKinds(iDesign* d, uint* kinds);
 	[DllImport("dfk")] public static extern int dfk_desSetLibrary(iDesign* d, char* libName);
 	[DllImport("dfk")] public static extern void dfk_desSetLoadPath(iDesign* d, char* path);
 	[DllImport("dfk")] public static extern uint dfk_desSetSuperior(iDesign* d, uint superior);
@@ -224,14 +223,12 @@ internal static unsafe partial class Module1
 	[DllImport("dfk")] public static extern bool dfk_isCanonicalRef(uint* refchain);
 	[DllImport("dfk")] public static extern int dfk_convertToRefChain(char* refString, uint** refChain_out);
 	[DllImport("dfk")] public static extern int dfk_stringArrayToTlist(char** strings, uint** tlist_out);
-	[DllImport("dfk")] public static extern uint* dfk_tlistAdd(uint* plist, uint item);
 	[DllImport("dfk")] public static extern uint* dfk_tlistAddFree(uint* plist, uint item);
 	[DllImport("dfk")] public static extern uint* dfk_tlistAppend(uint* list1, uint* list2);
 	[DllImport("dfk")] public static extern uint* dfk_tlistButlast(uint* plist);
 	[DllImport("dfk")] public static extern int dfk_tlistEqual(uint* set1, uint* set2);
 	[DllImport("dfk")] public static extern int dfk_tlistEql(uint* set1, uint* set2);
 	[DllImport("dfk")] public static extern uint dfk_tlistLast(uint* plist);
-	[DllImport("dfk")] public static extern uint* dfk_tlistCreate();
 	[DllImport("dfk")] public static extern uint* dfk_tlistCopy(uint* plist);
 	[DllImport("dfk")] public static extern void dfk_tlistCopyTo(uint* from, uint* to);
 	[DllImport("dfk")] public static extern int dfk_tlistLength(uint* plist);

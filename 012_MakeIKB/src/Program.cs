@@ -299,8 +299,8 @@ namespace MakeIKB
                             // is treated as a directory and wrapped in a temporary text library.
                             if (DFKWrapper.AllLibraries.Contains(library))
                             {
-                                // the search path and the name lists take the library's name, as for a directory's temporary library.
-                                libraryPath = library;
+                                // get the libraryLocation.
+                                libraryPath = DFKWrapper.LibraryLocation(library);
                             }
                             else
                             {

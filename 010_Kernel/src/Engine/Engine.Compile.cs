@@ -445,6 +445,7 @@ namespace Autodesk.Intent.Kernel
         /// <summary>
         /// Writes a declaration's text to a file with the header, in place of the declaration of
         /// that name or after the others; null text removes it, and a file left empty is deleted.
+        /// A file that doesn't parse is left as it is.
         /// </summary>
         public static int Store(string path, uint objType, uint name, string text)
         {
@@ -454,9 +455,9 @@ namespace Autodesk.Intent.Kernel
                 bool replaced = false, others = false;
                 if (File.Exists(path))
                 {
-                    Exception lastError = LastError;
                     XmlElement root = Parse(File.ReadAllText(path));
-                    LastError = lastError;
+                    if (root == null)
+                        return EngineError.CompileError;
                     foreach (XmlElement element in Elements(root))
                     {
                         if (Token(element.GetAttribute("name")) == name && element.Name == (objType == DesignType ? "Design" : "Function"))

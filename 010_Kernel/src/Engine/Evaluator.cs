@@ -816,8 +816,9 @@ namespace Autodesk.Intent.Kernel
 
         /// <summary>
         /// The rule in force for a parameter that the parent's child rule gives the part: that child
-        /// rule under the parameter's name, with the flags, type, design and annotations of the part's
-        /// own rule (own, which FindPartRule gives) and the Parent flag; null when the part's own rule is in force.
+        /// rule under the parameter's name, with the flags, type and annotations of the part's own rule
+        /// (own, which FindPartRule gives) and the Parent flag, owned by the parent part's design, which
+        /// gives its formula; null when the part's own rule is in force.
         /// </summary>
         internal static EngineRule GivenRule(EnginePart part, uint name, EngineRule own)
         {
@@ -831,7 +832,7 @@ namespace Autodesk.Intent.Kernel
                                                              Source = child.Source };
             given.Flags = new List<string>(own != null ? own.Flags : new List<string>()) { "Parent" };
             given.TypeName = own != null ? own.TypeName : "Any";
-            given.Design = own != null ? own.Design : child.Design;
+            given.Design = part.Parent.Design;
             given.Annotations = own != null ? own.Annotations : child.Annotations;
             return given;
         }

@@ -378,6 +378,19 @@ internal static unsafe partial class Module1
         return design.Source.Replace(design.Header, header);
     }
 
+    /// <summary>The kinds become the design's mixins: its Design line names them, and the design is compiled from that source.</summary>
+    public static int dfk_desSetKinds(iDesign* d, uint* kinds)
+    {
+        EngineDesign design = Design(d);
+        List<string> names = new TokenIDList(kinds).ConvertAll(t => t.AsString);
+        // The mixins run from the colon after the name to the line's end or comment, over continued lines.
+        string header = Regex.Replace(design.Header,
+                                      @"(\bDesign\s+" + Regex.Escape(design.Name) + @")(?![\w%])[ \t]*(?::(?:[^\r\n']*_[ \t]*\r?\n)*[^\r\n']*?)?(?=[ \t]*(?:'|\r|\n|$))",
+                                      "${1}" + (names.Count != 0 ? " : " + string.Join(" ", names.ToArray()).Replace("$", "$$") : string.Empty),
+                                      RegexOptions.IgnoreCase);
+        return Engine.RecordDesigns(Engine.DesignSources(), Engine.CompileSource(design.Source.Replace(design.Header, header), null, null));
+    }
+
     /// <summary>Saves a copy of the design under a new name in the design's library.</summary>
     public static int dfk_desSaveAs(uint desName, uint newName)
     {

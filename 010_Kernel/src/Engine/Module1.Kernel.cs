@@ -33,6 +33,20 @@ internal static unsafe partial class Module1
             Marshal.FreeHGlobal((IntPtr)ptr);
     }
 
+    /// <summary>An empty token list.</summary>
+    public static uint* dfk_tlistCreate()
+    {
+        return Handles.Tokens(new TokenID[0]);
+    }
+
+    /// <summary>A new token list: the list with the item after its tokens. The list given stays.</summary>
+    public static uint* dfk_tlistAdd(uint* plist, uint item)
+    {
+        TokenIDList tokens = new TokenIDList(plist);
+        tokens.Add(new TokenID((int)item));
+        return Handles.Tokens(tokens);
+    }
+
     public static char* dfk_strdup(char* str)
     {
         return str == null ? null : Handles.String(new string(str));
@@ -220,11 +234,20 @@ internal static unsafe partial class Module1
         return library != null ? 0 : EngineError.NoSuchLibrary;
     }
 
+    /// <summary>The library of the name, or the one defined at the location (its folder) given in its place.</summary>
+    private static int LibraryAt(char* libName, out EngineLibrary library)
+    {
+        string location = Str(libName);
+        library = Engine.FindLibrary(location) ?? (string.IsNullOrEmpty(location) ? null : Engine.Libraries.Find(l => string.Equals(
+            l.Location.TrimEnd('/', '\\'), Path.GetFullPath(location).TrimEnd('/', '\\'), StringComparison.OrdinalIgnoreCase)));
+        return library != null ? 0 : EngineError.NoSuchLibrary;
+    }
+
     /// <summary>Adds a library to the search path, before the standard libraries.</summary>
     public static int dfk_addLibraryToPath(char* libName)
     {
         EngineLibrary library;
-        int result = Library(libName, out library);
+        int result = LibraryAt(libName, out library);
         if (result == 0 && !Engine.SearchPath.Contains(library))
         {
             int standard = Engine.SearchPath.FindIndex(l => Engine.StandardLibraries.Contains(l));
@@ -322,7 +345,7 @@ internal static unsafe partial class Module1
     private static int LibraryNames(char* libName, uint objType, char*** names_out, bool loadedOnly)
     {
         EngineLibrary library;
-        int result = Library(libName, out library);
+        int result = LibraryAt(libName, out library);
         *names_out = result == 0 ? Handles.Strings(Engine.LibraryNames(library, objType, loadedOnly)) : null;
         return result;
     }
