@@ -311,6 +311,11 @@ namespace Intent.Tests
 				error = Assert.Throws<ParserException>(() => bad.GetAllRules());
 				Assert.Equal(5, error.LineNumber);
 				Assert.Contains("Rule b As Number = = 2", bad.Source.Text);
+
+				// Its text is the whole file, so the design editor's save repairs the file.
+				bad.Save(new Source(bad.Source.Text.Replace("= = 2", "= 2")));
+				Assert.True(session.Api.GetDesign("Bad").IsValid);
+				Assert.DoesNotContain("= = 2", File.ReadAllText(Path.Combine(session.Folder, "bad.iks")));
 			}
 		}
 

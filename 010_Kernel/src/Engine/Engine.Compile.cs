@@ -445,7 +445,8 @@ namespace Autodesk.Intent.Kernel
         /// <summary>
         /// Writes a declaration's text to a file with the header, in place of the declaration of
         /// that name or after the others; null text removes it, and a file left empty is deleted.
-        /// A file that doesn't parse is left as it is.
+        /// A file that no longer parses since the declaration was compiled from it is left as it
+        /// is; the text of one that never compiled is the whole file (StoredText), which it replaces.
         /// </summary>
         public static int Store(string path, uint objType, uint name, string text)
         {
@@ -455,9 +456,11 @@ namespace Autodesk.Intent.Kernel
                 bool replaced = false, others = false;
                 if (File.Exists(path))
                 {
+                    Exception lastError = LastError;
                     XmlElement root = Parse(File.ReadAllText(path));
-                    if (root == null)
+                    if (root == null && (objType == DesignType ? Designs.ContainsKey(name) : Functions.ContainsKey(name)))
                         return EngineError.CompileError;
+                    LastError = lastError;
                     foreach (XmlElement element in Elements(root))
                     {
                         if (Token(element.GetAttribute("name")) == name && element.Name == (objType == DesignType ? "Design" : "Function"))

@@ -382,7 +382,8 @@ internal static unsafe partial class Module1
     public static int dfk_desSetKinds(iDesign* d, uint* kinds)
     {
         EngineDesign design = Design(d);
-        List<string> names = new TokenIDList(kinds).ConvertAll(t => t.AsString);
+        // A design's name as the design spells it; the token's string is the first spelling seen.
+        List<string> names = new TokenIDList(kinds).ConvertAll(t => Engine.Designs.ContainsKey(Engine.Token(t.AsString)) ? Engine.Designs[Engine.Token(t.AsString)].Name : t.AsString);
         // The mixins run from the colon after the name to the line's end or comment, over continued lines.
         string header = Regex.Replace(design.Header,
                                       @"(\bDesign\s+" + Regex.Escape(design.Name) + @")(?![\w%])[ \t]*(?::(?:[^\r\n']*_[ \t]*\r?\n)*[^\r\n']*?)?(?=[ \t]*(?:'|\r|\n|$))",
