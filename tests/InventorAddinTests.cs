@@ -41,7 +41,8 @@ namespace Intent.Tests
 		{
 			Directory.CreateDirectory(workspace);
 			File.WriteAllText(Path.Combine(workspace, "Bracket.ipt"), "<Document LengthUnits='mm'><WorkPlane Name='Mid' Origin='0 0 1' XAxis='1 0 0' YAxis='0 1 0' /></Document>");
-			File.WriteAllText(Path.Combine(workspace, "Frame.iam"), "<Document><Occurrence File='Bracket.ipt' /></Document>");
+			// The component is named as the part that placing the adopted components design makes, which stands for it.
+			File.WriteAllText(Path.Combine(workspace, "Frame.iam"), "<Document><Occurrence File='Bracket.ipt' Name='" + Name + "AdoptedComponents1' /></Document>");
 			IntentSession.DeInitialize();
 			IntentAPI.Release();
 		}
@@ -104,10 +105,10 @@ namespace Intent.Tests
 		}
 
 		[Fact]
-		public void EachCommandRunsFromItsButton_AndTheHostsUndoUndoesThePlacedPart()
+		public void EachCommandRunsFromItsButton_ThePlacedPartsComponentIsHighlighted_AndTheHostsUndoUndoesThePlacedPart()
 		{
 			Start();
-			OpenFrame();
+			AssemblyDocument frame = OpenFrame();
 			Part root = IntentAPI.Instance.ActiveRoot;
 			Assert.Equal(Name + "Root", root.Design.Name);
 			bool about = false, editor = false, help = false, messages = false;
@@ -130,6 +131,8 @@ namespace Intent.Tests
 			Part placed = IntentModelBrowser.SelectedPart;
 			Assert.Equal(Name + "AdoptedComponents", placed.Design.Name);
 			Assert.Single(root.GetChildren());
+			StandInHighlightSet highlighted = (StandInHighlightSet)((StandInDocument)frame).HighlightSets.Single();
+			Assert.Equal(new object[] { frame.ComponentDefinition.Occurrences[1], app.ActiveColorScheme.HighlightColor }, new[] { highlighted.Cast<object>().Single(), highlighted.Color });
 
 			Step(app, "Intent:PromoteToDesign", f =>
 			{

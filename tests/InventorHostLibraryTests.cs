@@ -29,7 +29,9 @@ namespace Intent.Tests
 			Directory.CreateDirectory(Path.Combine(workspace, "Design Files"));
 			File.WriteAllText(Path.Combine(workspace, "Bolt.ipt"), "<Document LengthUnits='mm' />");
 			File.WriteAllText(Path.Combine(workspace, "Plate.ipt"), "<Document LengthUnits='mm' />");
-			File.WriteAllText(Path.Combine(workspace, "Frame.iam"), "<Document LengthUnits='mm'><Occurrence File='Bolt.ipt' /><Occurrence File='Plate.ipt' /></Document>");
+			File.WriteAllText(Path.Combine(workspace, "Frame.iam"), "<Document LengthUnits='mm'><Occurrence File='Bolt.ipt' /><Occurrence File='Plate.ipt' />" +
+				"<Sketch Name='Holes'><Point Position='1 2' /><Point Position='3 2' /></Sketch></Document>");
+			File.WriteAllText(Path.Combine(workspace, "Frame.idw"), "<Document><Sheet Name='Sheet:1' /></Document>");
 			IntentSession.DeInitialize();
 			IntentAPI.Release();
 		}
@@ -42,12 +44,13 @@ namespace Intent.Tests
 		}
 
 		[Fact]
-		public void ARulesHostFunctionsGiveTheHostsValuesSetItsPropertyAndMakeItsConstraint_ABadArgumentIsAnEvaluationError()
+		public void ARulesHostFunctionsGiveTheHostsValuesSetItsPropertyAndMakeItsConstraintFeaturesAndViews_ABadArgumentIsAnEvaluationError()
 		{
 			string name = new DirectoryInfo(workspace).Name;
 			File.WriteAllText(Path.Combine(workspace, "Design Files", name + "Root.iks"),
 				"'! Intent Language(tm) 3.0\r\nDesign " + name + "Root : BasePart\r\n" +
 				"  Child Bolt_1 As :BasePart\r\n  End Child\r\n  Child Plate_1 As :BasePart\r\n  End Child\r\n" +
+				"  Child Sheet_1 As :BasePart\r\n  End Child\r\n  Child Sheet_2 As :BasePart\r\n  End Child\r\n  Child Cuts As :" + name + "Cuts\r\n  End Child\r\n" +
 				"  Rule assemblyName As String = iv_TopLevelAssemblyName()\r\n" +
 				"  Rule id As String = iv_guid()\r\n" +
 				"  Rule major As Integer = iv_InventorMajorVersion()\r\n" +
@@ -55,6 +58,14 @@ namespace Intent.Tests
 				"  Rule titled? As Boolean = iv_setSummaryProperty(Me, \"Title\", assemblyName & \" in \" & locale)\r\n" +
 				"  Rule mate As String = iv_ensureMateConstraintExists(Bolt_1, \"XY Plane\", Plate_1, \"XZ Plane\", 5)\r\n" +
 				"  Rule badMate As String = iv_ensureMateConstraintExists(Bolt_1, \"XY Plane\", 3, \"XZ Plane\", 5)\r\n" +
+				"End Design\r\n" +
+				"Design " + name + "Cuts : BasePart\r\n" +
+				"  Rule hole As String = iv_ensureAssemblyHoleFeatureExists(Root, \"Holes\", 2, 10)\r\n" +
+				"  Rule cut As String = iv_ensureAssemblyExtrudeFeatureExists(Root, \"Holes\", 4)\r\n" +
+				"  Rule badHole As String = iv_ensureAssemblyHoleFeatureExists(Root, \"Slots\", 2, 10)\r\n" +
+				"  Rule view As String = iv_createBaseView(Root.Sheet_1, Root, 150, 100, 0.5)\r\n" +
+				"  Rule flatView As String = iv_createFlatPatternView(Root.Sheet_1, Root.Plate_1, 300, 100, 1)\r\n" +
+				"  Rule badView As String = iv_createBaseView(Root.Sheet_2, Root, 150, 100, 0.5)\r\n" +
 				"End Design\r\n");
 			File.WriteAllText(Path.Combine(workspace, Autodesk.Intent.IntentInventor.Addin.IvProjectSettings.ConfigurationFileName),
 				"<AutodeskIntent><DesignsPath>Design Files</DesignsPath><Units><LinearUnits>kMillimeterLengthUnits</LinearUnits><AngularUnits>kDegreeAngleUnits</AngularUnits></Units><Dependents /></AutodeskIntent>");
@@ -62,6 +73,7 @@ namespace Intent.Tests
 			app = new StandInApplication { Workspace = workspace };
 			app.LoadAddIn(new StandardAddInServer());
 			AssemblyDocument frame = (AssemblyDocument)app.Documents.Open(Path.Combine(workspace, "Frame.iam"), true);
+			DrawingDocument drawing = (DrawingDocument)app.Documents.Open(Path.Combine(workspace, "Frame.idw"), false);
 			Part root = IntentAPI.Instance.ActiveRoot;
 
 			Assert.Equal("Frame", root.GetRuleValue("assemblyName").ToString());
@@ -81,6 +93,26 @@ namespace Intent.Tests
 			IntentException error = Assert.ThrowsAny<IntentException>(() => root.GetRuleValue("badMate"));
 			Assert.Contains("Managed exception in function 'iv_ensureMateConstraintExists': Entity2: there is no component 3.", error.Message);
 			Assert.Single(frame.ComponentDefinition.Constraints.Cast<AssemblyConstraint>());
+
+			// The features and views are made by a part of their own: what a part makes is what it stands for.
+			Part cuts = root.GetChildren().Single(c => c.RefChain.Last == "Cuts");
+			string[] handles = new[] { "hole", "cut", "view", "flatView" }.Select(rule => cuts.GetRuleValue(rule).ToString()).ToArray();
+			StandInFeature[] features = frame.ComponentDefinition.Features.Cast<StandInFeature>().ToArray();
+			StandInDrawingView[] views = drawing.ActiveSheet.DrawingViews.Cast<StandInDrawingView>().ToArray();
+			Assert.Equal(features.Concat<object>(views), handles.Select(h => hostlib::ivhostlib.LibraryGlobals.GetObjectFromHandler(h)));
+			Assert.Equal(new[] { 1.0, 3.0 }, features[0].HoleCenterPoints.Cast<Point2d>().Select(c => c.X));
+			Assert.Equal(new[] { 0.2, 1.0, 0.4 }, new[] { features[0].HoleDiameter, features[0].Distance, features[1].Distance }.Select(d => Math.Round((double)d.Value, 9)));
+			Assert.Equal(new object[] { "Holes", PartFeatureOperationEnum.kCutOperation }, new object[] { features[1].Sketch.Name, features[1].Operation });
+			Assert.Equal(new object[] { frame, 15.0, 10.0, 0.5, false }, new object[] { views[0].Model, views[0].Center.X, views[0].Center.Y, views[0].Scale, views[0].FlatPattern });
+			Assert.Equal(new object[] { "Plate.ipt", 30.0, 1.0, true }, new object[] { ((Document)views[1].Model).DisplayName, views[1].Center.X, views[1].Scale, views[1].FlatPattern });
+			Assert.Contains("Managed exception in function 'iv_ensureAssemblyHoleFeatureExists': There is no sketch \"Slots\" in Frame.iam.",
+				Assert.ThrowsAny<IntentException>(() => cuts.GetRuleValue("badHole")).Message);
+			Assert.Contains("Managed exception in function 'iv_createBaseView': The part %%project.Root.Sheet_2 stands for nothing in the top-level assembly or an open drawing.",
+				Assert.ThrowsAny<IntentException>(() => cuts.GetRuleValue("badView")).Message);
+			foreach (string made in handles)
+				InventorHost.Program.Run(app, "Undo");
+			Assert.Empty(frame.ComponentDefinition.Features);
+			Assert.Empty(drawing.ActiveSheet.DrawingViews);
 
 			bool wizard = false;
 			using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 })

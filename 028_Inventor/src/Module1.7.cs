@@ -132,27 +132,17 @@ internal unsafe partial class Module1
 	#region The host objects of parts
 
 	/// <summary>
-	/// The handle of the host object that a part stands for: the top-level assembly for the part that
-	/// its document is registered for (the model's Root when none is), else the object of the
-	/// assembly whose Intent name is the part's ref chain, from the top or from the assembly's part.
+	/// The handle of the host object that a part stands for (iv_findHostObject).
 	/// </summary>
 	internal static string getHandleFromPart(void* part, void* p, ArgList* args, Value* rv, void* reserved)
 	{
-		Inventor.AssemblyDocument tla = LibraryGlobals.g_TopLevelAssemblyDocument;
 		string refChain = null;
 		lowapi.refForPart(part, ref refChain);
-		if (tla == null || refChain == null)
+		if (LibraryGlobals.g_TopLevelAssemblyDocument == null || refChain == null)
 			iv_raiseError("There is no top-level assembly for the part " + refChain + ".");
-		string tlaRefChain = CEIAddin.GetTopLevelDocRefChain((Inventor.Document)tla) ?? TokenIDList.ProjectRootRef.AsString;
-
-		object found = null;
-		if (string.Equals(refChain, tlaRefChain, StringComparison.OrdinalIgnoreCase))
-			found = tla;
-		else if (!iv_findByIntentRefChain((Inventor.Document)tla, refChain, ref found)
-			&& refChain.StartsWith(tlaRefChain + ".", StringComparison.OrdinalIgnoreCase))
-			iv_findByIntentRefChain((Inventor.Document)tla, refChain.Substring(tlaRefChain.Length + 1), ref found);
+		object found = iv_findHostObject(refChain);
 		if (found == null)
-			iv_raiseError("The part " + refChain + " stands for nothing in the top-level assembly.");
+			iv_raiseError("The part " + refChain + " stands for nothing in the top-level assembly or an open drawing.");
 
 		IvHandleBase handle = IvHandleBase.GetHandle(found);
 		if (handle == null)
@@ -163,9 +153,36 @@ internal unsafe partial class Module1
 	}
 
 	/// <summary>
+	/// The host object that a ref chain stands for: the top-level assembly for the chain that its
+	/// document is registered for (the model's Root when none is), else the object of the assembly,
+	/// or of an open drawing, whose Intent name is the chain, from the top or from the assembly's
+	/// part; null when there is none.
+	/// </summary>
+	internal static object iv_findHostObject(string refChain)
+	{
+		Inventor.AssemblyDocument tla = LibraryGlobals.g_TopLevelAssemblyDocument;
+		if (tla == null)
+			return null;
+		string tlaRefChain = CEIAddin.GetTopLevelDocRefChain((Inventor.Document)tla) ?? TokenIDList.ProjectRootRef.AsString;
+		if (string.Equals(refChain, tlaRefChain, StringComparison.OrdinalIgnoreCase))
+			return tla;
+		string inTla = refChain.StartsWith(tlaRefChain + ".", StringComparison.OrdinalIgnoreCase) ? refChain.Substring(tlaRefChain.Length + 1) : null;
+		object found = null;
+		List<Inventor.Document> docs = new List<Inventor.Document> { (Inventor.Document)tla };
+		foreach (Inventor.Document doc in ThisApplication.Documents)
+			if (doc is DrawingDocument)
+				docs.Add(doc);
+		foreach (Inventor.Document doc in docs)
+			if (iv_findByIntentRefChain(doc, refChain, ref found) || inTla != null && iv_findByIntentRefChain(doc, inTla, ref found))
+				return found;
+		return null;
+	}
+
+	/// <summary>
 	/// The object of a document whose Intent ref chain is the one given: the object that carries it
 	/// as its Intent name (the chain it was made for or adopted as), else an occurrence of the
-	/// assembly that no Intent name marks, whose chain is its path (Bolt:1 is Bolt_1).
+	/// assembly, or a sheet of the drawing, that no Intent name marks, whose chain is its path or name
+	/// (Bolt:1 is Bolt_1, Sheet:1 is Sheet_1).
 	/// </summary>
 	internal static bool iv_findByIntentRefChain(Inventor.Document doc, string refChain, ref object obj)
 	{
@@ -177,6 +194,11 @@ internal unsafe partial class Module1
 				if (Intent.Adoption.Internal.AdoptUtil.GetRCFromAttset(occ) == null
 					&& string.Equals(Intent.Adoption.Internal.AdoptUtil.GetPartPath(occ).ToString(), refChain, StringComparison.OrdinalIgnoreCase))
 					obj = occ;
+		if (obj == null && doc is DrawingDocument)
+			foreach (Sheet sheet in ((DrawingDocument)doc).Sheets)
+				if (Intent.Adoption.Internal.AdoptUtil.GetEntityAttribute(sheet, "IntentName") == null
+					&& string.Equals(Autodesk.Intent.IntentAPI.Instance.Utilities.CoerceName(sheet.Name), refChain, StringComparison.OrdinalIgnoreCase))
+					obj = sheet;
 		return obj != null;
 	}
 
@@ -427,9 +449,9 @@ internal unsafe partial class Module1
 	}
 
 	/// <summary>
-	/// Makes a drawing view, a base view or a flat pattern view: its arguments are the sheet's part,
-	/// the part of the model it shows, the position (x, y) on the sheet and the scale. The result is
-	/// its handle.
+	/// Makes a drawing view, a base view or a flat pattern view, in a transaction of its drawing: its
+	/// arguments are the sheet's part, the part of the model it shows, the position (x, y) on the
+	/// sheet and the scale. The result is its handle.
 	/// </summary>
 	static void iv_createView(bool flat, void* p, ArgList* args, Value* rv, void* reserved)
 	{
@@ -441,9 +463,13 @@ internal unsafe partial class Module1
 		NameValueMap options = ThisApplication.TransientObjects.CreateNameValueMap();
 		if (flat)
 			options.Add("SheetMetalFoldedModel", false);
-		DrawingView view = sheet.DrawingViews.AddBaseView(model, TransientPoint2d(x, y), scale, ViewOrientationTypeEnum.kFrontViewOrientation,
-			DrawingViewStyleEnum.kHiddenLineDrawingViewStyle, "", null, options);
-		iv_copyString(rv, new IvxDrawingViewHandle(view, flat, TidlForPart(p), IvxObjectType.ivDrawingView, new TokenID(0)).Handle);
+		using (LocalTransaction transaction = new LocalTransaction((Inventor.Document)sheet.Parent, "Make view"))
+		{
+			DrawingView view = sheet.DrawingViews.AddBaseView(model, TransientPoint2d(x, y), scale, ViewOrientationTypeEnum.kFrontViewOrientation,
+				DrawingViewStyleEnum.kHiddenLineDrawingViewStyle, "", null, options);
+			iv_copyString(rv, new IvxDrawingViewHandle(view, flat, TidlForPart(p), IvxObjectType.ivDrawingView, new TokenID(0)).Handle);
+			transaction.EOT();
+		}
 	}
 
 	internal static void InternalSketch_DereferenceText(TextBoxes objColl, int startIndex)

@@ -1,5 +1,5 @@
 // Stand-in for the CAD host (see Host.cs): the part of its API that the callers name but that the
-// in-memory host does not model (drawings and their annotations, B-rep geometry, constraints other
+// in-memory host does not model (the annotations of drawings, B-rep geometry, constraints other
 // than mates, patterns, iMates, representations, sheet metal, options, the change manager). Declared
 // only.
 using System.Collections;

@@ -43,8 +43,8 @@ namespace Inventor
 	}
 
 	/// <summary>
-	/// What parts and assemblies both have: parameters and work features, read from the document's
-	/// file. Sketches, features, bodies and iMates are not modelled: they read as empty or null.
+	/// What parts and assemblies both have: parameters, work features and sketches, read from the
+	/// document's file, and features. Bodies and iMates are not modelled: they read as empty or null.
 	/// </summary>
 	public abstract class StandInDefinition : ComponentDefinition
 	{
@@ -57,6 +57,8 @@ namespace Inventor
 			WorkPlanes = new StandInWorkPlanes();
 			WorkAxes = new StandInWorkAxes();
 			WorkPoints = new StandInWorkPoints();
+			Sketches = new StandInSketches();
+			Features = new StandInFeatures(this);
 			// The origin work features, in their fixed order, with the definition types that mark them fixed.
 			AddWorkFeature("WorkPoint", "Center Point", 12806, "0 0 0", null, null);
 			AddWorkFeature("WorkAxis", "X Axis", 12551, "0 0 0", "1 0 0", null);
@@ -73,8 +75,8 @@ namespace Inventor
 		public WorkAxes WorkAxes { get; private set; }
 		public WorkPoints WorkPoints { get; private set; }
 		public iMateDefinitions iMateDefinitions { get { return new StandInEmpty(); } }
-		public PlanarSketches Sketches { get { return new StandInEmpty(); } }
-		public Features Features { get { return null; } }
+		public PlanarSketches Sketches { get; private set; }
+		public Features Features { get; private set; }
 
 		internal void Read(XElement root)
 		{
@@ -86,6 +88,8 @@ namespace Inventor
 		{
 			if (kind == "Parameter")
 				((StandInParameters)Parameters).Add(new StandInParameter(Doc, (string)element.Attribute("Name"), (string)element.Attribute("Expression")));
+			else if (kind == "Sketch")
+				((StandInSketches)Sketches).Add(new StandInSketch(this, element));
 			else if (kind.StartsWith("Work"))
 				AddWorkFeature(kind, (string)element.Attribute("Name"), 0, (string)element.Attribute("Origin") ?? "0 0 0",
 					(string)element.Attribute("XAxis") ?? "1 0 0", (string)element.Attribute("YAxis") ?? "0 1 0");
@@ -105,12 +109,12 @@ namespace Inventor
 			list.Add(feature);
 		}
 
-		private static StandInGeometry Vector(string text)
+		internal static StandInGeometry Vector(string text)
 		{
 			if (text == null)
 				return null;
 			double[] xyz = text.Split((char[])null, StringSplitOptions.RemoveEmptyEntries).Select(s => double.Parse(s, CultureInfo.InvariantCulture)).ToArray();
-			return new StandInGeometry(xyz[0], xyz[1], xyz[2]);
+			return new StandInGeometry(xyz[0], xyz[1], xyz.Length > 2 ? xyz[2] : 0);
 		}
 	}
 

@@ -6,9 +6,11 @@
 //     <WorkPlane Name="Mid" Origin="0 0 1" XAxis="1 0 0" YAxis="0 1 0" />   also WorkAxis, WorkPoint
 //     <Constraint Kind="Mate" Name="Mate:1" One="Bolt:1/XY Plane" Two="Mid" Offset="5 mm" />
 //                                    (assembly, after the occurrences) see Constraints.cs
+//     <Sketch Name="Holes"><Point Position="1 2" /></Sketch>   a planar sketch's points, see Features.cs
+//     <Sheet Name="Sheet:1" />                            (drawing) a sheet, see Drawings.cs
 //   </Document>
 // The extension gives the kind: .ipt part, .iam assembly, .idw or .dwg drawing. Parts and
-// assemblies start with the origin work planes, axes and point.
+// assemblies start with the origin work planes, axes and point; a drawing with its first sheet.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -86,6 +88,22 @@ namespace Inventor
 	public class StandInViews : StandInList<View>, Views { }
 
 	public class StandInView : View { }
+
+	/// <summary>Objects that a document's views show highlighted in one colour, until the set is deleted.</summary>
+	public class StandInHighlightSet : StandInList<object>, HighlightSet
+	{
+		private readonly List<HighlightSet> owner;
+
+		internal StandInHighlightSet(List<HighlightSet> owner)
+		{
+			this.owner = owner;
+			owner.Add(this);
+		}
+
+		public Color Color { get; set; }
+		public void AddItem(object Item) { Items.Add(Item); }
+		public void Delete() { owner.Remove(this); }
+	}
 
 	public delegate void DocumentEventsSink_OnChangeEventHandler(CommandTypesEnum ReasonsForChange, EventTimingEnum BeforeOrAfter, NameValueMap Context, out HandlingCodeEnum HandlingCode);
 	public delegate void DocumentEventsSink_OnCloseEventHandler(EventTimingEnum BeforeOrAfter, NameValueMap Context, out HandlingCodeEnum HandlingCode);
@@ -216,19 +234,16 @@ namespace Inventor
 				throw new ArgumentException("Not a document file: " + fullFileName);
 			if (!File.Exists(fullFileName))
 				throw new FileNotFoundException("No such document file", fullFileName);
-			if (new FileInfo(fullFileName).Length > 0)
-			{
-				XElement root = XElement.Load(fullFileName);
-				doc.UnitsOfMeasure = new StandInUnitsOfMeasure((string)root.Attribute("LengthUnits"));
-				doc.Read(root);
-			}
+			XElement root = new FileInfo(fullFileName).Length > 0 ? XElement.Load(fullFileName) : new XElement("Document");
+			doc.UnitsOfMeasure = new StandInUnitsOfMeasure((string)root.Attribute("LengthUnits"));
+			doc.Read(root);
 			return doc;
 		}
 
 		/// <summary>The definition of a part or an assembly, which holds what its file describes.</summary>
 		internal StandInDefinition Definition;
 
-		private void Read(XElement root)
+		protected virtual void Read(XElement root)
 		{
 			if (Definition != null)
 				Definition.Read(root);
@@ -249,7 +264,10 @@ namespace Inventor
 		public AttributeManager AttributeManager { get { return this; } }
 		public DocumentEvents DocumentEvents { get { return this; } }
 		public ReferenceKeyManager ReferenceKeyManager { get { return null; } }
-		public HighlightSet CreateHighlightSet() { return null; }
+		/// <summary>The highlight sets of the document that are not deleted: what its views show highlighted.</summary>
+		public readonly List<HighlightSet> HighlightSets = new List<HighlightSet>();
+
+		public HighlightSet CreateHighlightSet() { return new StandInHighlightSet(HighlightSets); }
 
 		public event DocumentEventsSink_OnChangeEventHandler OnChange;
 		public event DocumentEventsSink_OnCloseEventHandler OnClose;
@@ -339,16 +357,24 @@ namespace Inventor
 		}
 	}
 
-	/// <summary>A drawing document; its sheets, views and annotations are not modelled, nor read from its file.</summary>
+	/// <summary>A drawing document: its sheets, read from its file (see Drawings.cs), and their views; annotations, parts lists and styles are not modelled.</summary>
 	public class StandInDrawingDocument : StandInDocument, DrawingDocument
 	{
-		public StandInDrawingDocument(StandInApplication app, string fullFileName) : base(app, fullFileName) { }
+		public StandInDrawingDocument(StandInApplication app, string fullFileName) : base(app, fullFileName)
+		{
+			Sheets = new StandInSheets();
+		}
 
 		public override DocumentTypeEnum DocumentType { get { return DocumentTypeEnum.kDrawingDocumentObject; } }
 		protected override string Environment { get { return "DLxDrawingEnvironment"; } }
-		public Sheet ActiveSheet { get { return null; } }
+		public Sheet ActiveSheet { get { return Sheets.Count > 0 ? Sheets[1] : null; } }
 		public DrawingBOMs DrawingBOMs { get { return null; } }
-		public Sheets Sheets { get { return null; } }
+		public Sheets Sheets { get; private set; }
+
+		protected override void Read(XElement root)
+		{
+			StandInSheet.Read(this, root);
+		}
 		public DrawingStylesManager StylesManager { get { return null; } }
 	}
 }

@@ -167,7 +167,7 @@ namespace Inventor
 		public object ActiveEditObject { get { return ActiveDocument; } }
 
 		public void CreateFileDialog(out FileDialog FileDialog) { FileDialog = null; }
-		public ColorScheme ActiveColorScheme { get { return null; } }
+		public ColorScheme ActiveColorScheme { get; } = new StandInColorScheme();
 		public ApplicationAddIns ApplicationAddIns { get { return null; } }
 		public AssemblyOptions AssemblyOptions { get { return null; } }
 		public ChangeManager ChangeManager { get { return null; } }
@@ -180,6 +180,22 @@ namespace Inventor
 		public TransientBRep TransientBRep { get { return null; } }
 	}
 
+	/// <summary>The host's colour scheme: its highlight colours of models and of drawings.</summary>
+	public class StandInColorScheme : ColorScheme
+	{
+		public Color HighlightColor { get; } = new StandInColor(255, 255, 0);
+		public Color HighlightColor2D { get; } = new StandInColor(255, 0, 0);
+	}
+
+	public class StandInColor : Color
+	{
+		public StandInColor(byte red, byte green, byte blue) { Red = red; Green = green; Blue = blue; }
+
+		public byte Red { get; private set; }
+		public byte Green { get; private set; }
+		public byte Blue { get; private set; }
+	}
+
 	/// <summary>The host's collections: 1-based, enumerated over a copy so that items may be deleted meanwhile.</summary>
 	public class StandInList<T> : IEnumerable
 	{
@@ -189,6 +205,31 @@ namespace Inventor
 		public T this[int Index] { get { return Items[Index - 1]; } }
 		public IEnumerator GetEnumerator() { return Items.ToArray().GetEnumerator(); }
 		internal T Add(T item) { Items.Add(item); return item; }
+
+		/// <summary>Adds a new item of the document, which an abort or Undo takes away again with its attribute sets.</summary>
+		internal T AddUndoable(StandInDocument doc, T item, AttributeSets sets)
+		{
+			Items.Add(item);
+			doc.Changed(() =>
+			{
+				Items.Remove(item);
+				doc.Attributed.Remove((StandInAttributeSets)sets);
+			});
+			return item;
+		}
+
+		/// <summary>Takes an item of the document away, with its attribute sets; an abort or Undo puts it back in its place.</summary>
+		internal void RemoveUndoable(StandInDocument doc, T item, AttributeSets sets)
+		{
+			int index = Items.IndexOf(item);
+			Items.Remove(item);
+			doc.Attributed.Remove((StandInAttributeSets)sets);
+			doc.Changed(() =>
+			{
+				Items.Insert(index, item);
+				doc.Attributed.Add((StandInAttributeSets)sets);
+			});
+		}
 	}
 
 	public interface ObjectsEnumerator : IEnumerable

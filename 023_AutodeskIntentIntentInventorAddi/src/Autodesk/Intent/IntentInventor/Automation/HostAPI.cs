@@ -1,3 +1,4 @@
+extern alias hostlib;
 namespace Autodesk.Intent.IntentInventor.Automation
 {
     /// <summary>
@@ -18,16 +19,12 @@ namespace Autodesk.Intent.IntentInventor.Automation
         }
 
         /// <summary>
-        /// The object of the active document that renders the part: the one whose Intent name is
-        /// the part's reference chain, or null.
+        /// The host object that the part stands for, as the host library finds it: the one whose
+        /// Intent name is the part's reference chain, or an occurrence or a sheet by its name; or null.
         /// </summary>
         public object HostObjectFromPart(Part part)
         {
-            Inventor._Document document = InventorUtils.ThisApplication.ActiveDocument;
-            if (document == null || part == null)
-                return null;
-            Inventor.ObjectCollection found = document.AttributeManager.FindObjects("Intent", "IntentName", part.RefChain.ToString());
-            return found.Count > 0 ? found[1] : null;
+            return part == null ? null : hostlib::Module1.iv_findHostObject(part.RefChain.ToString());
         }
     }
 }
