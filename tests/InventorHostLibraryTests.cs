@@ -51,6 +51,7 @@ namespace Intent.Tests
 				"'! Intent Language(tm) 3.0\r\nDesign " + name + "Root : BasePart\r\n" +
 				"  Child Bolt_1 As :BasePart\r\n  End Child\r\n  Child Plate_1 As :BasePart\r\n  End Child\r\n" +
 				"  Child Sheet_1 As :BasePart\r\n  End Child\r\n  Child Sheet_2 As :BasePart\r\n  End Child\r\n  Child Cuts As :" + name + "Cuts\r\n  End Child\r\n" +
+				"  Child Extrusion As :" + name + "Cuts\r\n  End Child\r\n" +
 				"  Rule assemblyName As String = iv_TopLevelAssemblyName()\r\n" +
 				"  Rule id As String = iv_guid()\r\n" +
 				"  Rule major As Integer = iv_InventorMajorVersion()\r\n" +
@@ -119,9 +120,10 @@ namespace Intent.Tests
 			Assert.Contains("'iv_ensureiMateConstraintExists': An iMate constraint joins two iMates.", error.Message);
 			Assert.Single(frame.ComponentDefinition.iMateResults.Cast<iMateResult>());
 
-			// The features and views are made by a part of their own: what a part makes is what it stands for.
+			// The features and views are made by parts of their own: what a part makes is what it stands for.
 			Part cuts = root.GetChildren().Single(c => c.RefChain.Last == "Cuts");
-			string[] handles = new[] { "hole", "cut", "view", "flatView" }.Select(rule => cuts.GetRuleValue(rule).ToString()).ToArray();
+			Part extrusion = root.GetChildren().Single(c => c.RefChain.Last == "Extrusion");
+			string[] handles = new[] { cuts.GetRuleValue("hole"), extrusion.GetRuleValue("cut"), cuts.GetRuleValue("view"), cuts.GetRuleValue("flatView") }.Select(v => v.ToString()).ToArray();
 			StandInFeature[] features = frame.ComponentDefinition.Features.Cast<StandInFeature>().ToArray();
 			StandInDrawingView[] views = drawing.ActiveSheet.DrawingViews.Cast<StandInDrawingView>().ToArray();
 			Assert.Equal(features.Concat<object>(views), handles.Select(h => hostlib::ivhostlib.LibraryGlobals.GetObjectFromHandler(h)));

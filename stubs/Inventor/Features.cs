@@ -120,6 +120,12 @@ namespace Inventor
 		public Parameter Distance { get; internal set; }
 		public PartFeatureOperationEnum Operation { get; internal set; }
 
+		/// <summary>The host's arguments are optional: a late-bound call without them deletes the feature too.</summary>
+		public void Delete()
+		{
+			Delete(false, false, false);
+		}
+
 		public void Delete(bool RetainConsumedSketches, bool RetainDependentFeaturesAndSketches, bool RetainDependentWorkFeatures)
 		{
 			((StandInFeatures)parent.Features).RemoveUndoable(parent.Doc, this, AttributeSets);
