@@ -11,7 +11,6 @@
 // in an assembly make an iMate result, which holds the constraint of the first one's kind and values.
 // Composite iMates are not modelled. Parts have no reference components: the collection stays empty.
 using System;
-using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
 
@@ -33,48 +32,34 @@ namespace Inventor
 		/// </summary>
 		internal StandInConstraint Add(string kind, object one, object two, params object[] values)
 		{
-			int number = 1;
-			while (Items.Any(c => c.Name == kind + ":" + number))
-				number++;
-			StandInConstraint constraint = StandInConstraint.Make(parent, new XElement("Constraint", new XAttribute("Kind", kind), new XAttribute("Name", kind + ":" + number), values), one, two);
-			Add(constraint);
-			parent.Doc.Changed(() =>
-			{
-				Items.Remove(constraint);
-				parent.Doc.Attributed.Remove((StandInAttributeSets)constraint.AttributeSets);
-			});
-			return constraint;
-		}
-
-		/// <summary>A value given as a number in database units (cm, rad) or as an expression.</summary>
-		private static string Expression(object value, string unit)
-		{
-			return value is double ? ((double)value).ToString("R", CultureInfo.InvariantCulture) + " " + unit : (string)value;
+			string name = StandInNames.Free(kind + ":", Items.Select(c => c.Name));
+			StandInConstraint constraint = StandInConstraint.Make(parent, new XElement("Constraint", new XAttribute("Kind", kind), new XAttribute("Name", name), values), one, two);
+			return (StandInConstraint)AddUndoable(parent.Doc, constraint, constraint.AttributeSets);
 		}
 
 		public MateConstraint AddMateConstraint(object EntityOne, object EntityTwo, object Offset, InferredTypeEnum EntityOneInferenceType, InferredTypeEnum EntityTwoInferenceType, object BiasPointOne, object BiasPointTwo)
 		{
-			return (MateConstraint)Add("Mate", EntityOne, EntityTwo, new XAttribute("Offset", Expression(Offset, "cm")));
+			return (MateConstraint)Add("Mate", EntityOne, EntityTwo, new XAttribute("Offset", StandInParameter.Expression(Offset, "cm")));
 		}
 
 		public FlushConstraint AddFlushConstraint(object EntityOne, object EntityTwo, object Offset, object BiasPointOne, object BiasPointTwo)
 		{
-			return (FlushConstraint)Add("Flush", EntityOne, EntityTwo, new XAttribute("Offset", Expression(Offset, "cm")));
+			return (FlushConstraint)Add("Flush", EntityOne, EntityTwo, new XAttribute("Offset", StandInParameter.Expression(Offset, "cm")));
 		}
 
 		public AngleConstraint AddAngleConstraint(object EntityOne, object EntityTwo, object Angle, object BiasPointOne, object BiasPointTwo)
 		{
-			return (AngleConstraint)Add("Angle", EntityOne, EntityTwo, new XAttribute("Angle", Expression(Angle, "rad")));
+			return (AngleConstraint)Add("Angle", EntityOne, EntityTwo, new XAttribute("Angle", StandInParameter.Expression(Angle, "rad")));
 		}
 
 		public InsertConstraint AddInsertConstraint(object EntityOne, object EntityTwo, bool AxesOpposed, object Distance, object BiasPointOne, object BiasPointTwo)
 		{
-			return (InsertConstraint)Add("Insert", EntityOne, EntityTwo, new XAttribute("AxesOpposed", AxesOpposed), new XAttribute("Distance", Expression(Distance, "cm")));
+			return (InsertConstraint)Add("Insert", EntityOne, EntityTwo, new XAttribute("AxesOpposed", AxesOpposed), new XAttribute("Distance", StandInParameter.Expression(Distance, "cm")));
 		}
 
 		public TangentConstraint AddTangentConstraint(object EntityOne, object EntityTwo, bool InsideTangency, object Offset, object BiasPointOne, object BiasPointTwo)
 		{
-			return (TangentConstraint)Add("Tangent", EntityOne, EntityTwo, new XAttribute("InsideTangency", InsideTangency), new XAttribute("Offset", Expression(Offset, "cm")));
+			return (TangentConstraint)Add("Tangent", EntityOne, EntityTwo, new XAttribute("InsideTangency", InsideTangency), new XAttribute("Offset", StandInParameter.Expression(Offset, "cm")));
 		}
 	}
 
@@ -183,15 +168,7 @@ namespace Inventor
 		/// <summary>Takes the constraint out of the assembly, with its attributes; an abort or Undo puts it back.</summary>
 		public void Delete()
 		{
-			var items = ((StandInConstraints)parent.Constraints).Items;
-			int index = items.IndexOf(this);
-			items.Remove(this);
-			parent.Doc.Attributed.Remove((StandInAttributeSets)AttributeSets);
-			parent.Doc.Changed(() =>
-			{
-				items.Insert(index, this);
-				parent.Doc.Attributed.Add((StandInAttributeSets)AttributeSets);
-			});
+			((StandInConstraints)parent.Constraints).RemoveUndoable(parent.Doc, this, AttributeSets);
 		}
 	}
 
@@ -302,18 +279,9 @@ namespace Inventor
 			object[] values = one.Element.Attributes().Where(a => a.Name != "Name" && a.Name != "Kind" && a.Name != "Entity").ToArray();
 			StandInConstraint constraint = ((StandInConstraints)parent.Constraints).Add((string)one.Element.Attribute("Kind"),
 				proxyOne != null ? proxyOne.Entity : one.Entity, proxyTwo != null ? proxyTwo.Entity : ((StandIniMateDefinition)iMateTwo).Entity, values);
-			int number = 1;
-			while (Items.Any(r => r.Name == "iMate:" + number))
-				number++;
-			StandIniMateResult result = new StandIniMateResult(parent, "iMate:" + number, constraint, (iMateDefinition)iMateOne, iMateTwo);
+			StandIniMateResult result = new StandIniMateResult(parent, StandInNames.Free("iMate:", Items.Select(r => r.Name)), constraint, (iMateDefinition)iMateOne, iMateTwo);
 			constraint.iMateResult = result;
-			Add(result);
-			parent.Doc.Changed(() =>
-			{
-				Items.Remove(result);
-				parent.Doc.Attributed.Remove((StandInAttributeSets)result.AttributeSets);
-			});
-			return result;
+			return AddUndoable(parent.Doc, result, result.AttributeSets);
 		}
 	}
 
@@ -351,16 +319,8 @@ namespace Inventor
 		/// <summary>Takes the result out of the assembly with its constraint and attributes; an abort or Undo puts them back.</summary>
 		public void Delete()
 		{
-			var items = ((StandIniMateResults)parent.iMateResults).Items;
-			int index = items.IndexOf(this);
-			items.Remove(this);
-			parent.Doc.Attributed.Remove((StandInAttributeSets)AttributeSets);
+			((StandIniMateResults)parent.iMateResults).RemoveUndoable(parent.Doc, this, AttributeSets);
 			Constraints[1].Delete();
-			parent.Doc.Changed(() =>
-			{
-				items.Insert(index, this);
-				parent.Doc.Attributed.Add((StandInAttributeSets)AttributeSets);
-			});
 		}
 	}
 

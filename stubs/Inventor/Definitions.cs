@@ -166,11 +166,8 @@ namespace Inventor
 			}
 			StandInDocuments documents = (StandInDocuments)Doc.App.Documents;
 			Document doc = documents.Open(documents.Resolve((string)element.Attribute("File"), Doc), false);
-			string stem = System.IO.Path.GetFileNameWithoutExtension(doc.FullFileName) + ":";
-			int number = 1;
-			while (Occurrences.Cast<ComponentOccurrence>().Any(o => o.Name == stem + number))
-				number++;
-			((StandInOccurrences)Occurrences).Add(new StandInOccurrence(this, (string)element.Attribute("Name") ?? stem + number, doc));
+			string name = StandInNames.Free(System.IO.Path.GetFileNameWithoutExtension(doc.FullFileName) + ":", Occurrences.Cast<ComponentOccurrence>().Select(o => o.Name));
+			((StandInOccurrences)Occurrences).Add(new StandInOccurrence(this, (string)element.Attribute("Name") ?? name, doc));
 		}
 	}
 
@@ -299,5 +296,11 @@ namespace Inventor
 
 		public string Name { get; private set; }
 		public string Units { get; private set; }
+
+		/// <summary>A value given as a number in database units (cm, rad) or as an expression.</summary>
+		internal static string Expression(object value, string unit)
+		{
+			return value is double ? ((double)value).ToString("R", CultureInfo.InvariantCulture) + " " + unit : (string)value;
+		}
 	}
 }

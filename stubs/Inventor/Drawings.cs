@@ -56,12 +56,9 @@ namespace Inventor
 		/// <summary>A view of a document at a position on the sheet and a scale; the option SheetMetalFoldedModel false shows its flat pattern.</summary>
 		public DrawingView AddBaseView(object Model, Point2d Position, double Scale, ViewOrientationTypeEnum ViewOrientation, DrawingViewStyleEnum ViewStyle, string ModelViewName, object ArbitraryCamera, NameValueMap AdditionalOptions)
 		{
-			IEnumerable<DrawingView> all = sheet.Drawing.Sheets.Cast<Sheet>().SelectMany(s => s.DrawingViews.Cast<DrawingView>());
-			int number = 1;
-			while (all.Any(v => v.Name == "VIEW" + number))
-				number++;
+			string name = StandInNames.Free("VIEW", sheet.Drawing.Sheets.Cast<Sheet>().SelectMany(s => s.DrawingViews.Cast<DrawingView>()).Select(v => v.Name));
 			bool flat = AdditionalOptions != null && ((StandInObjects)AdditionalOptions).Items.Contains(new KeyValuePair<string, object>("SheetMetalFoldedModel", false));
-			StandInDrawingView view = new StandInDrawingView(sheet, "VIEW" + number, Model, Position, Scale, flat);
+			StandInDrawingView view = new StandInDrawingView(sheet, name, Model, Position, Scale, flat);
 			return AddUndoable(sheet.Drawing, view, view.AttributeSets);
 		}
 	}

@@ -52,7 +52,7 @@ namespace Inventor
 		/// <summary>An extrusion of a sketch's profile by a distance: a number in cm or an expression.</summary>
 		public ExtrudeFeature AddByDistanceExtent(Profile Profile, object Distance, PartFeatureExtentDirectionEnum ExtentDirection, PartFeatureOperationEnum Operation, object TaperAngle)
 		{
-			string name = NewName("Extrusion");
+			string name = StandInNames.Free("Extrusion", Items.Select(f => f.Name));
 			return Add(new StandInFeature(parent, name) { Sketch = (PlanarSketch)Profile, Distance = Length(name + ".Distance", Distance), Operation = Operation });
 		}
 
@@ -64,7 +64,7 @@ namespace Inventor
 		/// <summary>Drilled holes of a diameter and depth at the placement's centres.</summary>
 		public HoleFeature AddDrilledByDistanceExtent(object PlacementDefinition, object HoleDiameter, object Distance, PartFeatureExtentDirectionEnum ExtentDirection, bool FlatBottom, object BottomTipAngle)
 		{
-			string name = NewName("Hole");
+			string name = StandInNames.Free("Hole", Items.Select(f => f.Name));
 			return Add(new StandInFeature(parent, name)
 			{
 				HoleCenterPoints = ((StandInHolePlacement)PlacementDefinition).HoleCenterPoints,
@@ -78,17 +78,9 @@ namespace Inventor
 			return (StandInFeature)AddUndoable(parent.Doc, feature, feature.AttributeSets);
 		}
 
-		private string NewName(string kind)
-		{
-			int number = 1;
-			while (Items.Any(f => f.Name == kind + number))
-				number++;
-			return kind + number;
-		}
-
 		private Parameter Length(string name, object value)
 		{
-			return new StandInParameter(parent.Doc, name, value is double ? ((double)value).ToString("R", System.Globalization.CultureInfo.InvariantCulture) + " cm" : (string)value);
+			return new StandInParameter(parent.Doc, name, StandInParameter.Expression(value, "cm"));
 		}
 	}
 

@@ -6,6 +6,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 
 namespace Inventor
 {
@@ -194,6 +195,18 @@ namespace Inventor
 		public byte Red { get; private set; }
 		public byte Green { get; private set; }
 		public byte Blue { get; private set; }
+	}
+
+	internal static class StandInNames
+	{
+		/// <summary>The stem with the first number from 1 that no name taken has, as the host names new objects.</summary>
+		internal static string Free(string stem, IEnumerable<string> taken)
+		{
+			int number = 1;
+			while (taken.Contains(stem + number))
+				number++;
+			return stem + number;
+		}
 	}
 
 	/// <summary>The host's collections: 1-based, enumerated over a copy so that items may be deleted meanwhile.</summary>

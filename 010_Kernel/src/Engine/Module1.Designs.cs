@@ -373,8 +373,17 @@ internal static unsafe partial class Module1
     /// <summary>The design's source with another name on its Design line.</summary>
     private static string Renamed(EngineDesign design, string newName)
     {
-        string header = Regex.Replace(design.Header, @"(\bDesign\s+)" + Regex.Escape(design.Name) + @"(?![\w%])",
-                                      "${1}" + newName.Replace("$", "$$"), RegexOptions.IgnoreCase);
+        return WithDesignLine(design, string.Empty, "${1}" + newName.Replace("$", "$$"));
+    }
+
+    /// <summary>
+    /// The design's source with its Design line edited: "Design", then the design's name (groups 1
+    /// and 2), then what the pattern after them matches, all replaced by the replacement.
+    /// </summary>
+    private static string WithDesignLine(EngineDesign design, string after, string replacement)
+    {
+        string header = Regex.Replace(design.Header, @"(\bDesign\s+)(" + Regex.Escape(design.Name) + @")(?![\w%])" + after,
+                                      replacement, RegexOptions.IgnoreCase);
         return design.Source.Replace(design.Header, header);
     }
 
@@ -383,13 +392,11 @@ internal static unsafe partial class Module1
     {
         EngineDesign design = Design(d);
         // A design's name as the design spells it; the token's string is the first spelling seen.
-        List<string> names = new TokenIDList(kinds).ConvertAll(t => Engine.Designs.ContainsKey(Engine.Token(t.AsString)) ? Engine.Designs[Engine.Token(t.AsString)].Name : t.AsString);
+        List<string> names = new TokenIDList(kinds).ConvertAll(t => Engine.Designs.TryGetValue(Engine.Token(t.AsString), out EngineDesign mixin) ? mixin.Name : t.AsString);
         // The mixins run from the colon after the name to the line's end or comment, over continued lines.
-        string header = Regex.Replace(design.Header,
-                                      @"(\bDesign\s+" + Regex.Escape(design.Name) + @")(?![\w%])[ \t]*(?::(?:[^\r\n']*_[ \t]*\r?\n)*[^\r\n']*?)?(?=[ \t]*(?:'|\r|\n|$))",
-                                      "${1}" + (names.Count != 0 ? " : " + string.Join(" ", names.ToArray()).Replace("$", "$$") : string.Empty),
-                                      RegexOptions.IgnoreCase);
-        return Engine.RecordDesigns(Engine.DesignSources(), Engine.CompileSource(design.Source.Replace(design.Header, header), null, null));
+        string source = WithDesignLine(design, @"[ \t]*(?::(?:[^\r\n']*_[ \t]*\r?\n)*[^\r\n']*?)?(?=[ \t]*(?:'|\r|\n|$))",
+                                       "${1}${2}" + (names.Count != 0 ? " : " + string.Join(" ", names.ToArray()).Replace("$", "$$") : string.Empty));
+        return Engine.RecordDesigns(Engine.DesignSources(), Engine.CompileSource(source, null, null));
     }
 
     /// <summary>Saves a copy of the design under a new name in the design's library.</summary>
