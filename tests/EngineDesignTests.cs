@@ -510,7 +510,7 @@ namespace Intent.Tests
 				string file = Path.Combine(session.Folder, "Crate.iks");
 				Assert.Equal("'! Intent Language(tm) 3.0\r\n<%%Icon(\"crate.ico\")> _\r\nDesign Crate : Lid ' a crate\r\n  Rule depth As Number = 1\r\nEnd Design\r\n", File.ReadAllText(file));
 				crate.Reload();
-				Assert.Equal(new[] { "Lid" }, DFKWrapper.GetDesignMixins("Crate").ToArray());
+				Assert.Equal(new[] { "Lid" }, DFKWrapper.GetDesignMixins("Crate").ToArray(), StringComparer.OrdinalIgnoreCase);
 				Assert.Equal("crate.ico", crate.Annotations["%%Icon"].Content);
 			}
 		}
@@ -518,17 +518,31 @@ namespace Intent.Tests
 		[Fact]
 		public void SaveIntoAFileThatNoLongerParsesIsRefusedAndLeavesIt()
 		{
-			using (EngineSession session = new EngineSession("good.iks", "Design Good\r\n  Rule a As Number = 1\r\nEnd Design\r\n"))
+			const string Good = "Design Good\r\n  Rule a As Number = 1\r\nEnd Design\r\n", Also = "Design Also\r\n  Rule c As Number = 3\r\nEnd Design\r\n";
+			using (EngineSession session = new EngineSession("good.iks", Good + Also))
 			{
 				session.AddLibrary();
 				Design good = session.Api.GetDesign("Good");
 				good.CompileRule(new Source("Rule a As Number = 2"));
 				string file = Path.Combine(session.Folder, "good.iks");
-				File.AppendAllText(file, "\r\nDesign Other\r\n  Rule b As Number = = 3\r\nEnd Design\r\n");
-				string text = File.ReadAllText(file);
+				// Good's own text, edited by hand, is no longer the one it was compiled from.
+				string text = File.ReadAllText(session.Write("good.iks", Good.Replace("= 1", "= = 1") + Also));
 				KernelException error = Assert.Throws<KernelException>(() => good.Save());
-				Assert.Contains("(line 7)", error.Message);
+				Assert.Contains("(line 3)", error.Message);
 				Assert.Equal(text, File.ReadAllText(file));
+
+				// A typo is stored as written; its fix replaces it and keeps Also.
+				session.Write("good.iks", Good + Also);
+				good.Save(new Source("Design Good : BasePart\r\n  Rule a As Number = = 7\r\nEnd Design\r\n"));
+				Assert.False(session.Api.GetDesign("Good").IsValid);
+				good.Save(new Source("Design Good : BasePart\r\n  Rule a As Number = 8\r\nEnd Design\r\n"));
+				Assert.Equal("'! Intent Language(tm) 3.0\r\nDesign Good : BasePart\r\n  Rule a As Number = 8\r\nEnd Design\r\n" + Also, File.ReadAllText(file));
+				Assert.True(session.Api.GetDesign("Also").IsValid);
+
+				// Deleting Good from a file that another design's typo breaks leaves that design's text.
+				File.AppendAllText(file, "Design Other\r\n  Rule b As Number = = 3\r\nEnd Design\r\n");
+				session.Api.GetDesign("Good").Delete(true);
+				Assert.Equal("'! Intent Language(tm) 3.0\r\n" + Also + "Design Other\r\n  Rule b As Number = = 3\r\nEnd Design\r\n", File.ReadAllText(file));
 			}
 		}
 

@@ -56,11 +56,13 @@ namespace Intent.Tests
 				given.Add("Design", new Source(":Lid"));
 				given.Add("size", new Source("5"));
 				root.GetDynamicRules().AddChild("spare", given);
-				Assert.Equal(new[] { "%%project.Root.cover", "%%project.Root.spare" }, Children(root));
+				root.GetDynamicRules().AddChild(null, given);
+				root.GetDynamicRules().AddChild(null, given);
+				Assert.Equal(new[] { "%%project.Root.cover", "%%project.Root.spare", "%%project.Root.DynamicChild1", "%%project.Root.DynamicChild2" }, Children(root));
 				Assert.Equal(21.0, Number(new Part(new RefChain("%%project.Root.spare")), "up"));
 
 				root.GetRule("spare").Delete();
-				Assert.Equal(new[] { "%%project.Root.cover" }, Children(root));
+				Assert.Equal(new[] { "%%project.Root.cover", "%%project.Root.DynamicChild1", "%%project.Root.DynamicChild2" }, Children(root));
 				new Part(new RefChain("%%project.Root.cover")).SetRuleFormula("size", new Source("Parent.width + 1"), false);
 				Assert.Equal(21.0, Number(new Part(new RefChain("%%project.Root.cover")), "up"));
 
@@ -83,7 +85,7 @@ namespace Intent.Tests
 				session.Api.ActiveModel.LoadFromFile(new FileInfo(file));
 				Part root = session.Api.ActiveRoot;
 				Assert.Equal(16.0, Number(root, "area"));
-				Assert.Equal(new[] { "%%project.Root.cover" }, Children(root));
+				Assert.Equal(new[] { "%%project.Root.cover", "%%project.Root.DynamicChild1", "%%project.Root.DynamicChild2" }, Children(root));
 				Assert.Equal(21.0, Number(new Part(new RefChain("%%project.Root.cover")), "up"));
 			}
 			File.Delete(file);
@@ -205,6 +207,7 @@ namespace Intent.Tests
 				root.ImportDynamicRules(new Source("Rule width As Number = 5\r\nRule area As Number = width + 1"));
 				Assert.Equal(6.0, Number(root, "area"));
 				Assert.Contains("Rule area As Number = width + 1", root.ExportDynamicRules().ToString());
+				Assert.Equal("Box", root.GetRule("area").Design.Name);
 				DFKWrapper.Undo(1);
 				Assert.Equal(9.0, Number(root, "area"));
 				Assert.Equal(string.Empty, root.ExportDynamicRules().ToString());

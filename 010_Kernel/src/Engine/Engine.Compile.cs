@@ -16,6 +16,8 @@ namespace Autodesk.Intent.Kernel
         public const string FileHeader = "'! Intent Language(tm) 3.0";
 
         private static readonly Dictionary<EngineRule, EngineFunction> s_methods = new Dictionary<EngineRule, EngineFunction>();
+        /// <summary>The text of each declaration (by kind and name) as it was last compiled from its file or stored.</summary>
+        private static readonly Dictionary<KeyValuePair<uint, uint>, string> s_storedTexts = new Dictionary<KeyValuePair<uint, uint>, string>();
 
         #region Parsing
 
@@ -308,6 +310,7 @@ namespace Autodesk.Intent.Kernel
                 Place(InstallDesign(element), library, path);
             else
                 Place(InstallFunction(element), library, path);
+            s_storedTexts[new KeyValuePair<uint, uint>(objType, name)] = DeclarationText(element);
             return 0;
         }
 
@@ -445,11 +448,14 @@ namespace Autodesk.Intent.Kernel
         /// <summary>
         /// Writes a declaration's text to a file with the header, in place of the declaration of
         /// that name or after the others; null text removes it, and a file left empty is deleted.
-        /// A file that no longer parses since the declaration was compiled from it is left as it
-        /// is; the text of one that never compiled is the whole file (StoredText), which it replaces.
+        /// In a file that does not parse, only the declaration's text of its last compile from the
+        /// file or store is replaced or removed, and the rest is kept; where that text is not in
+        /// the file, the store is refused and the file left. The text of a declaration that has
+        /// none and never compiled is the whole file (StoredText), which it replaces.
         /// </summary>
         public static int Store(string path, uint objType, uint name, string text)
         {
+            KeyValuePair<uint, uint> key = new KeyValuePair<uint, uint>(objType, name);
             try
             {
                 StringBuilder file = new StringBuilder(FileHeader + "\r\n");
@@ -457,10 +463,19 @@ namespace Autodesk.Intent.Kernel
                 if (File.Exists(path))
                 {
                     Exception lastError = LastError;
-                    XmlElement root = Parse(File.ReadAllText(path));
-                    if (root == null && (objType == DesignType ? Designs.ContainsKey(name) : Functions.ContainsKey(name)))
+                    string source = Normalize(File.ReadAllText(path)), known = null, rest = StripHeader(source);
+                    XmlElement root = Parse(source);
+                    int at = root == null && s_storedTexts.TryGetValue(key, out known) ? rest.IndexOf(known, StringComparison.Ordinal) : -1;
+                    if (root == null && at < 0 && (known != null || (objType == DesignType ? Designs.ContainsKey(name) : Functions.ContainsKey(name))))
                         return EngineError.CompileError;
                     LastError = lastError;
+                    if (at >= 0)
+                    {
+                        rest = rest.Remove(at, known.Length).Insert(at, text != null ? Normalize(text) : string.Empty);
+                        file.Append(rest);
+                        replaced = true;
+                        others = rest.Trim().Length != 0;
+                    }
                     foreach (XmlElement element in Elements(root))
                     {
                         if (Token(element.GetAttribute("name")) == name && element.Name == (objType == DesignType ? "Design" : "Function"))
@@ -482,6 +497,10 @@ namespace Autodesk.Intent.Kernel
                     File.Delete(path);
                 else
                     File.WriteAllText(path, file.ToString());
+                if (text != null)
+                    s_storedTexts[key] = Normalize(text);
+                else
+                    s_storedTexts.Remove(key);
                 return 0;
             }
             catch (Exception e)

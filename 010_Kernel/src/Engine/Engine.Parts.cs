@@ -134,6 +134,30 @@ namespace Autodesk.Intent.Kernel
             return string.Equals(rule.Name, name, StringComparison.OrdinalIgnoreCase);
         }
 
+        /// <summary>Is the name a rule's of a compiled design or of a part, or a part's on a ref chain that has dynamic rules?</summary>
+        internal static bool NameInUse(string name)
+        {
+            Session();
+            foreach (KeyValuePair<TokenIDList, List<EngineRule>> node in s_nodes)
+                if (node.Key.Exists(t => string.Equals(t.AsString, name, StringComparison.OrdinalIgnoreCase))
+                    || node.Value.Exists(r => !r.Deleted && SameName(r, name)))
+                    return true;
+            return DesignOrder.Exists(d => d.Rules.Exists(r => SameName(r, name)));
+        }
+
+        /// <summary>The design of the part a dynamic rule is set on, or null.</summary>
+        internal static EngineDesign DesignOfDynamicRule(EngineRule rule)
+        {
+            Session();
+            foreach (KeyValuePair<TokenIDList, List<EngineRule>> node in s_nodes)
+                if (node.Value.Contains(rule))
+                {
+                    EnginePart part = FindPart(node.Key, false);
+                    return part != null ? part.Design : null;
+                }
+            return null;
+        }
+
         #endregion
 
         #region Finding parts

@@ -134,6 +134,7 @@ namespace Autodesk.Intent.Kernel
             InvalidDesigns.Clear();
             InvalidFunctions.Clear();
             s_methods.Clear();
+            s_storedTexts.Clear();
             s_refChains.Clear();
             LastError = null;
             World = Project = Root = null;

@@ -392,7 +392,7 @@ internal static unsafe partial class Module1
     {
         EngineDesign design = Design(d);
         // A design's name as the design spells it; the token's string is the first spelling seen.
-        List<string> names = new TokenIDList(kinds).ConvertAll(t => Engine.Designs.TryGetValue(Engine.Token(t.AsString), out EngineDesign mixin) ? mixin.Name : t.AsString);
+        List<string> names = new TokenIDList(kinds).ConvertAll(t => Engine.LoadDesign(Engine.Token(t.AsString)) is EngineDesign mixin ? mixin.Name : t.AsString);
         // The mixins run from the colon after the name to the line's end or comment, over continued lines.
         string source = WithDesignLine(design, @"[ \t]*(?::(?:[^\r\n']*_[ \t]*\r?\n)*[^\r\n']*?)?(?=[ \t]*(?:'|\r|\n|$))",
                                        "${1}${2}" + (names.Count != 0 ? " : " + string.Join(" ", names.ToArray()).Replace("$", "$$") : string.Empty));
@@ -686,7 +686,8 @@ internal static unsafe partial class Module1
     public static uint dfk_ruleDesign(iRule_s* rule)
     {
         EngineRule r = Rule(rule);
-        return r.Design != null ? Engine.Token(r.Design.Name) : 0u;
+        EngineDesign design = r.Design ?? (r.Dynamic ? Engine.DesignOfDynamicRule(r) : null);
+        return design != null ? Engine.Token(design.Name) : 0u;
     }
 
     public static FunObj* dfk_ruleMethod(iRule_s* rule)

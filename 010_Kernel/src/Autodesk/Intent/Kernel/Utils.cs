@@ -127,14 +127,15 @@ namespace Autodesk.Intent.Kernel {
     }
 
     /// <summary>
-    /// Returns rootWord followed by the first number that makes a name no design or function has.
+    /// Returns rootWord followed by the first number that makes a name no design, function, part or
+    /// rule of the session has.
     /// </summary>
     public static string UniqueName(string rootWord) {
       string name;
       int i = 1;
       do {
         name = rootWord + i++;
-      } while (Has(name, 9u) || Has(name, 50u));
+      } while (Has(name, 9u) || Has(name, 50u) || Engine.NameInUse(name));
       return name;
     }
 
