@@ -56,7 +56,7 @@ namespace Intent.Tests
 		[Fact]
 		public void NewDesignName_Empty_IsRefused()
 		{
-			Assert.NotEqual("", APIUtil.ValidateNewDesignName("  ", NoDesigns, null));
+			Assert.Equal("Enter a name for the design.", APIUtil.ValidateNewDesignName("  ", NoDesigns, null));
 		}
 
 		[Fact]

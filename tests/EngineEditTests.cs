@@ -269,6 +269,8 @@ namespace Intent.Tests
 				int id = outer.TransactionId;
 				Assert.Equal(new[] { id }, session.Api.UndoManager.UndoGroupIDs());
 				outer.End();
+				Assert.Equal(1000, CUndoStack.g_undoStack.topGroup().addItem(new CRuleOp()));
+				new UndoGroup("Empty").End();
 				Assert.Equal(new[] { "Outer" }, session.Api.UndoManager.UndoGroupNames());
 				Assert.Equal(new[] { -id }, session.Api.UndoManager.UndoGroupIDs());
 

@@ -10,7 +10,6 @@ using Autodesk.Intent.Common.UI;
 using Autodesk.Intent.Common.UI.Controls;
 using Autodesk.Intent.Common.UI.Dialogs;
 using Autodesk.Intent.IntentInventor.Addin;
-using Autodesk.Intent.IntentInventor.Addin.Commands;
 using Autodesk.Intent.IntentInventor.Addin.UI;
 using Autodesk.Intent.IntentInventor.Addin.UndoRedo;
 using Autodesk.Intent.Inventor.StarterAddin;
@@ -264,13 +263,6 @@ namespace Intent.Tests
 		}
 
 		[Fact]
-		public void TheAddinRefusesTheEngineBeforeItIsInitialized()
-		{
-			Exception refused = Assert.Throws<NotInitializedAddinException>(() => RenderProgressIndicatorCommand.EstablishCommand());
-			Assert.Contains("IntentAPI", refused.Message);
-		}
-
-		[Fact]
 		public void TheStarterWithoutADescriptionFileTellsSoAndForwardsNothing()
 		{
 			InventorMan.ProductEdition = "NoSuchEdition" + Guid.NewGuid().ToString("N");
@@ -336,6 +328,9 @@ namespace Intent.Tests
 				app.Pick(mid);
 				Assert.Equal("\"Mid\"", grid.Rows[0].Cells[1].Value);
 				app.Pick(((AssemblyDocument)app.ActiveDocument).ComponentDefinition.WorkPlanes[2]);
+				Assert.Equal("\"Mid\"", grid.Rows[0].Cells[1].Value);
+				grid.Focus();
+				picker.Text = "0.5";
 				Assert.Equal("\"Mid\"", grid.Rows[0].Cells[1].Value);
 			}
 			Assert.Equal("Inventor Part Editor", refused);

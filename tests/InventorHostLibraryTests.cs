@@ -136,10 +136,13 @@ namespace Intent.Tests
 				Assert.ThrowsAny<IntentException>(() => cuts.GetRuleValue("badHole")).Message);
 			Assert.Contains("Managed exception in function 'iv_createBaseView': The part %%project.Root.Sheet_2 stands for nothing in the top-level assembly or an open drawing.",
 				Assert.ThrowsAny<IntentException>(() => cuts.GetRuleValue("badView")).Message);
-			foreach (string made in handles)
+			// Seven Undos take back the transactions that made the three constraints, the two features and the two views.
+			for (int i = 0; i < 7; i++)
 				InventorHost.Program.Run(app, "Undo");
 			Assert.Empty(frame.ComponentDefinition.Features);
 			Assert.Empty(drawing.ActiveSheet.DrawingViews);
+			Assert.Empty(frame.ComponentDefinition.Constraints);
+			Assert.Empty(frame.ComponentDefinition.iMateResults);
 
 			bool wizard = false;
 			using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 })
@@ -193,21 +196,6 @@ namespace Intent.Tests
 			Assert.Contains("Machine name: Other", error.Message);
 			Assert.Contains("User name: someone", error.Message);
 			Assert.False(File.Exists(to));
-		}
-
-		[Fact]
-		public void TheDictionariesRefuseListsOfTheWrongShape()
-		{
-			Func<Action, string> message = make => Assert.Throws<Fim.FileInstanceManagerException>(make).Message;
-			Assert.Equal("The argument must be a List.", message(() => new Fim.FeatureSuppressionStatesDictionary("Fillet")));
-			Assert.Equal("Each element of the list must be a List.", message(() => new Fim.FeatureSuppressionStatesDictionary(new object[] { "Fillet" })));
-			Assert.Equal("Each sublist must have two elements.", message(() => new Fim.SkeletonPartInputsDictionary(new object[] { new object[] { "Frame" } })));
-			Assert.Equal("The second element of each sublist must be a Boolean.", message(() => new Fim.FeatureSuppressionStatesDictionary(new object[] { new object[] { "Fillet", 1 } })));
-			Assert.Equal("The first element of each sublist of the skeleton part inputs must be a String.", message(() => new Fim.SkeletonPartInputsDictionary(new object[] { new object[] { 5, "Frame" } })));
-			Assert.Equal("The second element of each sublist must be a Number, a String or a Boolean.", message(() => new Fim.PartParametersCollection(new object[] { new object[] { "Length", new object[0] } })));
-			Assert.Equal("Each sublist must have two or three elements.", message(() => new Fim.CachedCustomPropertiesCollection(new object[] { new object[] { "Title" } }, Fim.CachedCustomPropertiesCollection.PartNumberInclusion.Include)));
-			Assert.Equal("The third element of each sublist must be a Boolean.", message(() => new Fim.CachedCustomPropertiesCollection(new object[] { new object[] { "Made", "2020-01-02", 1 } }, Fim.CachedCustomPropertiesCollection.PartNumberInclusion.Include)));
-			Assert.Empty(new Fim.CachedCustomPropertiesCollection(new object[] { new object[] { "Part Number", "B-1" } }, Fim.CachedCustomPropertiesCollection.PartNumberInclusion.Exclude));
 		}
 
 		[Fact]

@@ -1,6 +1,6 @@
 using System.Runtime.InteropServices;
 
-// Declarations of the native kernel library `dfk` that no job reaches; the engine (Engine/) writes the others as members of this class.
+// The kernel's global variables, and the functions of the native kernel library `dfk` that the engine does not write, declared as its externs so that the wrappers that name them compile; the engine (Engine/) writes the others as members of this class.
 internal static unsafe partial class Module1
 {
 	public static void* g_eventPart;

@@ -188,13 +188,14 @@ namespace Autodesk.Intent.UI.PartEditor
             editor.Text = Convert.ToString(grid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value);
             editor.Tag = grid.Rows[e.RowIndex].Cells[e.ColumnIndex];
             editor.Bounds = grid.GetCellDisplayRectangle(e.ColumnIndex, e.RowIndex, false);
-            editor.Leave += delegate { grid.Controls.Remove(editor); };
+            // A left editor lets go of its cell, and the keys go back to the grid.
+            editor.Leave += delegate { editor.Tag = null; grid.Controls.Remove(editor); grid.Focus(); };
             grid.Controls.Add(editor);
             editor.Focus();
         }
 
         /// <summary>
-        /// The string that an editor of a cell gives becomes the cell's formula.
+        /// The string that an editor of a cell gives becomes the cell's formula, while the editor has its cell.
         /// </summary>
         private void OnCustomEditValueChanged(object sender, EventArgs e)
         {

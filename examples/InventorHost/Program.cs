@@ -2,9 +2,9 @@
 // where the starter add-in looks for it (an installer's job), creates the stand-in host, loads and
 // activates the starter add-in as the host would, then goes through its command line: a document file
 // is opened, Undo undoes the host's last transaction, and any other name presses the button of that
-// internal name (a disabled button does nothing). The host's message loop runs until the windows that
-// a step opened are closed or hidden. At the end the host quits: it closes the documents and
-// deactivates the add-in.
+// internal name (a disabled button is reported and not pressed). The host's message loop runs until
+// the windows that a step opened are closed or hidden. At the end the host quits: it closes the
+// documents and deactivates the add-in.
 using System;
 using System.IO;
 using System.Linq;
