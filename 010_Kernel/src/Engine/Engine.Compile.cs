@@ -456,6 +456,7 @@ namespace Autodesk.Intent.Kernel
         public static int Store(string path, uint objType, uint name, string text)
         {
             KeyValuePair<uint, uint> key = new KeyValuePair<uint, uint>(objType, name);
+            text = text != null ? Normalize(text) : null;
             try
             {
                 StringBuilder file = new StringBuilder(FileHeader + "\r\n");
@@ -471,7 +472,7 @@ namespace Autodesk.Intent.Kernel
                     LastError = lastError;
                     if (at >= 0)
                     {
-                        rest = rest.Remove(at, known.Length).Insert(at, text != null ? Normalize(text) : string.Empty);
+                        rest = rest.Remove(at, known.Length).Insert(at, text ?? string.Empty);
                         file.Append(rest);
                         replaced = true;
                         others = rest.Trim().Length != 0;
@@ -482,7 +483,7 @@ namespace Autodesk.Intent.Kernel
                         {
                             replaced = true;
                             if (text != null)
-                                file.Append(Normalize(text));
+                                file.Append(text);
                         }
                         else
                         {
@@ -492,13 +493,13 @@ namespace Autodesk.Intent.Kernel
                     }
                 }
                 if (!replaced && text != null)
-                    file.Append(Normalize(text));
+                    file.Append(text);
                 if (text == null && !others)
                     File.Delete(path);
                 else
                     File.WriteAllText(path, file.ToString());
                 if (text != null)
-                    s_storedTexts[key] = Normalize(text);
+                    s_storedTexts[key] = text;
                 else
                     s_storedTexts.Remove(key);
                 return 0;
