@@ -44,8 +44,8 @@ namespace Autodesk.Intent
                     return DataType.User;
                 case Kernel.DataType.Vector:
                     return DataType.Vector;
-                // Object is mapped from the kernel here, but ToIntent has no Object case, so
-                // Object does not round-trip and comes back as NoValue.
+                // Object is mapped from the kernel here, and ToIntent maps it back, so
+                // Object round-trips.
                 case Kernel.DataType.Object:
                     return DataType.Object;
                 default:
@@ -86,9 +86,11 @@ namespace Autodesk.Intent
                     return Kernel.DataType.User;
                 case DataType.Vector:
                     return Kernel.DataType.Vector;
+                case DataType.Object:
+                    return Kernel.DataType.Object;
             }
 
-            // Reached for Object and for any value outside the listed members, since the enum can
+            // Reached for any value outside the listed members, since the enum can
             // hold any integer by casting.
             return Kernel.DataType.NoValue;
         }
