@@ -516,6 +516,21 @@ namespace Intent.Tests
 		}
 
 		[Fact]
+		public void MixinsRemovedOrInsertedByIndexAreStillFoundByName()
+		{
+			using (EngineSession session = new EngineSession("parts.iks", "Design Box : BasePart\r\nEnd Design\r\n\r\nDesign Lid : BasePart\r\nEnd Design\r\n\r\nDesign Crate : Box Lid\r\nEnd Design\r\n"))
+			{
+				session.AddLibrary();
+				Designs mixins = session.Api.GetDesign("Crate").Mixins;
+				mixins.RemoveAt(0);
+				Assert.Equal(session.Api.GetDesign("Lid"), mixins["Lid"]);
+				mixins.Insert(0, session.Api.GetDesign("Box"));
+				Assert.Equal(session.Api.GetDesign("Lid"), mixins["Lid"]);
+				Assert.Equal(session.Api.GetDesign("Box"), mixins["Box"]);
+			}
+		}
+
+		[Fact]
 		public void SaveIntoAFileThatNoLongerParsesIsRefusedAndLeavesIt()
 		{
 			const string Good = "Design Good\r\n  Rule a As Number = 1\r\nEnd Design\r\n", Also = "Design Also\r\n  Rule c As Number = 3\r\nEnd Design\r\n";

@@ -107,6 +107,7 @@ namespace Autodesk.Intent
 			// The item is read before removal because its name is needed to update the dictionary
 			// afterwards.
 			m_Designs.RemoveAt(index);
+			ShiftIndices(index + 1, -1);
 
 			// remove the item from the cache
 			Kernel.TokenID id = new Kernel.TokenID(item.Name);
@@ -127,9 +128,17 @@ namespace Autodesk.Intent
 		internal void Insert(int index, Design item)
 		{
 			m_Designs.Insert(index, item);
+			ShiftIndices(index, 1);
 			// Only a name not already in the dictionary is registered. Indices stored for items
-			// after the insert point are not shifted.
+			// after the insert point are shifted up by one.
 			Add(item, index);
+		}
+
+		private void ShiftIndices(int from, int delta)
+		{
+			foreach (Kernel.TokenID key in m_DesignsDictionary.Keys.ToList())
+				if (m_DesignsDictionary[key] >= from)
+					m_DesignsDictionary[key] += delta;
 		}
 
 		/// <summary>
