@@ -103,11 +103,12 @@ namespace Autodesk.Intent
 
         /// <summary>
         /// Library may come from the kernel lookup and can be null when no library name is known,
-        /// in which case this throws a NullReferenceException.
+        /// in which case only the name contributes to the hash.
         /// </summary>
         public override int GetHashCode()
         {
-            return Name.GetHashCode() ^ Library.GetHashCode();
+            var lib = Library;
+            return Name.GetHashCode() ^ (Object.ReferenceEquals(lib, null) ? 0 : lib.GetHashCode());
         }
 
         #endregion
@@ -366,8 +367,8 @@ namespace Autodesk.Intent
             get
             {
                 var lib = this.Library;
-                // The Library property can return null, and this line would then throw.
-                return lib.IsSystem && !lib.IsUserLib;
+                // The Library property can return null, and the function is then not a system one.
+                return !Object.ReferenceEquals(lib, null) && lib.IsSystem && !lib.IsUserLib;
             }
         }
 
