@@ -14,6 +14,7 @@ namespace Autodesk.Intent
 
       private static IntentAPI s_API;
       private static readonly object padlock = new object();
+      private static bool s_initializing;
 
       /// <summary>
       /// Registering with EventFiring at construction lets event dispatch reach this instance
@@ -72,9 +73,9 @@ namespace Autodesk.Intent
          {
             lock (padlock)
             {
-               // An instance that exists but is not yet initialized is treated like a missing one,
-               // so CreateAPI gets a chance to build and initialize it.
-               if (s_API == null || !Initialized)
+               // An instance that exists but is not yet initialized, and is not inside Initialize,
+               // is treated like a missing one, so CreateAPI gets a chance to build and initialize it.
+               if (s_API == null || (!Initialized && !s_initializing))
                {
                   // With no CreateAPI subscriber, Instance never creates anything itself and
                   // throws instead.
@@ -116,18 +117,26 @@ namespace Autodesk.Intent
          {
             return;
          }
-         // The handler is subscribed before the host initializes so library events raised during
-         // Initialize are forwarded.
-         DFKWrap.Host.StandardLibraries += Host_StandardLibraries;
-         DFKWrap.Host.Initialize(hostInfo);
-         DFKWrap.Host.SetValueFormatter(new ExternalFormatter());
-         // The output precision follows the current culture's decimal digits, for example 2 for
-         // most cultures.
-         Options.OutputPrecision = System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalDigits;
-         Options.ProjectLibraryName = hostInfo.ProjectLibraryName;
-         // The flag is set last, so an exception partway through leaves the API uninitialized and
-         // a later call retries every step.
-         Initialized = true;
+         s_initializing = true;
+         try
+         {
+            // The handler is subscribed before the host initializes so library events raised during
+            // Initialize are forwarded.
+            DFKWrap.Host.StandardLibraries += Host_StandardLibraries;
+            DFKWrap.Host.Initialize(hostInfo);
+            DFKWrap.Host.SetValueFormatter(new ExternalFormatter());
+            // The output precision follows the current culture's decimal digits, for example 2 for
+            // most cultures.
+            Options.OutputPrecision = System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalDigits;
+            Options.ProjectLibraryName = hostInfo.ProjectLibraryName;
+            // The flag is set last, so an exception partway through leaves the API uninitialized and
+            // a later call retries every step.
+            Initialized = true;
+         }
+         finally
+         {
+            s_initializing = false;
+         }
 
       }
 
