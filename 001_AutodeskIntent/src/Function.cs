@@ -108,7 +108,7 @@ namespace Autodesk.Intent
         public override int GetHashCode()
         {
             var lib = Library;
-            return Name.GetHashCode() ^ (Object.ReferenceEquals(lib, null) ? 0 : lib.GetHashCode());
+            return StringComparer.OrdinalIgnoreCase.GetHashCode(Name) ^ (Object.ReferenceEquals(lib, null) ? 0 : lib.GetHashCode());
         }
 
         #endregion

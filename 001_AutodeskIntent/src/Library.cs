@@ -95,9 +95,8 @@ namespace Autodesk.Intent
         /// <returns>Hashcode</returns>
         public override int GetHashCode()
         {
-            // GetHashCode uses the case-sensitive string hash while Equals ignores case, so hash
-            // containers rely on names arriving with consistent casing. A null Name throws here.
-            return this.Name.GetHashCode();
+            // GetHashCode uses a case-insensitive ordinal string hash to match Equals. A null Name throws here.
+            return StringComparer.OrdinalIgnoreCase.GetHashCode(this.Name);
         }
 
         #endregion
