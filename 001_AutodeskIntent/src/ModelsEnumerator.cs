@@ -197,11 +197,16 @@ namespace Autodesk.Intent
 
             // destroy model
             m.ProjectPart.DeleteDynamicRules(true, true);
-            // Resets to 0 when the active model is removed, but removing an earlier model shifts
-            // indices and the stored index then points to a different model.
+            // Resets to 0 when the active model is removed; removing an earlier model shifts
+            // indices, so the stored index moves down by one to keep the same model.
+            int removedIndex = _modelContainer.IndexOf(m);
             if (Object.Equals(_modelContainer[_activeModelIndex], m))
             {
                 _activeModelIndex = 0;
+            }
+            else if (removedIndex >= 0 && removedIndex < _activeModelIndex)
+            {
+                _activeModelIndex--;
             }
             _modelContainer.Remove(m);
         }
