@@ -206,6 +206,9 @@ namespace Intent.Tests
 				Assert.Equal(new[] { "ProjectLib", "MhLibrary_1", "UserLib" }, DFKWrapper.GetLibrarySearchPath());
 				Assert.False(path.Update(path.ModelLibrary, new[] { add("MhLibrary_1"), add("MhLibrary_2") }));
 				Assert.Equal(new[] { "ProjectLib", "MhLibrary_1", "MhLibrary_2", "UserLib" }, DFKWrapper.GetLibrarySearchPath());
+				// Without a model library given, the current one stays; a shorter list drops the libraries left out.
+				Assert.True(path.Update(null, new[] { add("MhLibrary_1") }));
+				Assert.Equal(new[] { "ProjectLib", "MhLibrary_1", "UserLib" }, DFKWrapper.GetLibrarySearchPath());
 			}
 		}
 

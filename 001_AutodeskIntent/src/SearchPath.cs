@@ -76,13 +76,17 @@ namespace Autodesk.Intent
 			List<Library> newPath = new List<Library>();
 			if (newModelLibrary != null)
 				newPath.Add(newModelLibrary);
+			else if (ModelLibrary != null)
+				newPath.Add(ModelLibrary);
 			newPath.AddRange(newProjectLibraries);
 
 			int i;
-			// Only the first newPath.Count entries are compared. This assumes the old path is at
-			// least as long, since a shorter one throws.
+			// The first newPath.Count entries are compared, then the next old entry must be userlib.
+			// This assumes the old path is at least as long, since a shorter one throws.
 			for (i = 0; i < newPath.Count && !searchPathChanged; i++)
 				searchPathChanged = (newPath[i] != oldPath[i]);
+			if (!searchPathChanged && newPath.Count < oldPath.Count)
+				searchPathChanged = !oldPath[newPath.Count].Equals(new Library("userlib"));
 
 			// if the model library or project libraries changed then set the
 			// new search path
