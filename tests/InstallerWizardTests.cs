@@ -64,6 +64,8 @@ namespace Intent.Tests
 			Assert.Equal(4, loaded.ApplicationComponentsVM.DeploymentTargets.Count);
 			Assert.NotNull(loaded.ApplicationFilesVM.RemoveSelectedFileCmd);
 			Assert.Same(loaded.ApplicationComponentsVM, loaded.ApplicationDocumentationVM.ComponentsVM);
+			Assert.False(loaded.ApplicationComponentsVM.IsItemSelected);
+			Assert.False(loaded.ApplicationFilesVM.IsItemSelected);
 			loaded.ApplicationInformationVM.Name = "Other";
 			Assert.Equal("Other", loaded.ApplicationInformationVM.StartMenuFolderName);
 		}

@@ -20,7 +20,7 @@ namespace Autodesk.Intent.InstallerWizard
         private OtherComponentsVM m_parent;
         private bool m_isSelected;
         private bool m_isExpanded;
-        private readonly List<OtherComponentsVM> m_children = new List<OtherComponentsVM>();
+        private List<OtherComponentsVM> m_children = new List<OtherComponentsVM>();
 
         public OtherComponentsVM(string componentName)
         {
@@ -70,7 +70,7 @@ namespace Autodesk.Intent.InstallerWizard
 
         public IList<OtherComponentsVM> Children
         {
-            get { return m_children; }
+            get { return m_children ?? (m_children = new List<OtherComponentsVM>()); }
         }
 
         public bool IsSelected
@@ -233,6 +233,7 @@ namespace Autodesk.Intent.InstallerWizard
         [OnDeserialized]
         private void OnDeserialized(StreamingContext context)
         {
+            m_selectedComponent = -1;
             InitComponents();
         }
 

@@ -57,6 +57,7 @@ namespace Autodesk.Intent.InstallerWizard
         [OnDeserialized]
         private void OnDeserialized(StreamingContext context)
         {
+            m_selectedOtherApplicationFiles = -1;
             // Without this, a loaded project would have a null RemoveSelectedFileCmd and the
             // remove button binding would do nothing.
             InitComponents();
