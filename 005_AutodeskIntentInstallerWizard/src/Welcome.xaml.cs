@@ -20,6 +20,7 @@ namespace Autodesk.Intent.InstallerWizard
         private bool m_originalCreateScript;
         private string m_originalProjectName;
         private string m_originalProjectDirectory;
+        private bool m_createDataContextFailed;
 
         public Welcome()
         {
@@ -154,6 +155,7 @@ namespace Autodesk.Intent.InstallerWizard
             catch (Exception ex)
             {
                 System.Windows.MessageBox.Show(ex.Message, Properties.Resources.ReportErrorsDialogTitle, MessageBoxButton.OK, MessageBoxImage.Error);
+                m_createDataContextFailed = true;
             }
         }
 
@@ -170,8 +172,9 @@ namespace Autodesk.Intent.InstallerWizard
             {
                 case 0:
                     // everything okay; create new or load an existing project file
+                    m_createDataContextFailed = false;
                     CreateDataContext();
-                    return true;
+                    return !m_createDataContextFailed;
 
                 case 1:
                     MessageBox.Show(Properties.Resources.CreateNewDirectoryExists, Properties.Resources.ReportErrorsDialogTitle, MessageBoxButton.OK, MessageBoxImage.Error);
