@@ -232,17 +232,17 @@ namespace Autodesk.Intent
             catch (AmbiguousMatchException)
             {
                 // After an ambiguous match, the property is looked up declared-only, walking up
-                // base types until one declares it.
+                // base types until one declares it; of several that one type declares (overloaded
+                // indexers), the first is taken.
                 bindingAttr &= ~BindingFlags.FlattenHierarchy;    // in .NET 3.5, there's a weird ambiguous match exception because it searches the base types too
                 bindingAttr |= BindingFlags.DeclaredOnly;
-                property = type.GetProperty(name, bindingAttr);
+                property = type.GetProperties(bindingAttr).FirstOrDefault(p => p.Name.Equals(name, StringComparison.OrdinalIgnoreCase));
                 var parentType = type;
-                while (property == null)
+                while (property == null && parentType.BaseType != null)
                 {
-                    // The walk ends only when some base declares the property; BaseType past
-                    // object is null and would throw.
+                    // The walk ends when some base declares the property or no base type remains.
                     parentType = parentType.BaseType;
-                    property = parentType.GetProperty(name, bindingAttr);
+                    property = parentType.GetProperties(bindingAttr).FirstOrDefault(p => p.Name.Equals(name, StringComparison.OrdinalIgnoreCase));
                 }
             }
             #endregion
@@ -382,7 +382,8 @@ namespace Autodesk.Intent
                 if (name.StartsWith(type.FullName, StringComparison.OrdinalIgnoreCase))
                 {
                     // only the static members of this type are exported
-                    string methodName = name.Replace(type.FullName + ".", "");
+                    string methodName = name.StartsWith(type.FullName + ".", StringComparison.OrdinalIgnoreCase)
+                        ? name.Substring(type.FullName.Length + 1) : name;
                     var fi = FindName(null, type, methodName, BindingFlags.Static | BindingFlags.Public);
                     if(fi != null)
                     {
