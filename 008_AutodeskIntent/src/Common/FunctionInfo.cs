@@ -85,10 +85,12 @@ namespace Autodesk.Intent.Common
         return ArgumentsMatchParameters(newArgs, parameters);
       }
 
-      // A null argument throws here because GetType is called on it.
+      // A null argument matches any parameter; a value type then gets its default in the call.
       for (var i = 0; i < args.Length; ++i)
       {
         var pi = parameters[i];
+        if (args[i] == null)
+          continue;
         var argType = args[i].GetType();
         // An optional parameter accepts any argument type here, so a mismatch surfaces only when
         // the call is made.
@@ -104,7 +106,7 @@ namespace Autodesk.Intent.Common
       var list = new List<Type>(args.Length);
       foreach (var arg in args)
         if (arg == null)
-          list.Add(null);
+          list.Add(typeof(object));
         else
           list.Add(arg.GetType());
       return list.ToArray();
@@ -132,8 +134,7 @@ namespace Autodesk.Intent.Common
 
       if (fallback != null)
       {
-        // A null argument gives a null entry in the type array, which the reflection lookup
-        // rejects.
+        // A null argument gives an object entry in the type array for the reflection lookup.
         var types = GetTypes(args);
         fallback = fallback.DeclaringType.GetConstructor(types);
         if (fallback != null)
