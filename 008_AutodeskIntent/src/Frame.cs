@@ -195,7 +195,14 @@ namespace Autodesk.Intent
         /// <returns>Frame hash code.</returns>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = (object)P == null ? 0 : P.GetHashCode();
+                hash = hash * 31 + ((object)X == null ? 0 : X.GetHashCode());
+                hash = hash * 31 + ((object)Y == null ? 0 : Y.GetHashCode());
+                hash = hash * 31 + ((object)Z == null ? 0 : Z.GetHashCode());
+                return hash;
+            }
         }
     }
 }

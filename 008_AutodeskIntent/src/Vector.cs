@@ -151,7 +151,9 @@ namespace Autodesk.Intent
         }
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            // Equality uses a tolerance and the vector is mutable, so every vector shares one
+            // hash code to stay consistent with Equals.
+            return 0;
         }
 
         /// <summary>
