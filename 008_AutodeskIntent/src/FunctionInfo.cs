@@ -158,9 +158,9 @@ namespace Autodesk.Intent
 
             if (tryConstructor != null)
             {
-                // A null argument gives a null type here, which makes GetConstructor throw.
+                // A null argument gives a null type here, so the exact-type lookup is skipped.
                 Type[] types = GetTypes(args);
-                tryConstructor = tryConstructor.DeclaringType.GetConstructor(types);
+                tryConstructor = Array.IndexOf(types, null) < 0 ? tryConstructor.DeclaringType.GetConstructor(types) : null;
 
                 if (tryConstructor != null)
                     return tryConstructor;
@@ -182,8 +182,10 @@ namespace Autodesk.Intent
             
             if (args.Length == 1)
             {
-                // A read-only property has no setter, so set is null and the next line throws.
+                // A read-only property has no setter, so set is null and nothing can be written.
                 MethodInfo set = m_propertyInfo.GetSetMethod();
+                if (set == null)
+                    return null;
 
                 if (ArgumentsMatchParameters(args, set.GetParameters()))
                     return set;
@@ -219,7 +221,7 @@ namespace Autodesk.Intent
             if (tryMethod != null)
             {
                 Type[] types = GetTypes(args);
-                tryMethod = tryMethod.DeclaringType.GetMethod(tryMethod.Name, types);
+                tryMethod = Array.IndexOf(types, null) < 0 ? tryMethod.DeclaringType.GetMethod(tryMethod.Name, types) : null;
 
                 if (tryMethod != null)
                     return tryMethod;
@@ -286,6 +288,14 @@ namespace Autodesk.Intent
 
             if (c != null)
             {
+                var ctorParms = c.GetParameters();
+                if (ctorParms.Length > args.Length)
+                {
+                    var fullArgs = new object[ctorParms.Length];
+                    for (var j = 0; j < ctorParms.Length; j++)
+                        fullArgs[j] = j < args.Length ? args[j] : ctorParms[j].DefaultValue;
+                    args = fullArgs;
+                }
                 value = c.Invoke(args);
                 return true;
             }

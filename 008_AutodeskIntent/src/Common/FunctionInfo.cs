@@ -270,6 +270,14 @@ namespace Autodesk.Intent.Common
       var constructor = GetConstructor(args);
       if (constructor != null)
       {
+        var parameters = constructor.GetParameters();
+        if (parameters.Length > args.Length)
+        {
+          var newArgs = new object[parameters.Length];
+          for (var i = 0; i < parameters.Length; ++i)
+            newArgs[i] = i < args.Length ? args[i] : parameters[i].DefaultValue;
+          args = newArgs;
+        }
         value = constructor.Invoke(args);
         return true;
       }
