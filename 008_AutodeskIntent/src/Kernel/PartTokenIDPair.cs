@@ -37,7 +37,7 @@ namespace Autodesk.Intent.Kernel
 
 		public override string ToString()
 		{
-			return ((IntPtr)(Part)).ToInt32().ToString() + "[" + TokenID.ToString() + "]";
+			return ((IntPtr)(Part)).ToInt64().ToString() + "[" + TokenID.ToString() + "]";
 		}
 
 		public override bool Equals(object obj)
