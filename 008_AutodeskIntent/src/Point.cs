@@ -127,7 +127,9 @@ namespace Autodesk.Intent
         }
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            // Equality uses a distance tolerance and the point is mutable, so every point
+            // shares one hash code to stay consistent with Equals.
+            return 0;
         }
         /// <summary>
         /// Calulates the distance between two given points.
