@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace Autodesk.Intent.Utils
@@ -19,7 +20,16 @@ namespace Autodesk.Intent.Utils
             Control control = handler.Target as Control;
 
             if (control == null || !control.InvokeRequired)
-                return handler.Method.Invoke(handler.Target, args);
+            {
+                try
+                {
+                    return handler.DynamicInvoke(args);
+                }
+                catch (TargetInvocationException ex)
+                {
+                    throw ex.InnerException;
+                }
+            }
             else
                 return control.Invoke(handler, args);
         }
