@@ -223,6 +223,10 @@ namespace Autodesk.Intent.Utils
             var driveType = DriveType.Unknown;
             string driveName = GetDriveNameForPath(pathName);
 
+            // A root with no drive letter is a UNC server share.
+            if (driveName.Length == 0)
+                return DriveType.Network;
+
             string managementObjectName = 
                 String.Format("Win32_LogicalDisk.DeviceID=\"{0}\"", driveName);
 
