@@ -94,6 +94,7 @@ namespace IntentUp
                   translateOneFile(source, outfile, out nIncompleteFile);
                   break;
                case PathState.NewDir:
+                  Directory.CreateDirectory(dest);
                   outfile = Path.Combine(dest, Path.GetFileName(source));
                   translateOneFile(source, outfile, out nIncompleteFile);
                   break;
