@@ -258,7 +258,7 @@ namespace Intent.Adoption
                         if (comboBoxFileToAdopt.Text == AdoptWizard.GetString("FileToAdopt_SelectFile"))
                         {
                             UpdateCombobox(string.Empty, true);
-                            UpdateNextButton(true);
+                            UpdateNextButton(!string.IsNullOrEmpty(_parentDesignName));
                         }
 
                         // Selecting the new index raises SelectedIndexChanged, which activates the
@@ -620,6 +620,9 @@ namespace Intent.Adoption
             }
 
             this.m_parentDesignTree.SetFocusedDesign(_parentDesignName);
+
+            UpdateNextButton(!string.IsNullOrEmpty(_parentDesignName) &&
+                    comboBoxFileToAdopt.Text != AdoptWizard.GetString("FileToAdopt_SelectFile"));
         }
 
         /// <summary>
@@ -643,10 +646,10 @@ namespace Intent.Adoption
             if (doc != null)
                 doc.Activate();
             
-            // Next is only enabled here, never disabled. A pick with no matching open document
+            // Next follows whether a parent design is set. A pick with no matching open document
             // leaves the button as it was.
             if (doc != null && !IsIntentAssembly(doc.FullFileName))
-                UpdateNextButton(true);
+                UpdateNextButton(!string.IsNullOrEmpty(_parentDesignName));
             AdoptWizard.Instance.ActiveDocument = doc;
 
             // The wizard is reinitialized for each newly chosen document, so components gathered
