@@ -198,6 +198,9 @@ namespace Intent.Tests
 				box.Text = "one\r\ntwo\r\nthree";
 				int fontHeight = box.Font.Height;
 				Assert.Equal(3 * fontHeight + fontHeight / 2 + 1, box.Height);
+				box.Font = new System.Drawing.Font(box.Font.FontFamily, box.Font.Size * 2);
+				fontHeight = box.Font.Height;
+				Assert.Equal(3 * fontHeight + fontHeight / 2 + 1, box.Height);
 			}
 		}
 	}

@@ -26,6 +26,7 @@ namespace Autodesk.Intent.Common.UI.Controls
 		protected override void OnFontChanged(EventArgs e)
 		{
 			base.OnFontChanged(e);
+			PerformAutoHeight();
 		}
 
 		private void PerformAutoHeight()
