@@ -78,7 +78,12 @@ namespace Autodesk.Intent.Common.UI {
 			//   are manipulated on Close; we can't modify a collection during a foreach, so
 			//   we just use a different collection instead
 			foreach (DataViewerDialog viewerDialog in viewersToClose) {
-				viewerDialog.Close();
+				if (viewerDialog.InvokeRequired) {
+					viewerDialog.BeginInvoke(new MethodInvoker(viewerDialog.Close));
+				}
+				else {
+					viewerDialog.Close();
+				}
 			}
 		}
 
@@ -198,11 +203,13 @@ namespace Autodesk.Intent.Common.UI {
 				m_ruleRefChain = ruleRefChain;
 
 				List<DataViewerDialog> viewers;
-				if (!ViewerDialogs.TryGetValue(m_ruleRefChain, out viewers)) {
-					viewers = new List<DataViewerDialog>();
-					ViewerDialogs[m_ruleRefChain] = viewers;
+				lock (ViewerDialogs) {
+					if (!ViewerDialogs.TryGetValue(m_ruleRefChain, out viewers)) {
+						viewers = new List<DataViewerDialog>();
+						ViewerDialogs[m_ruleRefChain] = viewers;
+					}
+					viewers.Add(this);
 				}
-				viewers.Add(this);
 
 				// ButLast is the part chain, shown in the label; the title shows only the rule
 				// name.
