@@ -38,7 +38,11 @@ namespace Autodesk.Intent.Common.UI.SyntaxEditor
                 {
                     if (ts.Find(key, true))
                     {
-                        yield return ts.Peek();
+                        yield return ts.Read();
+                    }
+                    else
+                    {
+                        yield break;
                     }
                 }
             }
