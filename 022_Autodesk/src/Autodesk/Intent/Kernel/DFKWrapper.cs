@@ -410,7 +410,7 @@ namespace Autodesk.Intent.Kernel {
         r = DfkNative.renameDesign(designNameToken, (uint) tokenId);
         if (r != 0)
           throw IntentError.CreateKernelException(r);
-        iDesign* des = GetDesign(designName);
+        iDesign* des = GetDesign(newName);
         Module1.RefreshDesign(des);
       }
     }
