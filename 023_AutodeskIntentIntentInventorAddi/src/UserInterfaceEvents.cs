@@ -7,6 +7,9 @@ namespace Autodesk.Intent.IntentInventor.Addin
 	/// </summary>
 	internal class UserInterfaceEvents : InventorEventsBase
 	{
+		// Workspace that was active when the latest before-event arrived.
+		private string previousEnvName = "";
+		
 		/// <summary>
 		/// Subscribing in the constructor means every instance starts receiving events as soon as
 		/// it is created.
@@ -61,6 +64,7 @@ namespace Autodesk.Intent.IntentInventor.Addin
 			// before event
 			if (ebefore)
 			{
+				previousEnvName = activeEnvName;
 				// The browser state is saved only while leaving an Intent workspace, before it is
 				// torn down.
 				if (dchevent && AddinUI.IsIntentEnvironment(activeEnvName))
@@ -79,7 +83,7 @@ namespace Autodesk.Intent.IntentInventor.Addin
 					{
 						// The browser is activated only when arriving from outside the Intent
 						// workspaces and no Intent work is running.
-						if (!IsIntentBusy && !AddinUI.IsIntentEnvironment(activeEnvName))
+						if (!IsIntentBusy && !AddinUI.IsIntentEnvironment(previousEnvName))
 							TheAddin.IntentBrowserActivate(true);
 						Utils.DelayedInvoker.Invoke(new MethodInvoker(AddinUI.UpdateParallelEnvironments));
 						// Returns early so the ribbon update below runs only for non-Intent
