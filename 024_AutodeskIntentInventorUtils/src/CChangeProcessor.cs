@@ -82,10 +82,9 @@ namespace Autodesk.Intent.InventorUtils
             try
             {
                 Succeeded = false;
+                _Exception = null;
                 m_pParentRequest.OnExecute(Document, Context, out Succeeded);
-                // Success is set here whatever the parent wrote to its out argument, so any normal
-                // return from the parent counts as a successful update.
-                Succeeded = true;
+                // Success is taken from what the parent wrote to its out argument.
             }
             catch (Exception ex)
             {
@@ -104,8 +103,8 @@ namespace Autodesk.Intent.InventorUtils
                 if (ex != null)
                     throw (ex.InnerException);
 
-                // Because _Exception is a field and is never cleared, a later call that fails
-                // without throwing would rethrow the exception kept from an earlier call.
+                // _Exception is cleared at the start of each call, so only an exception from this
+                // call is rethrown.
                 if (_Exception != null)
                     throw _Exception;
             }
