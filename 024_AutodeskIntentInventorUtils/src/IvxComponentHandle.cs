@@ -37,12 +37,11 @@ namespace Autodesk.Intent.InventorUtils
         }
 
         /// <summary>
-        /// Unlike the setter above, this static query passes the object through as is and does not
-        /// resolve a proxy to its native object.
+        /// Like the setter above, this static query resolves a proxy to its native object.
         /// </summary>
         public static bool IsMarkedForDelete(object obj)
         {
-            return HandleStatusManager.GetHandleDeletionStatus(obj);
+            return HandleStatusManager.GetHandleDeletionStatus(NativeInventorObject(obj));
         }
 
         public bool IsIntent
