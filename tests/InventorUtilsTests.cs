@@ -145,7 +145,11 @@ namespace Intent.Tests
 			Assert.StartsWith("Render at ", manager.Committed.Cast<StandInTransaction>().Single().DisplayName);
 			Assert.False(GlobalTransaction.Pause());
 			GlobalTransaction.Continue();
+			var after = new LocalTransaction(frame, "After");
+			Iv.setIntentName(bracket, "Bracket_4");
+			after.EOT();
 			render.ABORT();
+			Assert.Single(manager.Committed);
 			Assert.True(Iv.getIntentName(bracket, out string name));
 			Assert.Equal("Bracket_3", name);
 		}

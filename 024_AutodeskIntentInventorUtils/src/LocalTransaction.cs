@@ -130,15 +130,17 @@ namespace Autodesk.Intent.InventorUtils
         {
         }
 
+        private static LocalTransaction pausedTransaction;
+
         /// <summary>
-        /// Pause commits the open global transaction and clears the active reference, so Continue
-        /// reopens nothing after it; the restart only takes place if a global transaction is still
-        /// active.
+        /// Pause commits the open global transaction and clears the active reference; Continue
+        /// reopens the transaction that was paused.
         /// </summary>
         public static bool Pause()
         { 
             if (LocalTransaction.ActiveGlobalTransaction != null)
             {
+                pausedTransaction = LocalTransaction.ActiveGlobalTransaction;
                 LocalTransaction.ActiveGlobalTransaction.EOT();
                 return true;
             }
@@ -147,8 +149,10 @@ namespace Autodesk.Intent.InventorUtils
 
         public static void Continue()
         {
-            if (LocalTransaction.ActiveGlobalTransaction != null)
-                LocalTransaction.ActiveGlobalTransaction.RestartTransaction();
+            LocalTransaction paused = pausedTransaction;
+            pausedTransaction = null;
+            if (paused != null)
+                paused.RestartTransaction();
         }
     }
 }
