@@ -100,8 +100,8 @@ namespace Autodesk.Intent.UI.PartEditor.Controls
 
         public override void ShowPopupForm()
         {
-            // EditValue is read with ToString, so a null EditValue throws here.
-            m_syntaxEditor.Text = OwnerEdit.EditValue.ToString();
+            // EditValue is read with Convert.ToString, so a null EditValue gives an empty text.
+            m_syntaxEditor.Text = Convert.ToString(OwnerEdit.EditValue);
             // Clears the modified flag after loading, so only edits the user makes count as
             // changes.
             m_syntaxEditor.Document.Modified = false;
