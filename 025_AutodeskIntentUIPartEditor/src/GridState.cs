@@ -31,11 +31,9 @@ namespace Autodesk.Intent.UI.PartEditor
                 // walks them in that order.
                 for (int i = -1; i >= -groupCount; --i)
 			    {
-                    int dataHandle = m_gridView.GetDataRowHandleByGroupRowHandle(i);
-                    if (m_gridView.GetRowExpanded(dataHandle))
+                    if (m_gridView.GetRowExpanded(i))
                     {
-                        // Stores the group handle, not the data handle, because Restore expands by
-                        // group handle.
+                        // Stores the group handle, because Restore expands by group handle.
                         m_openGroupRows.Add(i);
                     }
 			    }

@@ -103,13 +103,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 			return null;
 		}
 
-		/// <summary>The first data row of a group row; the handle itself for a data row.</summary>
-		public int GetDataRowHandleByGroupRowHandle(int groupRowHandle)
-		{
-			GroupRow group = groupRowHandle < 0 ? GroupOf(groupRowHandle) : null;
-			return group != null ? group.FirstRow : groupRowHandle;
-		}
-
 		/// <summary>Whether a group row is expanded; for a data row, whether its group is.</summary>
 		public bool GetRowExpanded(int rowHandle)
 		{
