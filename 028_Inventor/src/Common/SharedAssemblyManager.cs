@@ -145,8 +145,8 @@ namespace Common
          asmDoc = doc;
          System.Diagnostics.Debug.Assert(asmDoc != null);
 
-         // Keyed by document object, not file name; adding the same document twice throws.
-         UnsavedSharedAssemblyCache.Add(asmDoc, sharedInfo);
+         // Keyed by document object, not file name; registering the same document again replaces its entry.
+         UnsavedSharedAssemblyCache[asmDoc] = sharedInfo;
       }
 
       private static void ClearInactiveReferencesForPart(string refChain)
