@@ -112,10 +112,11 @@ using XmlDictionary = Autodesk.Intent.InventorUtils.XmlDictionary;
      	    // match it is left as it was.
      	    if (string.IsNullOrEmpty(xmlPrompt)) { result = string.Empty; return false; }
 
-     	    // The greedy ".*" patterns match up to the last "</Prompt>"; for "<Prompt
+     	    // The opening tag ends at its first ">" and the text runs, across line breaks, up to
+     	    // the last "</Prompt>"; for "<Prompt
      	    // a='1'>Size</Prompt>" the result is "Size". Text with no match leaves result
      	    // unchanged.
-     	    Match match = Regex.Match(xmlPrompt, @"<Prompt.*>(?<promptText>.+)</Prompt>");
+     	    Match match = Regex.Match(xmlPrompt, @"<Prompt[^>]*>(?<promptText>.+)</Prompt>", RegexOptions.Singleline);
      	    if (!match.Success)
      	        return false;
 
