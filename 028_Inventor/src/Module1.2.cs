@@ -603,6 +603,11 @@ partial class Module1
 				dValue = pUnitsOfMeasure.ConvertUnits(dSrcValue, dbUnitType, Inventor.UnitsTypeEnum.kDegreeAngleUnits);
 			}
 		}
+		else if(string.Equals(requestedUnits, "InventorParamUnits", StringComparison.OrdinalIgnoreCase))
+		{
+			// return the value in the parameter's own units
+			dValue = pUnitsOfMeasure.ConvertUnits(dSrcValue, dbUnitType, units);
+		}
 		else if(string.Equals(requestedUnits, "database", StringComparison.OrdinalIgnoreCase))
 		{
 			// keep the database value
