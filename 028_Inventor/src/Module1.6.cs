@@ -302,7 +302,7 @@ internal static Inventor.GeneralDimension RetrieveGeneralDimension (Inventor.Dra
     // dimensions.
     view = spSketch.Parent as Inventor.DrawingView;
     sheet = view.Parent;
-    generalDimsEnum = sheet.DrawingDimensions.GeneralDimensions.Retrieve (spSketch, Type.Missing);
+    generalDimsEnum = sheet.DrawingDimensions.GeneralDimensions.Retrieve (spSketch, inColl);
     // Inventor collections are 1-based, so this is the first retrieved dimension.
     genDim = generalDimsEnum[1];
     
