@@ -286,7 +286,7 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe static extern char* SysAllocString(char* p0);
 
-	[DllImport("", EntryPoint = "?AtlRegisterClassCategoriesHelper@@YGJABU_GUID@@PBU_ATL_CATMAP_ENTRY@@H@Z", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("", EntryPoint = "?AtlRegisterClassCategoriesHelper@@YGJABU_GUID@@PBU_ATL_CATMAP_ENTRY@@H@Z", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe static extern int AtlRegisterClassCategoriesHelper(_GUID* p0, ATL._ATL_CATMAP_ENTRY* p1, int p2);
@@ -310,12 +310,12 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe static extern int wcsncpy_s(char* p0, ulong p1, char* p2, ulong p3);
 
-	[DllImport("", EntryPoint = "?AtlGetPerUserRegistration@@YGJPAH@Z", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("", EntryPoint = "?AtlGetPerUserRegistration@@YGJPAH@Z", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	public unsafe static extern int AtlGetPerUserRegistration(bool* p0);
+	public unsafe static extern int AtlGetPerUserRegistration(int* p0);
 
-	[DllImport("", EntryPoint = "?AtlLoadTypeLib@@YGJPAUHINSTANCE__@@PBGPAPBGPAPAUITypeLib@@@Z", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("", EntryPoint = "?AtlLoadTypeLib@@YGJPAUHINSTANCE__@@PBGPAPBGPAPAUITypeLib@@@Z", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe static extern int AtlLoadTypeLib(HINSTANCE__* p0, char* p1, char** p2, ITypeLib** p3);
@@ -493,12 +493,12 @@ internal partial class Module1
 	[DllImport("", EntryPoint = "?__scrt_fastfail@@YAXIPAX@Z", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern void FastFail(string p0, Exception p1);
+	public unsafe static extern void FastFail(uint p0, void* p1);
 
 	[DllImport("", EntryPoint = "?__scrt_fastfail@@YAXI@Z", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern void FastFail(string p0);
+	public static extern void FastFail(uint p0);
 
 	/// <summary>
 	/// Terminate and terminate both bind the same entry point, and neither returns.
@@ -511,7 +511,7 @@ internal partial class Module1
 	[DllImport("", EntryPoint = "?set_terminate@@YAP6AXXZP6AXXZ@Z", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern void SetTerminate(Exception p0, Exception p1);
+	public static extern void SetTerminate(Action p0);
 
 	[DllImport("", EntryPoint = "?set_unexpected@@YAP6AXXZP6AXXZ@Z", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
