@@ -164,12 +164,11 @@ internal static partial class CUtils
                 // the same name in the other set; the order of entries does not matter.
                 foreach (CPartParameter param in this.Values)
                 {
-                    // This tests for the parameter object itself among the other set's values, not
-                    // for its name, so an equal parameter held in a different object makes the
-                    // sets unequal.
-                    if (other.ContainsValue(param))
+                    // This looks up the parameter by its name in the other set, so an equal
+                    // parameter held in a different object still matches.
+                    CPartParameter otherParm;
+                    if (other.TryGetValue(param.GetName(), out otherParm))
                     {
-                        CPartParameter otherParm = other[param.GetName()];
                         // Values are compared by Module1.eac rather than by object identity.
                         if (!Module1.eac(param.GetValue(), otherParm.GetValue()))
                         {
