@@ -21,15 +21,6 @@ namespace ivhostlib
             TopLevelDocs.Remove(strHandle);
         }
 
-        public static void UnregisterTopLevelDoc(Inventor.Document doc)
-        {
-            string strHandle = null;
-            if (TopLevelDocs.FindInventorDoc(doc, false, ref strHandle))
-            {
-                UnregisterTopLevelDoc(strHandle);
-            }
-        }
-
         /// <summary>
         /// The handle found by the lookup is thrown away. Only the yes or no answer is returned.
         /// </summary>
@@ -191,7 +182,11 @@ namespace ivhostlib
 
             if (doc != null)
             {
-                CEIAddin.UnregisterTopLevelDoc(doc);
+                string strHandle = null;
+                if (TopLevelDocs.FindInventorDoc(doc, true, ref strHandle))
+                {
+                    CEIAddin.UnregisterTopLevelDoc(strHandle);
+                }
             }
         }
 
