@@ -61,9 +61,10 @@ internal partial class Module1
       }
 
       // Inventor collections are 1-based, so the loop walks 1..Count. If occPath is deeper than
-      // topPath, indexing topPath past its end is left to the collection.
+      // topPath, the result is false.
       int lastOccurrence = occPath.Count;
       int i;
+      if (lastOccurrence > topPath.Count) return false;
 
       // Example: for an active path [A,B] and an occPath of [A], i reaches 2 > 1 and the result is
       // true. For an occPath of [A,C], the loop breaks at i=2 and the result is false.
