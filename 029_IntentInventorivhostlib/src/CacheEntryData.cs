@@ -75,9 +75,6 @@ namespace Intent.Inventor.ivhostlib
 			}
 		}
 
-	
-		int _HashCode = Globals.NextHashValue;
-
 		public CacheEntryData(long inventorMajor, string factoryFileName, string material,
 			PartParametersCollection paramValues, FeatureSuppressionStatesDictionary featureStates, 
 			SkeletonPartInputsDictionary skeletonInputs, CachedCustomPropertiesCollection customProperties)
@@ -153,7 +150,20 @@ namespace Intent.Inventor.ivhostlib
 
 		public override int GetHashCode()
 		{
-			return _HashCode;
+			// Built only from the version and the names so that equal entries share a hash.
+			unchecked
+			{
+				int hash = InventorMajorVersion.GetHashCode();
+				if (FactoryFileName != null)
+				{
+					hash = hash * 31 + StringComparer.OrdinalIgnoreCase.GetHashCode(FactoryFileName);
+				}
+				if (MaterialName != null)
+				{
+					hash = hash * 31 + StringComparer.OrdinalIgnoreCase.GetHashCode(MaterialName);
+				}
+				return hash;
+			}
 		}
 		
 		/// <summary>
