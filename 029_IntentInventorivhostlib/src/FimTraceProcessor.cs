@@ -32,7 +32,7 @@ namespace Intent.Inventor.ivhostlib {
 			if(retMsg == null){ throw new System.ArgumentNullException("retMsg");}
 			// A failed call logs its exception message in place of a return value.
 			if(retMsg.Exception == null){
-				LogFile.WriteLine("<-- " + retMsg.ReturnValue.ToString());
+				LogFile.WriteLine("<-- " + retMsg.ReturnValue);
 			}else{
 				LogFile.WriteLine("<== !!!!Exception: " + retMsg.Exception.Message);
 			}
