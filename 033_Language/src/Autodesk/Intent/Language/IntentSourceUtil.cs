@@ -659,10 +659,9 @@ namespace Autodesk.Intent.Language
                 Boolean isOk = true;
                 try
                 {
-                    // The name is validated by parsing it as a Design name. Only a ParserException
-                    // counts as invalid, and a failing result from parseString is not checked
-                    // here.
-                    m_nameParser.parseString("\r\nDesign " + name + "\r\nEnd Design\r\n");
+                    // The name is validated by parsing it as a Design name. A ParserException or
+                    // a failing result from parseString counts as invalid.
+                    isOk = m_nameParser.parseString("\r\nDesign " + name + "\r\nEnd Design\r\n");
                 }
                 catch (ParserException)
                 {
