@@ -206,6 +206,9 @@ namespace Intent.Tests
 				Assert.Equal(new[] { "ProjectLib", "MhLibrary_1", "UserLib" }, DFKWrapper.GetLibrarySearchPath());
 				Assert.False(path.Update(path.ModelLibrary, new[] { add("MhLibrary_1"), add("MhLibrary_2") }));
 				Assert.Equal(new[] { "ProjectLib", "MhLibrary_1", "MhLibrary_2", "UserLib" }, DFKWrapper.GetLibrarySearchPath());
+				// Without a model library given, the current one stays; a shorter list drops the libraries left out.
+				Assert.True(path.Update(null, new[] { add("MhLibrary_1") }));
+				Assert.Equal(new[] { "ProjectLib", "MhLibrary_1", "UserLib" }, DFKWrapper.GetLibrarySearchPath());
 			}
 		}
 
@@ -512,6 +515,21 @@ namespace Intent.Tests
 				crate.Reload();
 				Assert.Equal(new[] { "Lid" }, DFKWrapper.GetDesignMixins("Crate").ToArray(), StringComparer.OrdinalIgnoreCase);
 				Assert.Equal("crate.ico", crate.Annotations["%%Icon"].Content);
+			}
+		}
+
+		[Fact]
+		public void MixinsRemovedOrInsertedByIndexAreStillFoundByName()
+		{
+			using (EngineSession session = new EngineSession("parts.iks", "Design Box : BasePart\r\nEnd Design\r\n\r\nDesign Lid : BasePart\r\nEnd Design\r\n\r\nDesign Crate : Box Lid\r\nEnd Design\r\n"))
+			{
+				session.AddLibrary();
+				Designs mixins = session.Api.GetDesign("Crate").Mixins;
+				mixins.RemoveAt(0);
+				Assert.Equal(session.Api.GetDesign("Lid"), mixins["Lid"]);
+				mixins.Insert(0, session.Api.GetDesign("Box"));
+				Assert.Equal(session.Api.GetDesign("Lid"), mixins["Lid"]);
+				Assert.Equal(session.Api.GetDesign("Box"), mixins["Box"]);
 			}
 		}
 
