@@ -16,7 +16,7 @@ public struct iSTRING
  [SpecialName]
 		public unsafe static void CopyFrom(iSTRING* a, iSTRING* b)
 		{
-			Module1.eik(a, b);
+			Module1.CopyIString(a, b);
 		}
 
 		/// <summary>
@@ -25,7 +25,7 @@ public struct iSTRING
 		[SpecialName]
 		public unsafe static void Destroy(iSTRING* a)
 		{
-			Module1.eme(a);
+			Module1.FreeIString(a);
 		}
 
 }

@@ -508,13 +508,13 @@ internal static unsafe partial class Module1
     }
 
     /// <summary>Is the part deleted?</summary>
-    public static bool klp(CiPart* part)
+    public static bool IsPartDeleted(CiPart* part)
     {
         return part == null || part->deleted != 0;
     }
 
     /// <summary>Deletes the part.</summary>
-    public static void klq(CiPart* part)
+    public static void DeletePart(CiPart* part)
     {
         EnginePart p = Engine.PartOf(part);
         if (p != null && part->deleted == 0)
@@ -580,7 +580,7 @@ internal static unsafe partial class Module1
     }
 
     /// <summary>Loads a model file into the model: below the parent's child of the name, or below %%project.</summary>
-    public static void koe(TokenIDList refChain, string fileName, uint childName)
+    public static void ImportModelFile(TokenIDList refChain, string fileName, uint childName)
     {
         string source;
         try

@@ -1184,7 +1184,7 @@ internal static unsafe partial class Module1
     }
 
     /// <summary>The managed object of a Value, as the API takes it.</summary>
-    public static object ehm(Value* v)
+    public static object ToApiObject(Value* v)
     {
         return Engine.ToApi(Engine.ValueOf(v));
     }

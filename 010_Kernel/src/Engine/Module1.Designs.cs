@@ -94,7 +94,7 @@ internal static unsafe partial class Module1
         throw IntentError.CreateKernelException(error, string.Format(Utils.GetResourceString(errorResource), name));
     }
 
-    public static iDesign* kmk(string name, delegate*<uint, iDesign*> get, string errorResource, int error)
+    public static iDesign* AcquireDesign(string name, delegate*<uint, iDesign*> get, string errorResource, int error)
     {
         iDesign* design = get(Engine.Token(name));
         if (design == null)
@@ -103,7 +103,7 @@ internal static unsafe partial class Module1
     }
 
     /// <summary>Refreshes what is kept about a design after a change.</summary>
-    public static void kmi(iDesign* design)
+    public static void RefreshDesign(iDesign* design)
     {
         EngineDesign d = Design(design);
         if (d != null)
@@ -730,7 +730,7 @@ internal static unsafe partial class Module1
         return Handle(Engine.LoadFunction(name));
     }
 
-    public static FunObj* kmr(string name, delegate*<uint, FunObj*> get, string errorResource, int error)
+    public static FunObj* AcquireFunction(string name, delegate*<uint, FunObj*> get, string errorResource, int error)
     {
         FunObj* function = get(Engine.Token(name));
         if (function == null)
@@ -739,13 +739,13 @@ internal static unsafe partial class Module1
     }
 
     /// <summary>FunctionIsModified: a function not compiled has no changes.</summary>
-    public static bool kmu(string name, delegate*<uint, int> has, delegate*<FunObj*, int> modificationCount, delegate*<string, FunObj*> get)
+    public static bool FunctionIsModified(string name, delegate*<uint, int> has, delegate*<FunObj*, int> modificationCount, delegate*<string, FunObj*> get)
     {
         return has(Engine.Token(name)) != 0 && modificationCount(get(name)) != 0;
     }
 
     /// <summary>FunctionIsLocked: asks the function if compiled, else the library scanner.</summary>
-    public static bool kms(string name, delegate*<uint, int> has, delegate*<uint, bool*, int> scannerIsLocked, delegate*<string, FunObj*> get, delegate*<FunObj*, uint> funLock)
+    public static bool FunctionIsLocked(string name, delegate*<uint, int> has, delegate*<uint, bool*, int> scannerIsLocked, delegate*<string, FunObj*> get, delegate*<FunObj*, uint> funLock)
     {
         uint token = Engine.Token(name);
         if (has(token) != 0)
@@ -758,7 +758,7 @@ internal static unsafe partial class Module1
     }
 
     /// <summary>LoadPathOfFunction: asks the function if compiled, else the library scanner.</summary>
-    public static string kmv(string name, delegate*<uint, int> has, delegate*<uint, iSTRING*, int> scannerLoadPath, delegate*<uint, FunObj**, int> get, delegate*<FunObj*, char*> funLoadPath)
+    public static string LoadPathOfFunction(string name, delegate*<uint, int> has, delegate*<uint, iSTRING*, int> scannerLoadPath, delegate*<uint, FunObj**, int> get, delegate*<FunObj*, char*> funLoadPath)
     {
         uint token = Engine.Token(name);
         if (has(token) != 0)
@@ -772,7 +772,7 @@ internal static unsafe partial class Module1
         iSTRING path = new iSTRING();
         int result = scannerLoadPath(token, &path);
         string loadPath = IString(&path);
-        eme(&path);
+        FreeIString(&path);
         if (result != 0)
             throw IntentError.CreateKernelException(result);
         return loadPath;

@@ -77,21 +77,21 @@ internal static unsafe partial class Module1
 
     internal static void SetIString(iSTRING* str, string text)
     {
-        eme(str);
+        FreeIString(str);
         *(char**)str = Handles.String(text);
     }
 
-    public static void eik(iSTRING* a, iSTRING* b)
+    public static void CopyIString(iSTRING* target, iSTRING* source)
     {
-        SetIString(a, IString(b));
+        SetIString(target, IString(source));
     }
 
-    public static void eme(iSTRING* a)
+    public static void FreeIString(iSTRING* str)
     {
-        char* text = *(char**)a;
+        char* text = *(char**)str;
         if (text != null)
             Marshal.FreeHGlobal((IntPtr)text);
-        *(char**)a = null;
+        *(char**)str = null;
     }
 
     public static void dfk_iStringAssign(iSTRING* str, char* text)

@@ -28,7 +28,7 @@ namespace Autodesk.Intent.Kernel
 		{
 			CliFunc* cliFunc;
 			object dstObject		= null;
-			dstObject = Module1.ehm(v);
+			dstObject = Module1.ToApiObject(v);
 			cliFunc = fob->DynaFunc;
 			Module1.fzc(cliFunc, dstObject, isProperty, argList, rv, reserved);
 			// The dynamic function is freed after the call, so fob->DynaFunc must not be reused

@@ -134,8 +134,8 @@ namespace Autodesk.Intent.Kernel
             uint removalName = default(uint);
             CPartDBNode removalChild = null;
             // Any key is taken on each pass, and the keys are read again after every change. The
-            // loop ends only when the map is empty. A child for which Module1.klp is false stays
-            // in the map unless Module1.klq removes it.
+            // loop ends only when the map is empty. A child for which Module1.IsPartDeleted is false stays
+            // in the map unless Module1.DeletePart removes it.
             while (m_children.Count != 0)
             {
                 foreach(uint key in m_children.Keys)
@@ -145,13 +145,13 @@ namespace Autodesk.Intent.Kernel
                 }
                 removalChild = m_children[removalName];
                 part = removalChild.m_part;
-                if (Module1.klp(part))
+                if (Module1.IsPartDeleted(part))
                 {
                     m_children.Remove(removalName);
                 }
                 else
                 {
-                    Module1.klq(part);
+                    Module1.DeletePart(part);
                 }
             }
             return 0;

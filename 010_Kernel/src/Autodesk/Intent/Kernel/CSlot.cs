@@ -306,7 +306,7 @@ namespace Autodesk.Intent.Kernel
         public unsafe bool isOwnerOfPart(CiPart* p)
         {
             bool shouldBeTrue;
-            if( Module1.klp(p) )
+            if( Module1.IsPartDeleted(p) )
             {
                 return false;
             }

@@ -436,7 +436,7 @@ namespace Autodesk.Intent.Kernel
                 throw IntentError.CreateKernelException(result);
             }
 
-            Module1.kmi(GetDesign(designName));
+            Module1.RefreshDesign(GetDesign(designName));
             return (DfUpdate)changes;
         }
 

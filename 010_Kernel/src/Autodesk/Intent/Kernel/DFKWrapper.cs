@@ -200,9 +200,9 @@ namespace Autodesk.Intent.Kernel
         /// <returns></returns>
         private static unsafe iDesign* GetDesign(string designName)
         {
-            // Call 'kmk' on the design name:
+            // Call 'AcquireDesign' on the design name:
             iDesign* design =
-                Module1.kmk(designName, &Module1.GetDesign_, "Error_NoSuchDesign",
+                Module1.AcquireDesign(designName, &Module1.GetDesign_, "Error_NoSuchDesign",
                             2);
 
             return design;
@@ -442,7 +442,7 @@ namespace Autodesk.Intent.Kernel
             if (result != 0)
                 throw IntentError.CreateKernelException(result);
 
-            Module1.kmi(design);
+            Module1.RefreshDesign(design);
             NativeKernelBridge.desSetModificationCount(design, NativeKernelBridge.desModificationCount(design)+1);
         }
 
@@ -472,7 +472,7 @@ namespace Autodesk.Intent.Kernel
             int result = NativeKernelBridge.desSetKinds(design, list);
 
             NativeKernelBridge.free(list);
-            Module1.kmi(design);
+            Module1.RefreshDesign(design);
             if (result != 0)
                 throw IntentError.CreateKernelException(result);
         }
@@ -767,7 +767,7 @@ namespace Autodesk.Intent.Kernel
             if (result != 0)
                 throw IntentError.CreateKernelException(result);
 
-            Module1.kmi(GetDesign(newName));
+            Module1.RefreshDesign(GetDesign(newName));
         }
 
 
@@ -852,7 +852,7 @@ namespace Autodesk.Intent.Kernel
         ///     </remarks>
         public static void ImportModel(String fileName)
         {
-            Module1.koe(null, fileName, 0x31);
+            Module1.ImportModelFile(null, fileName, 0x31);
 
             int rf2dResult;
             rf2dResult = NativeKernelBridge.setShadowSaved(true);
@@ -878,7 +878,7 @@ namespace Autodesk.Intent.Kernel
 
             retRefChain = TokenIDList.Canonicalize(refChain);
 
-            Module1.koe(retRefChain, fileName, (uint)(int)childName);
+            Module1.ImportModelFile(retRefChain, fileName, (uint)(int)childName);
         }
 
 
@@ -1711,7 +1711,7 @@ namespace Autodesk.Intent.Kernel
         [return: MarshalAs(UnmanagedType.U1)]
         public static unsafe bool FunctionIsModified(string functionName)
         {
-            return Module1.kmu(functionName, &NativeKernelBridge.hasFunction,
+            return Module1.FunctionIsModified(functionName, &NativeKernelBridge.hasFunction,
                                &NativeKernelBridge.funModificationCount, &GetFunction);
         }
 
@@ -1725,7 +1725,7 @@ namespace Autodesk.Intent.Kernel
         [return: MarshalAs(UnmanagedType.U1)]
         public static unsafe bool FunctionIsLocked(string functionName)
         {
-            return Module1.kms(functionName, &NativeKernelBridge.hasFunction,
+            return Module1.FunctionIsLocked(functionName, &NativeKernelBridge.hasFunction,
                                &NativeKernelBridge.scannerGetFunctionIsLocked, &GetFunction, &NativeKernelBridge.funLock);
         }
 
@@ -1807,7 +1807,7 @@ namespace Autodesk.Intent.Kernel
         /// <seealso cref="DFKWrapper.GetDesignLoadPath"/>
         public static unsafe String LoadPathOfFunction(string functionName)
         {
-            string res = Module1.kmv(functionName, &NativeKernelBridge.hasFunction,
+            string res = Module1.LoadPathOfFunction(functionName, &NativeKernelBridge.hasFunction,
                                      &NativeKernelBridge.scannerGetFunctionLoadPath, &NativeKernelBridge.getFunction, &NativeKernelBridge.funLoadPath);
             return res;
         }
@@ -1822,7 +1822,7 @@ namespace Autodesk.Intent.Kernel
         /// <returns>A pointer to a function object.</returns>
         private static unsafe FunObj* GetFunction(string functionName)
         {
-            FunObj* function = Module1.kmr( functionName, &Module1.GetFunction_,
+            FunObj* function = Module1.AcquireFunction( functionName, &Module1.GetFunction_,
                                             "Error_NoSuchFunction",
                                             21);
             return function;

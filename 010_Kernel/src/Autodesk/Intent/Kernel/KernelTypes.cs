@@ -43,7 +43,7 @@ namespace Autodesk.Intent.Kernel
         /// <summary>The managed object for a kernel value.</summary>
         public static unsafe object FromIntentValue(global::Value* value)
         {
-            return Module1.ehm(value);
+            return Module1.ToApiObject(value);
         }
 
         public static unsafe object FromIntentValue(void* value)
