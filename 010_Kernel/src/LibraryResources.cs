@@ -156,38 +156,37 @@ internal class LibraryResources : MarshalByRefObject
     internal string ResolveResourceReferences(string inputStr)
     {
         string input = inputStr;
-        MatchCollection matchs = null;
-        if ((matchs = ResourceReferenceRegex.Matches(input)).Count == 0)
+        MatchCollection matches = null;
+        if ((matches = ResourceReferenceRegex.Matches(input)).Count == 0)
         {
             return inputStr;
         }
         int startIndex = 0;
         StringBuilder builder = new StringBuilder(inputStr.Length);
-        foreach (Match match in matchs)
+        foreach (Match match in matches)
         {
             if (match.Index > startIndex)
             {
                 builder.Append(inputStr.Substring(startIndex, match.Index - startIndex));
             }
-            Group group = match.Groups["resId"];
-            Group group2 = match.Groups["defaultValue"];
-            string name = group.Value;
+            Group resIdGroup = match.Groups["resId"];
+            Group defaultValueGroup = match.Groups["defaultValue"];
+            string name = resIdGroup.Value;
             // A missing or empty resource falls back to the default text after the colon, and when
             // there is none the placeholder text is kept unchanged.
-            string str3 = rm.GetString(name);
-            if (string.IsNullOrEmpty(str3))
+            string text = rm.GetString(name);
+            if (string.IsNullOrEmpty(text))
             {
-                if (group2.Success)
+                if (defaultValueGroup.Success)
                 {
-                    string str4 = group2.Value;
-                    str3 = str4;
+                    text = defaultValueGroup.Value;
                 }
                 else
                 {
-                    str3 = match.Value;
+                    text = match.Value;
                 }
             }
-            builder.Append(str3);
+            builder.Append(text);
             // Text between and after matches is copied verbatim; for example "A %x% B", with x
             // resolving to "1", gives "A 1 B".
             startIndex = match.Index + match.Length;

@@ -854,10 +854,10 @@ namespace Autodesk.Intent.Kernel
         {
             Module1.ImportModelFile(null, fileName, 0x31);
 
-            int rf2dResult;
-            rf2dResult = NativeKernelBridge.setShadowSaved(true);
-            if (rf2dResult != 0)
-                throw IntentError.CreateKernelException(rf2dResult);
+            int result;
+            result = NativeKernelBridge.setShadowSaved(true);
+            if (result != 0)
+                throw IntentError.CreateKernelException(result);
 
             return;
         }
