@@ -12,8 +12,7 @@ class LM_table {
   }
 
   public int addEntry(uint name, string file) {
-    int e = addEntry(new LM_table_entry(name, file));
-    return e;
+    return addEntry(new LM_table_entry(name, file));
   }
 
   /// <summary>

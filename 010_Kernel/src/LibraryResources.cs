@@ -201,8 +201,7 @@ internal class LibraryResources : MarshalByRefObject
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool Test()
     {
-        bool flag = true;
-        return flag;
+        return true;
     }
     private static Dictionary<string, LibraryResources> LibraryResourceMap = new Dictionary<string, LibraryResources>();
     /// <summary>

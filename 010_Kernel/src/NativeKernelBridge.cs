@@ -8,33 +8,26 @@ public static partial class NativeKernelBridge {
     /// and that same pointer is returned, so calls can be nested without extra allocation.
     /// </summary>
     public static unsafe Point* addPV(Point* p, Vector* v, Point* res) {
-        Point* a = Module1.dfk_addPV(p, v, res);
-        return a;
+        return Module1.dfk_addPV(p, v, res);
     }
     public static unsafe Vector* AddVectors(Vector* a, Vector* b, Vector* c) {
-        Vector* d = Module1.dfk_addVV(a, b, c);
-        return d;
+        return Module1.dfk_addVV(a, b, c);
     }
     public static unsafe double AngleBetweenVectors(Vector* v1, Vector* v2, Vector* nor) {
-        double a = Module1.dfk_ang2VV(v1, v2, nor);
-        return a;
+        return Module1.dfk_ang2VV(v1, v2, nor);
     }
     public static unsafe int bboxInter(Point* minp1, Point* maxp1, Point* minp2, Point* maxp2, Point* minRes, Point* maxRes) {
-        int a = Module1.dfk_bboxInter(minp1, maxp1, minp2, maxp2, minRes, maxRes);
-        return a;
+        return Module1.dfk_bboxInter(minp1, maxp1, minp2, maxp2, minRes, maxRes);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool colinearV(Vector* v1, Vector* v2) {
-        bool a = Module1.dfk_colinearV(v1, v2);
-        return a;
+        return Module1.dfk_colinearV(v1, v2);
     }
     public static unsafe int colinearP(Point* p, Point* p1, Point* p2) {
-        int a = Module1.dfk_colinearP(p, p1, p2);
-        return a;
+        return Module1.dfk_colinearP(p, p1, p2);
     }
     public static unsafe Frame* compF(Frame* a, Frame* b, Frame* c) {
-        Frame* d = Module1.dfk_compF(a, b, c);
-        return d;
+        return Module1.dfk_compF(a, b, c);
     }
     public static unsafe void copyP(Point* from, Point* to) {
         Module1.dfk_copyP(from, to);
@@ -43,159 +36,123 @@ public static partial class NativeKernelBridge {
         Module1.dfk_copyV(from, to);
     }
     public static unsafe Vector* crossVV(Vector* a, Vector* b, Vector* c) {
-        Vector* d = Module1.dfk_crossVV(a, b, c);
-        return d;
+        return Module1.dfk_crossVV(a, b, c);
     }
     public static unsafe double distPP(Point* p1, Point* p2) {
-        double a = Module1.dfk_distPP(p1, p2);
-        return a;
+        return Module1.dfk_distPP(p1, p2);
     }
     public static unsafe Vector* divVS(Vector* v, double b, Vector* c) {
-        Vector* a = Module1.dfk_divVS(v, b, c);
-        return a;
+        return Module1.dfk_divVS(v, b, c);
     }
     public static unsafe double DotProduct(Vector* a, Vector* b) {
-        double c = Module1.dfk_dotVV(a, b);
-        return c;
+        return Module1.dfk_dotVV(a, b);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool inPlaneP(Point* p, Point* pp, Vector* pn) {
-        bool a = Module1.dfk_inPlaneP(p, pp, pn);
-        return a;
+        return Module1.dfk_inPlaneP(p, pp, pn);
     }
     public static unsafe double lengthV(Vector* v) {
-        double a = Module1.dfk_lengthV(v);
-        return a;
+        return Module1.dfk_lengthV(v);
     }
     public static unsafe Point* linterp(Point* p1, Point* p2, double ratio, Point* q) {
-        Point* a = Module1.dfk_linterp(p1, p2, ratio, q);
-        return a;
+        return Module1.dfk_linterp(p1, p2, ratio, q);
     }
     public static unsafe Point* loadP(Point* p, double x, double y, double z, Frame* f) {
-        Point* a = Module1.dfk_loadP(p, x, y, z, f);
-        return a;
+        return Module1.dfk_loadP(p, x, y, z, f);
     }
     public static unsafe double localX(Point* p, Frame* f) {
-        double a = Module1.dfk_localX(p, f);
-        return a;
+        return Module1.dfk_localX(p, f);
     }
     public static unsafe double localY(Point* p, Frame* f) {
-        double a = Module1.dfk_localY(p, f);
-        return a;
+        return Module1.dfk_localY(p, f);
     }
     public static unsafe double localZ(Point* p, Frame* f) {
-        double a = Module1.dfk_localZ(p, f);
-        return a;
+        return Module1.dfk_localZ(p, f);
     }
     public static unsafe double localDx(Vector* v, Frame* f) {
-        double a = Module1.dfk_localDx(v, f);
-        return a;
+        return Module1.dfk_localDx(v, f);
     }
     public static unsafe double localDy(Vector* v, Frame* f) {
-        double a = Module1.dfk_localDy(v, f);
-        return a;
+        return Module1.dfk_localDy(v, f);
     }
     public static unsafe double localDz(Vector* v, Frame* f) {
-        double a = Module1.dfk_localDz(v, f);
-        return a;
+        return Module1.dfk_localDz(v, f);
     }
     public static unsafe int initFrame(Frame* f, Point* origin, Vector* ux, Vector* uy, Vector* uz) {
-        int a = Module1.dfk_initFrame(f, origin, ux, uy, uz);
-        return a;
+        return Module1.dfk_initFrame(f, origin, ux, uy, uz);
     }
     public static unsafe Frame* invertFrame(Frame* f) {
-        Frame* a = Module1.dfk_invertFrame(f);
-        return a;
+        return Module1.dfk_invertFrame(f);
     }
     public static unsafe void initV(double x, double y, double z, Frame* f, Vector* v) {
         Module1.dfk_initV(x, y, z, f, v);
     }
     public static unsafe Frame* mirrorXY_Frame(Frame* f) {
-        Frame* a = Module1.mirrorXY_Frame(f);
-        return a;
+        return Module1.mirrorXY_Frame(f);
     }
     public static unsafe Vector* mulVS(Vector* v, double b, Vector* c) {
-        Vector* a = Module1.dfk_mulVS(v, b, c);
-        return a;
+        return Module1.dfk_mulVS(v, b, c);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool nearPP(Point* p1, Point* p2, double tol) {
-        bool a = Module1.dfk_nearPP(p1, p2, tol);
-        return a;
+        return Module1.dfk_nearPP(p1, p2, tol);
     }
     public static unsafe Vector* normV(Vector* a, Vector* b) {
-        Vector* c = Module1.dfk_normV(a, b);
-        return c;
+        return Module1.dfk_normV(a, b);
     }
     public static unsafe Vector* perpAAA(Vector* a, Vector* b) {
-        Vector* c = Module1.dfk_perpAAA(a, b);
-        return c;
+        return Module1.dfk_perpAAA(a, b);
     }
     public static unsafe Vector* perpInPlaneV(Vector* a, Vector* b, Vector* c) {
-        Vector* d = Module1.dfk_perpInPlaneV(a, b, c);
-        return d;
+        return Module1.dfk_perpInPlaneV(a, b, c);
     }
     public static unsafe Vector* perpV(Vector* a, Vector* b) {
-        Vector* c = Module1.dfk_perpV(a, b);
-        return c;
+        return Module1.dfk_perpV(a, b);
     }
     public static unsafe void printFrame(Frame* f) {
         Module1.dfk_printFrame(f);
     }
     public static unsafe Point* projP(Point* p, Point* pp, Vector* pn, Point* pout) {
-        Point* a = Module1.dfk_projP(p, pp, pn, pout);
-        return a;
+        return Module1.dfk_projP(p, pp, pn, pout);
     }
     public static unsafe Vector* projV(Vector* v, Vector* pn, Vector* vout) {
-        Vector* a = Module1.dfk_projV(v, pn, vout);
-        return a;
+        return Module1.dfk_projV(v, pn, vout);
     }
     public static unsafe Vector* revV(Vector* a, Vector* b) {
-        Vector* c = Module1.dfk_revV(a, b);
-        return c;
+        return Module1.dfk_revV(a, b);
     }
     public static unsafe Vector* rotV(Vector* v, double angle, Vector* axis, Vector* result) {
-        Vector* a = Module1.dfk_rotV(v, angle, axis, result);
-        return a;
+        return Module1.dfk_rotV(v, angle, axis, result);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool sameP(Point* p1, Point* p2) {
-        bool a = Module1.dfk_sameP(p1, p2);
-        return a;
+        return Module1.dfk_sameP(p1, p2);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool sameV(Vector* a, Vector* b) {
-        bool c = Module1.dfk_sameV(a, b);
-        return c;
+        return Module1.dfk_sameV(a, b);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool sameV2(Vector* a, Vector* b) {
-        bool c = Module1.dfk_sameV2(a, b);
-        return c;
+        return Module1.dfk_sameV2(a, b);
     }
     public static unsafe Frame* scaleF(double sx, double sy, double sz, Frame* f) {
-        Frame* a = Module1.dfk_scaleF(sx, sy, sz, f);
-        return a;
+        return Module1.dfk_scaleF(sx, sy, sz, f);
     }
     public static unsafe Vector* subPP(Point* a, Point* b, Vector* c) {
-        Vector* d = Module1.dfk_subPP(a, b, c);
-        return d;
+        return Module1.dfk_subPP(a, b, c);
     }
     public static unsafe Point* subPV(Point* a, Vector* b, Point* c) {
-        Point* d = Module1.dfk_subPV(a, b, c);
-        return d;
+        return Module1.dfk_subPV(a, b, c);
     }
     public static unsafe Vector* SubtractVectors(Vector* a, Vector* b, Vector* c) {
-        Vector* d = Module1.dfk_subVV(a, b, c);
-        return d;
+        return Module1.dfk_subVV(a, b, c);
     }
     public static unsafe Frame* transF(double dx, double dy, double dz, Frame* f) {
-        Frame* a = Module1.dfk_transF(dx, dy, dz, f);
-        return a;
+        return Module1.dfk_transF(dx, dy, dz, f);
     }
     public static unsafe Vector* vectorize(Point* p, Vector* v) {
-        Vector* a = Module1.dfk_vectorize(p, v);
-        return a;
+        return Module1.dfk_vectorize(p, v);
     }
     /// <summary>
     /// Maps a point from global coordinates into the frame's local coordinates. It first subtracts
@@ -235,22 +192,18 @@ public static partial class NativeKernelBridge {
 
     // kernel_utils
     public static unsafe int debugDump(_iobuf* f) {
-        int a = Module1.dfk_debugDump(f);
-        return a;
+        return Module1.dfk_debugDump(f);
     }
     public static unsafe char* debugInfo() {
-        char* a = Module1.dfk_debugInfo();
-        return a;
+        return Module1.dfk_debugInfo();
     }
 
     // kernel_manager
     public static int KernelManagerExit(int code) {
-        int a = Module1.dfk_KernelManagerExit(code);
-        return a;
+        return Module1.dfk_KernelManagerExit(code);
     }
     public static int KernelManagerReset() {
-        int a = Module1.dfk_KernelManagerReset();
-        return a;
+        return Module1.dfk_KernelManagerReset();
     }
     /// <summary>
     /// This overload and the next take different pointer types for the old value, and the chosen
@@ -258,57 +211,46 @@ public static partial class NativeKernelBridge {
     /// or the reverse, would read or write the wrong number of bytes.
     /// </summary>
     public static unsafe int kernelParameters([MarshalAs(UnmanagedType.U1)] bool getOnly, int parameter, int* old, void* reserved) {
-        int a = Module1.dfk_kernelParameters(getOnly, parameter, old, reserved);
-        return a;
+        return Module1.dfk_kernelParameters(getOnly, parameter, old, reserved);
     }
     public static unsafe int kernelParameters([MarshalAs(UnmanagedType.U1)] bool getOnly, int parameter, bool* old, void* reserved) {
-        int a = Module1.dfk_kernelParameters(getOnly, parameter, old, reserved);
-        return a;
+        return Module1.dfk_kernelParameters(getOnly, parameter, old, reserved);
     }
 
     // kernel_modeler
     [return: MarshalAs(UnmanagedType.U1)]
     public static bool modelerUnbindingMode() {
-        bool a = Module1.dfk_modelerUnbindingMode();
-        return a;
+        return Module1.dfk_modelerUnbindingMode();
     }
     public static int setModelerUnbindingMode([MarshalAs(UnmanagedType.U1)] bool isSuspended) {
-        int a = Module1.dfk_setModelerUnbindingMode(isSuspended);
-        return a;
+        return Module1.dfk_setModelerUnbindingMode(isSuspended);
     }
     public static int disableModeler() {
-        int a = Module1.dfk_disableModeler();
-        return a;
+        return Module1.dfk_disableModeler();
     }
 
     // kernel_resource
     public static unsafe int allocateExternalResource(uint id, void* ptr, void* p, ArgList* args, Value* rv, void* reserved, void** returnedResource) {
-        int a = Module1.dfk_allocateExternalResource(id, ptr, p, args, rv, reserved, returnedResource);
-        return a;
+        return Module1.dfk_allocateExternalResource(id, ptr, p, args, rv, reserved, returnedResource);
     }
     public static unsafe int externalResourcePointer(void* resource, void** outputPtr) {
-        int a = Module1.dfk_externalResourcePointer(resource, outputPtr);
-        return a;
+        return Module1.dfk_externalResourcePointer(resource, outputPtr);
     }
     public static unsafe int externalResourceSetIsClosed(void* resource, [MarshalAs(UnmanagedType.U1)] bool isClosed) {
-        int a = Module1.dfk_externalResourceSetIsClosed(resource, isClosed);
-        return a;
+        return Module1.dfk_externalResourceSetIsClosed(resource, isClosed);
     }
     public static unsafe int externalResourceIsClosed(void* resource, bool* isClosed) {
-        int a = Module1.dfk_externalResourceIsClosed(resource, isClosed);
-        return a;
+        return Module1.dfk_externalResourceIsClosed(resource, isClosed);
     }
 
     // kernel_slug
     public static unsafe int compileSlug(char* @string) {
-        int a = Module1.dfk_compileSlug(@string);
-        return a;
+        return Module1.dfk_compileSlug(@string);
     }
 
     // decl_utils
     public static unsafe int setCurrentDesign(uint name, uint* old) {
-        int a = Module1.dfk_setCurrentDesign(name, old);
-        return a;
+        return Module1.dfk_setCurrentDesign(name, old);
     }
     public static void throwLastIntentException() {
         Module1.dfk_throwLastIntentException();
@@ -316,250 +258,193 @@ public static partial class NativeKernelBridge {
 
     // kernel_version
     public static unsafe int languageVersion(_iobuf* src, char** version_out, iCharacterEncodingType* encoding_out) {
-        int a = Module1.dfk_languageVersion(src, version_out, encoding_out);
-        return a;
+        return Module1.dfk_languageVersion(src, version_out, encoding_out);
     }
     public static int currentLanguageVersion() {
-        int a = Module1.dfk_currentLanguageVersion();
-        return a;
+        return Module1.dfk_currentLanguageVersion();
     }
 
     // kernel_design
     public static int clearFunctionHits() {
-        int a = Module1.dfk_clearFunctionHits();
-        return a;
+        return Module1.dfk_clearFunctionHits();
     }
     public static int deleteDesign2(uint desName, DeleteFlags flags) {
-        int a = Module1.dfk_deleteDesign2(desName, flags);
-        return a;
+        return Module1.dfk_deleteDesign2(desName, flags);
     }
     public static int deleteFunction(uint fName, DeleteFlags flags) {
-        int a = Module1.dfk_deleteFunction(fName, flags);
-        return a;
+        return Module1.dfk_deleteFunction(fName, flags);
     }
     public static int deleteRuleFromDesign(uint label, uint name) {
-        int a = Module1.dfk_deleteRuleFromDesign(label, name);
-        return a;
+        return Module1.dfk_deleteRuleFromDesign(label, name);
     }
     public static unsafe int getDesignEx(uint name, iDesign** des_out) {
-        int a = Module1.dfk_getDesignEx(name, des_out);
-        return a;
+        return Module1.dfk_getDesignEx(name, des_out);
     }
     public static unsafe int getFunction(uint name, FunObj** fObj_out) {
-        int a = Module1.dfk_getFunction(name, fObj_out);
-        return a;
+        return Module1.dfk_getFunction(name, fObj_out);
     }
     public static unsafe uint* loadedDesigns() {
-        uint* a = Module1.dfk_loadedDesigns();
-        return a;
+        return Module1.dfk_loadedDesigns();
     }
     public static unsafe uint* loadedFunctions() {
-        uint* a = Module1.dfk_loadedFunctions();
-        return a;
+        return Module1.dfk_loadedFunctions();
     }
     public static unsafe int printFunctionHits(_iobuf* f) {
-        int a = Module1.dfk_printFunctionHits(f);
-        return a;
+        return Module1.dfk_printFunctionHits(f);
     }
     public static int resetFunctionHits() {
-        int a = Module1.dfk_resetFunctionHits();
-        return a;
+        return Module1.dfk_resetFunctionHits();
     }
     public static int renameDesign(uint oldName, uint newName) {
-        int a = Module1.dfk_renameDesign(oldName, newName);
-        return a;
+        return Module1.dfk_renameDesign(oldName, newName);
     }
     public static int revertDesign(uint designName) {
-        int a = Module1.dfk_revertDesign(designName);
-        return a;
+        return Module1.dfk_revertDesign(designName);
     }
     public static int revertFunction(uint funcname) {
-        int a = Module1.dfk_revertFunction(funcname);
-        return a;
+        return Module1.dfk_revertFunction(funcname);
     }
     public static unsafe int revertFunctionFromString(uint fName, iSTRING* source) {
-        int a = Module1.dfk_revertFunctionFromString(fName, source);
-        return a;
+        return Module1.dfk_revertFunctionFromString(fName, source);
     }
     public static unsafe uint* ruleRefChainFromTo(void* fromPart, void* toPart) {
-        uint* a = Module1.dfk_ruleRefChainFromTo(fromPart, toPart);
-        return a;
+        return Module1.dfk_ruleRefChainFromTo(fromPart, toPart);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static bool designsModified() {
-        bool a = Module1.dfk_designsModified();
-        return a;
+        return Module1.dfk_designsModified();
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static bool functionsModified() {
-        bool a = Module1.dfk_functionsModified();
-        return a;
+        return Module1.dfk_functionsModified();
     }
     public static int saveAllDesigns([MarshalAs(UnmanagedType.U1)] bool isAutoSave) {
-        int a = Module1.dfk_saveAllDesigns(isAutoSave);
-        return a;
+        return Module1.dfk_saveAllDesigns(isAutoSave);
     }
     public static int saveAllFunctions() {
-        int a = Module1.dfk_saveAllFunctions();
-        return a;
+        return Module1.dfk_saveAllFunctions();
     }
     public static unsafe int setCircularReferenceHandler(void* voidbci, [MarshalAs(UnmanagedType.U1)] bool err_p, int nCycles, Value* final, [MarshalAs(UnmanagedType.U1)] bool printCycle) {
-        int a = Module1.dfk_setCircularReferenceHandler(voidbci, err_p, nCycles, final, printCycle);
-        return a;
+        return Module1.dfk_setCircularReferenceHandler(voidbci, err_p, nCycles, final, printCycle);
     }
 
     // kernel_design
     public static unsafe int desRemoveAnnotation(iDesign* d, uint name) {
-        int a = Module1.dfk_desRemoveAnnotation(d, name);
-        return a;
+        return Module1.dfk_desRemoveAnnotation(d, name);
     }
     public static unsafe int desAddPart(iDesign* d, void* p) {
-        int a = Module1.dfk_desAddPart(d, p);
-        return a;
+        return Module1.dfk_desAddPart(d, p);
     }
     public static unsafe int desDeletePart(iDesign* d, void* p) {
-        int a = Module1.dfk_desDeletePart(d, p);
-        return a;
+        return Module1.dfk_desDeletePart(d, p);
     }
     public static unsafe int desGetAnnotation(iDesign* d, uint label, char** value_out) {
-        int a = Module1.dfk_desGetAnnotation(d, label, value_out);
-        return a;
+        return Module1.dfk_desGetAnnotation(d, label, value_out);
     }
     public static unsafe int desGetAllAnnotations(iDesign* d, char*** keysAndValues_out, int* nKeys) {
-        int a = Module1.dfk_desGetAllAnnotations(d, keysAndValues_out, nKeys);
-        return a;
+        return Module1.dfk_desGetAllAnnotations(d, keysAndValues_out, nKeys);
     }
     public static unsafe int desAddAnnotation(iDesign* d, uint name, string value) {
         fixed (char* v = value) {
-            int a = Module1.dfk_desAddAnnotation(d, name, v);
-            return a;
+            return Module1.dfk_desAddAnnotation(d, name, v);
         }
     }
     public static unsafe int desGetCategoryOrder(iDesign* d, char* first, char* last, char*** categories_out) {
-        int a = Module1.dfk_desGetCategoryOrder(d, first, last, categories_out);
-        return a;
+        return Module1.dfk_desGetCategoryOrder(d, first, last, categories_out);
     }
     public static unsafe char* desGetGroupSource(iDesign* d, void* part, uint label) {
-        char* a = Module1.dfk_desGetGroupSource(d, part, label);
-        return a;
+        return Module1.dfk_desGetGroupSource(d, part, label);
     }
     public static unsafe iRule_s* desGetRule(iDesign* d, uint label) {
-        iRule_s* a = Module1.dfk_desGetRule(d, label);
-        return a;
+        return Module1.dfk_desGetRule(d, label);
     }
     public static unsafe uint desGetSize(iDesign* d) {
-        uint a = Module1.dfk_desGetSize(d);
-        return a;
+        return Module1.dfk_desGetSize(d);
     }
     public static unsafe uint desGetUniqueRuleName(iDesign* d, char* root) {
-        uint a = Module1.dfk_desGetUniqueRuleName(d, root);
-        return a;
+        return Module1.dfk_desGetUniqueRuleName(d, root);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool desHasChildRule(iDesign* d) {
-        bool a = Module1.dfk_desHasChildRule(d);
-        return a;
+        return Module1.dfk_desHasChildRule(d);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool desHasRule(iDesign* d, uint label) {
-        bool a = Module1.dfk_desHasRule(d, label);
-        return a;
+        return Module1.dfk_desHasRule(d, label);
     }
     public static unsafe Input_Pack* desInputs(iDesign* d, uint* soFar) {
-        Input_Pack* a = Module1.dfk_desInputs(d, soFar);
-        return a;
+        return Module1.dfk_desInputs(d, soFar);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool desIsaKindOf(iDesign* d, uint kindName) {
-        bool a = Module1.dfk_desIsaKindOf(d, kindName);
-        return a;
+        return Module1.dfk_desIsaKindOf(d, kindName);
     }
     public static unsafe int desIsDefinedByAncestor(iDesign* d, uint label) {
-        int a = Module1.dfk_desIsDefinedByAncestor(d, label);
-        return a;
+        return Module1.dfk_desIsDefinedByAncestor(d, label);
     }
     public static unsafe int desIsFreeParam(iDesign* d, uint label) {
-        int a = Module1.dfk_desIsFreeParam(d, label);
-        return a;
+        return Module1.dfk_desIsFreeParam(d, label);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool desIsLocal(iDesign* d, uint label) {
-        bool a = Module1.dfk_desIsLocal(d, label);
-        return a;
+        return Module1.dfk_desIsLocal(d, label);
     }
     public static unsafe char* desLibrary(iDesign* d) {
-        char* a = Module1.dfk_desLibrary(d);
-        return a;
+        return Module1.dfk_desLibrary(d);
     }
     public static unsafe char* desLoadPath(iDesign* d) {
-        char* a = Module1.dfk_desLoadPath(d);
-        return a;
+        return Module1.dfk_desLoadPath(d);
     }
     public static unsafe uint desLock(iDesign* d) {
-        uint a = Module1.dfk_desLock(d);
-        return a;
+        return Module1.dfk_desLock(d);
     }
     public static unsafe int desModificationCount(iDesign* d) {
-        int a = Module1.dfk_desModificationCount(d);
-        return a;
+        return Module1.dfk_desModificationCount(d);
     }
     public static unsafe uint desName(iDesign* d) {
-        uint a = Module1.dfk_desName(d);
-        return a;
+        return Module1.dfk_desName(d);
     }
     public static unsafe uint* desParameters(iDesign* d) {
-        uint* a = Module1.dfk_desParameters(d);
-        return a;
+        return Module1.dfk_desParameters(d);
     }
     public static unsafe int desPartCount(iDesign* d) {
-        int a = Module1.dfk_desPartCount(d);
-        return a;
+        return Module1.dfk_desPartCount(d);
     }
     public static unsafe void desPrintSelf(iDesign* d) {
         Module1.dfk_desPrintSelf(d);
     }
     public static int desSaveAs(uint desName, uint newName) {
-        int a = Module1.dfk_desSaveAs(desName, newName);
-        return a;
+        return Module1.dfk_desSaveAs(desName, newName);
     }
     public static unsafe int desSetKinds(iDesign* d, uint* kinds) {
-        int a = Module1.dfk_desSetKinds(d, kinds);
-        return a;
+        return Module1.dfk_desSetKinds(d, kinds);
     }
     public static unsafe int desSetLibrary(iDesign* d, char* libName) {
-        int a = Module1.dfk_desSetLibrary(d, libName);
-        return a;
+        return Module1.dfk_desSetLibrary(d, libName);
     }
     public static unsafe void desSetLoadPath(iDesign* d, char* path) {
         Module1.dfk_desSetLoadPath(d, path);
     }
     public static unsafe int desSetModificationCount(iDesign* d, int newCount) {
-        int a = Module1.dfk_desSetModificationCount(d, newCount);
-        return a;
+        return Module1.dfk_desSetModificationCount(d, newCount);
     }
     public static unsafe uint desSetSuperior(iDesign* d, uint superior) {
-        uint a = Module1.dfk_desSetSuperior(d, superior);
-        return a;
+        return Module1.dfk_desSetSuperior(d, superior);
     }
     public static unsafe uint desSuperior(iDesign* d) {
-        uint a = Module1.dfk_desSuperior(d);
-        return a;
+        return Module1.dfk_desSuperior(d);
     }
     public static unsafe int desWrite(iDesign* d, _iobuf* stream, [MarshalAs(UnmanagedType.U1)] bool isAutoSave) {
-        int a = Module1.dfk_desWrite(d, stream, isAutoSave);
-        return a;
+        return Module1.dfk_desWrite(d, stream, isAutoSave);
     }
     public static unsafe int desWriteToString(iDesign* d, iSTRING* @string, [MarshalAs(UnmanagedType.U1)] bool isAutoSave) {
-        int a = Module1.dfk_desWriteToString(d, @string, isAutoSave);
-        return a;
+        return Module1.dfk_desWriteToString(d, @string, isAutoSave);
     }
     public static unsafe char* desComment(iDesign* d) {
-        char* a = Module1.dfk_desComment(d);
-        return a;
+        return Module1.dfk_desComment(d);
     }
     public static unsafe char* desEndComment(iDesign* d) {
-        char* a = Module1.dfk_desEndComment(d);
-        return a;
+        return Module1.dfk_desEndComment(d);
     }
     public static unsafe void desSetComment(iDesign* d, char* comm) {
         Module1.dfk_desSetComment(d, comm);
@@ -570,105 +455,82 @@ public static partial class NativeKernelBridge {
 
     // kernel_debug
     public static unsafe int writeAllDesignsMemoryUsage(char* filename) {
-        int a = Module1.dfk_writeAllDesignsMemoryUsage(filename);
-        return a;
+        return Module1.dfk_writeAllDesignsMemoryUsage(filename);
     }
     public static unsafe int writeDesignMemoryUsage(uint design, char* filename) {
-        int a = Module1.dfk_writeDesignMemoryUsage(design, filename);
-        return a;
+        return Module1.dfk_writeDesignMemoryUsage(design, filename);
     }
 
     // kernel_localization
     public static unsafe int forceSaveDesign(uint desName, iSTRING* source) {
-        int a = Module1.dfk_forceSaveDesign(desName, source);
-        return a;
+        return Module1.dfk_forceSaveDesign(desName, source);
     }
     public static unsafe int forceGetDesign(uint desName, iSTRING* source) {
-        int a = Module1.dfk_forceGetDesign(desName, source);
-        return a;
+        return Module1.dfk_forceGetDesign(desName, source);
     }
     public static unsafe int forceGetDesignLibrary(uint desName, iSTRING* name_out) {
-        int a = Module1.dfk_forceGetDesignLibrary(desName, name_out);
-        return a;
+        return Module1.dfk_forceGetDesignLibrary(desName, name_out);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static bool desIsValid(uint desName) {
-        bool a = Module1.dfk_desIsValid(desName);
-        return a;
+        return Module1.dfk_desIsValid(desName);
     }
 
     // function OBJ
     public static unsafe char* funLibrary(FunObj* f) {
-        char* a = Module1.dfk_funLibrary(f);
-        return a;
+        return Module1.dfk_funLibrary(f);
     }
     public static unsafe char* funLoadPath(FunObj* f) {
-        char* a = Module1.dfk_funLoadPath(f);
-        return a;
+        return Module1.dfk_funLoadPath(f);
     }
     public static unsafe uint funLock(FunObj* f) {
-        uint a = Module1.dfk_funLock(f);
-        return a;
+        return Module1.dfk_funLock(f);
     }
     public static unsafe int funModificationCount(FunObj* f) {
-        int a = Module1.dfk_funModificationCount(f);
-        return a;
+        return Module1.dfk_funModificationCount(f);
     }
     public static unsafe int funSetLibrary(FunObj* f, char* libName) {
-        int a = Module1.dfk_funSetLibrary(f, libName);
-        return a;
+        return Module1.dfk_funSetLibrary(f, libName);
     }
     public static unsafe void funSetLoadPath(FunObj* f, char* path) {
         Module1.dfk_funSetLoadPath(f, path);
     }
     public static unsafe int funSetModificationCount(FunObj* f, int newCount) {
-        int a = Module1.dfk_funSetModificationCount(f, newCount);
-        return a;
+        return Module1.dfk_funSetModificationCount(f, newCount);
     }
     public static unsafe int funWrite(FunObj* f, _iobuf* stream) {
-        int a = Module1.dfk_funWrite(f, stream);
-        return a;
+        return Module1.dfk_funWrite(f, stream);
     }
     public static unsafe char* funComment(FunObj* f) {
-        char* a = Module1.dfk_funComment(f);
-        return a;
+        return Module1.dfk_funComment(f);
     }
     public static unsafe int funSetComment(FunObj* f, char* comment) {
-        int a = Module1.dfk_funSetComment(f, comment);
-        return a;
+        return Module1.dfk_funSetComment(f, comment);
     }
     public static unsafe int funcAddAnnotation(FunObj* f, uint name, char* value) {
-        int a = Module1.dfk_funcAddAnnotation(f, name, value);
-        return a;
+        return Module1.dfk_funcAddAnnotation(f, name, value);
     }
     public static unsafe int funcRemoveAnnotation(FunObj* f, uint name) {
-        int a = Module1.dfk_funcRemoveAnnotation(f, name);
-        return a;
+        return Module1.dfk_funcRemoveAnnotation(f, name);
     }
     public static unsafe int funcGetAnnotation(FunObj* f, uint label, char** value_out) {
-        int a = Module1.dfk_funcGetAnnotation(f, label, value_out);
-        return a;
+        return Module1.dfk_funcGetAnnotation(f, label, value_out);
     }
     public static unsafe int funcGetAllAnnotations(FunObj* f, char*** keysAndValues_out, int* nKeys) {
-        int a = Module1.dfk_funcGetAllAnnotations(f, keysAndValues_out, nKeys);
-        return a;
+        return Module1.dfk_funcGetAllAnnotations(f, keysAndValues_out, nKeys);
     }
     public static unsafe int forceSaveFunction(uint funName, iSTRING* source) {
-        int a = Module1.dfk_forceSaveFunction(funName, source);
-        return a;
+        return Module1.dfk_forceSaveFunction(funName, source);
     }
     public static unsafe int forceGetFunction(uint funName, iSTRING* source) {
-        int a = Module1.dfk_forceGetFunction(funName, source);
-        return a;
+        return Module1.dfk_forceGetFunction(funName, source);
     }
     public static unsafe int forceGetFunctionLibrary(uint funName, iSTRING* name_out) {
-        int a = Module1.dfk_forceGetFunctionLibrary(funName, name_out);
-        return a;
+        return Module1.dfk_forceGetFunctionLibrary(funName, name_out);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static bool funIsValid(uint funName) {
-        bool a = Module1.dfk_funIsValid(funName);
-        return a;
+        return Module1.dfk_funIsValid(funName);
     }
 
     // decl_utils
@@ -676,192 +538,153 @@ public static partial class NativeKernelBridge {
         Module1.dfk_valueSetFree(vs);
     }
     public static unsafe iRule_s* currentRule(void* voidbci) {
-        iRule_s* a = Module1.dfk_currentRule(voidbci);
-        return a;
+        return Module1.dfk_currentRule(voidbci);
     }
     public static unsafe uint currentRuleName(void* voidbci) {
-        uint a = Module1.dfk_currentRuleName(voidbci);
-        return a;
+        return Module1.dfk_currentRuleName(voidbci);
     }
     public static unsafe int decompose_fstate(uint fstate, int* state, uint* fname) {
-        int a = Module1.dfk_decompose_fstate(fstate, state, fname);
-        return a;
+        return Module1.dfk_decompose_fstate(fstate, state, fname);
     }
     public static unsafe int decompose_sstate(uint sstate, int* state, int* offset) {
-        int a = Module1.dfk_decompose_sstate(sstate, state, offset);
-        return a;
+        return Module1.dfk_decompose_sstate(sstate, state, offset);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool hasRHS(iRule_s* rule) {
-        bool a = Module1.dfk_hasRHS(rule);
-        return a;
+        return Module1.dfk_hasRHS(rule);
     }
     public static unsafe void inputPackFree(Input_Pack* ip) {
         Module1.dfk_inputPackFree(ip);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool isActionRule(iRule_s* rule) {
-        bool a = Module1.dfk_isActionRule(rule);
-        return a;
+        return Module1.dfk_isActionRule(rule);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static bool isBaseRuleLabel(uint label) {
-        bool a = Module1.dfk_isBaseRuleLabel(label);
-        return a;
+        return Module1.dfk_isBaseRuleLabel(label);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool isCachedRule(iRule_s* rule) {
-        bool a = Module1.dfk_isCachedRule(rule);
-        return a;
+        return Module1.dfk_isCachedRule(rule);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool isCanonicalRule(iRule_s* rule) {
-        bool a = Module1.dfk_isCanonicalRule(rule);
-        return a;
+        return Module1.dfk_isCanonicalRule(rule);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool isChildRule(iRule_s* rule) {
-        bool a = Module1.dfk_isChildRule(rule);
-        return a;
+        return Module1.dfk_isChildRule(rule);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool isChildListRule(iRule_s* rule) {
-        bool a = Module1.dfk_isChildListRule(rule);
-        return a;
+        return Module1.dfk_isChildListRule(rule);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool isDefaultedArg(char* nameStr, int index, ArgList* args) {
-        bool a = Module1.dfk_isDefaultedArg(nameStr, index, args);
-        return a;
+        return Module1.dfk_isDefaultedArg(nameStr, index, args);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool isDeletedRule(iRule_s* rule) {
-        bool a = Module1.dfk_isDeletedRule(rule);
-        return a;
+        return Module1.dfk_isDeletedRule(rule);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool isExternalRule(iRule_s* rule) {
-        bool a = Module1.dfk_isExternalRule(rule);
-        return a;
+        return Module1.dfk_isExternalRule(rule);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool isGroupRule(iRule_s* rule) {
-        bool a = Module1.dfk_isGroupRule(rule);
-        return a;
+        return Module1.dfk_isGroupRule(rule);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool isInputRule(iRule_s* rule) {
-        bool a = Module1.dfk_isInputRule(rule);
-        return a;
+        return Module1.dfk_isInputRule(rule);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool isLookupRule(iRule_s* rule) {
-        bool a = Module1.dfk_isLookupRule(rule);
-        return a;
+        return Module1.dfk_isLookupRule(rule);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool isModifiableRule(iRule_s* rule) {
-        bool a = Module1.dfk_isModifiableRule(rule);
-        return a;
+        return Module1.dfk_isModifiableRule(rule);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool isPassiveRule(iRule_s* rule) {
-        bool a = Module1.dfk_isPassiveRule(rule);
-        return a;
+        return Module1.dfk_isPassiveRule(rule);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool isParentRule(iRule_s* rule) {
-        bool a = Module1.dfk_isParentRule(rule);
-        return a;
+        return Module1.dfk_isParentRule(rule);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool isPermanentRule(iRule_s* rule) {
-        bool a = Module1.dfk_isPermanentRule(rule);
-        return a;
+        return Module1.dfk_isPermanentRule(rule);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool isPersistentRule(iRule_s* rule) {
-        bool a = Module1.dfk_isPersistentRule(rule);
-        return a;
+        return Module1.dfk_isPersistentRule(rule);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool isPrivateRule(iRule_s* rule) {
-        bool a = Module1.dfk_isPrivateRule(rule);
-        return a;
+        return Module1.dfk_isPrivateRule(rule);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool isProtectedRule(iRule_s* rule) {
-        bool a = Module1.dfk_isProtectedRule(rule);
-        return a;
+        return Module1.dfk_isProtectedRule(rule);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool isPublicRule(iRule_s* rule) {
-        bool a = Module1.dfk_isPublicRule(rule);
-        return a;
+        return Module1.dfk_isPublicRule(rule);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool isShadowRule(iRule_s* rule) {
-        bool a = Module1.dfk_isShadowRule(rule);
-        return a;
+        return Module1.dfk_isShadowRule(rule);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool isSharedRule(iRule_s* rule) {
-        bool a = Module1.dfk_isSharedRule(rule);
-        return a;
+        return Module1.dfk_isSharedRule(rule);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool isMethodRule(iRule_s* rule) {
-        bool a = Module1.dfk_isMethodRule(rule);
-        return a;
+        return Module1.dfk_isMethodRule(rule);
     }
     public static unsafe DF_Error* lastError(void* voidbci) {
-        DF_Error* a = Module1.dfk_lastError(voidbci);
-        return a;
+        return Module1.dfk_lastError(voidbci);
     }
 
     // kernel_rule
     public static unsafe char* ruleFormula(iRule_s* r) {
-        char* a = Module1.dfk_ruleFormula(r);
-        return a;
+        return Module1.dfk_ruleFormula(r);
     }
     public static unsafe char* ruleFormulaWithComments(iRule_s* r) {
-        char* a = Module1.dfk_ruleFormulaWithComments(r);
-        return a;
+        return Module1.dfk_ruleFormulaWithComments(r);
     }
     public static unsafe char* ruleComment(iRule_s* r) {
-        char* a = Module1.dfk_ruleComment(r);
-        return a;
+        return Module1.dfk_ruleComment(r);
     }
     public static unsafe char* ruleBody(iRule_s* r) {
-        char* a = Module1.dfk_ruleBody(r);
-        return a;
+        return Module1.dfk_ruleBody(r);
     }
     public static unsafe int ruleAddAnnotation(iRule_s* rule, uint name, char* value) {
-        int a = Module1.dfk_ruleAddAnnotation(rule, name, value);
-        return a;
+        return Module1.dfk_ruleAddAnnotation(rule, name, value);
     }
     public static unsafe int ruleGetAnnotation(iRule_s* rule, uint name, char** value) {
-        int a = Module1.dfk_ruleGetAnnotation(rule, name, value);
-        return a;
+        return Module1.dfk_ruleGetAnnotation(rule, name, value);
     }
     public static unsafe int ruleGetAllAnnotations(iRule_s* rule, char*** keysAndValues_out, int* nKeys) {
-        int a = Module1.dfk_ruleGetAllAnnotations(rule, keysAndValues_out, nKeys);
-        return a;
+        return Module1.dfk_ruleGetAllAnnotations(rule, keysAndValues_out, nKeys);
     }
     public static unsafe int ruleParameters(iRule_s* rule, int* len_out, uint** names_out, char*** formulas_out) {
-        int a = Module1.dfk_ruleParameters(rule, len_out, names_out, formulas_out);
-        return a;
+        return Module1.dfk_ruleParameters(rule, len_out, names_out, formulas_out);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool ruleEqual(iRule_s* rule1, iRule_s* rule2) {
-        bool a = Module1.dfk_ruleEqual(rule1, rule2);
-        return a;
+        return Module1.dfk_ruleEqual(rule1, rule2);
     }
 
     // kernel_part
     public static unsafe iDesign* partDesign(void* p) {
-        iDesign* a = Module1.dfk_partDesign(p);
-        return a;
+        return Module1.dfk_partDesign(p);
     }
     /// <summary>
     /// The native call fills the caller-supplied MemNut, and the same pointer is returned so the
@@ -869,175 +692,138 @@ public static partial class NativeKernelBridge {
     /// </summary>
     public static unsafe MemNut* partGetSize(MemNut* a, void* p) {
         Module1.dfk_partGetSize(a, p);
-        MemNut* b = a;
-        return b;
+        return a;
     }
     public static unsafe int partGetRule(void* p, uint label, iRule_s** result) {
-        int a = Module1.dfk_partGetRule(p, label, result);
-        return a;
+        return Module1.dfk_partGetRule(p, label, result);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool partHasMethod(void* p, uint label) {
-        bool a = Module1.dfk_partHasMethod(p, label);
-        return a;
+        return Module1.dfk_partHasMethod(p, label);
     }
     public static unsafe Aarg_List* partInputs(void* p) {
-        Aarg_List* a = Module1.dfk_partInputs(p);
-        return a;
+        return Module1.dfk_partInputs(p);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool partIsSuppliedParameter(void* p, uint param) {
-        bool a = Module1.dfk_partIsSuppliedParameter(p, param);
-        return a;
+        return Module1.dfk_partIsSuppliedParameter(p, param);
     }
     public static unsafe char* partParamSource(void* p, int index) {
-        char* a = Module1.dfk_partParamSource(p, index);
-        return a;
+        return Module1.dfk_partParamSource(p, index);
     }
 
     // part
     [return: MarshalAs(UnmanagedType.U1)]
     public static bool setUpdateLocked([MarshalAs(UnmanagedType.U1)] bool flag) {
-        bool a = Module1.dfk_setUpdateLocked(flag);
-        return a;
+        return Module1.dfk_setUpdateLocked(flag);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static bool updateLocked() {
-        bool a = Module1.dfk_updateLocked();
-        return a;
+        return Module1.dfk_updateLocked();
     }
 
     // kernel_sclloader
     public static unsafe int compile_rule(uint parentDesign, uint ruleName, char* rule) {
-        int a = Module1.dfk_compile_rule(parentDesign, ruleName, rule);
-        return a;
+        return Module1.dfk_compile_rule(parentDesign, ruleName, rule);
     }
     public static int delete_rule(uint parentDesign, uint ruleName) {
-        int a = Module1.dfk_delete_rule(parentDesign, ruleName);
-        return a;
+        return Module1.dfk_delete_rule(parentDesign, ruleName);
     }
     public static unsafe int revert_design(uint designName, iSTRING* source) {
-        int a = Module1.dfk_revert_design(designName, source);
-        return a;
+        return Module1.dfk_revert_design(designName, source);
     }
     public static unsafe int revert_design(uint designName, char* source) {
-        int a = Module1.dfk_revert_design(designName, source);
-        return a;
+        return Module1.dfk_revert_design(designName, source);
     }
     public static unsafe int updateFromString(iSTRING* source, uint* changes, uint intendedDesign) {
-        int a = Module1.dfk_updateFromString(source, changes, intendedDesign);
-        return a;
+        return Module1.dfk_updateFromString(source, changes, intendedDesign);
     }
 
     // kernel_model_io
     public static unsafe int exportModel(void* p, _iobuf* stream) {
-        int a = Module1.dfk_exportModel(p, stream);
-        return a;
+        return Module1.dfk_exportModel(p, stream);
     }
     public static unsafe int exportModel(void* p, char* filename) {
-        int a = Module1.dfk_exportModel(p, filename);
-        return a;
+        return Module1.dfk_exportModel(p, filename);
     }
     public static unsafe int exportModelToString(void* rootPart, iSTRING* str) {
-        int a = Module1.dfk_exportModelToString(rootPart, str);
-        return a;
+        return Module1.dfk_exportModelToString(rootPart, str);
     }
 
     // kernel_profile
     public static int printCache() {
-        int a = Module1.dfk_printCache();
-        return a;
+        return Module1.dfk_printCache();
     }
     public static unsafe int writeDynamicRules(void* part, iSTRING* source) {
-        int a = Module1.dfk_writeDynamicRules(part, source);
-        return a;
+        return Module1.dfk_writeDynamicRules(part, source);
     }
     public static int clearHitCounts() {
-        int a = Module1.dfk_clearHitCounts();
-        return a;
+        return Module1.dfk_clearHitCounts();
     }
     public static unsafe int writeHitCounts(char* filename) {
-        int a = Module1.dfk_writeHitCounts(filename);
-        return a;
+        return Module1.dfk_writeHitCounts(filename);
     }
 
     // kernel_color
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool colorExists(char* name) {
-        bool a = Module1.dfk_colorExists(name);
-        return a;
+        return Module1.dfk_colorExists(name);
     }
     public static unsafe int colorAdd(char* name, double r, double g, double b) {
-        int a = Module1.dfk_colorAdd(name, r, g, b);
-        return a;
+        return Module1.dfk_colorAdd(name, r, g, b);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static bool colorHasRgb(double r, double g, double b) {
-        bool a = Module1.dfk_colorHasRgb(r, g, b);
-        return a;
+        return Module1.dfk_colorHasRgb(r, g, b);
     }
     public static unsafe int colorIsl2Rgb(char* isl_name, double* r, double* g, double* b) {
-        int a = Module1.dfk_colorIsl2Rgb(isl_name, r, g, b);
-        return a;
+        return Module1.dfk_colorIsl2Rgb(isl_name, r, g, b);
     }
     public static unsafe int colorRgb2Isl(double r, double g, double b, char** isl_name) {
-        int a = Module1.dfk_colorRgb2Isl(r, g, b, isl_name);
-        return a;
+        return Module1.dfk_colorRgb2Isl(r, g, b, isl_name);
     }
     public static unsafe int colorAddInt(char* name, int r, int g, int b) {
-        int a = Module1.dfk_colorAddInt(name, r, g, b);
-        return a;
+        return Module1.dfk_colorAddInt(name, r, g, b);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static bool colorHasRgbInt(int r, int g, int b) {
-        bool a = Module1.dfk_colorHasRgbInt(r, g, b);
-        return a;
+        return Module1.dfk_colorHasRgbInt(r, g, b);
     }
     public static unsafe int colorIsl2RgbInt(char* isl_name, int* r, int* g, int* b) {
-        int a = Module1.dfk_colorIsl2RgbInt(isl_name, r, g, b);
-        return a;
+        return Module1.dfk_colorIsl2RgbInt(isl_name, r, g, b);
     }
     public static unsafe int colorRgb2IslInt(int r, int g, int b, char** isl_name) {
-        int a = Module1.dfk_colorRgb2IslInt(r, g, b, isl_name);
-        return a;
+        return Module1.dfk_colorRgb2IslInt(r, g, b, isl_name);
     }
 
     // kernel_event
     public static int raiseSystemEvent(SYSTEM_EVENT_CODE eventCode) {
-        int a = Module1.dfk_raiseSystemEvent(eventCode);
-        return a;
+        return Module1.dfk_raiseSystemEvent(eventCode);
     }
     public static unsafe int raiseProjectEvent(void* worldPart, uint eventCode, Value* rv) {
-        int a = Module1.dfk_raiseProjectEvent(worldPart, eventCode, rv);
-        return a;
+        return Module1.dfk_raiseProjectEvent(worldPart, eventCode, rv);
     }
 
     // kernel_host
     public static unsafe char* majorVersion() {
-        char* a = Module1.dfk_majorVersion();
-        return a;
+        return Module1.dfk_majorVersion();
     }
     public static unsafe char* minorVersion() {
-        char* a = Module1.dfk_minorVersion();
-        return a;
+        return Module1.dfk_minorVersion();
     }
     public static unsafe char* patchVersion() {
-        char* a = Module1.dfk_patchVersion();
-        return a;
+        return Module1.dfk_patchVersion();
     }
     public static unsafe char* buildVersion() {
-        char* a = Module1.dfk_buildVersion();
-        return a;
+        return Module1.dfk_buildVersion();
     }
     public static unsafe char* kernelBuildDateString() {
-        char* a = Module1.dfk_kernelBuildDateString();
-        return a;
+        return Module1.dfk_kernelBuildDateString();
     }
 
     // kernel_malloc
     public static unsafe void* calloc(int n, uint size) {
-        void* a = Module1.dfk_calloc(n, size);
-        return a;
+        return Module1.dfk_calloc(n, size);
     }
     /// <summary>
     /// Only pointers from this kernel's allocators should be passed here, because memory from
@@ -1047,64 +833,52 @@ public static partial class NativeKernelBridge {
         Module1.dfk_free(ptr);
     }
     public static unsafe void* malloc(uint size) {
-        void* a = Module1.dfk_malloc(size);
-        return a;
+        return Module1.dfk_malloc(size);
     }
     public static unsafe void* malloc_area(uint size, int id) {
-        void* a = Module1.dfk_malloc_area(size, id);
-        return a;
+        return Module1.dfk_malloc_area(size, id);
     }
     public static unsafe void* calloc_area(int n, uint size, int id) {
-        void* a = Module1.dfk_calloc_area(n, size, id);
-        return a;
+        return Module1.dfk_calloc_area(n, size, id);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool pointerInArea(void* ptr, int id) {
-        bool a = Module1.pointerInArea(ptr, id);
-        return a;
+        return Module1.pointerInArea(ptr, id);
     }
     public static unsafe int printMemoryStats(char* filename) {
-        int a = Module1.dfk_printMemoryStats(filename);
-        return a;
+        return Module1.dfk_printMemoryStats(filename);
     }
     /// <summary>
     /// The returned copy comes from the kernel allocator, so it should be released with free here.
     /// </summary>
     public static unsafe char* strdup(iSTRING* str) {
-        char* a = Module1.dfk_strdup(str);
-        return a;
+        return Module1.dfk_strdup(str);
     }
     public static unsafe char* strdup(char* str) {
-        char* a = Module1.dfk_strdup(str);
-        return a;
+        return Module1.dfk_strdup(str);
     }
     public static unsafe char* StrDup(string str) {
         fixed (char* s = str) {
-            char* a = Module1.dfk_strdup(s);
-            return a;
+            return Module1.dfk_strdup(s);
         }
     }
 
     // kernel_type
     [return: MarshalAs(UnmanagedType.U1)]
     public static bool typeMatch(DF_type a, DF_type b) {
-        bool c = Module1.dfk_typeMatch(a, b);
-        return c;
+        return Module1.dfk_typeMatch(a, b);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static bool typeCompat(DF_type a, DF_type b) {
-        bool c = Module1.dfk_typeCompat(a, b);
-        return c;
+        return Module1.dfk_typeCompat(a, b);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static bool typeCompatWithNoValue(DF_type a, DF_type b) {
-        bool c = Module1.dfk_typeCompatWithNoValue(a, b);
-        return c;
+        return Module1.dfk_typeCompatWithNoValue(a, b);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool typeCoerce(Value* val, DF_type type) {
-        bool a = Module1.dfk_typeCoerce(val, type);
-        return a;
+        return Module1.dfk_typeCoerce(val, type);
     }
     /// <summary>
     /// The type is written into the caller's buffer a, and a is returned so the result can be used
@@ -1112,200 +886,156 @@ public static partial class NativeKernelBridge {
     /// </summary>
     public static unsafe DF_type* typeFromToken(DF_type* a, uint tok) {
         Module1.dfk_typeFromToken(a, tok);
-        DF_type* b = a;
-        return b;
+        return a;
     }
     public static uint typeToken(DF_type type) {
-        uint a = Module1.dfk_typeToken(type);
-        return a;
+        return Module1.dfk_typeToken(type);
     }
 
     // kernel_user_api
     public static unsafe int callHostCommandStartedCallback(char* cmdname) {
-        int a = Module1.dfk_callHostCommandStartedCallback(cmdname);
-        return a;
+        return Module1.dfk_callHostCommandStartedCallback(cmdname);
     }
     public static unsafe int callHostCommandEndedCallback(char* cmdname) {
-        int a = Module1.dfk_callHostCommandEndedCallback(cmdname);
-        return a;
+        return Module1.dfk_callHostCommandEndedCallback(cmdname);
     }
     public static unsafe int callHostCommandAbortedCallback(char* cmdname, int errcode) {
-        int a = Module1.dfk_callHostCommandAbortedCallback(cmdname, errcode);
-        return a;
+        return Module1.dfk_callHostCommandAbortedCallback(cmdname, errcode);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static bool designIsAvail(uint name, [MarshalAs(UnmanagedType.U1)] bool searchp) {
-        bool a = Module1.dfk_designIsAvail(name, searchp);
-        return a;
+        return Module1.dfk_designIsAvail(name, searchp);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static bool hasDesign(uint name) {
-        bool a = Module1.dfk_hasDesign(name);
-        return a;
+        return Module1.dfk_hasDesign(name);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool hasDesignEx(uint name, iDesign** des_out) {
-        bool a = Module1.dfk_hasDesignEx(name, des_out);
-        return a;
+        return Module1.dfk_hasDesignEx(name, des_out);
     }
     public static int hasFunction(uint name) {
-        int a = Module1.dfk_hasFunction(name);
-        return a;
+        return Module1.dfk_hasFunction(name);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static bool hostIsMDI() {
-        bool a = Module1.dfk_hostIsMDI();
-        return a;
+        return Module1.dfk_hostIsMDI();
     }
     public static unsafe void* worldPart() {
-        void* a = Module1.dfk_worldPart();
-        return a;
+        return Module1.dfk_worldPart();
     }
     public static unsafe uint* refChainFromTo(void* fromPart, void* toPart) {
-        uint* a = Module1.dfk_refChainFromTo(fromPart, toPart);
-        return a;
+        return Module1.dfk_refChainFromTo(fromPart, toPart);
     }
     public static unsafe int getPreference(char* moduleIdentifier, char* majorRelease, char* identifier, Value* value_out) {
-        int a = Module1.dfk_getPreference(moduleIdentifier, majorRelease, identifier, value_out);
-        return a;
+        return Module1.dfk_getPreference(moduleIdentifier, majorRelease, identifier, value_out);
     }
     public static unsafe int setPreference(char* moduleIdentifier, char* majorRelease, char* identifier, [MarshalAs(UnmanagedType.U1)] bool perUser, Value* val) {
-        int a = Module1.dfk_setPreference(moduleIdentifier, majorRelease, identifier, perUser, val);
-        return a;
+        return Module1.dfk_setPreference(moduleIdentifier, majorRelease, identifier, perUser, val);
     }
 
     // kernel_value
     public static unsafe int valcpy(Value* from, Value* to) {
-        int a = Module1.dfk_valcpy(from, to);
-        return a;
+        return Module1.dfk_valcpy(from, to);
     }
     public static unsafe int valref(Value* from, Value* to) {
-        int a = Module1.dfk_valref(from, to);
-        return a;
+        return Module1.dfk_valref(from, to);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool valueEqual(Value* a, Value* b, int* err) {
-        bool c = Module1.dfk_valueEqual(a, b, err);
-        return c;
+        return Module1.dfk_valueEqual(a, b, err);
     }
     public static unsafe void valueFree(Value* val) {
         Module1.dfk_valueFree(val);
     }
     public static unsafe int valueFreeContents(Value* val) {
-        int a = Module1.dfk_valueFreeContents(val);
-        return a;
+        return Module1.dfk_valueFreeContents(val);
     }
     public static unsafe char* valueString(Value* val) {
-        char* a = Module1.dfk_valueString(val);
-        return a;
+        return Module1.dfk_valueString(val);
     }
     public static unsafe Value* valcpy_Area(Value* v, int area) {
-        Value* a = Module1.dfk_valcpy_Area(v, area);
-        return a;
+        return Module1.dfk_valcpy_Area(v, area);
     }
     public static unsafe uint valueSizeofData(Value* val) {
-        uint a = Module1.dfk_valueSizeofData(val);
-        return a;
+        return Module1.dfk_valueSizeofData(val);
     }
     /// <summary>
     /// The area id selects the allocation area for the new node, as with the other *_area functions
     /// here.
     /// </summary>
     public static unsafe DList* listAdd_area(DList* plist, Value* item, int area) {
-        DList* a = Module1.dfk_listAdd_area(plist, item, area);
-        return a;
+        return Module1.dfk_listAdd_area(plist, item, area);
     }
     public static unsafe DList* dfk_listCopy(DList* plist, int area) {
-        DList* a = Module1.dfk_listCopy(plist, area);
-        return a;
+        return Module1.dfk_listCopy(plist, area);
     }
     public static unsafe DList* listCopyVolatile(DList* plist) {
-        DList* a = Module1.dfk_listCopyVolatile(plist);
-        return a;
+        return Module1.dfk_listCopyVolatile(plist);
     }
     public static unsafe int getParam(uint name, DList* plist, Value* val) {
-        int a = Module1.dfk_getParam(name, plist, val);
-        return a;
+        return Module1.dfk_getParam(name, plist, val);
     }
     public static unsafe int splitPlist(DList* plist, int area, DList** keys_out, DList** values_out) {
-        int a = Module1.dfk_splitPlist(plist, area, keys_out, values_out);
-        return a;
+        return Module1.dfk_splitPlist(plist, area, keys_out, values_out);
     }
     public static unsafe DList* dfk_listAdd(DList* plist, Value* item) {
-        DList* a = Module1.dfk_listAdd(plist, item);
-        return a;
+        return Module1.dfk_listAdd(plist, item);
     }
     public static unsafe DList* listAppend(DList* a, DList* b) {
-        DList* c = Module1.dfk_listAppend(a, b);
-        return c;
+        return Module1.dfk_listAppend(a, b);
     }
     public static unsafe DList* listButLast(DList* plist) {
-        DList* a = Module1.dfk_listButLast(plist);
-        return a;
+        return Module1.dfk_listButLast(plist);
     }
     public static unsafe int listFree(DList* plist) {
-        int a = Module1.dfk_listFree(plist);
-        return a;
+        return Module1.dfk_listFree(plist);
     }
     public static unsafe DList* listLast(DList* plist) {
-        DList* a = Module1.dfk_listLast(plist);
-        return a;
+        return Module1.dfk_listLast(plist);
     }
     public static unsafe int listLength(DList* plist) {
-        int a = Module1.dfk_listLength(plist);
-        return a;
+        return Module1.dfk_listLength(plist);
     }
     public static unsafe Value* listNth(int n, DList* plist) {
-        Value* a = Module1.dfk_listNth(n, plist);
-        return a;
+        return Module1.dfk_listNth(n, plist);
     }
     public static unsafe DList* listPop(DList* plist, Value* element) {
-        DList* a = Module1.dfk_listPop(plist, element);
-        return a;
+        return Module1.dfk_listPop(plist, element);
     }
     public static unsafe DList* dfk_listPush(DList* plist, Value* item, int area) {
-        DList* a = Module1.dfk_listPush(plist, item, area);
-        return a;
+        return Module1.dfk_listPush(plist, item, area);
     }
     public static unsafe DList* dfk_listMake(Value* item, int area) {
-        DList* a = Module1.dfk_listMake(item, area);
-        return a;
+        return Module1.dfk_listMake(item, area);
     }
     public static unsafe DList* listReverse(DList* plist) {
-        DList* a = Module1.dfk_listReverse(plist);
-        return a;
+        return Module1.dfk_listReverse(plist);
     }
     public static unsafe DList* listSub(DList* plist, int i1, int i2) {
-        DList* a = Module1.dfk_listSub(plist, i1, i2);
-        return a;
+        return Module1.dfk_listSub(plist, i1, i2);
     }
 
     // error_intern_item
     public static unsafe char* error_string(int errcode) {
-        char* a = Module1.dfk_error_string(errcode);
-        return a;
+        return Module1.dfk_error_string(errcode);
     }
 
     // kernel_value
     public static unsafe DF_Error* makeErrorInternal(void* voidbci, int error_type) {
-        DF_Error* a = Module1.dfk_makeErrorInternal(voidbci, error_type);
-        return a;
+        return Module1.dfk_makeErrorInternal(voidbci, error_type);
     }
     public static unsafe int moveError(Value* from, Value* to) {
-        int a = Module1.dfk_moveError(from, to);
-        return a;
+        return Module1.dfk_moveError(from, to);
     }
     public static unsafe int pasteError(Value* val) {
-        int a = Module1.dfk_pasteError(val);
-        return a;
+        return Module1.dfk_pasteError(val);
     }
     public static unsafe int postError(DF_Error* error) {
-        int a = Module1.dfk_postError(error);
-        return a;
+        return Module1.dfk_postError(error);
     }
     public static unsafe int userError(char* title, char* message, Value* val) {
-        int a = Module1.dfk_userError(title, message, val);
-        return a;
+        return Module1.dfk_userError(title, message, val);
     }
     public static void clearErrorMessage() {
         Module1.dfk_clearErrorMessage();
@@ -1316,559 +1046,430 @@ public static partial class NativeKernelBridge {
         }
     }
     public static unsafe int appendErrorMessage(char* msg) {
-        int a = Module1.dfk_appendErrorMessage(msg);
-        return a;
+        return Module1.dfk_appendErrorMessage(msg);
     }
     public static unsafe char* getErrorMessage() {
-        char* a = Module1.dfk_getErrorMessage();
-        return a;
+        return Module1.dfk_getErrorMessage();
     }
     public static int clearExtraErrorInfo() {
-        int a = Module1.dfk_clearExtraErrorInfo();
-        return a;
+        return Module1.dfk_clearExtraErrorInfo();
     }
     public static unsafe int appendExtraErrorInfo(char* info) {
-        int a = Module1.dfk_appendExtraErrorInfo(info);
-        return a;
+        return Module1.dfk_appendExtraErrorInfo(info);
     }
     public static int setLastErrorCode(int errCode) {
-        int a = Module1.dfk_setLastErrorCode(errCode);
-        return a;
+        return Module1.dfk_setLastErrorCode(errCode);
     }
 
     // kernel_func
     public static unsafe int getExtraErrorInfo(char*** info_out) {
-        int a = Module1.dfk_getExtraErrorInfo(info_out);
-        return a;
+        return Module1.dfk_getExtraErrorInfo(info_out);
     }
     public static int getLastErrorCode() {
-        int a = Module1.dfk_getLastErrorCode();
-        return a;
+        return Module1.dfk_getLastErrorCode();
     }
 
     // kernel_slc_link
     public static unsafe int createBinaryFile(uint includeSource, uint* designs, uint* designAnnotations, uint* ruleAnnotations, uint* functions, uint* functionAnnotations, uint* types, uint* typeAnnotations, char* userText, char* outfile) {
-        int a = Module1.dfk_createBinaryFile(includeSource, designs, designAnnotations, ruleAnnotations, functions, functionAnnotations, types, typeAnnotations, userText, outfile);
-        return a;
+        return Module1.dfk_createBinaryFile(includeSource, designs, designAnnotations, ruleAnnotations, functions, functionAnnotations, types, typeAnnotations, userText, outfile);
     }
 
     // kernel_utils
     public static unsafe int freeArgList(ArgList* argList) {
-        int a = Module1.dfk_freeArgList(argList);
-        return a;
+        return Module1.dfk_freeArgList(argList);
     }
     public static unsafe int hasBeenComputed(void* p, uint label) {
-        int a = Module1.dfk_hasBeenComputed(p, label);
-        return a;
+        return Module1.dfk_hasBeenComputed(p, label);
     }
     public static unsafe int readBinaryFile(_iobuf* stream, uint name, uint objType, char* libname, iCharacterEncodingType encoding, void* extraInfo) {
-        int a = Module1.dfk_readBinaryFile(stream, name, objType, libname, encoding, extraInfo);
-        return a;
+        return Module1.dfk_readBinaryFile(stream, name, objType, libname, encoding, extraInfo);
     }
     public static unsafe int readBinaryNames(_iobuf* stream, uint** designNames, long** designLocs, uint** functionNames, long** functionLocs) {
-        int a = Module1.dfk_readBinaryNames(stream, designNames, designLocs, functionNames, functionLocs);
-        return a;
+        return Module1.dfk_readBinaryNames(stream, designNames, designLocs, functionNames, functionLocs);
     }
 
     // refchain/refchain
     public static unsafe uint* canonRef(uint* refchain) {
-        uint* a = Module1.dfk_canonRef(refchain);
-        return a;
+        return Module1.dfk_canonRef(refchain);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool isCanonicalRef(uint* refchain) {
-        bool a = Module1.dfk_isCanonicalRef(refchain);
-        return a;
+        return Module1.dfk_isCanonicalRef(refchain);
     }
     public static unsafe int convertToRefChain(char* refString, uint** refChain_out) {
-        int a = Module1.dfk_convertToRefChain(refString, refChain_out);
-        return a;
+        return Module1.dfk_convertToRefChain(refString, refChain_out);
     }
     public static unsafe uint* makeRefChain(char* @string) {
-        uint* a = Module1.dfk_makeRefChain(@string);
-        return a;
+        return Module1.dfk_makeRefChain(@string);
     }
     public static unsafe uint* refChainFromRoot(uint* fullRef) {
-        uint* a = Module1.dfk_refChainFromRoot(fullRef);
-        return a;
+        return Module1.dfk_refChainFromRoot(fullRef);
     }
 
     // TList ADT
     public static unsafe int stringArrayToTlist(char** strings, uint** tlist_out) {
-        int a = Module1.dfk_stringArrayToTlist(strings, tlist_out);
-        return a;
+        return Module1.dfk_stringArrayToTlist(strings, tlist_out);
     }
     public static unsafe uint* tlistAdd(uint* plist, uint item) {
-        uint* a = Module1.dfk_tlistAdd(plist, item);
-        return a;
+        return Module1.dfk_tlistAdd(plist, item);
     }
     public static unsafe uint* tlistAddFree(uint* plist, uint item) {
-        uint* a = Module1.dfk_tlistAddFree(plist, item);
-        return a;
+        return Module1.dfk_tlistAddFree(plist, item);
     }
     public static unsafe uint* tlistAppend(uint* list1, uint* list2) {
-        uint* a = Module1.dfk_tlistAppend(list1, list2);
-        return a;
+        return Module1.dfk_tlistAppend(list1, list2);
     }
     public static unsafe uint* tlistButlast(uint* plist) {
-        uint* a = Module1.dfk_tlistButlast(plist);
-        return a;
+        return Module1.dfk_tlistButlast(plist);
     }
     public static unsafe int tlistEqual(uint* set1, uint* set2) {
-        int a = Module1.dfk_tlistEqual(set1, set2);
-        return a;
+        return Module1.dfk_tlistEqual(set1, set2);
     }
     public static unsafe int tlistEql(uint* set1, uint* set2) {
-        int a = Module1.dfk_tlistEql(set1, set2);
-        return a;
+        return Module1.dfk_tlistEql(set1, set2);
     }
     public static unsafe uint tlistLast(uint* plist) {
-        uint a = Module1.dfk_tlistLast(plist);
-        return a;
+        return Module1.dfk_tlistLast(plist);
     }
     public static unsafe uint* tlistCreate() {
-        uint* a = Module1.dfk_tlistCreate();
-        return a;
+        return Module1.dfk_tlistCreate();
     }
     public static unsafe uint* tlistCopy(uint* plist) {
-        uint* a = Module1.dfk_tlistCopy(plist);
-        return a;
+        return Module1.dfk_tlistCopy(plist);
     }
     public static unsafe void tlistCopyTo(uint* from, uint* to) {
         Module1.dfk_tlistCopyTo(from, to);
     }
     public static unsafe int tlistLength(uint* plist) {
-        int a = Module1.dfk_tlistLength(plist);
-        return a;
+        return Module1.dfk_tlistLength(plist);
     }
     public static unsafe int tlistLookup(uint* plist, uint item) {
-        int a = Module1.dfk_tlistLookup(plist, item);
-        return a;
+        return Module1.dfk_tlistLookup(plist, item);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool tlistMember(uint* set, uint item) {
-        bool a = Module1.dfk_tlistMember(set, item);
-        return a;
+        return Module1.dfk_tlistMember(set, item);
     }
     public static unsafe int tlistOrderedSubset(uint* set, uint* sub) {
-        int a = Module1.dfk_tlistOrderedSubset(set, sub);
-        return a;
+        return Module1.dfk_tlistOrderedSubset(set, sub);
     }
     public static unsafe int tlistPosition(uint* plist, uint item) {
-        int a = Module1.dfk_tlistPosition(plist, item);
-        return a;
+        return Module1.dfk_tlistPosition(plist, item);
     }
     public static unsafe uint* tlistPush(uint* plist, uint item) {
-        uint* a = Module1.dfk_tlistPush(plist, item);
-        return a;
+        return Module1.dfk_tlistPush(plist, item);
     }
     public static unsafe uint* tlistRemove(uint* set, uint item) {
-        uint* a = Module1.dfk_tlistRemove(set, item);
-        return a;
+        return Module1.dfk_tlistRemove(set, item);
     }
     public static unsafe uint* tlistDiff(uint* set, uint* sub) {
-        uint* a = Module1.dfk_tlistDiff(set, sub);
-        return a;
+        return Module1.dfk_tlistDiff(set, sub);
     }
     public static unsafe uint* tlistInter(uint* set1, uint* set2) {
-        uint* a = Module1.dfk_tlistInter(set1, set2);
-        return a;
+        return Module1.dfk_tlistInter(set1, set2);
     }
     public static unsafe int tlistInterp(uint* set1, uint* set2) {
-        int a = Module1.dfk_tlistInterp(set1, set2);
-        return a;
+        return Module1.dfk_tlistInterp(set1, set2);
     }
     public static unsafe uint* tlistSort(uint* plist) {
-        uint* a = Module1.dfk_tlistSort(plist);
-        return a;
+        return Module1.dfk_tlistSort(plist);
     }
     public static unsafe int tlistSubset(uint* set, uint* sub) {
-        int a = Module1.dfk_tlistSubset(set, sub);
-        return a;
+        return Module1.dfk_tlistSubset(set, sub);
     }
     public static unsafe uint* tlistUnion(uint* set1, uint* set2) {
-        uint* a = Module1.dfk_tlistUnion(set1, set2);
-        return a;
+        return Module1.dfk_tlistUnion(set1, set2);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static bool designIsaKindOf(uint designName, uint kindName) {
-        bool a = Module1.dfk_designIsaKindOf(designName, kindName);
-        return a;
+        return Module1.dfk_designIsaKindOf(designName, kindName);
     }
     public static int designHasRule(uint designName, uint ruleName) {
-        int a = Module1.dfk_designHasRule(designName, ruleName);
-        return a;
+        return Module1.dfk_designHasRule(designName, ruleName);
     }
     public static int deleteDesign(uint name, [MarshalAs(UnmanagedType.U1)] bool recursive) {
-        int a = Module1.dfk_deleteDesign(name, recursive);
-        return a;
+        return Module1.dfk_deleteDesign(name, recursive);
     }
     public static unsafe int partChildrenList(void* p, Value* v, void* bci) {
-        int a = Module1.dfk_partChildrenList(p, v, bci);
-        return a;
+        return Module1.dfk_partChildrenList(p, v, bci);
     }
     public static unsafe uint partDesignToken(void* p) {
-        uint a = Module1.dfk_partDesignToken(p);
-        return a;
+        return Module1.dfk_partDesignToken(p);
     }
     public static unsafe Value* partNameString(void* p) {
-        Value* a = Module1.dfk_partNameString(p);
-        return a;
+        return Module1.dfk_partNameString(p);
     }
     public static unsafe int partParamIndex(void* p, uint name) {
-        int a = Module1.dfk_partParamIndex(p, name);
-        return a;
+        return Module1.dfk_partParamIndex(p, name);
     }
     public static unsafe int invalidatePart(void* p, void* modifyingPart, void* reserved) {
-        int a = Module1.dfk_invalidatePart(p, modifyingPart, reserved);
-        return a;
+        return Module1.dfk_invalidatePart(p, modifyingPart, reserved);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool partIsDescendant(void* p1, void* p2) {
-        bool a = Module1.dfk_partIsDescendant(p1, p2);
-        return a;
+        return Module1.dfk_partIsDescendant(p1, p2);
     }
     public static unsafe void* partCommonParent(void* p1, void* p2) {
-        void* a = Module1.dfk_partCommonParent(p1, p2);
-        return a;
+        return Module1.dfk_partCommonParent(p1, p2);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool partOrAncestorIsAKindOf(void* p, uint d) {
-        bool a = Module1.dfk_partOrAncestorIsAKindOf(p, d);
-        return a;
+        return Module1.dfk_partOrAncestorIsAKindOf(p, d);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool partOrAncestorIsDesign(void* p, uint d) {
-        bool a = Module1.dfk_partOrAncestorIsDesign(p, d);
-        return a;
+        return Module1.dfk_partOrAncestorIsDesign(p, d);
     }
     public static unsafe int recursivePartLevels(void* p, uint d) {
-        int a = Module1.dfk_recursivePartLevels(p, d);
-        return a;
+        return Module1.dfk_recursivePartLevels(p, d);
     }
     public static unsafe int addLibraryToPath(char* libName) {
-        int a = Module1.dfk_addLibraryToPath(libName);
-        return a;
+        return Module1.dfk_addLibraryToPath(libName);
     }
     public static unsafe int addOpenStream(_iobuf* stream, char* path, int mode, int isDFA) {
-        int a = Module1.dfk_addOpenStream(stream, path, mode, isDFA);
-        return a;
+        return Module1.dfk_addOpenStream(stream, path, mode, isDFA);
     }
     public static int closeAllStreams() {
-        int a = Module1.dfk_closeAllStreams();
-        return a;
+        return Module1.dfk_closeAllStreams();
     }
     public static unsafe int closeStream(_iobuf* stream) {
-        int a = Module1.dfk_closeStream(stream);
-        return a;
+        return Module1.dfk_closeStream(stream);
     }
     public static unsafe char** definedLibraries() {
-        char** a = Module1.dfk_definedLibraries();
-        return a;
+        return Module1.dfk_definedLibraries();
     }
     public static unsafe int deleteLibrary(char* libName) {
-        int a = Module1.dfk_deleteLibrary(libName);
-        return a;
+        return Module1.dfk_deleteLibrary(libName);
     }
     public static unsafe char** getAllDesigns() {
-        char** a = Module1.dfk_getAllDesigns();
-        return a;
+        return Module1.dfk_getAllDesigns();
     }
     public static unsafe char** getAllFunctions() {
-        char** a = Module1.dfk_getAllFunctions();
-        return a;
+        return Module1.dfk_getAllFunctions();
     }
     public static unsafe char* getCurrentDirectory() {
-        char* a = Module1.dfk_getCurrentDirectory();
-        return a;
+        return Module1.dfk_getCurrentDirectory();
     }
     public static unsafe int addDesign(uint designName, int mixinsCount, uint* mixins) {
-        int a = Module1.dfk_addDesign(designName, mixinsCount, mixins);
-        return a;
+        return Module1.dfk_addDesign(designName, mixinsCount, mixins);
     }
     public static unsafe char** getDesignsInDirectory(char* dir) {
-        char** a = Module1.dfk_getDesignsInDirectory(dir);
-        return a;
+        return Module1.dfk_getDesignsInDirectory(dir);
     }
     public static unsafe char** getDesignsInLibs(char** libNames) {
-        char** a = Module1.dfk_getDesignsInLibs(libNames);
-        return a;
+        return Module1.dfk_getDesignsInLibs(libNames);
     }
     public static unsafe int insertLibraryInPath(char* libName, int pos) {
-        int a = Module1.dfk_insertLibraryInPath(libName, pos);
-        return a;
+        return Module1.dfk_insertLibraryInPath(libName, pos);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool isDefinedLibrary(char* libName) {
-        bool a = Module1.dfk_isDefinedLibrary(libName);
-        return a;
+        return Module1.dfk_isDefinedLibrary(libName);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool isLibraryInPath(char* libName) {
-        bool a = Module1.dfk_isLibraryInPath(libName);
-        return a;
+        return Module1.dfk_isLibraryInPath(libName);
     }
     public static unsafe int isInPath(char* dir) {
-        int a = Module1.dfk_isInPath(dir);
-        return a;
+        return Module1.dfk_isInPath(dir);
     }
     public static unsafe int libraryPositionInPath(char* libName) {
-        int a = Module1.dfk_libraryPositionInPath(libName);
-        return a;
+        return Module1.dfk_libraryPositionInPath(libName);
     }
     public static unsafe char** librarySearchPath() {
-        char** a = Module1.dfk_librarySearchPath();
-        return a;
+        return Module1.dfk_librarySearchPath();
     }
     public static unsafe char* pathForNewDesign(uint nameToken, char* nameStr) {
-        char* a = Module1.dfk_pathForNewDesign(nameToken, nameStr);
-        return a;
+        return Module1.dfk_pathForNewDesign(nameToken, nameStr);
     }
     public static unsafe int rescanLibrary(char* libName) {
-        int a = Module1.dfk_rescanLibrary(libName);
-        return a;
+        return Module1.dfk_rescanLibrary(libName);
     }
     public static unsafe int removeOpenStream(_iobuf* stream) {
-        int a = Module1.dfk_removeOpenStream(stream);
-        return a;
+        return Module1.dfk_removeOpenStream(stream);
     }
     public static unsafe int removePath(char* libName) {
-        int a = Module1.dfk_removePath(libName);
-        return a;
+        return Module1.dfk_removePath(libName);
     }
     public static int saveDesign(uint name, [MarshalAs(UnmanagedType.U1)] bool isAutoSave) {
-        int a = Module1.dfk_saveDesign(name, isAutoSave);
-        return a;
+        return Module1.dfk_saveDesign(name, isAutoSave);
     }
     public static int saveFunction(uint name) {
-        int a = Module1.dfk_saveFunction(name);
-        return a;
+        return Module1.dfk_saveFunction(name);
     }
     public static int saveLog() {
-        int a = Module1.dfk_saveLog();
-        return a;
+        return Module1.dfk_saveLog();
     }
     public static unsafe int setLibrarySearchPath(char** libAndDirNames, [MarshalAs(UnmanagedType.U1)] bool recordIt) {
-        int a = Module1.dfk_setLibrarySearchPath(libAndDirNames, recordIt);
-        return a;
+        return Module1.dfk_setLibrarySearchPath(libAndDirNames, recordIt);
     }
     public static unsafe int setStandardLibraries(char** libs) {
-        int a = Module1.dfk_setStandardLibraries(libs);
-        return a;
+        return Module1.dfk_setStandardLibraries(libs);
     }
     public static unsafe int updateDFT(char* dir) {
-        int a = Module1.dfk_updateDFT(dir);
-        return a;
+        return Module1.dfk_updateDFT(dir);
     }
     public static int updateSearchPath() {
-        int a = Module1.dfk_updateSearchPath();
-        return a;
+        return Module1.dfk_updateSearchPath();
     }
     public static unsafe void writeDFAHeader(_iobuf* stream, iCharacterEncodingType encoding) {
         Module1.dfk_writeDFAHeader(stream, encoding);
     }
     public static int cacheClearAll() {
-        int a = Module1.dfk_cacheClearAll();
-        return a;
+        return Module1.dfk_cacheClearAll();
     }
     public static unsafe int getShadowSaved(bool* flag_out) {
-        int a = Module1.dfk_getShadowSaved(flag_out);
-        return a;
+        return Module1.dfk_getShadowSaved(flag_out);
     }
     public static int setShadowSaved([MarshalAs(UnmanagedType.U1)] bool flag) {
-        int a = Module1.dfk_setShadowSaved(flag);
-        return a;
+        return Module1.dfk_setShadowSaved(flag);
     }
     public static unsafe int deleteDynamicRule(uint* @ref) {
-        int a = Module1.dfk_deleteDynamicRule(@ref);
-        return a;
+        return Module1.dfk_deleteDynamicRule(@ref);
     }
     public static unsafe int modifyRule2(void* p, uint label, char* newFormula, [MarshalAs(UnmanagedType.U1)] bool keepParameterFlag, [MarshalAs(UnmanagedType.U1)] bool addParentFlag) {
-        int a = Module1.dfk_modifyRule2(p, label, newFormula, keepParameterFlag, addParentFlag);
-        return a;
+        return Module1.dfk_modifyRule2(p, label, newFormula, keepParameterFlag, addParentFlag);
     }
 
     // kernel_files
     public static unsafe int closeDirectory(OPENDIR* opendir) {
-        int a = Module1.dfk_closeDirectory(opendir);
-        return a;
+        return Module1.dfk_closeDirectory(opendir);
     }
     public static unsafe char* isLibraryDirectory(char* dir) {
-        char* a = Module1.dfk_isLibraryDirectory(dir);
-        return a;
+        return Module1.dfk_isLibraryDirectory(dir);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool isLockedLibrary(char* libName) {
-        bool a = Module1.dfk_isLockedLibrary(libName);
-        return a;
+        return Module1.dfk_isLockedLibrary(libName);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool isSystemLibrary(char* libName) {
-        bool a = Module1.dfk_isSystemLibrary(libName);
-        return a;
+        return Module1.dfk_isSystemLibrary(libName);
     }
     public static unsafe int mergeDirectories(OPENDIR* dir1, OPENDIR* dir2) {
-        int a = Module1.dfk_mergeDirectories(dir1, dir2);
-        return a;
+        return Module1.dfk_mergeDirectories(dir1, dir2);
     }
     public static unsafe char* nextFile(OPENDIR* opendir, int format) {
-        char* a = Module1.dfk_nextFile(opendir, format);
-        return a;
+        return Module1.dfk_nextFile(opendir, format);
     }
     public static unsafe int openFile(char* path, char* baseMode, _iobuf** stream_out, iCharacterEncodingType* encoding_out) {
-        int a = Module1.dfk_openFile(path, baseMode, stream_out, encoding_out);
-        return a;
+        return Module1.dfk_openFile(path, baseMode, stream_out, encoding_out);
     }
     public static unsafe int openDefignFile(char* path, char* baseMode, _iobuf** stream_out, iCharacterEncodingType* encoding_out) {
-        int a = Module1.dfk_openDefignFile(path, baseMode, stream_out, encoding_out);
-        return a;
+        return Module1.dfk_openDefignFile(path, baseMode, stream_out, encoding_out);
     }
     public static unsafe int openDirectory(char* path, char* ext, OPENDIR* opendir) {
-        int a = Module1.dfk_openDirectory(path, ext, opendir);
-        return a;
+        return Module1.dfk_openDirectory(path, ext, opendir);
     }
     public static unsafe int rewindDirectory(OPENDIR* dir) {
-        int a = Module1.dfk_rewindDirectory(dir);
-        return a;
+        return Module1.dfk_rewindDirectory(dir);
     }
     public static unsafe int tmpclose(_iobuf* tmpstream, char* fileName) {
-        int a = Module1.dfk_tmpclose(tmpstream, fileName);
-        return a;
+        return Module1.dfk_tmpclose(tmpstream, fileName);
     }
     public static unsafe void tmpdir(iSTRING* a) {
         Module1.dfk_tmpdir(a);
     }
     public static unsafe _iobuf* tmpfile(char* fileName, [MarshalAs(UnmanagedType.U1)] bool binary) {
-        _iobuf* a = Module1.dfk_tmpfile(fileName, binary);
-        return a;
+        return Module1.dfk_tmpfile(fileName, binary);
     }
 
     // kernel_libraries
     public static unsafe int getLibraryFor(uint desOrFuncName, uint objectType, char** libName_out) {
-        int a = Module1.dfk_getLibraryFor(desOrFuncName, objectType, libName_out);
-        return a;
+        return Module1.dfk_getLibraryFor(desOrFuncName, objectType, libName_out);
     }
     public static unsafe int addDesignToLibrary(uint d, char* libName) {
-        int a = Module1.dfk_addDesignToLibrary(d, libName);
-        return a;
+        return Module1.dfk_addDesignToLibrary(d, libName);
     }
     public static unsafe int addFunctionToLibrary(uint d, char* libName) {
-        int a = Module1.dfk_addFunctionToLibrary(d, libName);
-        return a;
+        return Module1.dfk_addFunctionToLibrary(d, libName);
     }
     public static unsafe int libraryPrettyName(char* libName, char** prettyName_out) {
-        int a = Module1.dfk_libraryPrettyName(libName, prettyName_out);
-        return a;
+        return Module1.dfk_libraryPrettyName(libName, prettyName_out);
     }
     public static unsafe int libraryLocationDescription(char* libName, char** locDesc_out) {
-        int a = Module1.dfk_libraryLocationDescription(libName, locDesc_out);
-        return a;
+        return Module1.dfk_libraryLocationDescription(libName, locDesc_out);
     }
     public static unsafe int libraryIsLocked(char* libName, bool* isLocked) {
-        int a = Module1.dfk_libraryIsLocked(libName, isLocked);
-        return a;
+        return Module1.dfk_libraryIsLocked(libName, isLocked);
     }
     public static unsafe int libraryIsSystem(char* libName, bool* isSystem) {
-        int a = Module1.dfk_libraryIsSystem(libName, isSystem);
-        return a;
+        return Module1.dfk_libraryIsSystem(libName, isSystem);
     }
     public static unsafe int libraryType(char* libName, char** libType_out) {
-        int a = Module1.dfk_libraryType(libName, libType_out);
-        return a;
+        return Module1.dfk_libraryType(libName, libType_out);
     }
     public static unsafe int libraryHelpId(char* libName, char** helpId_out) {
-        int a = Module1.dfk_libraryHelpId(libName, helpId_out);
-        return a;
+        return Module1.dfk_libraryHelpId(libName, helpId_out);
     }
     public static unsafe int libraryResourceAssembly(char* libName, char** resourceAssembly_out) {
-        int a = Module1.dfk_libraryResourceAssembly(libName, resourceAssembly_out);
-        return a;
+        return Module1.dfk_libraryResourceAssembly(libName, resourceAssembly_out);
     }
     public static unsafe int libraryResourceCollection(char* libName, char** resourceCollection_out) {
-        int a = Module1.dfk_libraryResourceCollection(libName, resourceCollection_out);
-        return a;
+        return Module1.dfk_libraryResourceCollection(libName, resourceCollection_out);
     }
     public static unsafe int libraryGetAllNames(char* libName, uint objType, char*** names_out) {
-        int a = Module1.dfk_libraryGetAllNames(libName, objType, names_out);
-        return a;
+        return Module1.dfk_libraryGetAllNames(libName, objType, names_out);
     }
     public static unsafe int libraryGetActiveNames(char* libName, uint objType, char*** names_out) {
-        int a = Module1.dfk_libraryGetActiveNames(libName, objType, names_out);
-        return a;
+        return Module1.dfk_libraryGetActiveNames(libName, objType, names_out);
     }
     public static unsafe int libraryGetLoadedNames(char* libName, uint objType, char*** names_out) {
-        int a = Module1.dfk_libraryGetLoadedNames(libName, objType, names_out);
-        return a;
+        return Module1.dfk_libraryGetLoadedNames(libName, objType, names_out);
     }
     public static unsafe int libraryGetInstantiatedDesigns(char* libName, char*** names_out) {
-        int a = Module1.dfk_libraryGetInstantiatedDesigns(libName, names_out);
-        return a;
+        return Module1.dfk_libraryGetInstantiatedDesigns(libName, names_out);
     }
     public static unsafe int removeDesignFromLibrary(uint d, char* libName) {
-        int a = Module1.dfk_removeDesignFromLibrary(d, libName);
-        return a;
+        return Module1.dfk_removeDesignFromLibrary(d, libName);
     }
     public static unsafe int removeFunctionFromLibrary(uint d, char* libName) {
-        int a = Module1.dfk_removeFunctionFromLibrary(d, libName);
-        return a;
+        return Module1.dfk_removeFunctionFromLibrary(d, libName);
     }
     public static unsafe int libraryDefinedForAllUsers(char* libName, bool* isAllUsers) {
-        int a = Module1.dfk_libraryDefinedForAllUsers(libName, isAllUsers);
-        return a;
+        return Module1.dfk_libraryDefinedForAllUsers(libName, isAllUsers);
     }
     public static unsafe int libraryDefinedForProduct(char* libName, char** product_out) {
-        int a = Module1.dfk_libraryDefinedForProduct(libName, product_out);
-        return a;
+        return Module1.dfk_libraryDefinedForProduct(libName, product_out);
     }
     public static unsafe int libraryDefinedForProductVersion(char* libName, char** version_out) {
-        int a = Module1.dfk_libraryDefinedForProductVersion(libName, version_out);
-        return a;
+        return Module1.dfk_libraryDefinedForProductVersion(libName, version_out);
     }
     public static unsafe int librarySetDefinedForAllUsers(char* libName, [MarshalAs(UnmanagedType.U1)] bool isAllUsers) {
-        int a = Module1.dfk_librarySetDefinedForAllUsers(libName, isAllUsers);
-        return a;
+        return Module1.dfk_librarySetDefinedForAllUsers(libName, isAllUsers);
     }
     public static unsafe int librarySetDefinedForProduct(char* libName, char* product) {
-        int a = Module1.dfk_librarySetDefinedForProduct(libName, product);
-        return a;
+        return Module1.dfk_librarySetDefinedForProduct(libName, product);
     }
     public static unsafe int librarySetDefinedForProductVersion(char* libName, char* version) {
-        int a = Module1.dfk_librarySetDefinedForProductVersion(libName, version);
-        return a;
+        return Module1.dfk_librarySetDefinedForProductVersion(libName, version);
     }
 
     // kernel_searching_scanner
     public static unsafe int scannerGetDesignLoadPath(uint desName, iSTRING* path_out) {
-        int a = Module1.dfk_scannerGetDesignLoadPath(desName, path_out);
-        return a;
+        return Module1.dfk_scannerGetDesignLoadPath(desName, path_out);
     }
     public static unsafe int scannerGetFunctionLoadPath(uint funName, iSTRING* path_out) {
-        int a = Module1.dfk_scannerGetFunctionLoadPath(funName, path_out);
-        return a;
+        return Module1.dfk_scannerGetFunctionLoadPath(funName, path_out);
     }
     /// <summary>
     /// The results come back through ref managed collections, so the callee may replace the
     /// caller's collection reference.
     /// </summary>
     public static int scannerGetDesignMixins(uint desName, ref IEnumerable<uint> names_out) {
-        int a = Module1.dfk_scannerGetDesignMixins(desName, ref names_out);
-        return a;
+        return Module1.dfk_scannerGetDesignMixins(desName, ref names_out);
     }
     public static int scannerGetDesignAnnotations(uint desName, ref IDictionary<uint, string> annotations_out) {
-        int a = Module1.dfk_scannerGetDesignAnnotations(desName, ref annotations_out);
-        return a;
+        return Module1.dfk_scannerGetDesignAnnotations(desName, ref annotations_out);
     }
     public static int scannerGetFunctionAnnotations(uint funName, ref IDictionary<uint, string> annotations_out) {
-        int a = Module1.dfk_scannerGetFunctionAnnotations(funName, ref annotations_out);
-        return a;
+        return Module1.dfk_scannerGetFunctionAnnotations(funName, ref annotations_out);
     }
     public static unsafe int scannerGetDesignIsLocked(uint desName, bool* isLocked_out) {
-        int a = Module1.dfk_scannerGetDesignIsLocked(desName, isLocked_out);
-        return a;
+        return Module1.dfk_scannerGetDesignIsLocked(desName, isLocked_out);
     }
     public static unsafe int scannerGetFunctionIsLocked(uint funName, bool* isLocked_out) {
-        int a = Module1.dfk_scannerGetFunctionIsLocked(funName, isLocked_out);
-        return a;
+        return Module1.dfk_scannerGetFunctionIsLocked(funName, isLocked_out);
     }
 
     // decl_utils
@@ -1977,12 +1578,10 @@ public static partial class NativeKernelBridge {
     }
 
     public static Autodesk.Intent.ValueBase DupValueBase(Autodesk.Intent.ValueBase val) {
-        Autodesk.Intent.ValueBase a = Module1.DupValueBase(val);
-        return a;
+        return Module1.DupValueBase(val);
     }
     public static unsafe Autodesk.Intent.ValueBase CreateItem(Value* val, [MarshalAs(UnmanagedType.U1)] bool deep) {
-        Autodesk.Intent.ValueBase a = Module1.CreateItem(val, deep);
-        return a;
+        return Module1.CreateItem(val, deep);
     }
 
     // Deep copy a mlist
@@ -2056,12 +1655,10 @@ public static partial class NativeKernelBridge {
 
     // moving
     public static unsafe Vector* xformV(Vector* v, DF_Matrix* m, Vector* vout) {
-        Vector* a = Module1.dfk_xformV(v, m, vout);
-        return a;
+        return Module1.dfk_xformV(v, m, vout);
     }
     public static unsafe Point* xformP(Point* p, DF_Matrix* m, Point* q) {
-        Point* a = Module1.dfk_xformP(p, m, q);
-        return a;
+        return Module1.dfk_xformP(p, m, q);
     }
 
     // cache

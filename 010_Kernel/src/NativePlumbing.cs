@@ -28,8 +28,7 @@ namespace Autodesk.Intent.Kernel
 		/// <summary>The argument of the given name, or at the given one-based index.</summary>
 		public unsafe static global::Value* GetArg(void* voidbci, uint name, int index, void* p, ArgList* args)
 		{
-			global::Value* a = Module1.dfk_getArg(voidbci, name, index, p, args);
-			return a;
+			return Module1.dfk_getArg(voidbci, name, index, p, args);
 		}
 	}
 }

@@ -80,8 +80,7 @@ namespace Autodesk.Intent.Kernel
                     builder.Append(rule.ToString());
                 }
 
-                string str = builder.ToString();
-                return str;
+                return builder.ToString();
             }
         }
     }
@@ -160,8 +159,7 @@ namespace Autodesk.Intent.Kernel
         public unsafe uint GetPartName()
         {
             // m_part must be non-null. The default-constructed node has no part.
-            uint returnVal = (uint)*(int*)((IntPtr)m_part + 24);
-            return returnVal;
+            return (uint)*(int*)((IntPtr)m_part + 24);
         }
 
         /// <summary>
@@ -204,17 +202,13 @@ namespace Autodesk.Intent.Kernel
         {
             // Removes by part name, so any child with that name goes. Always returns 0.
             m_children.Remove(node.GetPartName());
-            int result;
-            int returnVal = 0;
-            result = returnVal;
-            return result;
+            return 0;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         public bool hasChildNamed(uint name)
         {
-            bool containsKey = m_children.ContainsKey(name);
-            return containsKey;
+            return m_children.ContainsKey(name);
         }
 
         public string AsString

@@ -191,8 +191,7 @@ namespace Autodesk.Intent.Kernel
                     builder.Append("<<not bound>>");
                 }
 
-                string result = builder.ToString();
-                return result;
+                return builder.ToString();
             }
         }
 

@@ -243,8 +243,7 @@ namespace Autodesk.Intent.Kernel
             }
             else
             {
-                TokenIDList tmp = lowapi.designKinds((uint)(int)designName);
-                return tmp;
+                return lowapi.designKinds((uint)(int)designName);
             }
         }
 
@@ -1684,8 +1683,7 @@ namespace Autodesk.Intent.Kernel
         public static unsafe DataType FunctionReturnType(string functionName)
         {
             FunObj* fun = GetFunction(functionName);
-            DataType retVal = Intent.Kernel.Conversion.ConvertDataType(fun->retType);
-            return retVal;
+            return Intent.Kernel.Conversion.ConvertDataType(fun->retType);
         }
 
 

@@ -10,8 +10,7 @@ namespace Autodesk.Intent.Kernel
 		public unsafe static int StackArea(void* voidbci)
 		{
 			ChiEvaluator* bci = (ChiEvaluator*) voidbci;
-			int area	= bci->StackArea;
-			return area;
+			return bci->StackArea;
 		}
 
 		/// <summary>
@@ -78,8 +77,7 @@ namespace Autodesk.Intent.Kernel
 		/// </summary>
 		public unsafe static void* PartMalloc( uint size )
 		{
-			void* result = Module1.dfk_malloc( size );
-			return result;
+			return Module1.dfk_malloc( size );
 		}
 
 	}

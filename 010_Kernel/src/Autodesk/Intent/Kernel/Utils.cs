@@ -14,8 +14,7 @@ namespace Autodesk.Intent.Kernel {
         uint* pCanonRef = TokenIDList.FromList(canonRef);
         try
         {
-            void* part = GetPart(pCanonRef);
-            return part;
+            return GetPart(pCanonRef);
         }
         finally
         {
@@ -50,16 +49,14 @@ namespace Autodesk.Intent.Kernel {
     /// Returns the error message for the given error code
     /// </summary>
     unsafe public static string Error_String(int errorCode) {
-      string result = new string(NativeKernelBridge.error_string(errorCode));
-      return result;
+      return new string(NativeKernelBridge.error_string(errorCode));
     }
 
     /// <summary>
     /// Returns the error message for the most recent error on the last failed API call
     /// </summary>
     unsafe public static string GetErrorMessage() {
-      string result = new string(NativeKernelBridge.getErrorMessage());
-      return result;
+      return new string(NativeKernelBridge.getErrorMessage());
     }
 
     /// <summary>
@@ -81,13 +78,11 @@ namespace Autodesk.Intent.Kernel {
       if (rm == null)
         rm = new System.Resources.ResourceManager("DFK_CLI.Resources", System.Reflection.Assembly.GetExecutingAssembly());
 
-      string s = rm.GetString(stringId);
-      return s;
+      return rm.GetString(stringId);
     }
 
     internal static uint GetToken(string name) {
-      uint nameToken = (uint)(int)new TokenID(name);
-      return nameToken;
+      return (uint)(int)new TokenID(name);
     }
 
     public static void ErrorMessage(string d) {
