@@ -9,7 +9,7 @@ namespace Autodesk.Intent.Kernel
 		
 		public unsafe static void Funcall(FunObj* fob, object[]argList, global::Value* rv, void* reserved)
 		{
-			Funcall_(fob, (object)null, argList, rv, reserved);
+			Funcall_(fob, null, argList, rv, reserved);
 		}
 
 		internal unsafe static void Funcall_(FunObj* fob, object obj, object[]argList, global::Value* rv, void* reserved)
@@ -65,7 +65,7 @@ namespace Autodesk.Intent.Kernel
 			// Argument indices are one-based, running from 1 to ic inclusive.
 			for(int i = 1; i <= ic; i++)
 			{
-				global::Value* v = CFunc.GetArg( reserved, 0, i, (void*)p, args );
+				global::Value* v = CFunc.GetArg( reserved, 0, i, p, args );
 				object managedArg = Conversion.FromIntentValue(v);
 				managedArgs.Add(managedArg);
 			}
@@ -79,7 +79,7 @@ namespace Autodesk.Intent.Kernel
 			// Walks the linked list through cdr until null; an empty list gives an empty array.
 			while(pList != null)
 			{
-				void* temp = (void*)pList;
+				void* temp = pList;
 				object managedArg = Conversion.FromIntentValue(temp);
 				managedArgs.Add(managedArg);
 				pList = pList->cdr;

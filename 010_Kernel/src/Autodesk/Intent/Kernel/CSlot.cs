@@ -314,8 +314,8 @@ namespace Autodesk.Intent.Kernel
                 // Rule name 5 never matches. Otherwise p must be a different part whose partNHA is
                 // this slot's owner and whose partRule is this slot's name.
                 if (m_name != 5 && (IntPtr)m_owner != (IntPtr)p 
-                    && (IntPtr)m_owner == (IntPtr)lowapi.partNHA((void*)p) 
-                    && m_name == (uint)lowapi.partRule((void*)p))
+                    && (IntPtr)m_owner == (IntPtr)lowapi.partNHA(p) 
+                    && m_name == lowapi.partRule(p))
                 {
                     shouldBeTrue = true;
                 }

@@ -836,7 +836,7 @@ namespace Autodesk.Intent.Kernel
             if (slot == null || !slot.m_bound)
                 throw IntentError.CreateKernelException((int)Autodesk.Intent.Exceptions.KernelStatus.NotFound, String.Format(
                     "Rule {0} of part {1} has no bound value", ruleName, partRefChain.ToString()));
-            return Conversion.FromIntentValue((global::Value*)slot.m_value);
+            return Conversion.FromIntentValue(slot.m_value);
         }
 
 

@@ -237,7 +237,7 @@ namespace Autodesk.Intent.Kernel
                 }
                 finally
                 {
-                    if (iter != null) ((IDisposable)iter).Dispose();
+                    if (iter != null) iter.Dispose();
                 }
                 return mixins;
             }
@@ -715,8 +715,8 @@ namespace Autodesk.Intent.Kernel
             }
             finally
             {
-                if (argsConv != null) ((IDisposable)argsConv).Dispose();
-                if (argsIter != null) ((IDisposable)argsIter).Dispose();
+                if (argsConv != null) argsConv.Dispose();
+                if (argsIter != null) argsIter.Dispose();
             }
         }
 

@@ -363,7 +363,7 @@ namespace Autodesk.Intent.Kernel
 
             CUndoStack.g_undoStack = new CUndoStack();
             CUndoStack.g_redoStack = new CUndoStack();
-            CUndoStack.g_pendingOps = new CUndoGroup("%%PendingOps", (short)0);
+            CUndoStack.g_pendingOps = new CUndoGroup("%%PendingOps", 0);
 
             CUndoStack.g_undoStack.reset(CUndoStack.g_undoHistorySize);
             CUndoStack.g_redoStack.reset(CUndoStack.g_undoHistorySize);
