@@ -16,7 +16,7 @@ namespace Autodesk.Intent
             RuleInfo info = DFKWrapper.GetDesignRuleInfo(design.Name, ruleToken);
             // A rule from a design has no part; the design comes from the rule info in the
             // constructor.
-            return CreateRule((Part)null, info);
+            return CreateRule(null, info);
         }
 
         internal static Rule /*from part*/ CreateRule(Part part, TokenID ruleToken)
@@ -59,7 +59,7 @@ namespace Autodesk.Intent
         #region Instance
 
         internal Rule(RuleInfo info)
-            : this(info, string.IsNullOrEmpty(info.Design) ? null : Design.CreateDesignObject(info.Design), (Part)null)
+            : this(info, string.IsNullOrEmpty(info.Design) ? null : Design.CreateDesignObject(info.Design), null)
         {
         }
 
@@ -69,7 +69,7 @@ namespace Autodesk.Intent
         }
 
         internal Rule(Design design, RuleInfo info)
-            : this(info, design, (Part)null)
+            : this(info, design, null)
         {
         }
 
