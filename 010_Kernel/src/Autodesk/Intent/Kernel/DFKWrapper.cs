@@ -203,7 +203,7 @@ namespace Autodesk.Intent.Kernel
             // Call 'AcquireDesign' on the design name:
             iDesign* design =
                 Module1.AcquireDesign(designName, &Module1.GetDesign_, "Error_NoSuchDesign",
-                            2);
+                            EngineError.NoSuchDesign);
 
             return design;
         }
@@ -553,7 +553,7 @@ namespace Autodesk.Intent.Kernel
 
             if (result != 0)
             {
-                if (result == 9)
+                if (result == EngineError.FileError)
                     throw new IOException(
                         Utils.Error_String(result));
                 else
@@ -575,7 +575,7 @@ namespace Autodesk.Intent.Kernel
 
             if (result != 0)
             {
-                if (result == 9)
+                if (result == EngineError.FileError)
                     throw new IOException(Utils.Error_String(result));
 				else
                     throw IntentError.CreateKernelException(result);
@@ -1787,7 +1787,7 @@ namespace Autodesk.Intent.Kernel
             res = NativeKernelBridge.saveFunction(*(uint*)function);
             if(res != 0)
             {
-                if(res == 9)
+                if(res == EngineError.FileError)
                     throw new IOException(Utils.Error_String(res));
                 else
                   throw IntentError.CreateKernelException(res);
@@ -1822,7 +1822,7 @@ namespace Autodesk.Intent.Kernel
         {
             FunObj* function = Module1.AcquireFunction( functionName, &Module1.GetFunction_,
                                             "Error_NoSuchFunction",
-                                            21);
+                                            EngineError.NoSuchFunction);
             return function;
         }
 
