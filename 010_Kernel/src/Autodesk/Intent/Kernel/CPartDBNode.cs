@@ -80,8 +80,7 @@ namespace Autodesk.Intent.Kernel
                     builder.Append(rule.ToString());
                 }
 
-                string str = builder.ToString();
-                return str;
+                return builder.ToString();
             }
         }
     }
@@ -134,8 +133,8 @@ namespace Autodesk.Intent.Kernel
             uint removalName = default(uint);
             CPartDBNode removalChild = null;
             // Any key is taken on each pass, and the keys are read again after every change. The
-            // loop ends only when the map is empty. A child for which Module1.klp is false stays
-            // in the map unless Module1.klq removes it.
+            // loop ends only when the map is empty. A child for which Module1.IsPartDeleted is false stays
+            // in the map unless Module1.DeletePart removes it.
             while (m_children.Count != 0)
             {
                 foreach(uint key in m_children.Keys)
@@ -145,13 +144,13 @@ namespace Autodesk.Intent.Kernel
                 }
                 removalChild = m_children[removalName];
                 part = removalChild.m_part;
-                if (Module1.klp(part))
+                if (Module1.IsPartDeleted(part))
                 {
                     m_children.Remove(removalName);
                 }
                 else
                 {
-                    Module1.klq(part);
+                    Module1.DeletePart(part);
                 }
             }
             return 0;
@@ -160,8 +159,7 @@ namespace Autodesk.Intent.Kernel
         public unsafe uint GetPartName()
         {
             // m_part must be non-null. The default-constructed node has no part.
-            uint returnVal = (uint)*(int*)((IntPtr)m_part + 24);
-            return returnVal;
+            return (uint)*(int*)((IntPtr)m_part + 24);
         }
 
         /// <summary>
@@ -204,17 +202,13 @@ namespace Autodesk.Intent.Kernel
         {
             // Removes by part name, so any child with that name goes. Always returns 0.
             m_children.Remove(node.GetPartName());
-            int result;
-            int returnVal = 0;
-            result = returnVal;
-            return result;
+            return 0;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         public bool hasChildNamed(uint name)
         {
-            bool containsKey = m_children.ContainsKey(name);
-            return containsKey;
+            return m_children.ContainsKey(name);
         }
 
         public string AsString

@@ -191,8 +191,7 @@ namespace Autodesk.Intent.Kernel
                     builder.Append("<<not bound>>");
                 }
 
-                string result = builder.ToString();
-                return result;
+                return builder.ToString();
             }
         }
 
@@ -306,7 +305,7 @@ namespace Autodesk.Intent.Kernel
         public unsafe bool isOwnerOfPart(CiPart* p)
         {
             bool shouldBeTrue;
-            if( Module1.klp(p) )
+            if( Module1.IsPartDeleted(p) )
             {
                 return false;
             }
@@ -315,8 +314,8 @@ namespace Autodesk.Intent.Kernel
                 // Rule name 5 never matches. Otherwise p must be a different part whose partNHA is
                 // this slot's owner and whose partRule is this slot's name.
                 if (m_name != 5 && (IntPtr)m_owner != (IntPtr)p 
-                    && (IntPtr)m_owner == (IntPtr)lowapi.partNHA((void*)p) 
-                    && m_name == (uint)lowapi.partRule((void*)p))
+                    && (IntPtr)m_owner == (IntPtr)lowapi.partNHA(p) 
+                    && m_name == lowapi.partRule(p))
                 {
                     shouldBeTrue = true;
                 }

@@ -200,10 +200,10 @@ namespace Autodesk.Intent.Kernel
         /// <returns></returns>
         private static unsafe iDesign* GetDesign(string designName)
         {
-            // Call 'kmk' on the design name:
+            // Call 'AcquireDesign' on the design name:
             iDesign* design =
-                Module1.kmk(designName, &Module1.GetDesign_, "Error_NoSuchDesign",
-                            2);
+                Module1.AcquireDesign(designName, &Module1.GetDesign_, "Error_NoSuchDesign",
+                            EngineError.NoSuchDesign);
 
             return design;
         }
@@ -237,14 +237,13 @@ namespace Autodesk.Intent.Kernel
                 }
                 finally
                 {
-                    if (iter != null) ((IDisposable)iter).Dispose();
+                    if (iter != null) iter.Dispose();
                 }
                 return mixins;
             }
             else
             {
-                TokenIDList tmp = lowapi.designKinds((uint)(int)designName);
-                return tmp;
+                return lowapi.designKinds((uint)(int)designName);
             }
         }
 
@@ -442,7 +441,7 @@ namespace Autodesk.Intent.Kernel
             if (result != 0)
                 throw IntentError.CreateKernelException(result);
 
-            Module1.kmi(design);
+            Module1.RefreshDesign(design);
             NativeKernelBridge.desSetModificationCount(design, NativeKernelBridge.desModificationCount(design)+1);
         }
 
@@ -472,7 +471,7 @@ namespace Autodesk.Intent.Kernel
             int result = NativeKernelBridge.desSetKinds(design, list);
 
             NativeKernelBridge.free(list);
-            Module1.kmi(design);
+            Module1.RefreshDesign(design);
             if (result != 0)
                 throw IntentError.CreateKernelException(result);
         }
@@ -554,7 +553,7 @@ namespace Autodesk.Intent.Kernel
 
             if (result != 0)
             {
-                if (result == 9)
+                if (result == EngineError.FileError)
                     throw new IOException(
                         Utils.Error_String(result));
                 else
@@ -576,7 +575,7 @@ namespace Autodesk.Intent.Kernel
 
             if (result != 0)
             {
-                if (result == 9)
+                if (result == EngineError.FileError)
                     throw new IOException(Utils.Error_String(result));
 				else
                     throw IntentError.CreateKernelException(result);
@@ -716,8 +715,8 @@ namespace Autodesk.Intent.Kernel
             }
             finally
             {
-                if (argsConv != null) ((IDisposable)argsConv).Dispose();
-                if (argsIter != null) ((IDisposable)argsIter).Dispose();
+                if (argsConv != null) argsConv.Dispose();
+                if (argsIter != null) argsIter.Dispose();
             }
         }
 
@@ -767,7 +766,7 @@ namespace Autodesk.Intent.Kernel
             if (result != 0)
                 throw IntentError.CreateKernelException(result);
 
-            Module1.kmi(GetDesign(newName));
+            Module1.RefreshDesign(GetDesign(newName));
         }
 
 
@@ -852,12 +851,12 @@ namespace Autodesk.Intent.Kernel
         ///     </remarks>
         public static void ImportModel(String fileName)
         {
-            Module1.koe(null, fileName, 0x31);
+            Module1.ImportModelFile(null, fileName, 0x31);
 
-            int rf2dResult;
-            rf2dResult = NativeKernelBridge.setShadowSaved(true);
-            if (rf2dResult != 0)
-                throw IntentError.CreateKernelException(rf2dResult);
+            int result;
+            result = NativeKernelBridge.setShadowSaved(true);
+            if (result != 0)
+                throw IntentError.CreateKernelException(result);
 
             return;
         }
@@ -878,7 +877,7 @@ namespace Autodesk.Intent.Kernel
 
             retRefChain = TokenIDList.Canonicalize(refChain);
 
-            Module1.koe(retRefChain, fileName, (uint)(int)childName);
+            Module1.ImportModelFile(retRefChain, fileName, (uint)(int)childName);
         }
 
 
@@ -1684,8 +1683,7 @@ namespace Autodesk.Intent.Kernel
         public static unsafe DataType FunctionReturnType(string functionName)
         {
             FunObj* fun = GetFunction(functionName);
-            DataType retVal = Intent.Kernel.Conversion.ConvertDataType(fun->retType);
-            return retVal;
+            return Intent.Kernel.Conversion.ConvertDataType(fun->retType);
         }
 
 
@@ -1711,7 +1709,7 @@ namespace Autodesk.Intent.Kernel
         [return: MarshalAs(UnmanagedType.U1)]
         public static unsafe bool FunctionIsModified(string functionName)
         {
-            return Module1.kmu(functionName, &NativeKernelBridge.hasFunction,
+            return Module1.FunctionIsModified(functionName, &NativeKernelBridge.hasFunction,
                                &NativeKernelBridge.funModificationCount, &GetFunction);
         }
 
@@ -1725,7 +1723,7 @@ namespace Autodesk.Intent.Kernel
         [return: MarshalAs(UnmanagedType.U1)]
         public static unsafe bool FunctionIsLocked(string functionName)
         {
-            return Module1.kms(functionName, &NativeKernelBridge.hasFunction,
+            return Module1.FunctionIsLocked(functionName, &NativeKernelBridge.hasFunction,
                                &NativeKernelBridge.scannerGetFunctionIsLocked, &GetFunction, &NativeKernelBridge.funLock);
         }
 
@@ -1789,7 +1787,7 @@ namespace Autodesk.Intent.Kernel
             res = NativeKernelBridge.saveFunction(*(uint*)function);
             if(res != 0)
             {
-                if(res == 9)
+                if(res == EngineError.FileError)
                     throw new IOException(Utils.Error_String(res));
                 else
                   throw IntentError.CreateKernelException(res);
@@ -1807,7 +1805,7 @@ namespace Autodesk.Intent.Kernel
         /// <seealso cref="DFKWrapper.GetDesignLoadPath"/>
         public static unsafe String LoadPathOfFunction(string functionName)
         {
-            string res = Module1.kmv(functionName, &NativeKernelBridge.hasFunction,
+            string res = Module1.LoadPathOfFunction(functionName, &NativeKernelBridge.hasFunction,
                                      &NativeKernelBridge.scannerGetFunctionLoadPath, &NativeKernelBridge.getFunction, &NativeKernelBridge.funLoadPath);
             return res;
         }
@@ -1822,9 +1820,9 @@ namespace Autodesk.Intent.Kernel
         /// <returns>A pointer to a function object.</returns>
         private static unsafe FunObj* GetFunction(string functionName)
         {
-            FunObj* function = Module1.kmr( functionName, &Module1.GetFunction_,
+            FunObj* function = Module1.AcquireFunction( functionName, &Module1.GetFunction_,
                                             "Error_NoSuchFunction",
-                                            21);
+                                            EngineError.NoSuchFunction);
             return function;
         }
 
