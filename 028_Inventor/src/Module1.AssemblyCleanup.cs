@@ -20,7 +20,7 @@ internal partial class Module1
    /// is a pattern element. The pattern goes first because deleting only the element would leave a
    /// pattern that the rules would try to rebuild.
    /// </summary>
-   internal static void dmk(ComponentOccurrence occ)
+   internal static void DeleteOccurrenceAndPattern(ComponentOccurrence occ)
    {
     OccurrencePattern pattern = null;
 
@@ -38,7 +38,7 @@ internal partial class Module1
    }
 
    [return: MarshalAs(UnmanagedType.U1)]
-   internal static bool dmo(ComponentOccurrence occ, ComponentOccurrence parentOccurrence)
+   internal static bool IsOnActiveEditPath(ComponentOccurrence occ, ComponentOccurrence parentOccurrence)
    {
    ComponentOccurrence activeOccurrence = null;
    ComponentOccurrencesEnumerator topPath = null;
@@ -80,7 +80,7 @@ internal partial class Module1
    }
 
    [return: MarshalAs(UnmanagedType.U1)]
-   internal static bool dmr(ComponentOccurrence occ, string strPath)
+   internal static bool ReferenceMissingOrMoved(ComponentOccurrence occ, string strPath)
    {
    string strDocPath = null;
    bool triState;
@@ -99,7 +99,7 @@ internal partial class Module1
    /// by its display name through iv_namesMatch. Each pattern is tested both ways before the next
    /// one, so the first pattern to match either way wins. Returns null when none matches.
    /// </summary>
-   internal static OccurrencePattern dnc(OccurrencePatterns pats, string refChain, string name)
+   internal static OccurrencePattern FindOccurrencePattern(OccurrencePatterns pats, string refChain, string name)
    {
       foreach (OccurrencePattern pattern in pats)
       {
@@ -126,7 +126,7 @@ internal partial class Module1
    /// in any position. Writing ParentComponents forces a recompute, so equal sets are left
    /// untouched.
    /// </summary>
-   internal static void dng(OccurrencePattern pattern, ref ObjectCollection parentOccs)
+   internal static void UpdatePatternParents(OccurrencePattern pattern, ref ObjectCollection parentOccs)
    {
    ObjectCollection occs = null;
    ComponentOccurrence parentOcc1 = null;
@@ -171,7 +171,7 @@ internal partial class Module1
    /// Resolves a rule part to its handle string and looks up the live PositionalRepresentation for
    /// it. The result may be whatever IvHandle returns for an unknown handle.
    /// </summary>
-   internal static unsafe PositionalRepresentation dnk(void* posRepPart, void* p, ArgList* args, Value* rv, void* reserved)
+   internal static unsafe PositionalRepresentation GetPositionalRepresentation(void* posRepPart, void* p, ArgList* args, Value* rv, void* reserved)
    {
    string handle = null;
    PositionalRepresentation posRep = null;
@@ -183,7 +183,7 @@ internal partial class Module1
       return posRep;
    }
 
-   internal static unsafe AssemblyConstraint dnl(void* consPart, void* p, ArgList* args, Value* rv, void* reserved)
+   internal static unsafe AssemblyConstraint GetAssemblyConstraint(void* consPart, void* p, ArgList* args, Value* rv, void* reserved)
    {
    string handle = null;
    AssemblyConstraint cons = null;
@@ -200,7 +200,7 @@ internal partial class Module1
    /// planes. collectionType names a kind to skip, not the kind to search. After the first hit it
    /// returns, so a point and a plane sharing a name leave the plane in place.
    /// </summary>
-   internal static void dnt(AssemblyComponentDefinition acd, string name, ObjectTypeEnum collectionType)
+   internal static void DeleteWorkFeatureNamed(AssemblyComponentDefinition acd, string name, ObjectTypeEnum collectionType)
    {
    WorkPoint workPoint = null;
    WorkAxis workAxis = null;
@@ -230,8 +230,9 @@ internal partial class Module1
 
    /// <summary>
    /// Flags rule-generated occurrences from startIndex (1-based) to the end for later deletion
-   /// without deleting anything yet. Later passes such as doq then remove them. Passing Count+1
-   /// makes this a no-op. The sibling methods below do the same for each other collection type.
+   /// without deleting anything yet. Later passes such as DeleteMarkedOccurrences then remove them.
+   /// Passing Count+1 makes this a no-op. The sibling methods below do the same for each other
+   /// collection type.
    /// </summary>
    internal static void MarkAllOccurrences(ComponentOccurrences objColl, int startIndex)
    {
@@ -412,7 +413,7 @@ internal partial class Module1
    /// and change Count, so items would be skipped or indexed past the end. The sibling methods
    /// below follow the same scheme.
    /// </summary>
-   internal static void doj(OccurrencePatterns objColl, int startIndex)
+   internal static void DeleteMarkedOccurrencePatterns(OccurrencePatterns objColl, int startIndex)
    {
    IvxOccurrencePatternHandle handle = null;
    List<IvxOccurrencePatternHandle> handles = null;
@@ -462,7 +463,7 @@ internal partial class Module1
       }
    }
 
-   internal static void dok(PositionalRepresentations objColl, int startIndex)
+   internal static void DeleteMarkedPositionalRepresentations(PositionalRepresentations objColl, int startIndex)
    {
    IvxPositionalRepresentationHandle handle = null;
    List<IvxPositionalRepresentationHandle> handles = null;
@@ -506,7 +507,7 @@ internal partial class Module1
       }
    }
 
-   internal static void dol(AssemblyConstraints objColl, int startIndex)
+   internal static void DeleteMarkedConstraints(AssemblyConstraints objColl, int startIndex)
    {
    IvxAssemblyConstraintHandle handle = null;
    List<IvxAssemblyConstraintHandle> handles = null;
@@ -550,7 +551,7 @@ internal partial class Module1
       }
    }
 
-   internal static void dom(iMateResults objColl, int startIndex)
+   internal static void DeleteMarkedIMateResults(iMateResults objColl, int startIndex)
    {
    IvxiMateResultHandle handle = null;
    List<IvxiMateResultHandle> handles = null;
@@ -594,7 +595,7 @@ internal partial class Module1
       }
    }
 
-   internal static void don(WorkPlanes objColl, int startIndex)
+   internal static void DeleteMarkedWorkPlanes(WorkPlanes objColl, int startIndex)
    {
    IvxWorkPlaneHandle handle = null;
    List<IvxWorkPlaneHandle> handles = null;
@@ -638,7 +639,7 @@ internal partial class Module1
       }
    }
 
-   internal static void doo(WorkAxes objColl, int startIndex)
+   internal static void DeleteMarkedWorkAxes(WorkAxes objColl, int startIndex)
    {
    IvxWorkAxisHandle handle = null;
    List<IvxWorkAxisHandle> handles = null;
@@ -682,7 +683,7 @@ internal partial class Module1
       }
    }
 
-   internal static void dop(WorkPoints objColl, int startIndex)
+   internal static void DeleteMarkedWorkPoints(WorkPoints objColl, int startIndex)
    {
    IvxWorkPointHandle handle = null;
    List<IvxWorkPointHandle> handles = null;
@@ -726,7 +727,7 @@ internal partial class Module1
       }
    }
 
-   internal static void doq(ComponentOccurrences objColl, int startIndex)
+   internal static void DeleteMarkedOccurrences(ComponentOccurrences objColl, int startIndex)
    {
    IvxComponentOccurrenceHandle handle = null;
    List<IvxComponentOccurrenceHandle> handles = null;
@@ -770,7 +771,7 @@ internal partial class Module1
       }
    }
    
-    internal static void dor(Features objColl, int startIndex)
+    internal static void DeleteMarkedFeatures(Features objColl, int startIndex)
     {
         IvxAssemblyFeatureHandle handle = null;
         List<IvxAssemblyFeatureHandle> handles = null;
@@ -815,21 +816,21 @@ internal partial class Module1
     }
 
    /// <summary>
-   /// Saves the current 3D indicator visibility as one byte in *b (1 shown, 0 hidden) and then
-   /// hides it. The same pointer is returned so the caller can later pass it to dpd. The byte must
-   /// be written before the flag is cleared, or the saved state would always read hidden.
+   /// Saves the current 3D indicator visibility as one byte in *saved (1 shown, 0 hidden) and then
+   /// hides it. The same pointer is returned so the caller can later pass it to RestoreTriad3D. The
+   /// byte must be written before the flag is cleared, or the saved state would always read hidden.
    /// </summary>
-   internal static unsafe HideTriad* dpc(HideTriad* b)
+   internal static unsafe HideTriad* HideTriad3D(HideTriad* saved)
    {
-      *(sbyte*)b = ThisApplication.DisplayOptions.Show3DIndicator ? (sbyte)1 : (sbyte)0;
+      *(sbyte*)saved = ThisApplication.DisplayOptions.Show3DIndicator ? (sbyte)1 : (sbyte)0;
       ThisApplication.DisplayOptions.Show3DIndicator = false;
-      return b;
+      return saved;
    }
 
-   internal static unsafe void dpd(HideTriad* b)
+   internal static unsafe void RestoreTriad3D(HideTriad* saved)
    {
-      // Restores the visibility saved by dpc, treating any nonzero byte as shown. Calling this
-      // without a prior dpc on the same HideTriad restores whatever byte it holds.
-      ThisApplication.DisplayOptions.Show3DIndicator = (*(byte*)b != 0);
+      // Restores the visibility saved by HideTriad3D, treating any nonzero byte as shown. Calling
+      // this without a prior HideTriad3D on the same HideTriad restores whatever byte it holds.
+      ThisApplication.DisplayOptions.Show3DIndicator = (*(byte*)saved != 0);
    }
 }
