@@ -54,7 +54,7 @@ unsafe abstract class IvCreator
 
 	protected void* PartArg(int index)
 	{
-		void* part = Module1.dhj(Arg(index));
+		void* part = Module1.ValuePart(Arg(index));
 		if (part == null)
 			Module1.iv_raiseError(string.Format("Argument {0} is {1}, not a Part.", index, Autodesk.Intent.Value.ValueFromObject(ArgValue(index)).ToFormula()));
 		return part;
@@ -110,8 +110,8 @@ unsafe class IvConstraintCreator : IvCreator
 	{
 		Value* partValue1 = Arg(1);
 		Value* partValue2 = Arg(3);
-		void* part1 = Module1.dhj(partValue1);
-		void* part2 = Module1.dhj(partValue2);
+		void* part1 = Module1.ValuePart(partValue1);
+		void* part2 = Module1.ValuePart(partValue2);
 		string ent1 = ArgValue(2) as string;
 		string ent2 = ArgValue(4) as string;
 		Module1.getEntityProxies(InputType(ent1), InputType(ent2), part1, part2, ent1, ent2, partValue1, partValue2,

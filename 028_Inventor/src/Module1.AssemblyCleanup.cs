@@ -206,7 +206,7 @@ internal partial class Module1
    WorkAxis workAxis = null;
    WorkPlane workPlane = null;
 
-      if (collectionType != ObjectTypeEnum.kWorkPointObject) dos(acd.WorkPoints, name, ref workPoint);
+      if (collectionType != ObjectTypeEnum.kWorkPointObject) FindWorkPoint(acd.WorkPoints, name, ref workPoint);
       if (workPoint != null)
       {
          // False is passed as the first argument of Delete.
@@ -214,14 +214,14 @@ internal partial class Module1
          return;
       }
 
-      if (collectionType != ObjectTypeEnum.kWorkAxisObject) dot(acd.WorkAxes, name, ref workAxis);
+      if (collectionType != ObjectTypeEnum.kWorkAxisObject) FindWorkAxis(acd.WorkAxes, name, ref workAxis);
       if (workAxis != null)
       {
          workAxis.Delete(false);
          return;
       }
 
-      if (collectionType != ObjectTypeEnum.kWorkPlaneObject) dij(acd.WorkPlanes, name, ref workPlane);
+      if (collectionType != ObjectTypeEnum.kWorkPlaneObject) FindWorkPlane(acd.WorkPlanes, name, ref workPlane);
       if (workPlane != null)
       {
          workPlane.Delete(false);

@@ -157,7 +157,7 @@ internal static string iv_getTemplateFile (Inventor.DocumentTypeEnum docType, In
     if (((docType == Inventor.DocumentTypeEnum.kDrawingDocumentObject) 
                 && (!String.IsNullOrEmpty (extension)))) {
         oDrawingOptions = InventorApplication.DrawingOptions;
-        Inventor.DefaultDrawingFileTypeEnum fileType = dyl (extension);
+        Inventor.DefaultDrawingFileTypeEnum fileType = DrawingFileTypeOf (extension);
         if ((fileType != oDrawingOptions.DefaultDrawingFileType)) {
             prevFileType = oDrawingOptions.DefaultDrawingFileType;
             oDrawingOptions.DefaultDrawingFileType = fileType;
@@ -330,7 +330,7 @@ internal static Inventor.SheetMetalStyle FindSheetMetalStyle (Inventor.SheetMeta
 }
 
 internal static void CopyValue (Value* b, Value* v) {
-    dhq (b, v);
+    AssignValue (b, v);
 }
 
 internal static void iv_getPunchesPath (void* p, ArgList* args, Value* rv, void* reserved) {
@@ -352,7 +352,7 @@ internal static void iv_getPunchesPath (void* p, ArgList* args, Value* rv, void*
     try {
         using (timer = new IvFuncTimer("iv_getPunchesPath", p, args, rv, reserved)) {
             punchPath = InventorApplication.iFeatureOptions.SheetMetalPunchesRootPath;
-            dhh (rv, punchPath);
+            SetStringValue (rv, punchPath);
         }
     } catch (Exception ex) {
         e = ex;
@@ -426,8 +426,8 @@ internal static iDesign* GetParentAssemblyDesign (void* part) {
     }
     
     Autodesk.Intent.Kernel.TokenID designNameRule = new Autodesk.Intent.Kernel.TokenID ("DesignName");
-    Value* designName = (Value*)Autodesk.Intent.Kernel.lowapi.evalRuleOfPart ((uint)(int)designNameRule, dhj (parentAssembly));
-    return dfk_getDesign (dht (designName), null);
+    Value* designName = (Value*)Autodesk.Intent.Kernel.lowapi.evalRuleOfPart ((uint)(int)designNameRule, ValuePart (parentAssembly));
+    return dfk_getDesign (ValueName (designName), null);
 }
 
 internal static Intent.Adoption.IAdoptWizard CreateAdoptWizard() { 
@@ -485,7 +485,7 @@ internal static string GetOptionsString (string strOptions) {
 
 internal static int per_drawing_init() {
     dfk.disableModeler();
-    eee();
+    InitializeHostLibrary();
     return 0;
 }
 
@@ -552,7 +552,7 @@ internal static void iv_PartNumberInLocale (void* p, ArgList* args, Value* rv, v
 
     try {
         using (timer = new IvFuncTimer("iv_PartNumberInLocale", p, args, rv, reserved)) {
-            dhh (rv, DocumentUtil.PartNumberInLocale1033);
+            SetStringValue (rv, DocumentUtil.PartNumberInLocale1033);
         }
     } catch (Exception ex) {
         e = ex;
@@ -702,8 +702,8 @@ internal static void iv_setSummaryProperty (void* p, ArgList* args, Value* rv, v
     try {
         using (timer = new IvFuncTimer("iv_setSummaryProperty", p, args, rv, reserved)) {
             strPropertySetCLSID = "{" + "F29F85E0-4FF9-1068-AB91-08002B27B3D9" + "}";
-            eez (strPropertySetCLSID, p, args, rv, reserved);
-            dhg (rv, false);
+            SetDocumentProperty (strPropertySetCLSID, p, args, rv, reserved);
+            SetBoolValue (rv, false);
         }
     } catch (Exception ex) {
         e = ex;
@@ -733,8 +733,8 @@ internal static void iv_setDocumentSummaryProperty (void* p, ArgList* args, Valu
     try {
         using (timer = new IvFuncTimer("iv_setDocumentSummaryProperty", p, args, rv, reserved)) {
             strPropertySetCLSID = "{" + "D5CDD502-2E9C-101B-9397-08002B2CF9AE" + "}";
-            eez (strPropertySetCLSID, p, args, rv, reserved);
-            dhg (rv, false);
+            SetDocumentProperty (strPropertySetCLSID, p, args, rv, reserved);
+            SetBoolValue (rv, false);
         }
     } catch (Exception ex) {
         e = ex;
@@ -764,8 +764,8 @@ internal static void iv_setDesignTrackingProperty (void* p, ArgList* args, Value
     try {
         using (timer = new IvFuncTimer("iv_setDesignTrackingProperty", p, args, rv, reserved)) {
             strPropertySetCLSID = "{" + "32853F0F-3444-11d1-9E93-0060B03C1CA6" + "}";
-            eez (strPropertySetCLSID, p, args, rv, reserved);
-            dhg (rv, false);
+            SetDocumentProperty (strPropertySetCLSID, p, args, rv, reserved);
+            SetBoolValue (rv, false);
         }
     } catch (Exception ex) {
         e = ex;
@@ -777,9 +777,9 @@ internal static void iv_setDesignTrackingProperty (void* p, ArgList* args, Value
 /// The flag makes this run once. Later calls leave the product ID as first set.
 /// </summary>
 internal static void InitializeProductId() {
-    if (!ctd) {
+    if (!productIdSet) {
         Autodesk.Intent.Settings.SetProductId ("Inventor");
-        ctd = true;
+        productIdSet = true;
     }
 }
 }

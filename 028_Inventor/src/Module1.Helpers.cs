@@ -18,7 +18,7 @@ internal unsafe partial class Module1
 	internal static bool bIsInventorWriteLocked;
 
 	// Set once the product id is set (InitializeProductId).
-	static bool ctd;
+	static bool productIdSet;
 
 	[DllImport("user32.dll")]
 	static extern long DispatchMessageW(tagMSG* lpMsg);
@@ -31,17 +31,17 @@ internal unsafe partial class Module1
 	/// <summary>Sets the result to the text of a number.</summary>
 	internal static void returnStringValue(Value* rv, int value)
 	{
-		dhh(rv, value.ToString(System.Globalization.CultureInfo.InvariantCulture));
+		SetStringValue(rv, value.ToString(System.Globalization.CultureInfo.InvariantCulture));
 	}
 
 	internal static void setValueString(Value* val, string str)
 	{
-		dhh(val, str);
+		SetStringValue(val, str);
 	}
 
 	internal static void iv_copyString(Value* rv, string str)
 	{
-		dhh(rv, str);
+		SetStringValue(rv, str);
 	}
 
 	internal static void iv_copyInt(Value* rv, int value)
@@ -50,31 +50,31 @@ internal unsafe partial class Module1
 	}
 
 	/// <summary>Sets a Value to a String.</summary>
-	internal static void dhh(Value* val, string str)
+	internal static void SetStringValue(Value* val, string str)
 	{
 		lowapi.setValue(val, str);
 	}
 
 	/// <summary>Sets a Value to a Boolean.</summary>
-	internal static void dhg(Value* val, bool b)
+	internal static void SetBoolValue(Value* val, bool b)
 	{
 		lowapi.setValue(val, b);
 	}
 
 	/// <summary>Copies the second Value into the first.</summary>
-	internal static void dhq(Value* to, Value* from)
+	internal static void AssignValue(Value* to, Value* from)
 	{
 		NativeKernelBridge.valcpy(from, to);
 	}
 
 	/// <summary>The part that a Value holds, or null.</summary>
-	internal static void* dhj(Value* val)
+	internal static void* ValuePart(Value* val)
 	{
 		return lowapi.valuePart(val);
 	}
 
 	/// <summary>The name token that a Value holds, or 0.</summary>
-	internal static uint dht(Value* val)
+	internal static uint ValueName(Value* val)
 	{
 		return lowapi.valueName(val);
 	}
@@ -100,7 +100,7 @@ internal unsafe partial class Module1
 	}
 
 	/// <summary>Two values of a part's parameters are equal: numbers within the kernel's precision, else by Equals.</summary>
-	internal static bool eac(object a, object b)
+	internal static bool ParameterValuesEqual(object a, object b)
 	{
 		if ((a is double || a is int) && (b is double || b is int))
 			return Conversion.IsEqual(Convert.ToDouble(a), Convert.ToDouble(b));
@@ -229,7 +229,7 @@ internal unsafe partial class Module1
 	/// </summary>
 	internal static bool is_occ_returned_null(Value* occValue, ref string strOccPath)
 	{
-		void* part = dhj(occValue);
+		void* part = ValuePart(occValue);
 		if (part != null)
 		{
 			strOccPath = iv_getPrettyRefChain(part);
@@ -295,29 +295,29 @@ internal unsafe partial class Module1
 	internal static WorkPoint getWorkPointFromWorkPoints(WorkPoints workPoints, string name)
 	{
 		WorkPoint found = null;
-		dos(workPoints, name, ref found);
+		FindWorkPoint(workPoints, name, ref found);
 		return found;
 	}
 
 	internal static WorkPlane getWorkPlaneFromWorkPlanes(WorkPlanes workPlanes, string name)
 	{
 		WorkPlane found = null;
-		dij(workPlanes, name, ref found);
+		FindWorkPlane(workPlanes, name, ref found);
 		return found;
 	}
 
 	/// <summary>The work point of the name (ignoring case), else null.</summary>
-	internal static void dos(WorkPoints coll, string name, ref WorkPoint found)
+	internal static void FindWorkPoint(WorkPoints coll, string name, ref WorkPoint found)
 	{
 		found = Named<WorkPoint>(coll, name, w => w.Name);
 	}
 
-	internal static void dot(WorkAxes coll, string name, ref WorkAxis found)
+	internal static void FindWorkAxis(WorkAxes coll, string name, ref WorkAxis found)
 	{
 		found = Named<WorkAxis>(coll, name, w => w.Name);
 	}
 
-	internal static void dij(WorkPlanes coll, string name, ref WorkPlane found)
+	internal static void FindWorkPlane(WorkPlanes coll, string name, ref WorkPlane found)
 	{
 		found = Named<WorkPlane>(coll, name, w => w.Name);
 	}
@@ -397,10 +397,10 @@ internal unsafe partial class Module1
 	/// of its own; the arguments are the part, the property's name and its value. A property the set
 	/// has not is added to it.
 	/// </summary>
-	static void eez(string strPropertySetCLSID, void* p, ArgList* args, Value* rv, void* reserved)
+	static void SetDocumentProperty(string strPropertySetCLSID, void* p, ArgList* args, Value* rv, void* reserved)
 	{
 		Value* partArg = CFunc.GetArg(reserved, 0, 1, p, args);
-		void* part = dhj(partArg);
+		void* part = ValuePart(partArg);
 		if (part == null)
 			iv_raiseError("The first argument is " + Autodesk.Intent.Value.ValueFromObject(Conversion.FromIntentValue(partArg)).ToFormula() + ", not a Part.");
 		string name = Conversion.FromIntentValue(CFunc.GetArg(reserved, 0, 2, p, args)) as string;
@@ -423,7 +423,7 @@ internal unsafe partial class Module1
 	#region Drawings
 
 	/// <summary>The file type of a drawing's extension: .dwg, else .idw.</summary>
-	static DefaultDrawingFileTypeEnum dyl(string extension)
+	static DefaultDrawingFileTypeEnum DrawingFileTypeOf(string extension)
 	{
 		return string.Equals(extension.TrimStart('.'), "dwg", StringComparison.OrdinalIgnoreCase)
 			? DefaultDrawingFileTypeEnum.kDWGDefaultDrawingFileType : DefaultDrawingFileTypeEnum.kIDWDefaultDrawingFileType;
@@ -455,8 +455,8 @@ internal unsafe partial class Module1
 	/// </summary>
 	static void iv_createView(bool flat, void* p, ArgList* args, Value* rv, void* reserved)
 	{
-		Sheet sheet = GetSheetFromPart(dhj(CFunc.GetArg(reserved, 0, 1, p, args)), p, args, rv, reserved);
-		Inventor.Document model = iv_getDocument(dhj(CFunc.GetArg(reserved, 0, 2, p, args)), p, args, rv, reserved);
+		Sheet sheet = GetSheetFromPart(ValuePart(CFunc.GetArg(reserved, 0, 1, p, args)), p, args, rv, reserved);
+		Inventor.Document model = iv_getDocument(ValuePart(CFunc.GetArg(reserved, 0, 2, p, args)), p, args, rv, reserved);
 		double x = Convert.ToDouble(Conversion.FromIntentValue(CFunc.GetArg(reserved, 0, 3, p, args)));
 		double y = Convert.ToDouble(Conversion.FromIntentValue(CFunc.GetArg(reserved, 0, 4, p, args)));
 		double scale = Convert.ToDouble(Conversion.FromIntentValue(CFunc.GetArg(reserved, 0, 5, p, args)));
@@ -494,7 +494,7 @@ internal unsafe partial class Module1
 	}
 
 	/// <summary>The library's own set-up: the product id of its host.</summary>
-	static void eee()
+	static void InitializeHostLibrary()
 	{
 		InitializeProductId();
 	}

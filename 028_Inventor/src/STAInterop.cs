@@ -169,8 +169,8 @@ internal static partial class CUtils
                     CPartParameter otherParm;
                     if (other.TryGetValue(param.GetName(), out otherParm))
                     {
-                        // Values are compared by Module1.eac rather than by object identity.
-                        if (!Module1.eac(param.GetValue(), otherParm.GetValue()))
+                        // Values are compared by Module1.ParameterValuesEqual rather than by object identity.
+                        if (!Module1.ParameterValuesEqual(param.GetValue(), otherParm.GetValue()))
                         {
                             return false;
                         }
