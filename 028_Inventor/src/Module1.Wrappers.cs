@@ -248,35 +248,35 @@ partial class Module1
 		return engstr;
 	}
 
-	static unsafe object w2cI_gchandle(cx* b)
+	static unsafe object w2cI_gchandle(ObjectHandleHolder* holder)
 	{
 		object result;
 		
 		// The first 8 bytes of the wrapper hold a GCHandle stored as a 64-bit pointer value. The
 		// handle is read but not freed here, so the wrapper still owns it.
-		GCHandle gcHandle = (GCHandle)(new IntPtr(*(long*)b));
+		GCHandle gcHandle = (GCHandle)(new IntPtr(*(long*)holder));
 		result = gcHandle.Target;
 		
 		return result;
 	}
 
-	static unsafe List<Autodesk.Intent.ValueBase> w2cI_valuelist(cy* b)
+	static unsafe List<Autodesk.Intent.ValueBase> w2cI_valuelist(ValueListHandleHolder* holder)
 	{
 		List<Autodesk.Intent.ValueBase> result;
 		
 		// Same layout as w2cI_gchandle. The cast throws InvalidCastException if the handle targets
 		// anything other than a List of ValueBase.
-		GCHandle gcHandle = (GCHandle) (new IntPtr(*(long*)b));
+		GCHandle gcHandle = (GCHandle) (new IntPtr(*(long*)holder));
 		result = (List<Autodesk.Intent.ValueBase>)gcHandle.Target;
 		
 		return result;
 	}
 
-	static unsafe string w2cI_string(cz* b)
+	static unsafe string w2cI_string(StringHandleHolder* holder)
 	{
 		string result;
 		
-		GCHandle gcHandle = (GCHandle) (new IntPtr(*(long*)b));
+		GCHandle gcHandle = (GCHandle) (new IntPtr(*(long*)holder));
 		result = (string)gcHandle.Target;
 		
 		return result;
@@ -951,13 +951,13 @@ partial class Module1
 		Autodesk.Intent.InventorUtils.ThisApplication.MRUEnabled = *(byte*)arg != 0;
 	}
 	
-	static unsafe void* w2cI_context(ContextHolder* b)
+	static unsafe void* w2cI_context(ContextHolder* holder)
 	{
 		void *result;
 
 		// The first 8 bytes of the holder are returned as a raw native pointer, without any handle
 		// lookup.
-		result = (void*)(*(long*)b);
+		result = (void*)(*(long*)holder);
 		
 		return result;
 	}

@@ -15,13 +15,13 @@ public struct CClosingDocTiming { private byte wasClosing; }
 public struct HideTriad { private byte wasShown; }
 
 [StructLayout(LayoutKind.Sequential, Size = 8)]
-public struct cx { private long handle; }
+public struct ObjectHandleHolder { private long handle; }
 
 [StructLayout(LayoutKind.Sequential, Size = 8)]
-public struct cy { private long handle; }
+public struct ValueListHandleHolder { private long handle; }
 
 [StructLayout(LayoutKind.Sequential, Size = 8)]
-public struct cz { private long handle; }
+public struct StringHandleHolder { private long handle; }
 
 [StructLayout(LayoutKind.Sequential, Size = 8)]
 public struct ContextHolder { private long context; }
