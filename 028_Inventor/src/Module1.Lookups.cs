@@ -365,17 +365,17 @@ internal partial class Module1
 	/// </summary>
 	unsafe internal static void* getUltimateAncestorUnder(void* ancestor, void* descendant)
 	{
-		void* get_partNHA_2 = null, ret;
+		void* parent = null, ret;
 		do
 		{
-			get_partNHA_2 = dfk.partNHA(descendant);
-			if ((System.IntPtr)get_partNHA_2 == (System.IntPtr)ancestor)
+			parent = dfk.partNHA(descendant);
+			if ((System.IntPtr)parent == (System.IntPtr)ancestor)
 			{
 				ret = descendant;
 				return ret;
 			}
-			descendant = get_partNHA_2;
-		} while ((System.IntPtr)get_partNHA_2 != (System.IntPtr)dfk.worldPart());
+			descendant = parent;
+		} while ((System.IntPtr)parent != (System.IntPtr)dfk.worldPart());
 		ret = null;
 		return ret;
 	}
@@ -423,17 +423,17 @@ internal partial class Module1
 	{
 		bool returnValue;
 
-		string cName1 = null;
-		cName1 = null;
-		string cName2 = null;
-		cName2 = null;
+		string legal1 = null;
+		legal1 = null;
+		string legal2 = null;
+		legal2 = null;
 
 		// Both names are coerced to legal names before comparing, so two names that differ only in
 		// characters the coercion changes count as a match. Letter case is ignored as well.
-		cName1 = dfk.coerceToLegalName(name1);
-		cName2 = dfk.coerceToLegalName(name2);
+		legal1 = dfk.coerceToLegalName(name1);
+		legal2 = dfk.coerceToLegalName(name2);
 
-		returnValue = String.Equals(cName1, cName2, StringComparison.OrdinalIgnoreCase);
+		returnValue = String.Equals(legal1, legal2, StringComparison.OrdinalIgnoreCase);
 		return returnValue;
 
 	}
@@ -750,7 +750,7 @@ internal partial class Module1
 	{
 		WorkPoints wrkPts = null;
 		WorkPoint pWrkPnt = null;
-		WorkPoint pWrkPnt2 = null;
+		WorkPoint found = null;
 		AssemblyComponentDefinition asmCD = null;
 		AssemblyDocument asm = null;
 		PartComponentDefinition prtCD = null;
@@ -762,7 +762,7 @@ internal partial class Module1
 		prt = null;
 		wrkPts = null;
 		pWrkPnt = null;
-		pWrkPnt2 = null;
+		found = null;
 		oFlat = null;
 		// The model is searched before the flat pattern, so a model work point hides a
 		// flat-pattern work point of the same name. Any document that is not a part is treated as
@@ -782,26 +782,26 @@ internal partial class Module1
 				wrkPts = asmCD.WorkPoints;
 			}
 
-			pWrkPnt2 = getWorkPointFromWorkPoints(wrkPts, workPointName);
-			if (pWrkPnt2 != null)
+			found = getWorkPointFromWorkPoints(wrkPts, workPointName);
+			if (found != null)
 			{
-				pWrkPnt = pWrkPnt2;
+				pWrkPnt = found;
 				return pWrkPnt;
 			}
 		}
 
 		if (scope.SearchFlatPattern())
 		{
-			// When the flat-pattern search runs but the document has no flat pattern, pWrkPnt2 is
+			// When the flat-pattern search runs but the document has no flat pattern, found is
 			// still null from the model search, so null is returned.
 			oFlat = CSheetMetal.GetFlatPattern(oDoc);
 			if (oFlat != null)
 			{
-				pWrkPnt2 = getWorkPointFromWorkPoints(oFlat.WorkPoints, workPointName);
+				found = getWorkPointFromWorkPoints(oFlat.WorkPoints, workPointName);
 			}
 		}
 
-		pWrkPnt = pWrkPnt2;
+		pWrkPnt = found;
 		return pWrkPnt;
 	}
 
@@ -857,7 +857,7 @@ internal partial class Module1
 	{
 		WorkAxes wrkAxes = null;
 		WorkAxis pWrkAxs = null;
-		WorkAxis pWrkAxs2 = null;
+		WorkAxis found = null;
 		AssemblyComponentDefinition asmCD = null;
 		AssemblyDocument  asm = null;
 		PartComponentDefinition prtCD = null;
@@ -869,7 +869,7 @@ internal partial class Module1
 		prt = null;
 		wrkAxes = null;
 		pWrkAxs = null;
-		pWrkAxs2 = null;
+		found = null;
 		oFlat = null;
 		// This follows the same model-then-flat-pattern order as getWorkPoint, and non-part
 		// documents are treated as assemblies.
@@ -888,10 +888,10 @@ internal partial class Module1
 				wrkAxes = asmCD.WorkAxes;
 			}
 
-			pWrkAxs2 = getWorkAxisFromWorkAxes(wrkAxes, workAxisName);
-			if (pWrkAxs2 != null)
+			found = getWorkAxisFromWorkAxes(wrkAxes, workAxisName);
+			if (found != null)
 			{
-				pWrkAxs = pWrkAxs2;
+				pWrkAxs = found;
 				return pWrkAxs;
 			}
 		}
@@ -901,11 +901,11 @@ internal partial class Module1
 			oFlat = CSheetMetal.GetFlatPattern(oDoc);
 			if (oFlat != null)
 			{
-				pWrkAxs2 = getWorkAxisFromWorkAxes(oFlat.WorkAxes, workAxisName);
+				found = getWorkAxisFromWorkAxes(oFlat.WorkAxes, workAxisName);
 			}
 		}
 
-		pWrkAxs = pWrkAxs2;
+		pWrkAxs = found;
 		return pWrkAxs;
 	}
 
@@ -927,7 +927,7 @@ internal partial class Module1
 	{
 		WorkPlanes wrkPlnes = null;
 		WorkPlane pWrkPln = null;
-		WorkPlane pWrkPln2 = null;
+		WorkPlane found = null;
 		AssemblyComponentDefinition asmCD = null;
 		AssemblyDocument asm = null;
 		PartComponentDefinition prtCD = null;
@@ -941,7 +941,7 @@ internal partial class Module1
 		prt = null;
 		wrkPlnes = null;
 		pWrkPln = null;
-		pWrkPln2 = null;
+		found = null;
 		oFlat = null;
 		// This uses the same model-then-flat-pattern order as the work point and work axis
 		// lookups.
@@ -960,10 +960,10 @@ internal partial class Module1
 				wrkPlnes = asmCD.WorkPlanes;
 			}
 
-			pWrkPln2 = getWorkPlaneFromWorkPlanes(wrkPlnes, workPlaneName);
-			if (pWrkPln2 != null)
+			found = getWorkPlaneFromWorkPlanes(wrkPlnes, workPlaneName);
+			if (found != null)
 			{
-				pWrkPln = pWrkPln2;
+				pWrkPln = found;
 				return pWrkPln;
 			}
 		}
@@ -973,11 +973,11 @@ internal partial class Module1
 			oFlat = CSheetMetal.GetFlatPattern(oDoc);
 			if (oFlat != null)
 			{
-				pWrkPln2 = getWorkPlaneFromWorkPlanes(oFlat.WorkPlanes, workPlaneName);
+				found = getWorkPlaneFromWorkPlanes(oFlat.WorkPlanes, workPlaneName);
 			}
 		}
 
-		pWrkPln = pWrkPln2;
+		pWrkPln = found;
 		return pWrkPln;
 	}
 
@@ -1006,7 +1006,7 @@ internal partial class Module1
 	{
 		PlanarSketches pSkts = null;
 		PlanarSketch pSkt = null;
-		PlanarSketch pSkt2 = null;
+		PlanarSketch found = null;
 		AssemblyDocument asm = null;
 		PartDocument part = null;
 		Inventor.FlatPattern oFlat = null;
@@ -1034,10 +1034,10 @@ internal partial class Module1
 					break;
 			}
 
-			pSkt2 = getSketchFromCollection(pSkts, name);
-			if (pSkt2 != null)
+			found = getSketchFromCollection(pSkts, name);
+			if (found != null)
 			{
-				pSkt = pSkt2;
+				pSkt = found;
 				return pSkt;
 			}
 
@@ -1048,11 +1048,11 @@ internal partial class Module1
 			oFlat = CSheetMetal.GetFlatPattern(oDoc);
 			if (oFlat != null)
 			{
-				pSkt2 = getSketchFromCollection(oFlat.Sketches, name);
+				found = getSketchFromCollection(oFlat.Sketches, name);
 			}
 		}
 
-		pSkt = pSkt2;
+		pSkt = found;
 		return pSkt;
 	}
 }

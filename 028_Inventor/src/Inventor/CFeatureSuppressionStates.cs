@@ -32,9 +32,9 @@ namespace Inventor
             // Cleared first so keys left over from before cannot survive the copy or cause
             // duplicate-key errors.
             this.Clear();
-            foreach (string iterator in copyFrom.Keys)
+            foreach (string key in copyFrom.Keys)
             {
-                str = iterator;
+                str = key;
                 this.Add(str, copyFrom[str]);
             }
         }
@@ -58,9 +58,9 @@ namespace Inventor
             }
             else
             {
-                foreach (string iterator in this.Keys)
+                foreach (string key in this.Keys)
                 {
-                    str = iterator;
+                    str = key;
                     if (!other.ContainsKey(str))
                     {
                         ret = false;

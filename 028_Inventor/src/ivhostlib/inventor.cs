@@ -47,9 +47,9 @@ namespace ivhostlib
             return strRChain;
         }
 
-        public static string GetRefChain(object O)
+        public static string GetRefChain(object obj)
         {
-            string strRChain = InventorGlobals.GetRefChain(O);
+            string strRChain = InventorGlobals.GetRefChain(obj);
             return strRChain;
         }
 
@@ -128,9 +128,9 @@ namespace ivhostlib
             return strRefChain;
         }
 
-        public static object GetObjectFromHandler(string h)
+        public static object GetObjectFromHandler(string handle)
         {
-            object o = InventorGlobals.GetObjectFromHandler(h);
+            object o = InventorGlobals.GetObjectFromHandler(handle);
             return o;
         }
 
