@@ -174,25 +174,19 @@ internal partial class Module1
    internal static unsafe PositionalRepresentation GetPositionalRepresentation(void* posRepPart, void* p, ArgList* args, Value* rv, void* reserved)
    {
    string handle = null;
-   PositionalRepresentation posRep = null;
 
       handle = getHandleFromPart(posRepPart, p, args, rv, reserved);
 
-      posRep = IvHandle<PositionalRepresentation>.Get(handle);
-
-      return posRep;
+      return IvHandle<PositionalRepresentation>.Get(handle);
    }
 
    internal static unsafe AssemblyConstraint GetAssemblyConstraint(void* consPart, void* p, ArgList* args, Value* rv, void* reserved)
    {
    string handle = null;
-   AssemblyConstraint cons = null;
 
       handle = getHandleFromPart(consPart, p, args, rv, reserved);
 
-      cons = IvHandle<AssemblyConstraint>.Get(handle);
-
-      return cons;
+      return IvHandle<AssemblyConstraint>.Get(handle);
    }
 
    /// <summary>

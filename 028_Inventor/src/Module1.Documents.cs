@@ -135,9 +135,7 @@ internal static void EnsureIntentPropertySet (Inventor.Document doc) {
 }
 
 internal static Inventor.ObjectTypeEnum iv_getObjectType (object pComponent) {
-    Inventor.ObjectTypeEnum returnValue;
-    returnValue = (Inventor.ObjectTypeEnum)InventorObjectUtil.GetPropertyValue (pComponent, "Type");
-    return returnValue;
+    return (Inventor.ObjectTypeEnum)InventorObjectUtil.GetPropertyValue (pComponent, "Type");
 }
     
 /// <summary>
@@ -147,7 +145,7 @@ internal static Inventor.ObjectTypeEnum iv_getObjectType (object pComponent) {
 internal static string iv_getTemplateFile (Inventor.DocumentTypeEnum docType, Inventor.SystemOfMeasureEnum systemOfMeasure, Inventor.DraftingStandardEnum draftingStandard, string extension) {
     Inventor.DrawingOptions oDrawingOptions = null;
     Inventor.DefaultDrawingFileTypeEnum prevFileType = 0;
-    string templateFile = null, returnValue;
+    string templateFile = null;
     Inventor.FileManager fileMgr = null;
     
     templateFile = null;
@@ -173,8 +171,7 @@ internal static string iv_getTemplateFile (Inventor.DocumentTypeEnum docType, In
         oDrawingOptions.DefaultDrawingFileType = prevFileType;
     }
     
-    returnValue = templateFile;
-    return returnValue;
+    return templateFile;
 }
 
 internal static void iv_setSharedAssemblyModeledFlag (Inventor.AssemblyComponentDefinition compDef, string value) {
@@ -290,7 +287,6 @@ internal static Inventor.GeneralDimension RetrieveGeneralDimension (Inventor.Dra
     Inventor.DrawingView view = null;
     Inventor.Sheet sheet = null;
     Inventor.GeneralDimensionsEnumerator generalDimsEnum = null;
-    Inventor.GeneralDimension genDim = null;
     
     view = null;
     sheet = null;
@@ -304,9 +300,7 @@ internal static Inventor.GeneralDimension RetrieveGeneralDimension (Inventor.Dra
     sheet = view.Parent;
     generalDimsEnum = sheet.DrawingDimensions.GeneralDimensions.Retrieve (spSketch, inColl);
     // Inventor collections are 1-based, so this is the first retrieved dimension.
-    genDim = generalDimsEnum[1];
-    
-    return genDim;
+    return generalDimsEnum[1];
 }
 
 internal static Inventor.SheetMetalStyle FindSheetMetalStyle (Inventor.SheetMetalComponentDefinition smDef, string styleToFind) {
@@ -431,11 +425,7 @@ internal static iDesign* GetParentAssemblyDesign (void* part) {
 }
 
 internal static Intent.Adoption.IAdoptWizard CreateAdoptWizard() { 
-    Intent.Adoption.IAdoptWizard returnValue = null;
-    
-    returnValue = (new Intent.Adoption.AdoptWizard());
-    
-    return returnValue;
+    return new Intent.Adoption.AdoptWizard();
 }
 
 /// <summary>
@@ -477,10 +467,7 @@ internal static void AddConstraintErrors (Inventor.AssemblyConstraints constrain
 }
 
 internal static string GetOptionsString (string strOptions) {
-    string returnValue;
-    
-    returnValue = strOptions;
-    return returnValue;
+    return strOptions;
 }
 
 internal static int per_drawing_init() {
@@ -526,15 +513,13 @@ internal static string GetDesignDataPath () {
 /// </summary>
 internal static XmlDictionary LoadStyleDictionary (string fileName) {
     string rootElement = null;
-    XmlDictionary xmlDict;
     int localeId;
     
     rootElement = null;
     
     localeId = InventorApplication.Locale;
     rootElement = string.Format ("//{0}/Style", fileName);
-    xmlDict = new XmlDictionary (Path.Combine (GetDesignDataPath(), (fileName + ".xml")), rootElement, localeId);
-    return xmlDict;     
+    return new XmlDictionary (Path.Combine (GetDesignDataPath(), (fileName + ".xml")), rootElement, localeId);
 }
 
 internal static void iv_PartNumberInLocale (void* p, ArgList* args, Value* rv, void* reserved) {
@@ -607,8 +592,7 @@ internal static string GetValueTypeString (object value) {
 /// 04:05:06".
 /// </summary>
 internal static string GetDateString (System.DateTime value) {
-    string returnValue = value.ToString ("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
-    return returnValue;
+    return value.ToString ("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
 }
 
 /// <summary>
@@ -634,8 +618,7 @@ internal static bool IsLeapYear (int year) {
 /// The "C" format uses the current thread culture, so the symbol and separators vary by locale.
 /// </summary>
 internal static string GetCurrencyString (decimal value) {
-    string returnValue = value.ToString ("C");
-    return returnValue;
+    return value.ToString ("C");
 }
 
 /// <summary>

@@ -68,21 +68,15 @@ using XmlDictionary = Autodesk.Intent.InventorUtils.XmlDictionary;
      	    // Spaces become underscores so the name is one token; "Dark Red" gives
      	    // "Intent_Dark_Red".
      	    colorDictName = colorDictName.Replace(" ", "_");
-     	    string iv_retValSTR;
-     	    iv_retValSTR = colorDictName;
-     	    return iv_retValSTR;
+     	    return colorDictName;
 
      	} //function close.
     internal static string GetColorName(int r, int g, int b) { // ******************************* IntentView : GetColorName 
 
 
-     	    string colorDictName;
      	    // The name encodes the components in decimal; r=255, g=0, b=128 gives
      	    // "Intent_RGB_255_0_128".
-     	    colorDictName = string.Format("Intent_RGB_{0}_{1}_{2}", r, g, b);
-     	    string iv_retValSTR;
-     	    iv_retValSTR = colorDictName;
-     	    return iv_retValSTR;
+     	    return string.Format("Intent_RGB_{0}_{1}_{2}", r, g, b);
 
      	} //function close.
     internal static bool hasXmlFormattingTags(string formattedText) { // ******************************* IntentView : hasXmlFormattingTags 
@@ -164,7 +158,6 @@ using XmlDictionary = Autodesk.Intent.InventorUtils.XmlDictionary;
       Autodesk.Intent.InventorUtils.ThisApplication.DrawingOptions.MemorySavingMode = false;
     }
     internal static int DrawingSketch_Dereference(DrawingSketch sketch) {     //====================================
-      int iv_rcodeINT;
       using ( SketchEditHelper ivEditHelper = new SketchEditHelper(sketch as InventorAPI.Sketch) )
 
       {
@@ -177,8 +170,7 @@ using XmlDictionary = Autodesk.Intent.InventorUtils.XmlDictionary;
           InternalSketch_DereferenceText(sketch.TextBoxes, 1);
           }
         // The return code is always 0, whether or not the sketch could be edited.
-        iv_rcodeINT = 0;
-        return iv_rcodeINT;
+        return 0;
       }
     }
     internal static void InternalSketch_Dereference(Sketch sketch){  //====================================
@@ -207,8 +199,7 @@ using XmlDictionary = Autodesk.Intent.InventorUtils.XmlDictionary;
     }
     unsafe internal static object findSheetReferencedComponent(Sheet sheet, void* component)  //========================================================
     {
-      object reference = findDrawingDerivedCntSelf(sheet.Parent as Document, component);
-      return reference;
+      return findDrawingDerivedCntSelf(sheet.Parent as Document, component);
     }
     unsafe internal static void CreateDrawingAttributeSet(//==============================
                     DrawingDocument pDrawingDoc) {              

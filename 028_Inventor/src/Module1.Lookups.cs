@@ -218,7 +218,6 @@ internal partial class Module1
 	internal static  bool containsIgnoreCase(string strString, string strFilter)
 	{
 		int      i = 0;
-		bool returnValue = false;
 		string strFirstCharacter = null;
 
 		// An empty filter matches at position 0 and returns true. A filter longer than the string
@@ -230,13 +229,11 @@ internal partial class Module1
 			strFirstCharacter = strString.Substring(i, strFilter.Length);
 			if (string.Compare(strFilter, strFirstCharacter, StringComparison.OrdinalIgnoreCase) == 0)
 			{
-				returnValue = true;
-				return returnValue;
+				return true;
 			}
 		}
 
-		returnValue = false;
-		return returnValue;
+		return false;
 
 	}
 
@@ -247,14 +244,11 @@ internal partial class Module1
 		// The double is formatted with the current culture, so the decimal separator in the stored
 		// text depends on the locale.
 		pPropertyValue = String.Format("{0}", dPropertyValue);
-		DList*  ret;
-		ret = AddPropertyEntry(pList, strPropertyName, pPropertyValue, p, args, rv, reserved);
-		return ret;
+		return AddPropertyEntry(pList, strPropertyName, pPropertyValue, p, args, rv, reserved);
 	}
 
 	/// <summary>
-	/// Returns true for a work point, work axis or work plane. The local is named isPlane, but it
-	/// is set for all three types.
+	/// Returns true for a work point, work axis or work plane.
 	/// </summary>
 	internal static bool isWorkFeature(object pEntity)
 	{
@@ -262,31 +256,26 @@ internal partial class Module1
 		WorkPoint pWrkPnt = null;
 		WorkAxis pWrkAxs = null;
 		WorkPlane pWrkPln = null;
-		bool isPlane = false;
 		
 		pWrkPnt = pEntity as WorkPoint;
 		if (pWrkPnt != null)
 		{
-			isPlane = true;
-			return isPlane;
+			return true;
 		}
 
 		pWrkAxs = pEntity as WorkAxis;
 		if (pWrkAxs != null)
 		{
-			isPlane = true;
-			return isPlane;
+			return true;
 		}
 
 		pWrkPln = pEntity as WorkPlane;
 		if (pWrkPln != null)
 		{
-			isPlane = true;
-			return isPlane;
+			return true;
 		}
 
-		isPlane = false;
-		return isPlane;
+		return false;
 	}
 
 	/// <summary>
@@ -343,14 +332,12 @@ internal partial class Module1
 
 	internal static Inventor.Document GetGenericDocument(string strHandle)
 	{
-		Inventor.Document returnValue = IvxDocumentHandle.GetGenericDocument(strHandle);
-		return returnValue;
+		return IvxDocumentHandle.GetGenericDocument(strHandle);
 	}
 
 	unsafe internal static bool evaluateRule(string rule, DF_type desiredType, Value* pVal, void* p, ArgList* args, Value* rv, void* reserved)
 	{
-		bool returnValue = evaluateRule(p, rule, desiredType, pVal, p, args, rv, reserved);
-		return returnValue;
+		return evaluateRule(p, rule, desiredType, pVal, p, args, rv, reserved);
 	}
 
 	unsafe internal static void evaluateRule(string rule, ref string strValue, void* p, ArgList* args, Value* rv, void* reserved)
@@ -365,19 +352,17 @@ internal partial class Module1
 	/// </summary>
 	unsafe internal static void* getUltimateAncestorUnder(void* ancestor, void* descendant)
 	{
-		void* parent = null, ret;
+		void* parent = null;
 		do
 		{
 			parent = dfk.partNHA(descendant);
 			if ((System.IntPtr)parent == (System.IntPtr)ancestor)
 			{
-				ret = descendant;
-				return ret;
+				return descendant;
 			}
 			descendant = parent;
 		} while ((System.IntPtr)parent != (System.IntPtr)dfk.worldPart());
-		ret = null;
-		return ret;
+		return null;
 	}
 
 	// Raises a managed exception with the given message.
@@ -396,8 +381,7 @@ internal partial class Module1
 			refChain = refChain.Substring(0, rcLen - 1);
 		}
 		
-		string returnValue = refChain;
-		return returnValue;
+		return refChain;
 	}
 
 	unsafe internal static string iv_getPrettyRefChain(void* part)
@@ -421,8 +405,6 @@ internal partial class Module1
 
 	internal static bool iv_namesMatch(string name1, string name2)
 	{
-		bool returnValue;
-
 		string legal1 = null;
 		legal1 = null;
 		string legal2 = null;
@@ -433,8 +415,7 @@ internal partial class Module1
 		legal1 = dfk.coerceToLegalName(name1);
 		legal2 = dfk.coerceToLegalName(name2);
 
-		returnValue = String.Equals(legal1, legal2, StringComparison.OrdinalIgnoreCase);
-		return returnValue;
+		return String.Equals(legal1, legal2, StringComparison.OrdinalIgnoreCase);
 
 	}
 
@@ -444,44 +425,32 @@ internal partial class Module1
 	/// </summary>
 	unsafe internal static ComponentOccurrence iv_getComponentOccurrence(string handleStr)
 	{
-		ComponentOccurrence returnValue = null;
-		returnValue = IvHandle<ComponentOccurrence>.Get(handleStr);
-		ComponentOccurrence returnValue1 = returnValue;
-		return returnValue1;
+		return IvHandle<ComponentOccurrence>.Get(handleStr);
 	}
 
 	unsafe internal static IvxAssemblyDocumentHandle iv_getAssemblyDocumentHandle(string handleStr, void* p, ArgList* args, Value* rv, void* reserved)
 	{
-		IvxAssemblyDocumentHandle returnValue = default;
 		IvHandleBase ivHandle = null;
 
-		returnValue = null;
 		ivHandle = IvHandleBase.GetHandle(handleStr);
 		// The as cast gives null when the handle is not an assembly document handle.
-		returnValue = ivHandle as IvxAssemblyDocumentHandle;
-		IvxAssemblyDocumentHandle returnValue1 = returnValue;
-		return returnValue1;
+		return ivHandle as IvxAssemblyDocumentHandle;
 	}
 
 	unsafe internal static AssemblyDocument iv_getAssemblyDocument(string handleStr, void* p, ArgList* args, Value* rv, void* reserved)
 	{
-		AssemblyDocument returnValue = default;
 		IvxAssemblyDocumentHandle handle = null;
 
-		returnValue = null;
 		handle = iv_getAssemblyDocumentHandle(handleStr, p, args, rv, reserved);
 		// The value from iv_getAssemblyDocumentHandle is dereferenced directly, so the handle
 		// string must refer to an assembly document.
-		returnValue = handle.InventorObject as AssemblyDocument;
-		AssemblyDocument returnValue1 = returnValue;
-		return returnValue1;
+		return handle.InventorObject as AssemblyDocument;
 	}
 
 
 	unsafe internal static Inventor.Document iv_getDocument(string handleStr, void* p, ArgList* args, Value* rv, void* reserved)
 	{
-		Inventor.Document returnValue = IvxDocumentHandle.GetGenericDocument(handleStr);
-		return returnValue;
+		return IvxDocumentHandle.GetGenericDocument(handleStr);
 	}
 
 
@@ -589,15 +558,13 @@ internal partial class Module1
 
 	internal static Object getNativeObject(PartDocument doc, string name, NativeObjectSearchScope scope)
 	{
-		Object returnValue = getNativeObject(doc as Inventor.Document, name, scope);
-		return returnValue;
+		return getNativeObject(doc as Inventor.Document, name, scope);
 	}
 
 
 	internal static Object getNativeObject(AssemblyDocument doc, string name, NativeObjectSearchScope scope)
 	{
-		Object returnValue = getNativeObject(doc as Inventor.Document, name, scope);
-		return returnValue;
+		return getNativeObject(doc as Inventor.Document, name, scope);
 	}
 
 	/// <summary>
@@ -607,7 +574,6 @@ internal partial class Module1
 	/// </summary>
 	internal static Object getNativeObject(Inventor.Document doc, string name, NativeObjectSearchScope scope)
 	{
-		Object returnObj = null;
 		string localName = null;
 		IEnumerator enumerator = null;
 		WorkPoint pWP = null;
@@ -641,8 +607,7 @@ internal partial class Module1
 				// isNamedEntityObject accepts; other tagged objects are skipped.
 				if (isNamedEntityObject(obj))
 				{
-					returnObj = obj;
-					return returnObj;
+					return obj;
 				}
 
 			}
@@ -651,22 +616,19 @@ internal partial class Module1
 		pWP = getWorkPoint(doc, name, scope);
 		if (pWP != null)
 		{
-			returnObj = pWP;
-			return returnObj;
+			return pWP;
 		}
 
 		pWPln = getWorkPlanePtr(doc, name, scope);
 		if (pWPln != null)
 		{
-			returnObj = pWPln;
-			return returnObj;
+			return pWPln;
 		}
 
 		pWAx = getWorkAxisPtr(doc, name, scope);
 		if (pWAx != null)
 		{
-			returnObj = pWAx;
-			return returnObj;
+			return pWAx;
 		}
 
 		// Parts imported from Studio translate all of the references to the
@@ -690,48 +652,41 @@ internal partial class Module1
 			pWP = getWorkPoint(doc, localName, scope);
 			if (pWP != null)
 			{
-				returnObj = pWP;
-				return returnObj;
+				return pWP;
 			}
 
 			pWPln = getWorkPlanePtr(doc, localName, scope);
 			if (pWPln != null)
 			{
-				returnObj = pWPln;
-				return returnObj;
+				return pWPln;
 			}
 
 			pWAx = getWorkAxisPtr(doc, localName, scope);
 			if (pWAx != null)
 			{
-				returnObj = pWAx;
-				return returnObj;
+				return pWAx;
 			}
 		}		
 
 		tmpSkt = getSketchPtr(doc, name, scope);
 		if (tmpSkt != null)
 		{
-			returnObj = tmpSkt;
-			return returnObj;
+			return tmpSkt;
 		}
 
 		tmpPrtFeat = getPartFeature(doc, name);
 		if (tmpPrtFeat != null)
 		{
-			returnObj = tmpPrtFeat;
-			return returnObj;
+			return tmpPrtFeat;
 		}
 
 		tmpiMtDef = FindiMateDefinition(doc, name);
 		if (tmpiMtDef != null)
 		{
-			returnObj = tmpiMtDef;
-			return returnObj;
+			return tmpiMtDef;
 		}
 
-		returnObj = null;
-		return returnObj;
+		return null;
 	}
 
 	internal static WorkPoint getWorkPoint(string handleStr, string workPointName, NativeObjectSearchScope scope)
@@ -742,14 +697,12 @@ internal partial class Module1
 
 		comp = iv_getComponentOccurrence(handleStr);
 		pDoc = comp.Definition.Document as Inventor.Document;
-		WorkPoint returnValue = getWorkPoint(pDoc, workPointName, scope);
-		return returnValue;
+		return getWorkPoint(pDoc, workPointName, scope);
 	}
 
 	internal static WorkPoint getWorkPoint(Inventor.Document oDoc, string workPointName, NativeObjectSearchScope scope)
 	{
 		WorkPoints wrkPts = null;
-		WorkPoint pWrkPnt = null;
 		WorkPoint found = null;
 		AssemblyComponentDefinition asmCD = null;
 		AssemblyDocument asm = null;
@@ -761,7 +714,6 @@ internal partial class Module1
 		asm = null;
 		prt = null;
 		wrkPts = null;
-		pWrkPnt = null;
 		found = null;
 		oFlat = null;
 		// The model is searched before the flat pattern, so a model work point hides a
@@ -785,8 +737,7 @@ internal partial class Module1
 			found = getWorkPointFromWorkPoints(wrkPts, workPointName);
 			if (found != null)
 			{
-				pWrkPnt = found;
-				return pWrkPnt;
+				return found;
 			}
 		}
 
@@ -801,8 +752,7 @@ internal partial class Module1
 			}
 		}
 
-		pWrkPnt = found;
-		return pWrkPnt;
+		return found;
 	}
 
 	internal static WorkAxis getWorkAxisPtr(string handleStr, string workAxisName, NativeObjectSearchScope scope)
@@ -815,8 +765,7 @@ internal partial class Module1
 		comp = iv_getComponentOccurrence(handleStr);
 		pDoc = comp.Definition.Document as Inventor.Document;
 
-		WorkAxis returnValue = getWorkAxisPtr(pDoc, workAxisName, scope);
-		return returnValue;
+		return getWorkAxisPtr(pDoc, workAxisName, scope);
 	}
 
 	internal static WorkAxis getWorkAxisFromWorkAxes(WorkAxes oWorkAxes, string workAxisName)
@@ -835,8 +784,7 @@ internal partial class Module1
 			// translated to its local form and the search runs again under that name.
 			if (string.Equals(workAxisName, wrkAxsCol.Name, StringComparison.OrdinalIgnoreCase))
 			{
-				returnValue = wrkAxsCol;
-				return returnValue;
+				return wrkAxsCol;
 			}
 		}
 
@@ -856,7 +804,6 @@ internal partial class Module1
 	internal static WorkAxis getWorkAxisPtr(Inventor.Document oDoc, string workAxisName, NativeObjectSearchScope scope)
 	{
 		WorkAxes wrkAxes = null;
-		WorkAxis pWrkAxs = null;
 		WorkAxis found = null;
 		AssemblyComponentDefinition asmCD = null;
 		AssemblyDocument  asm = null;
@@ -868,7 +815,6 @@ internal partial class Module1
 		asm = null;
 		prt = null;
 		wrkAxes = null;
-		pWrkAxs = null;
 		found = null;
 		oFlat = null;
 		// This follows the same model-then-flat-pattern order as getWorkPoint, and non-part
@@ -891,8 +837,7 @@ internal partial class Module1
 			found = getWorkAxisFromWorkAxes(wrkAxes, workAxisName);
 			if (found != null)
 			{
-				pWrkAxs = found;
-				return pWrkAxs;
+				return found;
 			}
 		}
 
@@ -905,8 +850,7 @@ internal partial class Module1
 			}
 		}
 
-		pWrkAxs = found;
-		return pWrkAxs;
+		return found;
 	}
 
 	internal static WorkPlane getWorkPlanePtr(string handleStr, string workPlaneName, NativeObjectSearchScope scope)
@@ -919,14 +863,12 @@ internal partial class Module1
 		comp = iv_getComponentOccurrence(handleStr);
 		pDoc = comp.Definition.Document as Inventor.Document;
 
-		WorkPlane returnValue = getWorkPlanePtr(pDoc, workPlaneName, scope);
-		return returnValue;
+		return getWorkPlanePtr(pDoc, workPlaneName, scope);
 	}
 
 	internal static WorkPlane getWorkPlanePtr(Inventor.Document oDoc, string workPlaneName, NativeObjectSearchScope scope)
 	{
 		WorkPlanes wrkPlnes = null;
-		WorkPlane pWrkPln = null;
 		WorkPlane found = null;
 		AssemblyComponentDefinition asmCD = null;
 		AssemblyDocument asm = null;
@@ -940,7 +882,6 @@ internal partial class Module1
 		asm = null;
 		prt = null;
 		wrkPlnes = null;
-		pWrkPln = null;
 		found = null;
 		oFlat = null;
 		// This uses the same model-then-flat-pattern order as the work point and work axis
@@ -963,8 +904,7 @@ internal partial class Module1
 			found = getWorkPlaneFromWorkPlanes(wrkPlnes, workPlaneName);
 			if (found != null)
 			{
-				pWrkPln = found;
-				return pWrkPln;
+				return found;
 			}
 		}
 
@@ -977,8 +917,7 @@ internal partial class Module1
 			}
 		}
 
-		pWrkPln = found;
-		return pWrkPln;
+		return found;
 	}
 
 	internal static PlanarSketch getSketchFromCollection(PlanarSketches sketches, string name)
@@ -994,8 +933,7 @@ internal partial class Module1
 			// not translated.
 			if (string.Equals(name, aSkt.Name, StringComparison.OrdinalIgnoreCase))
 			{
-				PlanarSketch returnValue = aSkt;
-				return returnValue;
+				return aSkt;
 			}
 		}
 
@@ -1005,14 +943,12 @@ internal partial class Module1
 	internal static PlanarSketch getSketchPtr(Inventor.Document oDoc, string name, NativeObjectSearchScope scope)
 	{
 		PlanarSketches pSkts = null;
-		PlanarSketch pSkt = null;
 		PlanarSketch found = null;
 		AssemblyDocument asm = null;
 		PartDocument part = null;
 		Inventor.FlatPattern oFlat = null;
 		pSkts = null;
 		asm = null;
-		pSkt = null;
 		part = null;
 		oFlat = null;
 
@@ -1037,8 +973,7 @@ internal partial class Module1
 			found = getSketchFromCollection(pSkts, name);
 			if (found != null)
 			{
-				pSkt = found;
-				return pSkt;
+				return found;
 			}
 
 		}
@@ -1052,7 +987,6 @@ internal partial class Module1
 			}
 		}
 
-		pSkt = found;
-		return pSkt;
+		return found;
 	}
 }

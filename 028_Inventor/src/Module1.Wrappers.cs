@@ -250,36 +250,24 @@ partial class Module1
 
 	static unsafe object w2cI_gchandle(ObjectHandleHolder* holder)
 	{
-		object result;
-		
 		// The first 8 bytes of the wrapper hold a GCHandle stored as a 64-bit pointer value. The
 		// handle is read but not freed here, so the wrapper still owns it.
 		GCHandle gcHandle = (GCHandle)(new IntPtr(*(long*)holder));
-		result = gcHandle.Target;
-		
-		return result;
+		return gcHandle.Target;
 	}
 
 	static unsafe List<Autodesk.Intent.ValueBase> w2cI_valuelist(ValueListHandleHolder* holder)
 	{
-		List<Autodesk.Intent.ValueBase> result;
-		
 		// Same layout as w2cI_gchandle. The cast throws InvalidCastException if the handle targets
 		// anything other than a List of ValueBase.
 		GCHandle gcHandle = (GCHandle) (new IntPtr(*(long*)holder));
-		result = (List<Autodesk.Intent.ValueBase>)gcHandle.Target;
-		
-		return result;
+		return (List<Autodesk.Intent.ValueBase>)gcHandle.Target;
 	}
 
 	static unsafe string w2cI_string(StringHandleHolder* holder)
 	{
-		string result;
-		
 		GCHandle gcHandle = (GCHandle) (new IntPtr(*(long*)holder));
-		result = (string)gcHandle.Target;
-		
-		return result;
+		return (string)gcHandle.Target;
 	}
 
 	/*************************************************************
@@ -289,21 +277,17 @@ partial class Module1
 	*************************************************************/
 	static unsafe bool FaceMembership(Inventor.Face face, Inventor.Faces faces)
 	{
-		bool functionReturnValue = false;
-
 		foreach (Inventor.Face face2 in faces)
 		{
 			// The == operator compares references, so a face matches only if the same object
 			// appears in the collection.
 			if (face == face2)
 			{
-				functionReturnValue = true;
-				return functionReturnValue;
+				return true;
 			}
 		}
 
-		functionReturnValue = false;
-		return functionReturnValue;
+		return false;
 	}
 
 	/************************************************************************
@@ -658,14 +642,12 @@ partial class Module1
 
 	static int onIntentLoad()
 	{
-		int rv = 0;
-		return rv;
+		return 0;
 	}
 
 	static int onIntentExit()
 	{
-		int rv = 0;
-		return rv;
+		return 0;
 	}
 	
 	static unsafe void copyString(string str, Value* rv)
@@ -675,9 +657,7 @@ partial class Module1
 	
 	internal static unsafe Autodesk.Intent.Kernel.TokenIDList TidlForPart(void* part)
 	{
-		Autodesk.Intent.Kernel.TokenIDList tidl = Autodesk.Intent.Kernel.lowapi.refChainFromWorld(part);
-
-		return tidl;
+		return Autodesk.Intent.Kernel.lowapi.refChainFromWorld(part);
 	}
 
 	static unsafe void iv_InventorMajorVersion(void* p, ArgList* args, Value* rv, void* reserved)
@@ -786,12 +766,9 @@ partial class Module1
 
 	static String fimCopyComponent(string strFileNameFrom, string strFileNameTo)
 	{
-		String res;
-
 		try
 		{
-			res = Intent.Inventor.ivhostlib.FileInstanceManager.CopyComponent(strFileNameFrom, strFileNameTo);
-			return res;
+			return Intent.Inventor.ivhostlib.FileInstanceManager.CopyComponent(strFileNameFrom, strFileNameTo);
 		}
 		catch (Intent.Inventor.ivhostlib.FileInstanceManagerException e)
 		{
@@ -953,13 +930,9 @@ partial class Module1
 	
 	static unsafe void* w2cI_context(ContextHolder* holder)
 	{
-		void *result;
-
 		// The first 8 bytes of the holder are returned as a raw native pointer, without any handle
 		// lookup.
-		result = (void*)(*(long*)holder);
-		
-		return result;
+		return (void*)(*(long*)holder);
 	}
 	
 	

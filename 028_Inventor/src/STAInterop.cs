@@ -52,8 +52,7 @@ internal static class GLOBALS
     }
     public static Inventor.ApplicationAddIn FindInventorStudioAddin()
     {
-        Inventor.ApplicationAddIn studio_addin = Module1.FindAddin(AppStudioGuid());
-        return studio_addin;
+        return Module1.FindAddin(AppStudioGuid());
     }
 }
 
@@ -97,8 +96,7 @@ internal static partial class CUtils
         Inventor.Point pointModelSpace = pModelPt;
         // The view maps the model-space point to a 2D drawing point before the tolerance test.
         Inventor.Point2d pointDrawingSpace = (Inventor.Point2d)drawingView.ModelToDrawingViewSpace(pointModelSpace);
-        bool result = Autodesk.Intent.InventorUtils.DrawingDocumentUtil.PointInView(drawingView, pointDrawingSpace, tolerance);
-        return result;
+        return Autodesk.Intent.InventorUtils.DrawingDocumentUtil.PointInView(drawingView, pointDrawingSpace, tolerance);
     }
 
     public unsafe static Autodesk.Intent.Value Marshall(Value* value)

@@ -17,11 +17,7 @@ class TokenStringComparer {
 		str1 = Autodesk.Intent.Kernel.lowapi.getString(tok1);
 		str2 = Autodesk.Intent.Kernel.lowapi.getString(tok2);
 
-		int Diff;
-
 		// Negative, zero or positive as str1 sorts before, equal to, or after str2.
-		Diff = StringComparer.InvariantCultureIgnoreCase.Compare(str1, str2);
-
-		return Diff;
+		return StringComparer.InvariantCultureIgnoreCase.Compare(str1, str2);
 	}
 }

@@ -173,8 +173,7 @@ namespace Inventor
                     dvr = (DesignViewRepresentation)dvrEnum.Current;
                     if (string.Equals(dvr.Name, repName, System.StringComparison.OrdinalIgnoreCase))
                     {
-                        ret = dvr;
-                        return ret;
+                        return dvr;
                     }
                 }
             }
@@ -299,8 +298,7 @@ namespace Inventor
                 name = dvr.Name;
             }
             // Null when no active rep could be found.
-            string ret = name;
-            return ret;
+            return name;
         }
 
 

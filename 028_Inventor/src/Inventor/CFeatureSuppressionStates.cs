@@ -27,23 +27,18 @@ namespace Inventor
         /// </summary>
         public void op_Assign(CFeatureSuppressionStates copyFrom)
         {
-            string str = null;
-
             // Cleared first so keys left over from before cannot survive the copy or cause
             // duplicate-key errors.
             this.Clear();
             foreach (string key in copyFrom.Keys)
             {
-                str = key;
-                this.Add(str, copyFrom[str]);
+                this.Add(key, copyFrom[key]);
             }
         }
 
         public bool op_Equality(CFeatureSuppressionStates other)
         {
             bool ret;
-
-            string str = null;
 
             ret = false;
             // Equal counts plus every key of this table found in other with the same flag means
@@ -60,16 +55,13 @@ namespace Inventor
             {
                 foreach (string key in this.Keys)
                 {
-                    str = key;
-                    if (!other.ContainsKey(str))
+                    if (!other.ContainsKey(key))
                     {
-                        ret = false;
-                        return ret;
+                        return false;
                     }
-                    if (this[str] != other[str])
+                    if (this[key] != other[key])
                     {
-                        ret = false;
-                        return ret;
+                        return false;
                     }
                 }
                 ret = true;
@@ -79,9 +71,7 @@ namespace Inventor
 
         public bool op_Inequality(CFeatureSuppressionStates other)
         {
-            bool ret;
-            ret = !this.op_Equality(other);
-            return ret;
+            return !this.op_Equality(other);
         }
 
 

@@ -26,13 +26,9 @@ namespace ivhostlib
         /// </summary>
         public static bool IsIntentProjectDocument(Inventor.Document docToTest, bool bTopLevelOnly)
         {
-            bool bret;
-
             string strHandle = null;
 
-            bret = TopLevelDocs.FindInventorDoc(docToTest, bTopLevelOnly, ref strHandle);
-
-            return bret;
+            return TopLevelDocs.FindInventorDoc(docToTest, bTopLevelOnly, ref strHandle);
         }
 
 
@@ -43,14 +39,12 @@ namespace ivhostlib
 
         public static string GetTopLevelDocRefChain(Inventor.Document doc)
         {
-            string strRChain = TopLevelDocs.GetRefChain(doc);
-            return strRChain;
+            return TopLevelDocs.GetRefChain(doc);
         }
 
         public static string GetRefChain(object obj)
         {
-            string strRChain = InventorGlobals.GetRefChain(obj);
-            return strRChain;
+            return InventorGlobals.GetRefChain(obj);
         }
 
     }
@@ -96,8 +90,7 @@ namespace ivhostlib
 
         public static Inventor.AssemblyDocument GetTopLevelAssemblyDocument()
         {
-            Inventor.AssemblyDocument doc = g_TopLevelAssemblyDocument;
-            return doc;
+            return g_TopLevelAssemblyDocument;
         }
 
         public static void ReleaseInventor()
@@ -130,8 +123,7 @@ namespace ivhostlib
 
         public static object GetObjectFromHandler(string handle)
         {
-            object o = InventorGlobals.GetObjectFromHandler(handle);
-            return o;
+            return InventorGlobals.GetObjectFromHandler(handle);
         }
 
         /// <summary>
@@ -208,8 +200,7 @@ namespace ivhostlib
 
         public static bool IsInventorWriteLocked()
         {
-            bool locked = Module1.bIsInventorWriteLocked;
-            return locked;
+            return Module1.bIsInventorWriteLocked;
         }
 
         /// <summary>
@@ -227,8 +218,7 @@ namespace ivhostlib
 
         public static bool InventorShuttingDown()
         {
-            bool value = _InventorShuttingDown;
-            return value;
+            return _InventorShuttingDown;
         }
 
         public static void SetTLAIsDirtyWhenClosed(bool value)
@@ -238,8 +228,7 @@ namespace ivhostlib
 
         public static bool TLAIsDirtyWhenClosed()
         {
-            bool value = _TLAIsDirtyWhenClosed;
-            return value;
+            return _TLAIsDirtyWhenClosed;
         }
 
         /// <summary>
