@@ -395,7 +395,7 @@ internal static getPartResult GetPartOfComponent (object pComponent, void** part
     // to the same part.
     tokens = Autodesk.Intent.Kernel.TokenIDList.MakeRefChain (refChain.ToString());
     tokens = Autodesk.Intent.Kernel.TokenIDList.Canonicalize (tokens);
-    *part = (void*)Autodesk.Intent.Kernel.DFKWrapper.GetPart (tokens);
+    *part = Autodesk.Intent.Kernel.DFKWrapper.GetPart (tokens);
     return getPartResult.Success;
 }
 

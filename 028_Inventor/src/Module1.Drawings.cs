@@ -566,7 +566,7 @@ using XmlDictionary = Autodesk.Intent.InventorUtils.XmlDictionary;
       iv_currentValue = bvs.OverrideValue;
       iv_overrideStr = valueOverrideStr;
       // A null override is stored as empty text.
-      if (iv_overrideStr == (string) null)
+      if (iv_overrideStr == null)
         iv_overrideStr = "";
       // The value is written only when it differs ignoring case, so a change of case alone is not
       // applied.

@@ -356,12 +356,12 @@ internal partial class Module1
 		do
 		{
 			parent = dfk.partNHA(descendant);
-			if ((System.IntPtr)parent == (System.IntPtr)ancestor)
+			if (parent == ancestor)
 			{
 				return descendant;
 			}
 			descendant = parent;
-		} while ((System.IntPtr)parent != (System.IntPtr)dfk.worldPart());
+		} while (parent != dfk.worldPart());
 		return null;
 	}
 

@@ -40,7 +40,7 @@ namespace Intent.Inventor.ivhostlib
             v1 = (string)component;
             bool valSupported = ILogicParameterValue.IsSupportedValue(componentVal);
             if (!valSupported)throw new FileInstanceManagerException(Properties.Resources.SecondElementOfTheSublistShouldBeANumberStringOrBoolean);
-			v2 = new ILogicParameterValue((object)componentVal);
+			v2 = new ILogicParameterValue(componentVal);
 		}
 
 		/// <summary>
