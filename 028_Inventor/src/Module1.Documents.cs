@@ -135,9 +135,7 @@ internal static void EnsureIntentPropertySet (Inventor.Document doc) {
 }
 
 internal static Inventor.ObjectTypeEnum iv_getObjectType (object pComponent) {
-    Inventor.ObjectTypeEnum returnValue;
-    returnValue = (Inventor.ObjectTypeEnum)InventorObjectUtil.GetPropertyValue (pComponent, "Type");
-    return returnValue;
+    return (Inventor.ObjectTypeEnum)InventorObjectUtil.GetPropertyValue (pComponent, "Type");
 }
     
 /// <summary>
@@ -147,7 +145,7 @@ internal static Inventor.ObjectTypeEnum iv_getObjectType (object pComponent) {
 internal static string iv_getTemplateFile (Inventor.DocumentTypeEnum docType, Inventor.SystemOfMeasureEnum systemOfMeasure, Inventor.DraftingStandardEnum draftingStandard, string extension) {
     Inventor.DrawingOptions oDrawingOptions = null;
     Inventor.DefaultDrawingFileTypeEnum prevFileType = 0;
-    string templateFile = null, returnValue;
+    string templateFile = null;
     Inventor.FileManager fileMgr = null;
     
     templateFile = null;
@@ -157,7 +155,7 @@ internal static string iv_getTemplateFile (Inventor.DocumentTypeEnum docType, In
     if (((docType == Inventor.DocumentTypeEnum.kDrawingDocumentObject) 
                 && (!String.IsNullOrEmpty (extension)))) {
         oDrawingOptions = InventorApplication.DrawingOptions;
-        Inventor.DefaultDrawingFileTypeEnum fileType = dyl (extension);
+        Inventor.DefaultDrawingFileTypeEnum fileType = DrawingFileTypeOf (extension);
         if ((fileType != oDrawingOptions.DefaultDrawingFileType)) {
             prevFileType = oDrawingOptions.DefaultDrawingFileType;
             oDrawingOptions.DefaultDrawingFileType = fileType;
@@ -173,8 +171,7 @@ internal static string iv_getTemplateFile (Inventor.DocumentTypeEnum docType, In
         oDrawingOptions.DefaultDrawingFileType = prevFileType;
     }
     
-    returnValue = templateFile;
-    return returnValue;
+    return templateFile;
 }
 
 internal static void iv_setSharedAssemblyModeledFlag (Inventor.AssemblyComponentDefinition compDef, string value) {
@@ -290,7 +287,6 @@ internal static Inventor.GeneralDimension RetrieveGeneralDimension (Inventor.Dra
     Inventor.DrawingView view = null;
     Inventor.Sheet sheet = null;
     Inventor.GeneralDimensionsEnumerator generalDimsEnum = null;
-    Inventor.GeneralDimension genDim = null;
     
     view = null;
     sheet = null;
@@ -304,9 +300,7 @@ internal static Inventor.GeneralDimension RetrieveGeneralDimension (Inventor.Dra
     sheet = view.Parent;
     generalDimsEnum = sheet.DrawingDimensions.GeneralDimensions.Retrieve (spSketch, inColl);
     // Inventor collections are 1-based, so this is the first retrieved dimension.
-    genDim = generalDimsEnum[1];
-    
-    return genDim;
+    return generalDimsEnum[1];
 }
 
 internal static Inventor.SheetMetalStyle FindSheetMetalStyle (Inventor.SheetMetalComponentDefinition smDef, string styleToFind) {
@@ -330,7 +324,7 @@ internal static Inventor.SheetMetalStyle FindSheetMetalStyle (Inventor.SheetMeta
 }
 
 internal static void CopyValue (Value* b, Value* v) {
-    dhq (b, v);
+    AssignValue (b, v);
 }
 
 internal static void iv_getPunchesPath (void* p, ArgList* args, Value* rv, void* reserved) {
@@ -352,7 +346,7 @@ internal static void iv_getPunchesPath (void* p, ArgList* args, Value* rv, void*
     try {
         using (timer = new IvFuncTimer("iv_getPunchesPath", p, args, rv, reserved)) {
             punchPath = InventorApplication.iFeatureOptions.SheetMetalPunchesRootPath;
-            dhh (rv, punchPath);
+            SetStringValue (rv, punchPath);
         }
     } catch (Exception ex) {
         e = ex;
@@ -401,7 +395,7 @@ internal static getPartResult GetPartOfComponent (object pComponent, void** part
     // to the same part.
     tokens = Autodesk.Intent.Kernel.TokenIDList.MakeRefChain (refChain.ToString());
     tokens = Autodesk.Intent.Kernel.TokenIDList.Canonicalize (tokens);
-    *part = (void*)Autodesk.Intent.Kernel.DFKWrapper.GetPart (tokens);
+    *part = Autodesk.Intent.Kernel.DFKWrapper.GetPart (tokens);
     return getPartResult.Success;
 }
 
@@ -426,16 +420,12 @@ internal static iDesign* GetParentAssemblyDesign (void* part) {
     }
     
     Autodesk.Intent.Kernel.TokenID designNameRule = new Autodesk.Intent.Kernel.TokenID ("DesignName");
-    Value* designName = (Value*)Autodesk.Intent.Kernel.lowapi.evalRuleOfPart ((uint)(int)designNameRule, dhj (parentAssembly));
-    return dfk_getDesign (dht (designName), null);
+    Value* designName = (Value*)Autodesk.Intent.Kernel.lowapi.evalRuleOfPart ((uint)(int)designNameRule, ValuePart (parentAssembly));
+    return dfk_getDesign (ValueName (designName), null);
 }
 
 internal static Intent.Adoption.IAdoptWizard CreateAdoptWizard() { 
-    Intent.Adoption.IAdoptWizard returnValue = null;
-    
-    returnValue = (new Intent.Adoption.AdoptWizard());
-    
-    return returnValue;
+    return new Intent.Adoption.AdoptWizard();
 }
 
 /// <summary>
@@ -477,15 +467,12 @@ internal static void AddConstraintErrors (Inventor.AssemblyConstraints constrain
 }
 
 internal static string GetOptionsString (string strOptions) {
-    string returnValue;
-    
-    returnValue = strOptions;
-    return returnValue;
+    return strOptions;
 }
 
 internal static int per_drawing_init() {
     dfk.disableModeler();
-    eee();
+    InitializeHostLibrary();
     return 0;
 }
 
@@ -526,15 +513,13 @@ internal static string GetDesignDataPath () {
 /// </summary>
 internal static XmlDictionary LoadStyleDictionary (string fileName) {
     string rootElement = null;
-    XmlDictionary xmlDict;
     int localeId;
     
     rootElement = null;
     
     localeId = InventorApplication.Locale;
     rootElement = string.Format ("//{0}/Style", fileName);
-    xmlDict = new XmlDictionary (Path.Combine (GetDesignDataPath(), (fileName + ".xml")), rootElement, localeId);
-    return xmlDict;     
+    return new XmlDictionary (Path.Combine (GetDesignDataPath(), (fileName + ".xml")), rootElement, localeId);
 }
 
 internal static void iv_PartNumberInLocale (void* p, ArgList* args, Value* rv, void* reserved) {
@@ -552,7 +537,7 @@ internal static void iv_PartNumberInLocale (void* p, ArgList* args, Value* rv, v
 
     try {
         using (timer = new IvFuncTimer("iv_PartNumberInLocale", p, args, rv, reserved)) {
-            dhh (rv, DocumentUtil.PartNumberInLocale1033);
+            SetStringValue (rv, DocumentUtil.PartNumberInLocale1033);
         }
     } catch (Exception ex) {
         e = ex;
@@ -607,8 +592,7 @@ internal static string GetValueTypeString (object value) {
 /// 04:05:06".
 /// </summary>
 internal static string GetDateString (System.DateTime value) {
-    string returnValue = value.ToString ("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
-    return returnValue;
+    return value.ToString ("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
 }
 
 /// <summary>
@@ -634,8 +618,7 @@ internal static bool IsLeapYear (int year) {
 /// The "C" format uses the current thread culture, so the symbol and separators vary by locale.
 /// </summary>
 internal static string GetCurrencyString (decimal value) {
-    string returnValue = value.ToString ("C");
-    return returnValue;
+    return value.ToString ("C");
 }
 
 /// <summary>
@@ -702,8 +685,8 @@ internal static void iv_setSummaryProperty (void* p, ArgList* args, Value* rv, v
     try {
         using (timer = new IvFuncTimer("iv_setSummaryProperty", p, args, rv, reserved)) {
             strPropertySetCLSID = "{" + "F29F85E0-4FF9-1068-AB91-08002B27B3D9" + "}";
-            eez (strPropertySetCLSID, p, args, rv, reserved);
-            dhg (rv, false);
+            SetDocumentProperty (strPropertySetCLSID, p, args, rv, reserved);
+            SetBoolValue (rv, false);
         }
     } catch (Exception ex) {
         e = ex;
@@ -733,8 +716,8 @@ internal static void iv_setDocumentSummaryProperty (void* p, ArgList* args, Valu
     try {
         using (timer = new IvFuncTimer("iv_setDocumentSummaryProperty", p, args, rv, reserved)) {
             strPropertySetCLSID = "{" + "D5CDD502-2E9C-101B-9397-08002B2CF9AE" + "}";
-            eez (strPropertySetCLSID, p, args, rv, reserved);
-            dhg (rv, false);
+            SetDocumentProperty (strPropertySetCLSID, p, args, rv, reserved);
+            SetBoolValue (rv, false);
         }
     } catch (Exception ex) {
         e = ex;
@@ -764,8 +747,8 @@ internal static void iv_setDesignTrackingProperty (void* p, ArgList* args, Value
     try {
         using (timer = new IvFuncTimer("iv_setDesignTrackingProperty", p, args, rv, reserved)) {
             strPropertySetCLSID = "{" + "32853F0F-3444-11d1-9E93-0060B03C1CA6" + "}";
-            eez (strPropertySetCLSID, p, args, rv, reserved);
-            dhg (rv, false);
+            SetDocumentProperty (strPropertySetCLSID, p, args, rv, reserved);
+            SetBoolValue (rv, false);
         }
     } catch (Exception ex) {
         e = ex;
@@ -777,9 +760,9 @@ internal static void iv_setDesignTrackingProperty (void* p, ArgList* args, Value
 /// The flag makes this run once. Later calls leave the product ID as first set.
 /// </summary>
 internal static void InitializeProductId() {
-    if (!ctd) {
+    if (!productIdSet) {
         Autodesk.Intent.Settings.SetProductId ("Inventor");
-        ctd = true;
+        productIdSet = true;
     }
 }
 }

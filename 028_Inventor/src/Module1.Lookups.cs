@@ -218,7 +218,6 @@ internal partial class Module1
 	internal static  bool containsIgnoreCase(string strString, string strFilter)
 	{
 		int      i = 0;
-		bool returnValue = false;
 		string strFirstCharacter = null;
 
 		// An empty filter matches at position 0 and returns true. A filter longer than the string
@@ -230,13 +229,11 @@ internal partial class Module1
 			strFirstCharacter = strString.Substring(i, strFilter.Length);
 			if (string.Compare(strFilter, strFirstCharacter, StringComparison.OrdinalIgnoreCase) == 0)
 			{
-				returnValue = true;
-				return returnValue;
+				return true;
 			}
 		}
 
-		returnValue = false;
-		return returnValue;
+		return false;
 
 	}
 
@@ -247,14 +244,11 @@ internal partial class Module1
 		// The double is formatted with the current culture, so the decimal separator in the stored
 		// text depends on the locale.
 		pPropertyValue = String.Format("{0}", dPropertyValue);
-		DList*  ret;
-		ret = AddPropertyEntry(pList, strPropertyName, pPropertyValue, p, args, rv, reserved);
-		return ret;
+		return AddPropertyEntry(pList, strPropertyName, pPropertyValue, p, args, rv, reserved);
 	}
 
 	/// <summary>
-	/// Returns true for a work point, work axis or work plane. The local is named isPlane, but it
-	/// is set for all three types.
+	/// Returns true for a work point, work axis or work plane.
 	/// </summary>
 	internal static bool isWorkFeature(object pEntity)
 	{
@@ -262,31 +256,26 @@ internal partial class Module1
 		WorkPoint pWrkPnt = null;
 		WorkAxis pWrkAxs = null;
 		WorkPlane pWrkPln = null;
-		bool isPlane = false;
 		
 		pWrkPnt = pEntity as WorkPoint;
 		if (pWrkPnt != null)
 		{
-			isPlane = true;
-			return isPlane;
+			return true;
 		}
 
 		pWrkAxs = pEntity as WorkAxis;
 		if (pWrkAxs != null)
 		{
-			isPlane = true;
-			return isPlane;
+			return true;
 		}
 
 		pWrkPln = pEntity as WorkPlane;
 		if (pWrkPln != null)
 		{
-			isPlane = true;
-			return isPlane;
+			return true;
 		}
 
-		isPlane = false;
-		return isPlane;
+		return false;
 	}
 
 	/// <summary>
@@ -343,14 +332,12 @@ internal partial class Module1
 
 	internal static Inventor.Document GetGenericDocument(string strHandle)
 	{
-		Inventor.Document returnValue = IvxDocumentHandle.GetGenericDocument(strHandle);
-		return returnValue;
+		return IvxDocumentHandle.GetGenericDocument(strHandle);
 	}
 
 	unsafe internal static bool evaluateRule(string rule, DF_type desiredType, Value* pVal, void* p, ArgList* args, Value* rv, void* reserved)
 	{
-		bool returnValue = evaluateRule(p, rule, desiredType, pVal, p, args, rv, reserved);
-		return returnValue;
+		return evaluateRule(p, rule, desiredType, pVal, p, args, rv, reserved);
 	}
 
 	unsafe internal static void evaluateRule(string rule, ref string strValue, void* p, ArgList* args, Value* rv, void* reserved)
@@ -365,19 +352,17 @@ internal partial class Module1
 	/// </summary>
 	unsafe internal static void* getUltimateAncestorUnder(void* ancestor, void* descendant)
 	{
-		void* get_partNHA_2 = null, ret;
+		void* parent = null;
 		do
 		{
-			get_partNHA_2 = dfk.partNHA(descendant);
-			if ((System.IntPtr)get_partNHA_2 == (System.IntPtr)ancestor)
+			parent = dfk.partNHA(descendant);
+			if (parent == ancestor)
 			{
-				ret = descendant;
-				return ret;
+				return descendant;
 			}
-			descendant = get_partNHA_2;
-		} while ((System.IntPtr)get_partNHA_2 != (System.IntPtr)dfk.worldPart());
-		ret = null;
-		return ret;
+			descendant = parent;
+		} while (parent != dfk.worldPart());
+		return null;
 	}
 
 	// Raises a managed exception with the given message.
@@ -396,8 +381,7 @@ internal partial class Module1
 			refChain = refChain.Substring(0, rcLen - 1);
 		}
 		
-		string returnValue = refChain;
-		return returnValue;
+		return refChain;
 	}
 
 	unsafe internal static string iv_getPrettyRefChain(void* part)
@@ -421,20 +405,17 @@ internal partial class Module1
 
 	internal static bool iv_namesMatch(string name1, string name2)
 	{
-		bool returnValue;
-
-		string cName1 = null;
-		cName1 = null;
-		string cName2 = null;
-		cName2 = null;
+		string legal1 = null;
+		legal1 = null;
+		string legal2 = null;
+		legal2 = null;
 
 		// Both names are coerced to legal names before comparing, so two names that differ only in
 		// characters the coercion changes count as a match. Letter case is ignored as well.
-		cName1 = dfk.coerceToLegalName(name1);
-		cName2 = dfk.coerceToLegalName(name2);
+		legal1 = dfk.coerceToLegalName(name1);
+		legal2 = dfk.coerceToLegalName(name2);
 
-		returnValue = String.Equals(cName1, cName2, StringComparison.OrdinalIgnoreCase);
-		return returnValue;
+		return String.Equals(legal1, legal2, StringComparison.OrdinalIgnoreCase);
 
 	}
 
@@ -444,44 +425,32 @@ internal partial class Module1
 	/// </summary>
 	unsafe internal static ComponentOccurrence iv_getComponentOccurrence(string handleStr)
 	{
-		ComponentOccurrence returnValue = null;
-		returnValue = IvHandle<ComponentOccurrence>.Get(handleStr);
-		ComponentOccurrence returnValue1 = returnValue;
-		return returnValue1;
+		return IvHandle<ComponentOccurrence>.Get(handleStr);
 	}
 
 	unsafe internal static IvxAssemblyDocumentHandle iv_getAssemblyDocumentHandle(string handleStr, void* p, ArgList* args, Value* rv, void* reserved)
 	{
-		IvxAssemblyDocumentHandle returnValue = default;
 		IvHandleBase ivHandle = null;
 
-		returnValue = null;
 		ivHandle = IvHandleBase.GetHandle(handleStr);
 		// The as cast gives null when the handle is not an assembly document handle.
-		returnValue = ivHandle as IvxAssemblyDocumentHandle;
-		IvxAssemblyDocumentHandle returnValue1 = returnValue;
-		return returnValue1;
+		return ivHandle as IvxAssemblyDocumentHandle;
 	}
 
 	unsafe internal static AssemblyDocument iv_getAssemblyDocument(string handleStr, void* p, ArgList* args, Value* rv, void* reserved)
 	{
-		AssemblyDocument returnValue = default;
 		IvxAssemblyDocumentHandle handle = null;
 
-		returnValue = null;
 		handle = iv_getAssemblyDocumentHandle(handleStr, p, args, rv, reserved);
 		// The value from iv_getAssemblyDocumentHandle is dereferenced directly, so the handle
 		// string must refer to an assembly document.
-		returnValue = handle.InventorObject as AssemblyDocument;
-		AssemblyDocument returnValue1 = returnValue;
-		return returnValue1;
+		return handle.InventorObject as AssemblyDocument;
 	}
 
 
 	unsafe internal static Inventor.Document iv_getDocument(string handleStr, void* p, ArgList* args, Value* rv, void* reserved)
 	{
-		Inventor.Document returnValue = IvxDocumentHandle.GetGenericDocument(handleStr);
-		return returnValue;
+		return IvxDocumentHandle.GetGenericDocument(handleStr);
 	}
 
 
@@ -589,15 +558,13 @@ internal partial class Module1
 
 	internal static Object getNativeObject(PartDocument doc, string name, NativeObjectSearchScope scope)
 	{
-		Object returnValue = getNativeObject(doc as Inventor.Document, name, scope);
-		return returnValue;
+		return getNativeObject(doc as Inventor.Document, name, scope);
 	}
 
 
 	internal static Object getNativeObject(AssemblyDocument doc, string name, NativeObjectSearchScope scope)
 	{
-		Object returnValue = getNativeObject(doc as Inventor.Document, name, scope);
-		return returnValue;
+		return getNativeObject(doc as Inventor.Document, name, scope);
 	}
 
 	/// <summary>
@@ -607,7 +574,6 @@ internal partial class Module1
 	/// </summary>
 	internal static Object getNativeObject(Inventor.Document doc, string name, NativeObjectSearchScope scope)
 	{
-		Object returnObj = null;
 		string localName = null;
 		IEnumerator enumerator = null;
 		WorkPoint pWP = null;
@@ -641,8 +607,7 @@ internal partial class Module1
 				// isNamedEntityObject accepts; other tagged objects are skipped.
 				if (isNamedEntityObject(obj))
 				{
-					returnObj = obj;
-					return returnObj;
+					return obj;
 				}
 
 			}
@@ -651,22 +616,19 @@ internal partial class Module1
 		pWP = getWorkPoint(doc, name, scope);
 		if (pWP != null)
 		{
-			returnObj = pWP;
-			return returnObj;
+			return pWP;
 		}
 
 		pWPln = getWorkPlanePtr(doc, name, scope);
 		if (pWPln != null)
 		{
-			returnObj = pWPln;
-			return returnObj;
+			return pWPln;
 		}
 
 		pWAx = getWorkAxisPtr(doc, name, scope);
 		if (pWAx != null)
 		{
-			returnObj = pWAx;
-			return returnObj;
+			return pWAx;
 		}
 
 		// Parts imported from Studio translate all of the references to the
@@ -690,48 +652,41 @@ internal partial class Module1
 			pWP = getWorkPoint(doc, localName, scope);
 			if (pWP != null)
 			{
-				returnObj = pWP;
-				return returnObj;
+				return pWP;
 			}
 
 			pWPln = getWorkPlanePtr(doc, localName, scope);
 			if (pWPln != null)
 			{
-				returnObj = pWPln;
-				return returnObj;
+				return pWPln;
 			}
 
 			pWAx = getWorkAxisPtr(doc, localName, scope);
 			if (pWAx != null)
 			{
-				returnObj = pWAx;
-				return returnObj;
+				return pWAx;
 			}
 		}		
 
 		tmpSkt = getSketchPtr(doc, name, scope);
 		if (tmpSkt != null)
 		{
-			returnObj = tmpSkt;
-			return returnObj;
+			return tmpSkt;
 		}
 
 		tmpPrtFeat = getPartFeature(doc, name);
 		if (tmpPrtFeat != null)
 		{
-			returnObj = tmpPrtFeat;
-			return returnObj;
+			return tmpPrtFeat;
 		}
 
 		tmpiMtDef = FindiMateDefinition(doc, name);
 		if (tmpiMtDef != null)
 		{
-			returnObj = tmpiMtDef;
-			return returnObj;
+			return tmpiMtDef;
 		}
 
-		returnObj = null;
-		return returnObj;
+		return null;
 	}
 
 	internal static WorkPoint getWorkPoint(string handleStr, string workPointName, NativeObjectSearchScope scope)
@@ -742,15 +697,13 @@ internal partial class Module1
 
 		comp = iv_getComponentOccurrence(handleStr);
 		pDoc = comp.Definition.Document as Inventor.Document;
-		WorkPoint returnValue = getWorkPoint(pDoc, workPointName, scope);
-		return returnValue;
+		return getWorkPoint(pDoc, workPointName, scope);
 	}
 
 	internal static WorkPoint getWorkPoint(Inventor.Document oDoc, string workPointName, NativeObjectSearchScope scope)
 	{
 		WorkPoints wrkPts = null;
-		WorkPoint pWrkPnt = null;
-		WorkPoint pWrkPnt2 = null;
+		WorkPoint found = null;
 		AssemblyComponentDefinition asmCD = null;
 		AssemblyDocument asm = null;
 		PartComponentDefinition prtCD = null;
@@ -761,8 +714,7 @@ internal partial class Module1
 		asm = null;
 		prt = null;
 		wrkPts = null;
-		pWrkPnt = null;
-		pWrkPnt2 = null;
+		found = null;
 		oFlat = null;
 		// The model is searched before the flat pattern, so a model work point hides a
 		// flat-pattern work point of the same name. Any document that is not a part is treated as
@@ -782,27 +734,25 @@ internal partial class Module1
 				wrkPts = asmCD.WorkPoints;
 			}
 
-			pWrkPnt2 = getWorkPointFromWorkPoints(wrkPts, workPointName);
-			if (pWrkPnt2 != null)
+			found = getWorkPointFromWorkPoints(wrkPts, workPointName);
+			if (found != null)
 			{
-				pWrkPnt = pWrkPnt2;
-				return pWrkPnt;
+				return found;
 			}
 		}
 
 		if (scope.SearchFlatPattern())
 		{
-			// When the flat-pattern search runs but the document has no flat pattern, pWrkPnt2 is
+			// When the flat-pattern search runs but the document has no flat pattern, found is
 			// still null from the model search, so null is returned.
 			oFlat = CSheetMetal.GetFlatPattern(oDoc);
 			if (oFlat != null)
 			{
-				pWrkPnt2 = getWorkPointFromWorkPoints(oFlat.WorkPoints, workPointName);
+				found = getWorkPointFromWorkPoints(oFlat.WorkPoints, workPointName);
 			}
 		}
 
-		pWrkPnt = pWrkPnt2;
-		return pWrkPnt;
+		return found;
 	}
 
 	internal static WorkAxis getWorkAxisPtr(string handleStr, string workAxisName, NativeObjectSearchScope scope)
@@ -815,8 +765,7 @@ internal partial class Module1
 		comp = iv_getComponentOccurrence(handleStr);
 		pDoc = comp.Definition.Document as Inventor.Document;
 
-		WorkAxis returnValue = getWorkAxisPtr(pDoc, workAxisName, scope);
-		return returnValue;
+		return getWorkAxisPtr(pDoc, workAxisName, scope);
 	}
 
 	internal static WorkAxis getWorkAxisFromWorkAxes(WorkAxes oWorkAxes, string workAxisName)
@@ -835,8 +784,7 @@ internal partial class Module1
 			// translated to its local form and the search runs again under that name.
 			if (string.Equals(workAxisName, wrkAxsCol.Name, StringComparison.OrdinalIgnoreCase))
 			{
-				returnValue = wrkAxsCol;
-				return returnValue;
+				return wrkAxsCol;
 			}
 		}
 
@@ -856,8 +804,7 @@ internal partial class Module1
 	internal static WorkAxis getWorkAxisPtr(Inventor.Document oDoc, string workAxisName, NativeObjectSearchScope scope)
 	{
 		WorkAxes wrkAxes = null;
-		WorkAxis pWrkAxs = null;
-		WorkAxis pWrkAxs2 = null;
+		WorkAxis found = null;
 		AssemblyComponentDefinition asmCD = null;
 		AssemblyDocument  asm = null;
 		PartComponentDefinition prtCD = null;
@@ -868,8 +815,7 @@ internal partial class Module1
 		asm = null;
 		prt = null;
 		wrkAxes = null;
-		pWrkAxs = null;
-		pWrkAxs2 = null;
+		found = null;
 		oFlat = null;
 		// This follows the same model-then-flat-pattern order as getWorkPoint, and non-part
 		// documents are treated as assemblies.
@@ -888,11 +834,10 @@ internal partial class Module1
 				wrkAxes = asmCD.WorkAxes;
 			}
 
-			pWrkAxs2 = getWorkAxisFromWorkAxes(wrkAxes, workAxisName);
-			if (pWrkAxs2 != null)
+			found = getWorkAxisFromWorkAxes(wrkAxes, workAxisName);
+			if (found != null)
 			{
-				pWrkAxs = pWrkAxs2;
-				return pWrkAxs;
+				return found;
 			}
 		}
 
@@ -901,12 +846,11 @@ internal partial class Module1
 			oFlat = CSheetMetal.GetFlatPattern(oDoc);
 			if (oFlat != null)
 			{
-				pWrkAxs2 = getWorkAxisFromWorkAxes(oFlat.WorkAxes, workAxisName);
+				found = getWorkAxisFromWorkAxes(oFlat.WorkAxes, workAxisName);
 			}
 		}
 
-		pWrkAxs = pWrkAxs2;
-		return pWrkAxs;
+		return found;
 	}
 
 	internal static WorkPlane getWorkPlanePtr(string handleStr, string workPlaneName, NativeObjectSearchScope scope)
@@ -919,15 +863,13 @@ internal partial class Module1
 		comp = iv_getComponentOccurrence(handleStr);
 		pDoc = comp.Definition.Document as Inventor.Document;
 
-		WorkPlane returnValue = getWorkPlanePtr(pDoc, workPlaneName, scope);
-		return returnValue;
+		return getWorkPlanePtr(pDoc, workPlaneName, scope);
 	}
 
 	internal static WorkPlane getWorkPlanePtr(Inventor.Document oDoc, string workPlaneName, NativeObjectSearchScope scope)
 	{
 		WorkPlanes wrkPlnes = null;
-		WorkPlane pWrkPln = null;
-		WorkPlane pWrkPln2 = null;
+		WorkPlane found = null;
 		AssemblyComponentDefinition asmCD = null;
 		AssemblyDocument asm = null;
 		PartComponentDefinition prtCD = null;
@@ -940,8 +882,7 @@ internal partial class Module1
 		asm = null;
 		prt = null;
 		wrkPlnes = null;
-		pWrkPln = null;
-		pWrkPln2 = null;
+		found = null;
 		oFlat = null;
 		// This uses the same model-then-flat-pattern order as the work point and work axis
 		// lookups.
@@ -960,11 +901,10 @@ internal partial class Module1
 				wrkPlnes = asmCD.WorkPlanes;
 			}
 
-			pWrkPln2 = getWorkPlaneFromWorkPlanes(wrkPlnes, workPlaneName);
-			if (pWrkPln2 != null)
+			found = getWorkPlaneFromWorkPlanes(wrkPlnes, workPlaneName);
+			if (found != null)
 			{
-				pWrkPln = pWrkPln2;
-				return pWrkPln;
+				return found;
 			}
 		}
 
@@ -973,12 +913,11 @@ internal partial class Module1
 			oFlat = CSheetMetal.GetFlatPattern(oDoc);
 			if (oFlat != null)
 			{
-				pWrkPln2 = getWorkPlaneFromWorkPlanes(oFlat.WorkPlanes, workPlaneName);
+				found = getWorkPlaneFromWorkPlanes(oFlat.WorkPlanes, workPlaneName);
 			}
 		}
 
-		pWrkPln = pWrkPln2;
-		return pWrkPln;
+		return found;
 	}
 
 	internal static PlanarSketch getSketchFromCollection(PlanarSketches sketches, string name)
@@ -994,8 +933,7 @@ internal partial class Module1
 			// not translated.
 			if (string.Equals(name, aSkt.Name, StringComparison.OrdinalIgnoreCase))
 			{
-				PlanarSketch returnValue = aSkt;
-				return returnValue;
+				return aSkt;
 			}
 		}
 
@@ -1005,14 +943,12 @@ internal partial class Module1
 	internal static PlanarSketch getSketchPtr(Inventor.Document oDoc, string name, NativeObjectSearchScope scope)
 	{
 		PlanarSketches pSkts = null;
-		PlanarSketch pSkt = null;
-		PlanarSketch pSkt2 = null;
+		PlanarSketch found = null;
 		AssemblyDocument asm = null;
 		PartDocument part = null;
 		Inventor.FlatPattern oFlat = null;
 		pSkts = null;
 		asm = null;
-		pSkt = null;
 		part = null;
 		oFlat = null;
 
@@ -1034,11 +970,10 @@ internal partial class Module1
 					break;
 			}
 
-			pSkt2 = getSketchFromCollection(pSkts, name);
-			if (pSkt2 != null)
+			found = getSketchFromCollection(pSkts, name);
+			if (found != null)
 			{
-				pSkt = pSkt2;
-				return pSkt;
+				return found;
 			}
 
 		}
@@ -1048,11 +983,10 @@ internal partial class Module1
 			oFlat = CSheetMetal.GetFlatPattern(oDoc);
 			if (oFlat != null)
 			{
-				pSkt2 = getSketchFromCollection(oFlat.Sketches, name);
+				found = getSketchFromCollection(oFlat.Sketches, name);
 			}
 		}
 
-		pSkt = pSkt2;
-		return pSkt;
+		return found;
 	}
 }
