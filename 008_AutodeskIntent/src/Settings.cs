@@ -88,7 +88,7 @@ namespace Autodesk.Intent
         private static string _ProductId;
 
         /// <summary>
-        /// Always returns a string (never null, but can be empty.)
+        /// Returns the setting's text from IntentConfig.xml, or null where it has no such setting.
         /// </summary>
         public static string GetSetting(string settingName)
         {
@@ -97,8 +97,8 @@ namespace Autodesk.Intent
 
         public static string GetSetting(string settingName, string defaultValue)
         {
-            // The one-argument GetSetting is documented never to return null, so the default may
-            // never be applied; an empty string comes back as is.
+            // The one-argument GetSetting returns null for a setting that IntentConfig.xml lacks,
+            // and then the default applies; an empty string comes back as is.
             string value = GetSetting(settingName);
             if (value == null)
                 value = defaultValue;
