@@ -1,5 +1,4 @@
 using Autodesk.Intent.Configuration;
-using status = System.Runtime.InteropServices.ComTypes;
 
 
 namespace office
