@@ -57,7 +57,7 @@ namespace Autodesk.Intent.InventorUtils
             // can mean a failed call as well as a real null return.
             try
             {
-                return (object)obj.GetType().InvokeMember(methodName, BindingFlags.InvokeMethod, null, obj, args);
+                return obj.GetType().InvokeMember(methodName, BindingFlags.InvokeMethod, null, obj, args);
             }
             catch (Exception)
             {

@@ -51,7 +51,7 @@ namespace Autodesk.Intent.Common.UI.Controls
 		private Int32 GetTextHeight()
 		{
 			UInt32 EM_GETLINECOUNT = 0x00BA;
-			Int32 lineCount = (Int32)Autodesk.Intent.Utils.WinAPI.SendMessage(this.Handle, EM_GETLINECOUNT, IntPtr.Zero, IntPtr.Zero).ToInt32();
+			Int32 lineCount = Autodesk.Intent.Utils.WinAPI.SendMessage(this.Handle, EM_GETLINECOUNT, IntPtr.Zero, IntPtr.Zero).ToInt32();
 
 			// One line of font height per text line plus half a line of padding and one pixel;
 			// e.g. 3 lines at font height 16 give 48 + 8 + 1 = 57.
