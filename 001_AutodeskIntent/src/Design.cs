@@ -18,8 +18,7 @@ namespace Autodesk.Intent
         /// </summary>
         internal static Design CreateDesignObject(String name)
         {
-            Design d = new Design(name);
-            return d;
+            return new Design(name);
         }
 
 
@@ -529,9 +528,7 @@ namespace Autodesk.Intent
 
             // Validation is done by the public callers. IsInstantiable calls this directly with
             // the fixed names.
-            Boolean result = DFKWrapper.DesignIsKindOf(Name, new TokenID(designName));
-
-            return result;
+            return DFKWrapper.DesignIsKindOf(Name, new TokenID(designName));
         }
 
         /// <summary>

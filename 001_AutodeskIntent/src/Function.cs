@@ -45,8 +45,7 @@ namespace Autodesk.Intent
 
         internal static Function CreateFunctionObject(string name)
         {
-            Function f = new Function(name);
-            return f;
+            return new Function(name);
         }
 
         /// <summary>

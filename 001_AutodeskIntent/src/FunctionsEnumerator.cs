@@ -371,8 +371,7 @@ namespace Autodesk.Intent
         /// <returns></returns>
         internal static Function CreateFunctionObject(string name)
         {
-            Function function = new Function(name);
-            return function;
+            return new Function(name);
         }
 
         /// <summary>

@@ -208,8 +208,7 @@ namespace Autodesk.Intent
          // The filter is built from the ID, for example "ParentID = 5"; a row whose ID is DBNull
          // gives an invalid filter expression.
          string parentFilter = string.Format("ParentID = {0}", parentRow[IDColumn]);
-         DataRow[] rows = Select(parentFilter);
-         return rows;
+         return Select(parentFilter);
       }
    }
 }

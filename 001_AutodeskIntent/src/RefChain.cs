@@ -145,8 +145,7 @@ namespace Autodesk.Intent
 
 
             TokenIDList tokenID = new TokenIDList(this._RefChain.GetRange(startIndex, count));
-            RefChain subChain = new RefChain(tokenID);
-            return subChain;
+            return new RefChain(tokenID);
         }
 
         /// <summary>
@@ -188,9 +187,7 @@ namespace Autodesk.Intent
 
                 TokenIDList tokenID = new TokenIDList(this._RefChain.GetRange(0, this._RefChain.Count - 1));
 
-                RefChain subChain = new RefChain(tokenID);
-
-                return subChain;
+                return new RefChain(tokenID);
             }
         }
 
@@ -218,8 +215,7 @@ namespace Autodesk.Intent
         {
             // An index out of range throws from the underlying list; no range check is made here.
             TokenID t = _RefChain[index];
-            string tokenValue = t.ToString();
-            return tokenValue;
+            return t.ToString();
         }
 
         public string this[int index]

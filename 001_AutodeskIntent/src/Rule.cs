@@ -102,8 +102,7 @@ namespace Autodesk.Intent
 		{
 			get
 			{
-                string name = _ruleInfo.Name;
-                return name;
+                return _ruleInfo.Name;
 			}
 		}
 

@@ -38,8 +38,7 @@ namespace Autodesk.Intent
 		{
 			get
 			{
-				Library modelLibrary = IntentAPI.Instance.Libraries.Find("ProjectLib");
-				return modelLibrary;
+				return IntentAPI.Instance.Libraries.Find("ProjectLib");
 			}
 		}
 
@@ -47,8 +46,7 @@ namespace Autodesk.Intent
 		{
 			get
 			{
-				Library projectLibrary = IntentAPI.Instance.Libraries.Find(_ProjectLibraryName);
-				return projectLibrary;
+				return IntentAPI.Instance.Libraries.Find(_ProjectLibraryName);
 			}
 		}
 
@@ -59,8 +57,7 @@ namespace Autodesk.Intent
 
 		public string[] LibNames()
 		{
-			string[] pNames = Kernel.DFKWrapper.GetLibrarySearchPath();
-			return pNames;
+			return Kernel.DFKWrapper.GetLibrarySearchPath();
 		}
 
 		#region Search path update methods

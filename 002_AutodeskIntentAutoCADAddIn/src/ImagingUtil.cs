@@ -35,9 +35,7 @@ namespace Autodesk.Intent.AutoCAD.AddIn {
 			var bitmapDecoder =
 				new IconBitmapDecoder(m, bitmapCreationOptions, bitmapCacheOption);
 
-			var largestIcon = FindLargestIcon(bitmapDecoder.Frames);
-
-			return largestIcon;
+			return FindLargestIcon(bitmapDecoder.Frames);
 		}
 	}
 }

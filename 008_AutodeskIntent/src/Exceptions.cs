@@ -351,8 +351,7 @@ namespace Autodesk.Intent
 
         private static string title()
         {
-            string value = Resources.NoSuchType;
-            return value;
+            return Resources.NoSuchType;
         }
     }
 }

@@ -316,20 +316,17 @@ namespace Autodesk.Intent
 
         public string LibraryResourceAssembly(string libraryName)
         {
-            string value = GetStringValue(libraryName, LibResAssy);
-            return value;
+            return GetStringValue(libraryName, LibResAssy);
         }
 
         public string LibraryResourceCollection(string libraryName)
         {
-            string value = GetStringValue(libraryName, LibResColl);
-            return value;
+            return GetStringValue(libraryName, LibResColl);
         }
 
         public string LibraryHelpID(string libraryName)
         {
-            var helpID = GetStringValue(libraryName, LibHelpId);
-            return helpID;
+            return GetStringValue(libraryName, LibHelpId);
         }
 
         private string GetInnerText(string xpath, string defaultValue)

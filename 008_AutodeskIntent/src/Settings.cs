@@ -329,8 +329,7 @@ namespace Autodesk.Intent
                     }
                 case FolderType.CommonAppData:
                     {
-                        string ret = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
-                        return ret;
+                        return Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
                     }
 
                 case FolderType.SharedDocuments:
@@ -351,8 +350,7 @@ namespace Autodesk.Intent
                         string combinedPath = Path.Combine(documentsPath, relativePathToEtoProduct);
                         // The result is the common documents folder, then Autodesk\ETO 2012, then
                         // the product id.
-                        string ret = Path.Combine(combinedPath, ProductId);
-                        return ret;
+                        return Path.Combine(combinedPath, ProductId);
                     }
                 default:
                     {

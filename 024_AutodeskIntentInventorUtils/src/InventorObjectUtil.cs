@@ -35,8 +35,7 @@ namespace Autodesk.Intent.InventorUtils
         {
             // GetPropertyValue returns null when there is no Type property; unboxing that null to
             // the enum then throws a NullReferenceException.
-            var objType = (ObjectTypeEnum)(InventorObjectUtil.GetPropertyValue(obj, "Type"));
-            return objType;
+            return (ObjectTypeEnum)(InventorObjectUtil.GetPropertyValue(obj, "Type"));
         }
 
         /// <summary>

@@ -144,8 +144,7 @@ namespace Autodesk.Intent.MinHost {
 
 		internal static LibraryDefinitionCollection GetProjectLibraries()
 		{
-			LibraryDefinitionCollection libs = new LibraryDefinitionCollection();
-			return libs;
+			return new LibraryDefinitionCollection();
 		}
 
 		static void ValidateRootDesign(Design des, bool designEditorRequest)

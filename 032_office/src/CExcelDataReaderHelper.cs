@@ -35,8 +35,7 @@ internal class CExcelDataReaderHelper : CExcelHelper
     
     private unsafe ReaderResult PrepareResults(Range dataRange, void* p, ArgList* args, Value* rv, void* reserved)
     {
-        ReaderResult result = new CellDataReaderResult(dataRange, p, args, rv, reserved);
-        return result;
+        return new CellDataReaderResult(dataRange, p, args, rv, reserved);
     }
     
     public CExcelDataReaderHelper() : base() 

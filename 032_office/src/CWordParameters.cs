@@ -75,8 +75,7 @@ class CWordParameters {
 
     public bool OkToOverwrite {
         get {
-            bool okToOverwrite = m_okToOverwrite;
-            return okToOverwrite;
+            return m_okToOverwrite;
         }
         set {
             m_okToOverwrite = value;

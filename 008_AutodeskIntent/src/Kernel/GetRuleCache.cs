@@ -252,8 +252,7 @@ namespace Autodesk.Intent.Kernel
 				// KeyNotFoundException here, before _dict is read.
 				_usage[pair] += 1;
 
-				var part2TokenPair = _dict[pair];
-				return part2TokenPair;
+				return _dict[pair];
 			}
 		}
 

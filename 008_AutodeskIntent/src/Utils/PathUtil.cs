@@ -251,9 +251,7 @@ namespace Autodesk.Intent.Utils
             int colonIndex = rootDirectory.IndexOf(Path.VolumeSeparatorChar);
 
             // Chomp it down to (C:)
-            string driveName = rootDirectory.Substring(0, (colonIndex + 1));
-
-            return driveName;
+            return rootDirectory.Substring(0, (colonIndex + 1));
         }
     }
 }

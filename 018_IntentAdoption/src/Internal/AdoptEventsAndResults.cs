@@ -89,8 +89,7 @@ namespace Intent.Adoption.Internal
       {
         // The string is looked up under "AdoptError." plus the enum name, so renaming an
         // AdoptError member changes which localized string is found.
-        string helpString = Adopter.FormatString(ErrorStringId, GetErrorParams());
-        return helpString;
+        return Adopter.FormatString(ErrorStringId, GetErrorParams());
       }
     }
     private string ErrorStringId

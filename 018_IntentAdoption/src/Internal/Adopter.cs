@@ -228,14 +228,12 @@ namespace Intent.Adoption.Internal
 		/// </summary>
 		internal bool IsLengthUnits( string unitsSpecifier )
 		{
-            bool isValid = Uom.CompatibleUnits("1.0", unitsSpecifier, "1.0", UnitsTypeEnum.kDefaultDisplayLengthUnits);
-			return isValid;
+			return Uom.CompatibleUnits("1.0", unitsSpecifier, "1.0", UnitsTypeEnum.kDefaultDisplayLengthUnits);
 		}
 		
 		internal bool IsAngleUnits( string unitsSpecifier )
 		{
-            bool isValid = Uom.CompatibleUnits("1.0", unitsSpecifier, "1.0", UnitsTypeEnum.kDefaultDisplayAngleUnits);
-			return isValid;
+			return Uom.CompatibleUnits("1.0", unitsSpecifier, "1.0", UnitsTypeEnum.kDefaultDisplayAngleUnits);
 		}
 		
 		/// <summary>
@@ -244,8 +242,7 @@ namespace Intent.Adoption.Internal
 		/// </summary>
 		internal double ConvertLengthUnits( double inputValue )
 		{
-			double convertedValue = Uom.ConvertUnits( inputValue, UnitsTypeEnum.kCentimeterLengthUnits, currentLengthUnits );
-			return convertedValue;
+			return Uom.ConvertUnits( inputValue, UnitsTypeEnum.kCentimeterLengthUnits, currentLengthUnits );
 		}
 
 		/// <summary>
@@ -260,8 +257,7 @@ namespace Intent.Adoption.Internal
 
 		internal double ConvertAngleUnits( double inputValue )
 		{
-			double convertedValue = Uom.ConvertUnits( inputValue, UnitsTypeEnum.kRadianAngleUnits, currentAngleUnits );
-			return convertedValue;
+			return Uom.ConvertUnits( inputValue, UnitsTypeEnum.kRadianAngleUnits, currentAngleUnits );
 		}
 		#endregion
 		

@@ -55,8 +55,7 @@ namespace Autodesk.Intent.Common.UI.Controls
 
 			// One line of font height per text line plus half a line of padding and one pixel;
 			// e.g. 3 lines at font height 16 give 48 + 8 + 1 = 57.
-			Int32 newHeight = lineCount * (Font.Height) + Font.Height / 2 + 1;
-			return newHeight;
+			return lineCount * (Font.Height) + Font.Height / 2 + 1;
 		}
 	}
 }

@@ -110,8 +110,7 @@ namespace Autodesk.Intent.Common.UI.Dialogs {
 			get
 			{
 				// The selected item's text; OK is never enabled without a selection.
-				string parentDesignName = this.lboxParentDesigns.Text;
-				return parentDesignName;
+				return this.lboxParentDesigns.Text;
 			}
 		}
 

@@ -35,8 +35,7 @@ namespace Autodesk.Intent.UI.DesignEditor.Templates
             string clsNamespace = typeof(TemplateManager).Namespace;
 
             // get the resource stream
-            Stream stream = ResourceUtil.GetResourceStream(templateName, assembly, clsNamespace);
-            return stream;
+            return ResourceUtil.GetResourceStream(templateName, assembly, clsNamespace);
         }
 
         /// <summary>

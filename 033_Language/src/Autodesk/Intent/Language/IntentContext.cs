@@ -202,9 +202,7 @@ namespace Autodesk.Intent.Language
 
         XmlElement CreateDebug()
         {
-            XmlElement dbg = CreateElement("Debug");
-
-            return dbg;
+            return CreateElement("Debug");
         }
 
         /// <summary>

@@ -650,9 +650,7 @@ namespace Autodesk.Intent.Language
             while (idx >= 0 && sb[idx] != '\n')
                 idx--;
 
-            string ret = sb.ToString(idx + 1, sb.Length - (idx + 1));
-
-            return ret;
+            return sb.ToString(idx + 1, sb.Length - (idx + 1));
         }
         StringBuilder m_virtLine;
         StringBuilder m_blockLine;

@@ -305,8 +305,7 @@ namespace Autodesk.Intent.Language
             Match m = RegexComment.Match(s);
             if (m.Success)
             {
-                String ss = s.Remove(m.Index, m.Length);
-                return ss;
+                return s.Remove(m.Index, m.Length);
             }
             else
             {
@@ -326,8 +325,7 @@ namespace Autodesk.Intent.Language
             Match m = RegexAnnotationForStrip.Match(s);
             if (m.Success)
             {
-                String ss = s.Remove(m.Index, m.Length);
-                return ss;
+                return s.Remove(m.Index, m.Length);
             }
             else
             {
@@ -562,8 +560,7 @@ namespace Autodesk.Intent.Language
                 return false;
             }
             Char ch = ts[0];
-            bool isCommentChr = isCommentChar(ch);
-            return isCommentChr;
+            return isCommentChar(ch);
         }
 
         public static bool isCommentChar(char c)
