@@ -944,9 +944,9 @@ namespace Autodesk.Intent
                 // To be safe, if compiled as a stream, assume annotation was modified.
                 return true;
             }
-            // 896 is 0x380, bits 7 to 9 of the change flags.
+            // AnnotationModify is 0x380, bits 7 to 9 of the change flags.
             Int32 annotationChanged =
-                (Int32)changes & 896;
+                (Int32)(changes & CompileResult.AnnotationModify);
             return annotationChanged != 0;
         }
         

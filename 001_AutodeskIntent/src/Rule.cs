@@ -114,8 +114,8 @@ namespace Autodesk.Intent
 		{
 			get
 			{
-                // Bit 32 of the flags marks a dynamic rule.
-                return ((int)_ruleInfo.Flags & 32) != 0;
+                // The Dynamic bit (0x20) of the flags marks a dynamic rule.
+                return (_ruleInfo.Flags & Kernel.RuleFlags.Dynamic) != 0;
 			}
 		}
 
