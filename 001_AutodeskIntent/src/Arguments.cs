@@ -79,7 +79,7 @@ namespace Autodesk.Intent
       /// Returns an enumerator that iterates through a collection.
       /// </summary>
       /// <returns> An IEnumerator object that can be used to iterate through the collection. </returns>
-      public IEnumerator<Argument> GetEnumerator() { return (IEnumerator<Argument>)_arguments.GetEnumerator(); }
+      public IEnumerator<Argument> GetEnumerator() { return _arguments.GetEnumerator(); }
       /// <summary>
       /// The non-generic enumerator comes from the underlying list as well, so both enumerations
       /// see the same order.

@@ -461,7 +461,7 @@ namespace Autodesk.Intent
             IntentAPI.Instance.Utilities.VerifyValidIdentifier(ruleName);
 
             RuleInfo ri = DFKWrapper.GetDesignRuleInfo(Name, new TokenID(ruleName));
-            if ((object)ri == null)
+            if (ri == null)
             {
                 return null;
             }
@@ -706,7 +706,7 @@ namespace Autodesk.Intent
                 {
                     // Look in the actual design directory first,
                     // then in the system icon directory.
-                    var search_dirs = new[] { Path.GetDirectoryName(loadPath as string), Settings.GetFolderPath(FolderType.SystemIcons) };
+                    var search_dirs = new[] { Path.GetDirectoryName(loadPath), Settings.GetFolderPath(FolderType.SystemIcons) };
                     foreach (var d in search_dirs)
                     {
                         FileInfo fi = new FileInfo(Path.Combine(d, iconName));

@@ -351,8 +351,8 @@ namespace Autodesk.Intent
                         return (ba == bb);
 
                     case DataType.Integer:
-                        double ia = (double)(int)v1;
-                        double ib = (double)(int)v2;
+                        double ia = (int)v1;
+                        double ib = (int)v2;
                         // Integers go through the same approximate double test as numbers, keeping
                         // both paths consistent.
                         return Kernel.Conversion.IsEqual(ia, ib);

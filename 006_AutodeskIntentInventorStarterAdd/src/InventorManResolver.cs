@@ -74,7 +74,7 @@ using Res = Properties.Resources;
       // ExtractInventorManType throws instead of returning null, so this branch is not reached by
       // the shown code.
       if (inventorManType == null) {
-        throw new IntentInstallationException ("BUG:InventorMan not found in {0}", (object) intentInventorAssemblyFile);
+        throw new IntentInstallationException ("BUG:InventorMan not found in {0}", intentInventorAssemblyFile);
       }
 
       // Now simply create the correct Type object.

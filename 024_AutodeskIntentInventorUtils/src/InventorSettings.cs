@@ -19,7 +19,7 @@ namespace Autodesk.Intent.InventorUtils
             // becomes 8.
             var height = (int)inventorApp.GeneralOptions.TextSize;
 
-            return new System.Drawing.Font(fontName, (float)height);
+            return new System.Drawing.Font(fontName, height);
         }
     }
 }

@@ -185,7 +185,7 @@ namespace Autodesk.Intent.Kernel
 			// 6, and 2 is returned. With fewer than 3 entries the target rounds to 0 and -1 is
 			// returned, so nothing is removed.
 			int min = 0, total = 0;
-			while (total < (int)((double)_usage.Count * CUTOFF_RATIO))
+			while (total < (int)(_usage.Count * CUTOFF_RATIO))
 			{
 				int removedItemCount = _usage.Where(entry => entry.Value == min).Count();
 				total += removedItemCount;

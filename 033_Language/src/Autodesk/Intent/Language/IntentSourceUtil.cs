@@ -128,7 +128,7 @@ namespace Autodesk.Intent.Language
             Boolean isOk = parser.parseString(sb.ToString());
             if (isOk)
             {
-                XmlNode ruleChild = ((XmlDocument)parser.xmlDoc())
+                XmlNode ruleChild = parser.xmlDoc()
                         .SelectSingleNode("Declarations/Design/Rules/Child");
                 if (ruleChild != null )
                 {
@@ -209,7 +209,7 @@ namespace Autodesk.Intent.Language
             Boolean isOk = parser.parseString(sb.ToString());
             if (isOk)
             {
-                XmlNode basicRule = ((XmlDocument)parser.xmlDoc())
+                XmlNode basicRule = parser.xmlDoc()
                         .SelectSingleNode("Declarations/Design/Rules/BasicRule");
                 if (basicRule != null)
                 {
@@ -269,7 +269,7 @@ namespace Autodesk.Intent.Language
             Boolean isOk = parser.parseString(sb.ToString());
             if (isOk)
             {
-                XmlNode rules = ((XmlDocument)parser.xmlDoc())
+                XmlNode rules = parser.xmlDoc()
                         .SelectSingleNode("Declarations/Design/Rules");
                 if (rules != null)
                 {
