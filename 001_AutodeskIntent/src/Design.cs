@@ -18,8 +18,7 @@ namespace Autodesk.Intent
         /// </summary>
         internal static Design CreateDesignObject(String name)
         {
-            Design d = new Design(name);
-            return d;
+            return new Design(name);
         }
 
 
@@ -462,7 +461,7 @@ namespace Autodesk.Intent
             IntentAPI.Instance.Utilities.VerifyValidIdentifier(ruleName);
 
             RuleInfo ri = DFKWrapper.GetDesignRuleInfo(Name, new TokenID(ruleName));
-            if ((object)ri == null)
+            if (ri == null)
             {
                 return null;
             }
@@ -529,9 +528,7 @@ namespace Autodesk.Intent
 
             // Validation is done by the public callers. IsInstantiable calls this directly with
             // the fixed names.
-            Boolean result = DFKWrapper.DesignIsKindOf(Name, new TokenID(designName));
-
-            return result;
+            return DFKWrapper.DesignIsKindOf(Name, new TokenID(designName));
         }
 
         /// <summary>
@@ -709,7 +706,7 @@ namespace Autodesk.Intent
                 {
                     // Look in the actual design directory first,
                     // then in the system icon directory.
-                    var search_dirs = new[] { Path.GetDirectoryName(loadPath as string), Settings.GetFolderPath(FolderType.SystemIcons) };
+                    var search_dirs = new[] { Path.GetDirectoryName(loadPath), Settings.GetFolderPath(FolderType.SystemIcons) };
                     foreach (var d in search_dirs)
                     {
                         FileInfo fi = new FileInfo(Path.Combine(d, iconName));
@@ -947,9 +944,9 @@ namespace Autodesk.Intent
                 // To be safe, if compiled as a stream, assume annotation was modified.
                 return true;
             }
-            // 896 is 0x380, bits 7 to 9 of the change flags.
+            // AnnotationModify is 0x380, bits 7 to 9 of the change flags.
             Int32 annotationChanged =
-                (Int32)changes & 896;
+                (Int32)(changes & CompileResult.AnnotationModify);
             return annotationChanged != 0;
         }
         

@@ -102,8 +102,7 @@ namespace Autodesk.Intent
 		{
 			get
 			{
-                string name = _ruleInfo.Name;
-                return name;
+                return _ruleInfo.Name;
 			}
 		}
 
@@ -115,8 +114,8 @@ namespace Autodesk.Intent
 		{
 			get
 			{
-                // Bit 32 of the flags marks a dynamic rule.
-                return ((int)_ruleInfo.Flags & 32) != 0;
+                // The Dynamic bit (0x20) of the flags marks a dynamic rule.
+                return (_ruleInfo.Flags & Kernel.RuleFlags.Dynamic) != 0;
 			}
 		}
 

@@ -35,8 +35,7 @@ namespace Autodesk.Intent.InventorUtils
         {
             // GetPropertyValue returns null when there is no Type property; unboxing that null to
             // the enum then throws a NullReferenceException.
-            var objType = (ObjectTypeEnum)(InventorObjectUtil.GetPropertyValue(obj, "Type"));
-            return objType;
+            return (ObjectTypeEnum)(InventorObjectUtil.GetPropertyValue(obj, "Type"));
         }
 
         /// <summary>
@@ -57,7 +56,7 @@ namespace Autodesk.Intent.InventorUtils
             // can mean a failed call as well as a real null return.
             try
             {
-                return (object)obj.GetType().InvokeMember(methodName, BindingFlags.InvokeMethod, null, obj, args);
+                return obj.GetType().InvokeMember(methodName, BindingFlags.InvokeMethod, null, obj, args);
             }
             catch (Exception)
             {
