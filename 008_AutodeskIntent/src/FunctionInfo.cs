@@ -288,15 +288,7 @@ namespace Autodesk.Intent
 
             if (c != null)
             {
-                var ctorParms = c.GetParameters();
-                if (ctorParms.Length > args.Length)
-                {
-                    var fullArgs = new object[ctorParms.Length];
-                    for (var j = 0; j < ctorParms.Length; j++)
-                        fullArgs[j] = j < args.Length ? args[j] : ctorParms[j].DefaultValue;
-                    args = fullArgs;
-                }
-                value = c.Invoke(args);
+                value = c.Invoke(WithDefaults(args, c.GetParameters()));
                 return true;
             }
 
@@ -304,31 +296,37 @@ namespace Autodesk.Intent
 
             if (m != null)
             {
-                var methodParms = m.GetParameters();
-                // Required parameters past the given arguments stay null, and Invoke then fails
-                // for value types.
-                if (methodParms.Length > args.Length)
-                {
-                    //Other overloaded methods have more arguments, and the current formlua doesn't pass in
-                    //them, so we want to supply the defaults.
-                    var fullArgs = new object[methodParms.Length];
-                    for (var j = 0; j < methodParms.Length; j++)
-                    {
-                        if (j < args.Length) {
-                            fullArgs[j] = args[j];
-                        }
-                        else if (methodParms[j].IsOptional) {
-                            fullArgs[j] = methodParms[j].DefaultValue;
-                        }
-                    }
-                    args = fullArgs;
-                }
-                value = m.Invoke(obj, args);
+                value = m.Invoke(obj, WithDefaults(args, m.GetParameters()));
                 return true;
             }
 
             value = null;
             return false;
+        }
+
+        /// <summary>
+        /// Required parameters past the given arguments stay null, and Invoke then fails
+        /// for value types.
+        /// </summary>
+        private static object[] WithDefaults(object[] args, ParameterInfo[] parameters)
+        {
+            if (parameters.Length > args.Length)
+            {
+                //Other overloaded methods have more arguments, and the current formlua doesn't pass in
+                //them, so we want to supply the defaults.
+                var fullArgs = new object[parameters.Length];
+                for (var j = 0; j < parameters.Length; j++)
+                {
+                    if (j < args.Length) {
+                        fullArgs[j] = args[j];
+                    }
+                    else if (parameters[j].IsOptional) {
+                        fullArgs[j] = parameters[j].DefaultValue;
+                    }
+                }
+                args = fullArgs;
+            }
+            return args;
         }
 
         /// <summary>

@@ -270,42 +270,38 @@ namespace Autodesk.Intent.Common
       var constructor = GetConstructor(args);
       if (constructor != null)
       {
-        var parameters = constructor.GetParameters();
-        if (parameters.Length > args.Length)
-        {
-          var newArgs = new object[parameters.Length];
-          for (var i = 0; i < parameters.Length; ++i)
-            newArgs[i] = i < args.Length ? args[i] : parameters[i].DefaultValue;
-          args = newArgs;
-        }
-        value = constructor.Invoke(args);
+        value = constructor.Invoke(WithDefaults(args, constructor.GetParameters()));
         return true;
       }
 
       var method = GetMethod(args);
       if (method != null)
       {
-        var parameters = method.GetParameters();
-        // Missing trailing arguments are filled with defaults because reflection requires one
-        // value for each parameter; a missing non-optional slot stays null.
-        if (parameters.Length > args.Length)
-        {
-          object[] newArgs = new object[parameters.Length];
-          for (int i = 0; i < parameters.Length; ++i)
-          {
-            if (i < args.Length)
-              newArgs[i] = args[i];
-            else if (parameters[i].IsOptional)
-              newArgs[i] = parameters[i].DefaultValue;
-          }
-          args = newArgs;
-        }
-        value = method.Invoke(obj, args);
+        value = method.Invoke(obj, WithDefaults(args, method.GetParameters()));
         return true;
       }
 
       value = null;
       return false;
+    }
+
+    // Missing trailing arguments are filled with defaults because reflection requires one
+    // value for each parameter; a missing non-optional slot stays null.
+    private static object[] WithDefaults(object[] args, ParameterInfo[] parameters)
+    {
+      if (parameters.Length > args.Length)
+      {
+        object[] newArgs = new object[parameters.Length];
+        for (int i = 0; i < parameters.Length; ++i)
+        {
+          if (i < args.Length)
+            newArgs[i] = args[i];
+          else if (parameters[i].IsOptional)
+            newArgs[i] = parameters[i].DefaultValue;
+        }
+        args = newArgs;
+      }
+      return args;
     }
 
     /// <summary>
