@@ -195,14 +195,9 @@ namespace Autodesk.Intent
         /// <returns>Frame hash code.</returns>
         public override int GetHashCode()
         {
-            unchecked
-            {
-                int hash = (object)P == null ? 0 : P.GetHashCode();
-                hash = hash * 31 + ((object)X == null ? 0 : X.GetHashCode());
-                hash = hash * 31 + ((object)Y == null ? 0 : Y.GetHashCode());
-                hash = hash * 31 + ((object)Z == null ? 0 : Z.GetHashCode());
-                return hash;
-            }
+            // Equality compares the point and axes with a tolerance, and points and vectors share
+            // one hash code for that reason, so every frame shares one too.
+            return 0;
         }
     }
 }
