@@ -20,7 +20,6 @@ namespace Autodesk.Intent.InstallerWizard
         private bool m_originalCreateScript;
         private string m_originalProjectName;
         private string m_originalProjectDirectory;
-        private bool m_createDataContextFailed;
 
         public Welcome()
         {
@@ -117,7 +116,7 @@ namespace Autodesk.Intent.InstallerWizard
             }
         }
 
-        private void CreateDataContext()
+        private bool CreateDataContext()
         {
             var welcomeVM = DataContext as WelcomeVM;
             var wiz = System.Windows.Window.GetWindow(this) as Wizard;
@@ -131,7 +130,7 @@ namespace Autodesk.Intent.InstallerWizard
                     String.Compare(welcomeVM.ProjectName, m_originalProjectName, StringComparison.CurrentCultureIgnoreCase) == 0)
                 {
                     // nothing changed so don't need to do anything
-                    return;
+                    return true;
                 }
             }
 
@@ -155,8 +154,9 @@ namespace Autodesk.Intent.InstallerWizard
             catch (Exception ex)
             {
                 System.Windows.MessageBox.Show(ex.Message, Properties.Resources.ReportErrorsDialogTitle, MessageBoxButton.OK, MessageBoxImage.Error);
-                m_createDataContextFailed = true;
+                return false;
             }
+            return true;
         }
 
         /// <summary>
@@ -172,9 +172,7 @@ namespace Autodesk.Intent.InstallerWizard
             {
                 case 0:
                     // everything okay; create new or load an existing project file
-                    m_createDataContextFailed = false;
-                    CreateDataContext();
-                    return !m_createDataContextFailed;
+                    return CreateDataContext();
 
                 case 1:
                     MessageBox.Show(Properties.Resources.CreateNewDirectoryExists, Properties.Resources.ReportErrorsDialogTitle, MessageBoxButton.OK, MessageBoxImage.Error);
