@@ -109,6 +109,10 @@ namespace Intent.Tests
 				Assert.Equal("%%project.Root", Eval(session, "top.Root").ToString());
 				Part lid = (Part)Eval(session, "lid_1");
 				Assert.Equal("%%project.Root", lid.Parent.ToString());
+				// A chain built on an empty one leaves the next empty chain empty.
+				RefChain chain = RefChain.Empty.ButLast;
+				chain.Append("Root");
+				Assert.Equal(0, RefChain.Empty.Count);
 			}
 		}
 

@@ -50,19 +50,14 @@ namespace Autodesk.Intent
         }
 
         /// <summary>
-        /// One shared instance is handed out by Empty, so Prepend or Append on the result of Empty,
-        /// SubChain or ButLast changes every later use of it.
-        /// </summary>
-        private static RefChain EmptyRefChain = new RefChain();
-
-        /// <summary>
-        /// Gets an empty <see cref="RefChain"/>.
+        /// Gets a new empty <see cref="RefChain"/>, so Prepend or Append on the result of Empty,
+        /// SubChain or ButLast changes no other chain.
         /// </summary>
         public static RefChain Empty
         {
             get
             {
-                return EmptyRefChain;
+                return new RefChain();
             }
         }
 
@@ -181,7 +176,7 @@ namespace Autodesk.Intent
         {
             get
             {
-                // On an empty chain this returns the shared Empty instance instead of throwing.
+                // On an empty chain this returns Empty instead of throwing.
                 if (this._RefChain.Count == 0)
                     return Empty;
 
