@@ -151,6 +151,7 @@ namespace Intent.Tests
 				Assert.Equal(10.0, (double)Eval(session, "twice(x := 5)"));
 				Assert.Equal("{1, :a, \"s\", True, NoValue}", "{" + string.Join(", ", ((Autodesk.Intent.Value[])Eval(session, "{1, :a, \"s\", True, NoValue}")).Select(v => v.ToFormula())) + "}");
 				Assert.Equal(2, (int)Eval(session, "(If width > 2 Then 2 Else 1)"));
+				Assert.Equal(31, (int)Eval(session, "&H1F"));
 			}
 		}
 

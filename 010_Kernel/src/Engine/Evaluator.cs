@@ -495,6 +495,8 @@ namespace Autodesk.Intent.Kernel
                     if (int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out i))
                         return i;
                     return double.Parse(value, CultureInfo.InvariantCulture);
+                case "Hexidecimal":
+                    return int.Parse(value.Substring(2), NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture);
                 case "Number":
                     return double.Parse(value, NumberStyles.Float, CultureInfo.InvariantCulture);
                 case "String":

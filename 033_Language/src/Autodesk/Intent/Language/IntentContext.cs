@@ -1784,6 +1784,7 @@ namespace Autodesk.Intent.Language
                 case SymbolConstants.SYMBOL_FOR:                    /* For */
                 case SymbolConstants.SYMBOL_FUNCTION:               /* Function */
                 case SymbolConstants.SYMBOL_INTLITERAL:             /* IntLiteral */
+                case SymbolConstants.SYMBOL_HEXLITERAL:             /* HexLiteral */
                 case SymbolConstants.SYMBOL_METHOD:                 /* Method */
                 case SymbolConstants.SYMBOL_NOT:                    /* not */
                 case SymbolConstants.SYMBOL_NOVALUE:                /* NoValue */
