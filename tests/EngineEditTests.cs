@@ -195,6 +195,13 @@ namespace Intent.Tests
 				Assert.Equal(9.0, Number(root, "area"));
 				DFKWrapper.Redo(1);
 				Assert.Equal(6.0, Number(root, "area"));
+				// A redo group that fails, here on a rule that is gone, reports its error.
+				CUndoGroup failing = new CUndoGroup("Compile", 0);
+				CRuleOp op = new CRuleOp();
+				op.deleteRule(Utils.GetToken("Box"), Utils.GetToken("gone"));
+				failing.addItem(op);
+				CUndoStack.g_redoStack.push(failing);
+				Assert.Throws<KernelException>(() => DFKWrapper.Redo(1));
 			}
 		}
 

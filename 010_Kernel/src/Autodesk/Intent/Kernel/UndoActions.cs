@@ -317,17 +317,20 @@ namespace Autodesk.Intent.Kernel
                 // Get the top redo group:
                 group = CUndoStack.g_redoStack.pop();
                 if (group == null)
+                {
+                    CUndoStack.g_redoStack.unlock();
                     return 1000;
+                }
 
                 // Process the group:
                 int result = group.process(true /*as stack*/);
-                // Any result but 1001 counts as handled, including an error, so the error branch
-                // below never runs and the loop continues after a failed group.
                 if (result != 1001)
                 {
                     handled = true;
                 }
-                else if (result != 0)
+
+                // Any other nonzero result returns early.
+                if (result != 0 && result != 1001)
                 {
                     // Unlock the stack:
                     CUndoStack.g_redoStack.unlock();
