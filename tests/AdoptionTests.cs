@@ -161,6 +161,10 @@ namespace Intent.Tests
 			Assert.Equal(1, questions);
 			Assert.Equal("kept", Design("Bolt"));
 			Assert.Equal("kept too", Design("Frame"));
+
+			// A question that fails stops the adoption, which is then not reported as complete.
+			Adopt(fileExists: (s, e) => { throw new IOException("No answer"); });
+			Assert.Equal(StatusUpdateType.AdoptionAborted, reports.Last().UpdateType);
 		}
 
 		[Fact]

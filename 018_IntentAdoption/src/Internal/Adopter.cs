@@ -302,6 +302,7 @@ namespace Intent.Adoption.Internal
             StartTransaction();
 
             bool fatalException = false;
+            Exception failure = null;
             try
             {
                 foreach ( AdoptStep step in adoptSteps )
@@ -324,10 +325,11 @@ namespace Intent.Adoption.Internal
 
                 CommitTransaction();
             }
-            catch ( Exception )
+            catch ( Exception ex )
             {
                 RollbackTransaction();
                 fatalException = true;
+                failure = ex;
             }
 
             bool saveChanges = false;
@@ -367,6 +369,16 @@ namespace Intent.Adoption.Internal
 
             AdoptResult result = new AdoptResult();
             result.Canceled = cancelRequested;
+
+            // A step that threw stopped the run: the result carries its error, and the run is
+            // reported as stopped instead of complete.
+            if ( fatalException )
+            {
+                result.Exception = failure as AdoptException ?? new AdoptException( AdoptError.InventorError, failure );
+                result.ErrorCode = result.Exception.ErrorCode;
+                RaiseAdoptionAborted();
+                return result;
+            }
 
             // CurrentStep here is the last step that was started.
             RaiseAdoptionCompleted( result );
