@@ -434,7 +434,9 @@ namespace Autodesk.Intent
             if (this.IsLocked)
                 throw new InvalidOperationException(Resources.LockedItemCannotBeChanged);
 
-            DFKWrapper.DeleteFunction(this.Name, this.Library.Name, deleteStorage);
+            // A function that no library holds has no storage to delete.
+            Library library = this.Library;
+            DFKWrapper.DeleteFunction(this.Name, library == null ? null : library.Name, deleteStorage && library != null);
 
             // Clearing the name makes the object unusable, and it cannot be restored.
             _Name = null;
