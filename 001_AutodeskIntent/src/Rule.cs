@@ -210,8 +210,9 @@ namespace Autodesk.Intent
 					if (ruleAnnotations.Count > 0)
 						return ruleAnnotations;
 
-					// A dynamic rule created without a part throws here.
-					Rule rule = part.Design.GetRule(this.Name);
+					// A dynamic rule created without a part falls back to the rule's own design.
+					Design design = part != null ? part.Design : this.Design;
+					Rule rule = design == null ? null : design.GetRule(this.Name);
 					if (rule == null)
 						return new Annotations();
 
