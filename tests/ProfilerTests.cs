@@ -85,6 +85,18 @@ namespace Intent.Tests
 				Call(form, "Reload");
 				Assert.EndsWith(" - " + file, form.Text);
 				Assert.Equal(tree, Tree(form));
+
+				// A mode button clicked while a slow trace still loads waits for that load to end.
+				string pipe = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+				System.Diagnostics.Process.Start("mkfifo", pipe).WaitForExit();
+				System.Diagnostics.Process.Start("sh", string.Format("-c \"{{ head -c 60 {0}; sleep 1.2; tail -c +61 {0}; }} > {1}\"", file, pipe));
+				using (Timer click = new Timer { Interval = 300 })
+				{
+					click.Tick += delegate { click.Stop(); Field<RadioButton>(form, "radioCalls").Checked = true; };
+					click.Start();
+					Call(form, "LoadTree", pipe, 0);
+				}
+				Assert.Equal(tree, Tree(form));
 			}
 		}
 

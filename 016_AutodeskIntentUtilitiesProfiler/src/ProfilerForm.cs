@@ -332,9 +332,9 @@ namespace Autodesk.Intent.Utilities.Profiler
         {
             statusBarMessage.Text = string.Format(CultureInfo.CurrentCulture,
                 Properties.Resources.Status_Loading_File_Count, filename, count);
-            // Lets the status text repaint during the synchronous parse. It also dispatches any
-            // other pending input events meanwhile.
-            Application.DoEvents();
+            // Repaints the status text during the synchronous parse. Input waits until the parse
+            // ends, so a click on Load or a mode button cannot start a load inside this one.
+            statusStrip1.Refresh();
         }
 
         private void Reload()
