@@ -129,10 +129,10 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe static extern int PeekMessageW(tagMSG* p0, HWND__* p1, uint p2, uint p3, uint p4);
 
-	[DllImport("", EntryPoint = "??4gps@ATL@@QAEPAV01@PAV01@@Z", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("", EntryPoint = "??4gps@ATL@@QAEPAV01@PAV01@@Z", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	public unsafe static extern ATL.gp* AssignGps(ATL.gp* p0);
+	public unsafe static extern ATL.gp* AssignGps(ATL.gp* _M_this, ATL.gp* p0);
 
 	[DllImport("", EntryPoint = "??$?HDUchar_traits@DU?$allocator@D@std@@@std@@YA?AV?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@1@@0@ABV10@0@Z", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -143,17 +143,17 @@ internal partial class Module1
 	/// Both string destructors run the native destructor in place and do not free the object's own
 	/// memory.
 	/// </summary>
-	[DllImport("", EntryPoint = "??1?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAE@XZ", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("", EntryPoint = "??1?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QAE@XZ", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe static extern void DestroyString(std.ho* p0);
 
-	[DllImport("", EntryPoint = "?c_str@?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QBEPBDXZ", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("", EntryPoint = "?c_str@?$basic_string@DU?$char_traits@D@std@@V?$allocator@D@2@@std@@QBEPBDXZ", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe static extern sbyte* GetStringChars(std.ho* p0);
 
-	[DllImport("", EntryPoint = "??1?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QAE@XZ", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("", EntryPoint = "??1?$basic_string@_WU?$char_traits@_W@std@@V?$allocator@_W@2@@std@@QAE@XZ", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe static extern void DestroyWideString(std.hz* p0);
@@ -208,7 +208,7 @@ internal partial class Module1
 	/// This overload and the std.exception* overload below bind the same native destructor. Keep
 	/// their entry points identical.
 	/// </summary>
-	[DllImport("", EntryPoint = "??1exception@std@@UAE@XZ", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("", EntryPoint = "??1exception@std@@UAE@XZ", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe static extern void DestroyException(void* p0);
@@ -244,12 +244,12 @@ internal partial class Module1
 	/// Three ConstructException overloads share this entry point or its default sibling and differ
 	/// only in how the managed side types the argument.
 	/// </summary>
-	[DllImport("", EntryPoint = "??0exception@std@@QAE@ABQBD@Z", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("", EntryPoint = "??0exception@std@@QAE@ABQBD@Z", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe static extern std.exception* ConstructException(std.exception* p0, std.exception* p1);
 
-	[DllImport("", EntryPoint = "??1exception@std@@UAE@XZ", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("", EntryPoint = "??1exception@std@@UAE@XZ", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe static extern void DestroyException(std.exception* p0);
@@ -383,12 +383,12 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe static extern std.ho* ConcatString(std.ho* p0, sbyte* p1);
 
-	[DllImport("", EntryPoint = "??0exception@std@@QAE@XZ", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("", EntryPoint = "??0exception@std@@QAE@XZ", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe static extern std.exception* ConstructException(std.exception* p0);
 
-	[DllImport("", EntryPoint = "??0exception@std@@QAE@ABQBD@Z", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("", EntryPoint = "??0exception@std@@QAE@ABQBD@Z", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	public unsafe static extern std.exception* ConstructException(std.exception* p0, sbyte** p1);
@@ -546,7 +546,7 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	public static extern void RegisterFacet(int p0);
 
-	[DllImport("", EntryPoint = "?_Reset@facet@locale@std@@IAEXXZ", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
+	[DllImport("", EntryPoint = "?_Reset@facet@locale@std@@IAEXXZ", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern void ResetFacet(int p0);
